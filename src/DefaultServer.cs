@@ -1,0 +1,33 @@
+using System;
+using Seltalio.Titan.Service.DTO;
+using Newtonsoft.Json;
+using UnityEngine;
+
+public partial class DefaultServer : IServerAdapter
+{
+    public DateTime ServerTime { get; private set; }
+    
+    public DownloadResult TestDownloadResult { get; set; }
+    public GameData Gamedata { get; set; }
+
+    /// <summary>
+    /// Does nothing and never invokes the callback, so a caller waiting on it is never notified.
+    /// </summary>
+    public void WatchVideoBundle(int bundleId, System.Action<DownloadResult, LocalPlayer> callback = null)
+    {
+    }
+
+    /// <summary>
+    /// Loads the bundled settings, initialises the static data manager, then reports success with
+    /// the converted game data; this never contacts a backend.
+    /// </summary>
+    public void GetGameSettings(System.Action<DownloadResult, GameData> callback = null)
+    {
+        string json = Resources.Load<TextAsset>(StaticDataManager.textAssetPath).text;
+        var statiSettngs = TitanJsonSerializer.DeserializeObject<StaticGameData>(json, TypeNameHandling.Objects);
+        // The static data manager is initialised before the callback so code run from the callback
+        // can already read the settings.
+        StaticDataManager.instance.Init(statiSettngs);
+        callback.SafeInvoke(DownloadResult.Success, GameData.Convert(statiSettngs));
+    }
+}

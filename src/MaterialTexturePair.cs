@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MaterialTexturePair {
+	public Renderer[] renderers;
+	public Texture[] textures;
+}

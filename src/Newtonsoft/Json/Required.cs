@@ -1,0 +1,12 @@
+namespace Newtonsoft.Json
+{
+	/// <summary>
+	/// Default is value 0.
+	/// </summary>
+	public enum Required
+	{
+		Default,
+		AllowNull,
+		Always
+	}
+}

@@ -1,0 +1,12 @@
+namespace Newtonsoft.Json.Schema
+{
+	/// <summary>
+	/// None is value 0, the default.
+	/// </summary>
+	public enum UndefinedSchemaIdHandling
+	{
+		None,
+		UseTypeName,
+		UseAssemblyQualifiedName
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Confirmation popup with no behaviour of its own.
+/// </summary>
+public class NotificationsPopup : ConfirmationPopup
+{
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ReApplyShaders : MonoBehaviour {
+
+	public Renderer[] renderers;
+	public Material[] materials;
+	public string[] shaders;
+
+	void Awake () {
+	}
+	
+	void Start () {
+	}
+}

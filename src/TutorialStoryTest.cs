@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class TutorialStoryTest : MonoBehaviour {
+	private void Start () {
+        // Starts the story tutorial at index 0 when the scene loads.
+        Lanveren<UITutorialStoryManager>.instance.InitTutorialStory(0);
+    }
+}

@@ -1,0 +1,80 @@
+using UnityEngine;
+/// <summary>
+///  Used by UnitController as an addition to manage activation of abilities
+/// </summary>
+public class UnitAbilityServerController : MonoBehaviour {
+
+	UnitAbilityController abilityController;
+
+	public void Init(UnitAbilityController abilityController){
+		this.abilityController = abilityController;
+	}
+	public void ManualUpdate(){
+		
+		for(int i =0;i<abilityController.unitAbilities.Length;i++){
+			
+			// Frozen or busy units push the activation time forward each tick, so timed abilities
+			// do not count down.
+			if(abilityController.unitController.conditions.GetConditions<DestructibleFreezeCondition>().Count>0 || (abilityController.unitController.state != UnitState.Move && abilityController.unitController.state != UnitState.Idle)){
+				abilityController.lastTimeActivated[i] += Time.fixedDeltaTime;
+			}
+
+			
+			//max cooldown between ability triggers
+			var cooldown = abilityController.unitAbilities[i].triggerCount;
+
+			if(abilityController.unitAbilities[i].affectedByAttSpeed){
+				// Cooldown is scaled by the inverse attack speed; a base of 4 at speed 2 becomes
+				// 2.
+				cooldown *= 1f/abilityController.unitController.stats.GetStatValue(DestructibleStatType.AttackSpeed);
+			}
+
+			if(abilityController.unitAbilities[i].trigger == UnitAbility.TriggerType.OnTick && NetworkSingleTon<TimeManager>.instance.networkTime-abilityController.lastTimeActivated[i] >= cooldown)
+			{
+				// Queues every tick while the cooldown has elapsed, until lastTimeActivated is
+				// updated.
+				NetworkSingleTon<UnitNetworkController>.instance.QueueAbility(abilityController.unitController.networkID, (byte)i);
+			}
+		}
+	
+	}
+	
+	public void OnHealthChange(){
+		for(int i =0;i<abilityController.unitAbilities.Length;i++){
+			
+			// Fires on every health change while health stays below the threshold, not just when
+			// crossing it.
+			if(abilityController.unitAbilities[i].trigger == UnitAbility.TriggerType.OnHealthBelow && abilityController.unitController.health < abilityController.unitAbilities[i].triggerCount){
+					NetworkSingleTon<UnitNetworkController>.instance.QueueAbility(abilityController.unitController.networkID, (byte)i);
+			}
+		}
+	}
+	
+	
+	
+	public void ResolveQueuedAbilities(){
+		if(abilityController.abilityQueue.Count > 0){
+			
+			for(int i =0;i < abilityController.abilityQueue.Count;i++){
+				// Each queued entry sends every ability of the unit's static data with the current
+				// target network IDs.
+				var abilityInfo = InterfaceStaticData.GetUnitData(abilityController.unitController.unitID).unitAbilities;
+				
+				byte[] targetNetworkIDs = new byte[abilityController.unitController.targets.Count];
+				for(int j = 0; j < abilityController.unitController.targets.Count;j++){
+					targetNetworkIDs[j] = abilityController.unitController.targets[j].unitController.networkID;
+				}
+
+				for(int a = 0; a < abilityInfo.Length;a++){
+					
+					NetworkSingleTon<UnitNetworkController>.instance.QueueAbility(abilityController.unitController.networkID, (byte)a,targetNetworkIDs);	
+					
+				}
+				
+				// Removes from the queue inside the loop that reads Count, so only about half the
+				// entries resolve per call.
+				abilityController.abilityQueue.Dequeue();
+			}
+		}
+	}
+}

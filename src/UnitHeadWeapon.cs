@@ -1,0 +1,21 @@
+using UnityEngine;
+using MyPools;
+
+/// <summary>
+/// Empty component; Start and Update do nothing, so it adds no behaviour to a unit.
+/// </summary>
+public class UnitHeadWeapon : MonoBehaviour
+{
+    
+	
+
+	void Start()
+    {
+		
+	}
+	
+	void Update()
+    {
+		
+	}
+}
