@@ -1,0 +1,57 @@
+// Stand-in for UnityEngine.Application (Unity engine) as on an Android device: not the editor;
+// persistentDataPath is the player data folder the Player chooses; OpenURL prints the address.
+using System;
+using UnityEngine.Headless;
+
+namespace UnityEngine {
+    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WP8Player = 20 }
+    public enum SystemLanguage { English = 10, Unknown = 43 }
+    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+
+    public static class Application {
+        public static bool isEditor { get { return false; } }
+        public static bool isPlaying { get { return true; } }
+        public static bool isMobilePlatform { get { return true; } }
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
+        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+        public static string persistentDataPath { get { return Engine.DataPath; } }
+        public static string temporaryCachePath { get { return Engine.DataPath; } }
+        public static string dataPath { get { return AppContext.BaseDirectory; } }
+        public static string version { get { return "1.0"; } }
+        public static int targetFrameRate { get; set; } = 30;
+        public static bool runInBackground { get; set; }
+        public static void Quit() { Engine.Quit(); }
+        public static void OpenURL(string url) { Console.Out.WriteLine("[url] " + url); }
+    }
+
+    public static class Screen {
+        public static int width { get { return 1280; } }
+        public static int height { get { return 720; } }
+        public static float dpi { get { return 320f; } }
+        public static int sleepTimeout { get; set; }
+    }
+
+    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+
+    public static class SystemInfo {
+        public static string deviceModel { get { return "Headless Player"; } }
+        public static string deviceName { get { return "headless"; } }
+        public static string deviceUniqueIdentifier { get { return "headless-device"; } }
+        public static string graphicsDeviceName { get { return "None"; } }
+        public static string operatingSystem { get { return "Android OS (headless)"; } }
+        public static string processorType { get { return Environment.OSVersion.Platform.ToString(); } }
+        public static int systemMemorySize { get { return 4096; } }
+    }
+
+    public static class Handheld {
+        public static void StartActivityIndicator() { }
+        public static void StopActivityIndicator() { }
+    }
+
+    public enum AnisotropicFiltering { Disable = 0, Enable = 1, ForceEnable = 2 }
+    public static class QualitySettings {
+        public static int antiAliasing { get; set; }
+        public static AnisotropicFiltering anisotropicFiltering { get; set; }
+    }
+}
