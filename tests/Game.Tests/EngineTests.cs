@@ -31,6 +31,23 @@ namespace Game.Tests {
         }
     }
 
+    public class Wired : MonoBehaviour {
+        [System.Serializable] public class Settings { public Transform target; }
+        public UnityEngine.UI.Text label;
+        [SerializeField] GameObject holder;
+        public Sprite icon;
+        public int[] counts;
+        public List<string> names;
+        public string title;
+        public Recorder assignedByCode;
+        [SerializeField] Recorder wiredInScene;
+        public Settings settings;
+        public GameObject Holder { get { return holder; } }
+        public Recorder WiredInScene { get { return wiredInScene; } }
+        void OnTriggerEnter(Collider other) { Recorder.log.Add("enter " + other.name); }
+        void OnTriggerExit(Collider other) { Recorder.log.Add("exit " + other.name); }
+    }
+
     public class EngineTests {
         public EngineTests() {
             Engine.Reset(null);
@@ -115,6 +132,42 @@ namespace Game.Tests {
             Assert.False(lost);
             Assert.NotNull(GameObject.Find("built in Next"));
             Assert.Equal("Next", SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void SerializedFieldsGetPlaceholdersAsSceneFilesWouldWireThem() {
+            Wired w = new GameObject("screen").AddComponent<Wired>();
+            Assert.Equal("label", w.label.name);
+            Assert.Same(w.transform, w.label.transform.parent);
+            Assert.IsType<RectTransform>(w.label.transform);
+            Assert.Same(w.transform, w.Holder.transform.parent);
+            Assert.NotNull(w.icon);
+            Assert.Empty(w.counts);
+            Assert.Empty(w.names);
+            Assert.Equal("", w.title);
+            Assert.Null(w.assignedByCode);
+            Assert.Contains("Awake wiredInScene", Recorder.log);
+            Assert.Equal("target", w.settings.target.name);
+        }
+
+        [Fact]
+        public void TriggersEnterAndExitAtFixedSteps() {
+            Wired mover = new GameObject("mover").AddComponent<Wired>();
+            BoxCollider box = mover.gameObject.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            mover.gameObject.AddComponent<Rigidbody>();
+            GameObject wall = new GameObject("wall");
+            wall.AddComponent<SphereCollider>().radius = 0.5f;
+            wall.transform.position = new Vector3(3, 0, 0);
+            List<string> triggers = new List<string>();
+            for (int x = 0; x <= 6; x++) {
+                mover.transform.position = new Vector3(x, 0, 0);
+                Engine.Step();
+                triggers = Recorder.log.FindAll(l => l.StartsWith("enter ") || l.StartsWith("exit "));
+                if (x == 1) Assert.Empty(triggers);
+                if (x == 3) Assert.Equal(new[] { "enter wall" }, triggers);
+            }
+            Assert.Equal(new[] { "enter wall", "exit wall" }, triggers);
         }
 
         [Fact]

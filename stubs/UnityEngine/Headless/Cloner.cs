@@ -88,6 +88,11 @@ namespace UnityEngine.Headless {
                     foreach (object item in list) copy.Add(Remap(item, map, depth));
                     return copy;
                 }
+                case IDictionary dict when value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(Dictionary<,>): {
+                    IDictionary copy = (IDictionary)Activator.CreateInstance(value.GetType());
+                    foreach (DictionaryEntry e in dict) copy[Remap(e.Key, map, depth)] = Remap(e.Value, map, depth);
+                    return copy;
+                }
             }
             Type t = value.GetType();
             if (t.IsClass && t.IsSerializable && !(value is Delegate) && !(value is IEnumerable) && depth < 10) {

@@ -1,0 +1,141 @@
+// Stand-in for Unity's Mecanim types (Unity engine): Animator, AnimatorStateInfo, StateMachineBehaviour,
+// RuntimeAnimatorController, AnimatorCullingMode. There is no controller asset: the Animator remembers
+// the state last played, cross-faded or triggered (a trigger enters the state of its name), and its
+// parameters; GetCurrentAnimatorStateInfo answers from that state. A state lasts 1 s (as a Mecanim state
+// without motion does), so normalizedTime grows by speed each second. The entry state and the tags of
+// states, which the controller asset would give, are private fields the asset table may set.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+    public enum AnimatorCullingMode { AlwaysAnimate = 0, CullUpdateTransforms = 1, CullCompletely = 2 }
+
+    public class Animator : Behaviour {
+        const float StateLength = 1f;
+        static readonly uint[] _crc = new uint[256];
+
+        string _entryState = "";            // the controller's default state
+        string[] _stateTags = new string[0]; // "State=Tag" pairs
+        RuntimeAnimatorController _controller;
+        float _speed = 1f;
+        // runtime state, fresh for each Animator (a clone starts over, as in Unity)
+        int _of, _state;
+        float _startTime, _since;
+        Dictionary<int, object> _params;
+
+        static Animator() {
+            for (uint i = 0; i < 256; i++) {
+                uint c = i;
+                for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xEDB88320u ^ (c >> 1) : c >> 1;
+                _crc[i] = c;
+            }
+        }
+
+        /// <summary>The CRC-32 of the name, as Unity's.</summary>
+        public static int StringToHash(string name) {
+            uint c = 0xFFFFFFFFu;
+            foreach (char ch in name ?? "") c = _crc[(c ^ (byte)ch) & 0xFF] ^ (c >> 8);
+            return (int)~c;
+        }
+
+        public float speed {
+            get { return _speed; }
+            set { Own(); _startTime = NormalizedTime(); _since = Time.time; _speed = value; }
+        }
+        public AnimatorCullingMode cullingMode { get; set; }
+        /// <summary>A blank controller (no clips) when none was set: the asset is missing.</summary>
+        public RuntimeAnimatorController runtimeAnimatorController {
+            get { return _controller ?? (_controller = new RuntimeAnimatorController { name = name }); }
+            set { _controller = value; }
+        }
+
+        void Own() {
+            if (_of == GetInstanceID()) return;
+            _of = GetInstanceID();
+            _params = new Dictionary<int, object>();
+            _state = StringToHash(_entryState);
+            _startTime = 0f;
+            _since = Time.time;
+        }
+
+        float NormalizedTime() { return _startTime + (Time.time - _since) * _speed / StateLength; }
+
+        void Enter(int state, float normalizedTime) {
+            Own();
+            if (state == _state && float.IsNegativeInfinity(normalizedTime)) return; // already there: not restarted
+            _state = state;
+            _startTime = float.IsInfinity(normalizedTime) ? 0f : normalizedTime;
+            _since = Time.time;
+        }
+
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { Enter(StringToHash(stateName), normalizedTime); }
+        public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) { Enter(stateNameHash, normalizedTime); }
+        public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity) { Enter(StringToHash(stateName), normalizedTime); }
+        public void CrossFade(int stateNameHash, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity) { Enter(stateNameHash, normalizedTime); }
+
+        public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
+        public void SetTrigger(int id) { Set(id, true); Enter(id, 0f); }
+        public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
+        public void ResetTrigger(int id) { Set(id, false); }
+
+        void Set(int id, object value) { Own(); _params[id] = value; }
+        T Get<T>(int id) { Own(); return _params.TryGetValue(id, out object v) && v is T t ? t : default(T); }
+
+        public void SetBool(string name, bool value) { Set(StringToHash(name), value); }
+        public void SetBool(int id, bool value) { Set(id, value); }
+        public bool GetBool(string name) { return Get<bool>(StringToHash(name)); }
+        public bool GetBool(int id) { return Get<bool>(id); }
+        public void SetFloat(string name, float value) { Set(StringToHash(name), value); }
+        public void SetFloat(int id, float value) { Set(id, value); }
+        public float GetFloat(string name) { return Get<float>(StringToHash(name)); }
+        public float GetFloat(int id) { return Get<float>(id); }
+        public void SetInteger(string name, int value) { Set(StringToHash(name), value); }
+        public void SetInteger(int id, int value) { Set(id, value); }
+        public int GetInteger(string name) { return Get<int>(StringToHash(name)); }
+        public int GetInteger(int id) { return Get<int>(id); }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) {
+            Own();
+            int tag = 0;
+            foreach (string pair in _stateTags) {
+                int eq = pair.IndexOf('=');
+                if (eq > 0 && StringToHash(pair.Substring(0, eq)) == _state) tag = StringToHash(pair.Substring(eq + 1));
+            }
+            return new AnimatorStateInfo(_state, tag, NormalizedTime(), StateLength, _speed);
+        }
+
+        /// <summary>Recorder playback is never started here, so there is none to stop.</summary>
+        public void StopPlayback() { }
+
+        /// <summary>Null: behaviours come with the controller asset, which is missing.</summary>
+        public T GetBehaviour<T>() where T : StateMachineBehaviour { return null; }
+    }
+
+    public struct AnimatorStateInfo {
+        readonly int _name, _tag;
+        readonly float _normalizedTime, _length, _speed;
+
+        internal AnimatorStateInfo(int name, int tag, float normalizedTime, float length, float speed) {
+            _name = name; _tag = tag; _normalizedTime = normalizedTime; _length = length; _speed = speed;
+        }
+
+        public int shortNameHash { get { return _name; } }
+        public int tagHash { get { return _tag; } }
+        public float normalizedTime { get { return _normalizedTime; } }
+        public float length { get { return _length; } }
+        public float speed { get { return _speed; } }
+        /// <summary>By short name, or by full path ("Base Layer.Idle").</summary>
+        public bool IsName(string name) { return Animator.StringToHash(name.Substring(name.IndexOf('.') + 1)) == _name || Animator.StringToHash(name) == _name; }
+        public bool IsTag(string tag) { return Animator.StringToHash(tag) == _tag; }
+    }
+
+    /// <summary>Comes with a controller asset; none exists here, so none is ever called.</summary>
+    public abstract class StateMachineBehaviour : Object {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+    }
+
+    public class RuntimeAnimatorController : Object {
+        public AnimationClip[] animationClips { get; } = new AnimationClip[0];
+    }
+}
