@@ -1076,7 +1076,7 @@ public class GameData
                 // Skill tree values are stored 1-based on the server. Slots with no entry become
                 // -1.
                 if (pair.Value.SkillTree.ContainsKey(i))
-                    Skills.Add(pair.Value.SkillTree[i] - 1);
+                    Skills.Add((int)pair.Value.SkillTree[i] - 1);
                 else
                     Skills.Add(-1);
             }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using AncientBoxes;
+using static AncientBoxes;
 using Seltalio.Common;
 using Seltalio.Common.UI;
 using UnityEngine;

@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 using Seltalio;
 using Seltalio.Common.UI;
-using StringID = Strings.StringID;
+using StringID = UnityEngine.StringID;
 using GameData = GameManager.GameData;
 
 public class ShopPopup : FrontScreenPopup

@@ -3,7 +3,7 @@ using UnityEngine;
 using Seltalio.Common.UI;
 using Prime31;
 using JetBrains.Annotations;
-using StringID = Strings.StringID;
+using StringID = UnityEngine.StringID;
 using GameData = GameManager.GameData;
 
 public class TournamentPopup : FrontScreenPopup

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Seltalio;
 using Seltalio.Common.UI;
-using StringID = Strings.StringID;
+using StringID = UnityEngine.StringID;
 using Button = UnityEngine.UI.Button;
 using Debug = UnityEngine.Debug;
 

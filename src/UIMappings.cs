@@ -24,7 +24,7 @@ public partial class UIMappings
     /// Picks the sounds for a reward's animation. The checks use "is", so a subclass takes the
     /// first branch its base type matches, and the order of the checks decides which one. A null
     /// reward matches nothing and gets the bare wrapper at the end. So does a currency other than
-    /// Token or Coins, or an upgrade type outside the four listed, unless a later check matches it.
+    /// Token or Gold, or an upgrade type outside the four listed, unless a later check matches it.
     /// </summary>
     public static MysteryBoxItem.Wrapper GetRewardItemWrapper(RewardItem rewardItem)
     {
@@ -75,7 +75,7 @@ public partial class UIMappings
                     moveToSounds =TitanAudioManager.GetMainMenuAudio().RewardPayout,
                 };
             }
-            if (currencyRewardItem.type == GameCurrencyConstants.Coins)
+            if (currencyRewardItem.type == GameCurrencyConstants.Gold)
             {
                 return new MysteryBoxItem.Wrapper()
                 {

@@ -133,7 +133,7 @@ public class UpgradesListCell : MonoBehaviour {
 		this._lblCurrent.text = this._lblCurrentMax.text = Strings.Get(StringID.CURRENTLY_UPGRADE);
 
 		this._lblCurrentValue.text = this._lblCurrentValueMax.text = CurrentValueNumberCount + (
-				overviewContainer.content.upgradeType == UpgradeablesConstants.Health ? Strings.Get (StringID.UPGRADES_LIST_HP) :
+				overviewContainer.content.upgradeType == UpgradeablesConstants.HitPoints ? Strings.Get (StringID.UPGRADES_LIST_HP) :
 				overviewContainer.content.upgradeType == UpgradeablesConstants.Mana   ? Strings.Get (StringID.UPGRADES_LIST_MP) :
 				((overviewContainer.content.upgradeType == UpgradeablesConstants.PowerChargeCapacity || overviewContainer.content.upgradeType == UpgradeablesConstants.ManaChargeCapacity) && CurrentValueNumberCount == 1) ? Strings.Get (StringID.UPGRADES_LIST_USE) : Strings.Get (StringID.UPGRADES_LIST_USES)	      
 		);
@@ -149,7 +149,7 @@ public class UpgradesListCell : MonoBehaviour {
 		this._lblCurrent.enabled = enabled;
 
 		this._lblNextValue.text = NextValueNumberCount + (
-				overviewContainer.content.upgradeType == UpgradeablesConstants.Health ? Strings.Get (StringID.UPGRADES_LIST_HP) :
+				overviewContainer.content.upgradeType == UpgradeablesConstants.HitPoints ? Strings.Get (StringID.UPGRADES_LIST_HP) :
 				overviewContainer.content.upgradeType == UpgradeablesConstants.Mana   ? Strings.Get (StringID.UPGRADES_LIST_MP) :
 				((overviewContainer.content.upgradeType == UpgradeablesConstants.PowerChargeCapacity || overviewContainer.content.upgradeType == UpgradeablesConstants.ManaChargeCapacity) && NextValueNumberCount == 1) ? Strings.Get (StringID.UPGRADES_LIST_USE) : Strings.Get (StringID.UPGRADES_LIST_USES)	      
 		);

@@ -1,0 +1,7 @@
+/// <summary>
+/// The animation controller a unit model uses.
+/// </summary>
+public enum AnimControllerType
+{
+    Default
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A key object that stands for itself as a string, e.g. in CustomSerializableDictionary.
+/// </summary>
+public interface ICustomSerializable
+{
+    string GetIdentifier();
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A change of the matchmaking rating.
+/// </summary>
+public class MMRRewardItem : RewardItem
+{
+}

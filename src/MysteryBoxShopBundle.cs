@@ -1,0 +1,16 @@
+/// <summary>
+/// An ancient box offered in the shop; ID names it to the server and in the box settings.
+/// </summary>
+public class MysteryBoxShopBundle : BundlePack
+{
+    public string ID = string.Empty;
+
+    /// <summary>
+    /// One line of the box's possible contents as its rewards popup lists them.
+    /// </summary>
+    public class RewardsPopupItem
+    {
+        public string NameId = string.Empty;
+        public string IconName = string.Empty;
+    }
+}

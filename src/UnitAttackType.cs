@@ -1,0 +1,8 @@
+/// <summary>
+/// Whether a unit attacks; sent over the network as a byte.
+/// </summary>
+public enum UnitAttackType
+{
+    Melee,
+    NoAttack
+}
