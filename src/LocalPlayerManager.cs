@@ -1061,7 +1061,7 @@ public class LocalPlayerManager : GameManagerComponent<LocalPlayer>
     /// </summary>
     void ManageLocalNotifications()
     {
-        if (Globals.serverState != ServerState.OfflineMode)
+        if (Globals.serverState != Globals.ServerState.OFFLINE)
         {
             GameManager.instance.NotificationsManager.ClearLocalNotifications();
             // The tournament reminder is scheduled only while the end is further away than the

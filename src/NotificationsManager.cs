@@ -8,6 +8,7 @@ using Seltalio.Common.IO;
 using Seltalio.Common.Plugins.Notifications;
 
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 /// <summary>
 /// Turns push and local notifications on or off and keeps the player's choice in the saved local

@@ -1,6 +1,15 @@
 namespace Seltalio.Common.Social {
 
 	/// <summary>
+	/// Why a friend manager is in its Error or AuthenticationError state; None otherwise.
+	/// </summary>
+	public enum FriendManagerError {
+		None,
+		AuthenticationFailed,
+		RequestFailed
+	}
+
+	/// <summary>
 	/// Uninitialized is value 0, the state of an unset field.
 	/// </summary>
 	public enum FriendManagerState {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using Seltalio.Common;
+using Seltalio.Common.Social;
 using Seltalio.Common.FlurryAnalytics.Internal;
 
 namespace Seltalio.Common.FlurryAnalytics.Internal {
