@@ -118,20 +118,20 @@ namespace Player {
         void Tap(string path) {
             GameObject go = Find(path);
             if (go == null) return;
-            Touch.Press(go);
+            Touch touch = new Touch(go);
             Engine.Step();
-            Touch.Release(go, go, true);
+            touch.Release(go, true);
             Engine.Step();
         }
 
         void Drag(string from, string to) {
             GameObject a = Find(from), b = Find(to);
             if (a == null || b == null) return;
-            Touch.Press(a);
+            Touch touch = new Touch(a);
             Engine.Step();
-            Touch.DragTo(a, b);
+            touch.DragTo(b);
             Engine.Step();
-            Touch.Release(a, b, false);
+            touch.Release(b, false);
             Engine.Step();
         }
     }

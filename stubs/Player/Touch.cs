@@ -1,26 +1,55 @@
 // Stand-in for the touch screen (part of the Player): a press, a drag and a release on named objects,
-// delivered as the UI kits receive them: NGUI's OnPress/OnClick/OnDrag/OnDrop messages.
+// delivered as each UI kit receives them: NGUI's messages (OnPress, OnClick, OnDragStart, OnDrag,
+// OnDragOver, OnDrop, OnDragEnd) with UICamera's hovered object and current touch set, and uGUI's
+// pointer, click and drag handlers through the event system (ExecuteEvents), with the object under
+// the finger answering EventSystem raycasts.
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace Player {
-    static class Touch {
-        internal static void Press(GameObject go) {
-            go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+    class Touch {
+        readonly GameObject _pressed;
+        PointerEventData _pointer;
+        Vector2 _pos;
+
+        internal Touch(GameObject pressed) {
+            _pressed = pressed;
+            _pos = Screen(pressed);
+            UICamera.currentTouch = new UICamera.MouseOrTouch { pos = _pos, current = pressed, pressed = pressed };
+            UICamera.hoveredObject = pressed;
+            pressed.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+            if (pressed) _pointer = ExecuteEvents.PointerDown(pressed);
         }
 
-        internal static void DragTo(GameObject dragged, GameObject over) {
-            dragged.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
-            dragged.SendMessage("OnDrag", Vector2.zero, SendMessageOptions.DontRequireReceiver);
-            over.SendMessage("OnDragOver", dragged, SendMessageOptions.DontRequireReceiver);
+        static Vector2 Screen(GameObject go) {
+            Camera cam = Camera.main;
+            Vector3 p = cam != null ? cam.WorldToScreenPoint(go.transform.position) : go.transform.position;
+            return new Vector2(p.x, p.y);
         }
 
-        internal static void Release(GameObject pressed, GameObject over, bool click) {
-            if (!click) {
-                over.SendMessage("OnDrop", pressed, SendMessageOptions.DontRequireReceiver);
-                pressed.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver);
-            }
-            pressed.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-            if (click) pressed.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        internal void DragTo(GameObject over) {
+            Vector2 to = Screen(over);
+            UICamera.currentTouch.delta = to == _pos ? Vector2.right : to - _pos;
+            UICamera.currentTouch.pos = to;
+            UICamera.currentTouch.current = over;
+            UICamera.currentTouch.dragged = _pressed;
+            UICamera.hoveredObject = over;
+            UICamera.isDragging = true;
+            _pressed.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
+            _pressed.SendMessage("OnDrag", UICamera.currentTouch.delta, SendMessageOptions.DontRequireReceiver);
+            if (over) over.SendMessage("OnDragOver", _pressed, SendMessageOptions.DontRequireReceiver);
+            if (_pointer != null) ExecuteEvents.DragOver(_pointer, over);
+            _pos = to;
+        }
+
+        internal void Release(GameObject over, bool click) {
+            if (!click && over) over.SendMessage("OnDrop", _pressed, SendMessageOptions.DontRequireReceiver);
+            if (!click && _pressed) _pressed.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver);
+            if (_pressed) _pressed.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+            if (click && _pressed) _pressed.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            if (_pointer != null) ExecuteEvents.PointerUp(_pointer, over);
+            UICamera.hoveredObject = null;
+            UICamera.isDragging = false;
         }
     }
 }
