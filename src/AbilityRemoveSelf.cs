@@ -12,6 +12,6 @@ public class AbilityRemoveSelf : AbilityEffect
 
     public override void ActivateServer(UnitController owner, List<UnitController> targetList)
     {
-        NetworkSingleTon<UnitNetworkController>.instance.RemoveUnit(owner.networkID);
+        NetworkSingleTon<UnitNetworkController>.instance.RemoveUnit(owner.networkID, false);
     }
 }

@@ -30,10 +30,10 @@ public class AbilityTransformToTarget : AbilityEffect
                 }
                 else if(owner.player.isLocalPlayer)
                 {
-                    NetworkSingleTon<UnitNetworkController>.instance.RemoveUnit(targetList[i].networkID);
+                    NetworkSingleTon<UnitNetworkController>.instance.RemoveUnit(targetList[i].networkID, false);
                 }
               
-                NetworkSingleTon<UnitNetworkController>.instance.RemoveUnit(owner.networkID);
+                NetworkSingleTon<UnitNetworkController>.instance.RemoveUnit(owner.networkID, false);
                 // Only the first unit in the list is handled.
                 break;
             }

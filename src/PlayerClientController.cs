@@ -77,7 +77,7 @@ public class PlayerClientController : MonoBehaviour
         InGameEvents.ManaCrystalUsed(playerController.isLocalPlayer, Lanveren<CoreGameTutorialController>.instance.isTutorial && Lanveren<CoreGameTutorialController>.instance.data.rules.freeManaBundles);
         if (playerController.isLocalPlayer)
         {
-            if (DevStartUpData.startUpMode == DevStartUpMode.Default)
+            if (DevStartUpData.startUpMode == DevStartUpData.DevStartUpMode.MainMenu)
             {
                 if (Lanveren<CoreGameTutorialController>.instance.isTutorial)
                 {
@@ -109,7 +109,7 @@ public class PlayerClientController : MonoBehaviour
         }
         NetworkSingleTon<SpellNetworkController>.instance.QueueSpell(playerController.playerID, playerController.titanData.specialPower.orbID, 0, NetworkSingleTon<TimeManager>.instance.networkTime);
         NetworkSingleTon<PlayerNetworkController>.instance.CoolDownTitanPower(playerController.playerID, (float)(NetworkSingleTon<TimeManager>.instance.networkTime + InterfaceStaticData.gameSettings.titanPowerCoolDown), true);
-        if (playerController.isLocalPlayer && DevStartUpData.startUpMode == DevStartUpMode.Default)
+        if (playerController.isLocalPlayer && DevStartUpData.startUpMode == DevStartUpData.DevStartUpMode.MainMenu)
         {
             if (Lanveren<CoreGameTutorialController>.instance.isTutorial)
             {

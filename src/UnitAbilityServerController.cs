@@ -33,7 +33,7 @@ public class UnitAbilityServerController : MonoBehaviour {
 			{
 				// Queues every tick while the cooldown has elapsed, until lastTimeActivated is
 				// updated.
-				NetworkSingleTon<UnitNetworkController>.instance.QueueAbility(abilityController.unitController.networkID, (byte)i);
+				NetworkSingleTon<UnitNetworkController>.instance.QueueAbility(abilityController.unitController.networkID, (byte)i, new byte[0]);
 			}
 		}
 	
@@ -45,7 +45,7 @@ public class UnitAbilityServerController : MonoBehaviour {
 			// Fires on every health change while health stays below the threshold, not just when
 			// crossing it.
 			if(abilityController.unitAbilities[i].trigger == UnitAbility.TriggerType.OnHealthBelow && abilityController.unitController.health < abilityController.unitAbilities[i].triggerCount){
-					NetworkSingleTon<UnitNetworkController>.instance.QueueAbility(abilityController.unitController.networkID, (byte)i);
+					NetworkSingleTon<UnitNetworkController>.instance.QueueAbility(abilityController.unitController.networkID, (byte)i, new byte[0]);
 			}
 		}
 	}
