@@ -6,8 +6,8 @@ public class AbilityManager : Lanveren<AbilityManager> {
     private List<QueuedAbility> queuedAbilityList = new List<QueuedAbility>();
 
     public void QueueAbility(UnitController owner, int abilityIndex, byte[] targets) {
-        // Instant abilities resolve at once; all others wait for ResolveAbilities.
-        if (GetAbilityByIndex(owner, abilityIndex).trigger == UnitAbility.AbilityTrigger.instant)
+        // Abilities that are not queueable resolve at once; the others wait for ResolveAbilities.
+        if (!GetAbilityByIndex(owner, abilityIndex).isQueueable)
             new QueuedAbility(owner, abilityIndex, targets).Resolve();
         else
             queuedAbilityList.Add(new QueuedAbility(owner, abilityIndex, targets));

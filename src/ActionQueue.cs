@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using ItemConstants;
-
 /// <summary>
 /// Runs callback-style actions; each action gets a continuation it must call for the queue to move
 /// on.

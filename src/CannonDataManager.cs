@@ -12,8 +12,8 @@ public class CannonDataManager : Lanveren<CannonDataManager>
 	{
 	}
 
-	// Use this for initialization
-	void Start ()
+	// Awake, so that a lazily created instance has its data before the first GetCannonData.
+	void Awake ()
 	{
 		cannons = new CannonData[1];
 		cannons [0] = new CannonData ();

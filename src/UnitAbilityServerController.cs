@@ -33,7 +33,7 @@ public class UnitAbilityServerController : MonoBehaviour {
 			{
 				// Queues every tick while the cooldown has elapsed, until lastTimeActivated is
 				// updated.
-				NetworkSingleTon<UnitNetworkController>.instance.QueueAbility(abilityController.unitController.networkID, (byte)i);
+				NetworkSingleTon<UnitNetworkController>.instance.QueueAbility(abilityController.unitController.networkID, (byte)i, new byte[0]);
 			}
 		}
 	
@@ -45,7 +45,7 @@ public class UnitAbilityServerController : MonoBehaviour {
 			// Fires on every health change while health stays below the threshold, not just when
 			// crossing it.
 			if(abilityController.unitAbilities[i].trigger == UnitAbility.TriggerType.OnHealthBelow && abilityController.unitController.health < abilityController.unitAbilities[i].triggerCount){
-					NetworkSingleTon<UnitNetworkController>.instance.QueueAbility(abilityController.unitController.networkID, (byte)i);
+					NetworkSingleTon<UnitNetworkController>.instance.QueueAbility(abilityController.unitController.networkID, (byte)i, new byte[0]);
 			}
 		}
 	}
@@ -55,25 +55,17 @@ public class UnitAbilityServerController : MonoBehaviour {
 	public void ResolveQueuedAbilities(){
 		if(abilityController.abilityQueue.Count > 0){
 			
-			for(int i =0;i < abilityController.abilityQueue.Count;i++){
-				// Each queued entry sends every ability of the unit's static data with the current
-				// target network IDs.
-				var abilityInfo = InterfaceStaticData.GetUnitData(abilityController.unitController.unitID).unitAbilities;
+			while(abilityController.abilityQueue.Count > 0){
+				// Each queued entry (an ability index) sends its ability with the current target
+				// network IDs.
+				int a = abilityController.abilityQueue.Dequeue();
 				
 				byte[] targetNetworkIDs = new byte[abilityController.unitController.targets.Count];
 				for(int j = 0; j < abilityController.unitController.targets.Count;j++){
 					targetNetworkIDs[j] = abilityController.unitController.targets[j].unitController.networkID;
 				}
 
-				for(int a = 0; a < abilityInfo.Length;a++){
-					
-					NetworkSingleTon<UnitNetworkController>.instance.QueueAbility(abilityController.unitController.networkID, (byte)a,targetNetworkIDs);	
-					
-				}
-				
-				// Removes from the queue inside the loop that reads Count, so only about half the
-				// entries resolve per call.
-				abilityController.abilityQueue.Dequeue();
+				NetworkSingleTon<UnitNetworkController>.instance.QueueAbility(abilityController.unitController.networkID, (byte)a,targetNetworkIDs);	
 			}
 		}
 	}

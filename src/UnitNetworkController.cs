@@ -46,7 +46,7 @@ public class UnitNetworkController : NetworkSingleTon<UnitNetworkController>
         unitManager.AddUnit(unitNetworkID, playerID, minionID, laneID, spawnTime, laneT, customParams);
     }
 
-    public void RemoveUnit(byte networkID, bool hasDied)
+    public void RemoveUnit(byte networkID, bool hasDied = false)
     {
         RPC("RemoteRemoveMinion", PhotonTargets.All, networkID, hasDied);
     }

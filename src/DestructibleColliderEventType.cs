@@ -1,0 +1,8 @@
+/// <summary>
+/// Whether another destructible came into a collider or left it.
+/// </summary>
+public enum DestructibleColliderEventType
+{
+    Enter,
+    Exit
+}
