@@ -55,25 +55,17 @@ public class UnitAbilityServerController : MonoBehaviour {
 	public void ResolveQueuedAbilities(){
 		if(abilityController.abilityQueue.Count > 0){
 			
-			for(int i =0;i < abilityController.abilityQueue.Count;i++){
-				// Each queued entry sends every ability of the unit's static data with the current
-				// target network IDs.
-				var abilityInfo = InterfaceStaticData.GetUnitData(abilityController.unitController.unitID).unitAbilities;
+			while(abilityController.abilityQueue.Count > 0){
+				// Each queued entry (an ability index) sends its ability with the current target
+				// network IDs.
+				int a = abilityController.abilityQueue.Dequeue();
 				
 				byte[] targetNetworkIDs = new byte[abilityController.unitController.targets.Count];
 				for(int j = 0; j < abilityController.unitController.targets.Count;j++){
 					targetNetworkIDs[j] = abilityController.unitController.targets[j].unitController.networkID;
 				}
 
-				for(int a = 0; a < abilityInfo.Length;a++){
-					
-					NetworkSingleTon<UnitNetworkController>.instance.QueueAbility(abilityController.unitController.networkID, (byte)a,targetNetworkIDs);	
-					
-				}
-				
-				// Removes from the queue inside the loop that reads Count, so only about half the
-				// entries resolve per call.
-				abilityController.abilityQueue.Dequeue();
+				NetworkSingleTon<UnitNetworkController>.instance.QueueAbility(abilityController.unitController.networkID, (byte)a,targetNetworkIDs);	
 			}
 		}
 	}
