@@ -238,8 +238,7 @@ public class CoreGameTutorialController : Lanveren<CoreGameTutorialController>
     }
 
     /// <summary>
-    /// Unsubscribes only if Init ran, and OnGameOver clears that flag, so after game over the
-    /// handlers stay attached.
+    /// Unsubscribes only if Init ran.
     /// </summary>
     void OnDisable()
     {
@@ -385,7 +384,7 @@ public class CoreGameTutorialController : Lanveren<CoreGameTutorialController>
 
     void OnGameOver(GameResults gameResults)
     {
-        isInitilized = false;
+        isTutorialRunning = false;
     }
 
     void TriggerActiveStories(TutorialStoryTriggerData.TutorialTriggerType trigger, float value = 0)

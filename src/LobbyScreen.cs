@@ -618,9 +618,9 @@ public class LobbyScreen : UIController.ScreenManager.UIScreen
 						for (int i = 0; i < listOfPriorities.Count; i++)
 						{
 							// Walks the sorted priorities and subtracts each weight until the
-							// index fits. Example: weights 1 and 3 give totalWeight 4. Index 0 or
-							// 1 picks weight 1, and 2 or 3 picks weight 3.
-							if (weightedIndex - (int)listOfPriorities[i] > 0)
+							// index fits. Example: weights 1 and 3 give totalWeight 4. Index 0
+							// picks weight 1, and 1 to 3 pick weight 3.
+							if (weightedIndex - (int)listOfPriorities[i] >= 0)
 							{
 								weightedIndex -= (int)listOfPriorities[i];
 							}
@@ -696,7 +696,7 @@ public class LobbyScreen : UIController.ScreenManager.UIScreen
 		var currentTitan = GameManager.instance.PlayerProfile.Model.SelectedTitan.Titan;
 		UIMappings.KAssetManager.GetAssets(manager =>
 		{
-			// Neither branch runs when no tip data was chosen, and then callback is never invoked.
+			// With no tip data chosen the labels stay as they are and callback runs at once.
 			if (tipOrbData != null && tipOrbData.UnitData != null)
 			{
 				_tipTitleLabel.text = Strings.Get("UNIT_" + tipOrbData.UnitData.ID + "_NAME");
@@ -729,6 +729,10 @@ public class LobbyScreen : UIController.ScreenManager.UIScreen
 					_spellIcon.sprite2D = spellController.GetSprite(tipOrbData.SpellData.ID);
 					callback.SafeInvoke();
 				});
+			}
+			else
+			{
+				callback.SafeInvoke();
 			}
 		});
 	}
