@@ -384,7 +384,6 @@ public class CoreGameTutorialController : Lanveren<CoreGameTutorialController>
 
     void OnGameOver(GameResults gameResults)
     {
-        isTutorialRunning = false;
     }
 
     void TriggerActiveStories(TutorialStoryTriggerData.TutorialTriggerType trigger, float value = 0)

@@ -28,6 +28,7 @@ public class GameSceneController : Lanveren<GameSceneController>
     public void OnGameOver()
     {
         isGameEnded = true;
+        Lanveren<UICoreGameTutorialController>.instance.OnGameEnd();
     }
 
     private IEnumerator CoStartGame(PlayerGameSettings localSettings, PlayerGameSettings remoteSettings, int tutorialID)
@@ -65,6 +66,7 @@ public class GameSceneController : Lanveren<GameSceneController>
 
         PlayerManager.instance.OnGameInit();
         scenery.OnGameInit();
+        Lanveren<UICoreGameTutorialController>.instance.OnGameInit();
 
         gameID = NewGameID();
         startTime = (float)NetworkSingleTon<TimeManager>.instance.networkTime;
@@ -77,6 +79,7 @@ public class GameSceneController : Lanveren<GameSceneController>
         NetworkSingleTon<ConnectionStatusController>.instance.OnGameStart();
         if (tutorialID != -1)
             Lanveren<CoreGameTutorialController>.instance.OnGameStart();
+        Lanveren<UICoreGameTutorialController>.instance.AnimateIn();
         InGameEvents.GameStarted();
     }
 
