@@ -5,16 +5,18 @@ using UnityEngine;
 
 public partial class DefaultServer : IServerAdapter
 {
-    public DateTime ServerTime { get; private set; }
+    public DateTime ServerTime { get { return ClockStart.AddSeconds(Time.realtimeSinceStartup); } }
     
     public DownloadResult TestDownloadResult { get; set; }
     public GameData Gamedata { get; set; }
 
     /// <summary>
-    /// Does nothing and never invokes the callback, so a caller waiting on it is never notified.
+    /// Grants the rewards of the video bundle (VideoBundles or the front screen's) once the video
+    /// has been watched.
     /// </summary>
     public void WatchVideoBundle(int bundleId, System.Action<DownloadResult, LocalPlayer> callback = null)
     {
+        WatchVideo(bundleId, callback);
     }
 
     /// <summary>
@@ -28,6 +30,7 @@ public partial class DefaultServer : IServerAdapter
         // The static data manager is initialised before the callback so code run from the callback
         // can already read the settings.
         StaticDataManager.instance.Init(statiSettngs);
-        callback.SafeInvoke(DownloadResult.Success, GameData.Convert(statiSettngs));
+        Gamedata = GameData.Convert(statiSettngs);
+        callback.SafeInvoke(DownloadResult.Success, Gamedata);
     }
 }
