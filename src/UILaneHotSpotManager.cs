@@ -37,7 +37,7 @@ public class UILaneHotSpotManager : Lanveren<UILaneHotSpotManager> {
     }
   }
 
-  public void ToggleAll(bool toggleBool, PlayerTargetType playerTarget) {
+  public void ToggleAll(bool toggleBool, PlayerTargetType playerTarget = PlayerTargetType.None) {
     for (int i = 0; i < uiLanes.Length; i++) {
       uiLanes[i].Toggle(toggleBool, playerTarget, false);
 

@@ -49,7 +49,7 @@ public class UIPingIndicatorController : MonoBehaviour {
         else if (!Lanveren<GameSceneController>.instance.isInSession) {
             goBadConnection.SetActive(false);
         }
-        else if (DevStartUpData.startUpMode == StartupMode.NORMAL && Lanveren<GameSceneController>.instance.isInSession) {
+        else if (DevStartUpData.startUpMode == DevStartUpData.DevStartUpMode.MainMenu && Lanveren<GameSceneController>.instance.isInSession) {
             if (PhotonNetwork.GetPing() > OnlineSettingsValues.instance.onlineSettings.data.lowPingThreshold) {
                 goBadConnection.SetActive(true);
             }

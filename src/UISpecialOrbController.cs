@@ -441,11 +441,10 @@ public class UISpecialOrbController : MonoBehaviour
         if (activated)
         {
             // Spend token shows outside the tutorial, or in the tutorial unless this orb's type is
-            // free there. The && binds tighter than ||, so the TitanPower clause is checked even
-            // outside the tutorial.
-            if( (  CoreGameTutorialController.instance.isTutorial &&
+            // free there.
+            if( (  CoreGameTutorialController.instance.isTutorial && (
                    ( orbType == SpecialOrbType.ManaPotion && !CoreGameTutorialController.instance.data.rules.freeManaBundles) || 
-                   ( orbType == SpecialOrbType.TitanPower && !CoreGameTutorialController.instance.data.rules.freeTitanPowers))
+                   ( orbType == SpecialOrbType.TitanPower && !CoreGameTutorialController.instance.data.rules.freeTitanPowers)))
                    ||
                 !CoreGameTutorialController.instance.isTutorial)
             {

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps a HUD element over a world object: its screen point through the main camera, mapped onto
+/// the game canvas. The owner calls ManualUpdate once a frame; with nothing to follow it stays put.
+/// </summary>
+public class uGUIFollowGameObject : MonoBehaviour
+{
+    private Transform target;
+    private Vector3 offset;
+
+    public void SetObjectToFollow(Transform target, Vector3 offset)
+    {
+        this.target = target;
+        this.offset = offset;
+    }
+
+    public void ManualUpdate()
+    {
+        if (target == null)
+            return;
+
+        UIGameController ui = Lanveren<UIGameController>.instance;
+        Vector2 screenPoint = Camera.main.WorldToScreenPoint(target.position + offset);
+        Vector3 position;
+        if (RectTransformUtility.ScreenPointToWorldPointInRectangle(ui.GetRectTransform(), screenPoint, ui.GetCanvas().worldCamera, out position))
+            transform.position = position;
+    }
+}
