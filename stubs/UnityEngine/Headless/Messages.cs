@@ -48,14 +48,15 @@ namespace UnityEngine.Headless {
             return null;
         }
 
-        /// <summary>SendMessage: every active, enabled-or-not behaviour on the object that has the method.</summary>
+        /// <summary>SendMessage: every active, enabled-or-not behaviour on the object that has the method
+        /// in a form that takes the argument.</summary>
         public static bool Send(GameObject go, string name, object arg) {
             bool any = false;
             if (!go.activeInHierarchy) return false;
             foreach (Component c in go.components.ToArray()) {
                 if (c is MonoBehaviour mb && mb) {
                     MethodInfo m = Find(mb.GetType(), name);
-                    if (m == null) continue;
+                    if (m == null || arg != null && m.GetParameters().Length == 1 && !m.GetParameters()[0].ParameterType.IsInstanceOfType(arg)) continue;
                     any = true;
                     Invoke(mb, m, arg);
                 }
