@@ -32,12 +32,12 @@ public class FXHealerAbilityController : AbilityVFXController
       if (change != null)
       {
         var targets = Lanveren<UnitManager>.instance.GetUnits(
-          playerID: owner.player.playerID,
-          playerTargeting: PlayerTargetType.Friendly,
+          requestPlayerID: owner.player.playerID,
+          playerTargetType: PlayerTargetType.Friendly,
           laneID: owner.laneID,
-          includePotential: true,
-          includeDetential: true,
-          laneTargeting: change.auraLaneTarget);
+          onlyActive: false,
+          includeDying: true,
+          laneTargetType: change.auraLaneTarget);
 
         for (int k = 0; k < targets.Count; k++)
         {

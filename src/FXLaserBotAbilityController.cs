@@ -47,7 +47,7 @@ public class FXLaserBotAbilityController : AbilityVFXController
     // handled.
     var targetList = CoreGameTools.GetUnitsInFront(
       owner,
-      Lanveren<UnitManager>.instance.GetUnits(owner.playerID, PlayerTargetType.Enemy, owner.laneID, includePotential: false, includeDetential: false, laneTargeting: LaneTargetType.Targeted)
+      Lanveren<UnitManager>.instance.GetUnits(owner.playerID, PlayerTargetType.Enemy, owner.laneID, onlyActive: true, includeDying: false, laneTargetType: LaneTargetType.Targeted)
     );
     for (var i = 0; i < targetList.Count; i++)
       targetList[i].VisualImpact();

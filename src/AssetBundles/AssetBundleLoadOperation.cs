@@ -67,6 +67,54 @@ namespace AssetBundles
 		}
 	}
 	
+	/// <summary>
+	/// Loads one asset of a bundle: waits (through the manager's updates) until the manager has
+	/// the bundle, then asks the bundle for the asset. Done when the asset has loaded, or when the
+	/// bundle failed to load (GetAsset then gives null).
+	/// </summary>
+	public class AssetBundleLoadAssetOperationFull : AssetBundleLoadAssetOperation
+	{
+		protected string m_AssetBundleName;
+		protected string m_AssetName;
+		protected string m_DownloadingError;
+		protected System.Type m_Type;
+		protected AssetBundleRequest m_Request;
+
+		public AssetBundleLoadAssetOperationFull (string bundleName, string assetName, System.Type type)
+		{
+			m_AssetBundleName = bundleName;
+			m_AssetName = assetName;
+			m_Type = type;
+		}
+
+		public override T GetAsset<T>()
+		{
+			return m_Request != null && m_Request.isDone ? m_Request.asset as T : null;
+		}
+
+		public override bool Update ()
+		{
+			if (m_Request != null)
+				return false;
+
+			LoadedAssetBundle bundle = Lanveren<UnityAssetBundleManager>.instance.GetLoadedAssetBundle(m_AssetBundleName, out m_DownloadingError);
+			if (bundle == null)
+				return m_DownloadingError == null;
+			m_Request = bundle.m_AssetBundle.LoadAssetAsync(m_AssetName, m_Type);
+			return false;
+		}
+
+		public override bool IsDone ()
+		{
+			if (m_Request == null && m_DownloadingError != null)
+			{
+				Debug.LogError(m_DownloadingError);
+				return true;
+			}
+			return m_Request != null && m_Request.isDone;
+		}
+	}
+	
 	public class AssetBundleLoadManifestOperation : AssetBundleLoadAssetOperationFull
 	{
 		public AssetBundleLoadManifestOperation (string bundleName, string assetName, System.Type type)

@@ -18,6 +18,8 @@ namespace UnityEngine {
         public static string persistentDataPath { get { return Engine.DataPath; } }
         public static string temporaryCachePath { get { return Engine.DataPath; } }
         public static string dataPath { get { return AppContext.BaseDirectory; } }
+        /// <summary>The files shipped with the app (asset bundles): StreamingAssets beside the program.</summary>
+        public static string streamingAssetsPath { get { return System.IO.Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
         public static string version { get { return "1.0"; } }
         public static int targetFrameRate { get; set; } = 30;
         public static bool runInBackground { get; set; }
