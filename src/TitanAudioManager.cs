@@ -90,8 +90,8 @@ public class TitanAudioManager : Lanveren<TitanAudioManager>
 	}
 
 	/// <summary>
-	/// A set of sounds: every sound field, and sound list, of a new set is there (silent until
-	/// given a clip).
+	/// A set of sounds: every sound of a new set is there, and every list of sounds holds one
+	/// (silent until given a clip), so a set made for missing art plays nothing without failing.
 	/// </summary>
 	[Serializable]
 	public abstract class ClipSet
@@ -108,7 +108,7 @@ public class TitanAudioManager : Lanveren<TitanAudioManager>
 				}
 				else if (field.FieldType == typeof(AudioClipData[]))
 				{
-					field.SetValue(this, new AudioClipData[0]);
+					field.SetValue(this, new AudioClipData[] { new AudioClipData() });
 				}
 			}
 		}

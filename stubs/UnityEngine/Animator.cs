@@ -2,10 +2,12 @@
 // RuntimeAnimatorController, AnimatorCullingMode. There is no controller asset: the Animator remembers
 // the state last played, cross-faded or triggered (a trigger enters the state of its name), and its
 // parameters; GetCurrentAnimatorStateInfo answers from that state. A state lasts 1 s (as a Mecanim state
-// without motion does), so normalizedTime grows by speed each second. The entry state and the tags of
-// states, which the controller asset would give, are private fields the asset table may set.
+// without motion does), so normalizedTime grows by speed each second. The entry state, the tags of
+// states and the state machine behaviours on states, which the controller asset would give, are
+// private fields the asset table may set; a behaviour hears OnStateEnter and OnStateExit of its state.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine {
     public enum AnimatorCullingMode { AlwaysAnimate = 0, CullUpdateTransforms = 1, CullCompletely = 2 }
@@ -16,12 +18,14 @@ namespace UnityEngine {
 
         string _entryState = "";            // the controller's default state
         string[] _stateTags = new string[0]; // "State=Tag" pairs
+        string[] _behaviours = new string[0]; // "State=BehaviourType" pairs
         RuntimeAnimatorController _controller;
         float _speed = 1f;
         // runtime state, fresh for each Animator (a clone starts over, as in Unity)
         int _of, _state;
         float _startTime, _since;
         Dictionary<int, object> _params;
+        List<KeyValuePair<int, StateMachineBehaviour>> _made;
 
         static Animator() {
             for (uint i = 0; i < 256; i++) {
@@ -53,6 +57,12 @@ namespace UnityEngine {
             if (_of == GetInstanceID()) return;
             _of = GetInstanceID();
             _params = new Dictionary<int, object>();
+            _made = new List<KeyValuePair<int, StateMachineBehaviour>>();
+            foreach (string pair in _behaviours) {
+                int eq = pair.IndexOf('=');
+                Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(pair.Substring(eq + 1))).FirstOrDefault(t => t != null);
+                if (eq > 0 && type != null) _made.Add(new KeyValuePair<int, StateMachineBehaviour>(StringToHash(pair.Substring(0, eq)), (StateMachineBehaviour)Activator.CreateInstance(type, true)));
+            }
             _state = StringToHash(_entryState);
             _startTime = 0f;
             _since = Time.time;
@@ -63,9 +73,17 @@ namespace UnityEngine {
         void Enter(int state, float normalizedTime) {
             Own();
             if (state == _state && float.IsNegativeInfinity(normalizedTime)) return; // already there: not restarted
+            int previous = _state;
+            if (previous != state) Notify(previous, (b, info) => b.OnStateExit(this, info, 0));
             _state = state;
             _startTime = float.IsInfinity(normalizedTime) ? 0f : normalizedTime;
             _since = Time.time;
+            if (previous != state) Notify(state, (b, info) => b.OnStateEnter(this, info, 0));
+        }
+
+        void Notify(int state, Action<StateMachineBehaviour, AnimatorStateInfo> call) {
+            foreach (KeyValuePair<int, StateMachineBehaviour> b in _made.ToArray())
+                if (b.Key == state) call(b.Value, new AnimatorStateInfo(state, 0, NormalizedTime(), StateLength, _speed));
         }
 
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { Enter(StringToHash(stateName), normalizedTime); }
@@ -107,8 +125,8 @@ namespace UnityEngine {
         /// <summary>Recorder playback is never started here, so there is none to stop.</summary>
         public void StopPlayback() { }
 
-        /// <summary>Null: behaviours come with the controller asset, which is missing.</summary>
-        public T GetBehaviour<T>() where T : StateMachineBehaviour { return null; }
+        /// <summary>The first behaviour of type T on a state; null when the asset table gives none.</summary>
+        public T GetBehaviour<T>() where T : StateMachineBehaviour { Own(); return _made.Select(b => b.Value).OfType<T>().FirstOrDefault(); }
     }
 
     public struct AnimatorStateInfo {
@@ -129,7 +147,7 @@ namespace UnityEngine {
         public bool IsTag(string tag) { return Animator.StringToHash(tag) == _tag; }
     }
 
-    /// <summary>Comes with a controller asset; none exists here, so none is ever called.</summary>
+    /// <summary>Comes with a controller asset; here the asset table names them (Animator._behaviours).</summary>
     public abstract class StateMachineBehaviour : Object {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
