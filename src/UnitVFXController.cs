@@ -31,7 +31,6 @@ public class UnitVFXController : VFXController
 
     public void Init(UnitController unitController)
     {
-        ForceRemoveSpell();
         this.unitController = unitController;
         // UnitController drops its OnRemove listeners with each life, so this is added each Init.
         unitController.OnRemove += ForceRemoveSpell;

@@ -58,12 +58,16 @@ public abstract class VFXController : MonoBehaviour
     }
 
     /// <summary>
-    /// Ends every sustain effect at once (the owner goes away).
+    /// Ends every sustain effect shown at once (the owner goes away). An effect not shown is left
+    /// alone: its VFXCondition may still name one it gave back, now shown for someone else.
     /// </summary>
     public void ForceRemoveSpell()
     {
         for (int i = 0; i < vfxConditions.Length; i++)
-            vfxConditions[i].ForceRemoveSpell();
+        {
+            if (vfxConditions[i].isActive || vfxConditions[i].isAuraActive)
+                vfxConditions[i].ForceRemoveSpell();
+        }
         for (int i = 0; i < triggerSources.Count; i++)
             triggerSources[i].OnConditionTriggered -= OnConditionTriggered;
         triggerSources.Clear();
