@@ -44,19 +44,36 @@ public abstract class AbilityVFXController : Poolable
     /// <summary>
     /// Starts the effect of visualEffect for the owner: of an ability when it fires (with the
     /// ability and its targets), of an attack when it starts (UnitData.attackVisual, no ability).
-    /// Null for None and the kinds without an effect class.
+    /// A target glow starts on each target instead (the target is the effect's owner). Nothing
+    /// for None and the kinds without an effect class.
     /// </summary>
-    public static AbilityVFXController Spawn(UnitAbility.VisualEffectType visualEffect, UnitController owner, List<UnitController> targetList, UnitAbility unitAbility)
+    public static void Spawn(UnitAbility.VisualEffectType visualEffect, UnitController owner, List<UnitController> targetList, UnitAbility unitAbility)
     {
         Type type;
         if (!effectTypes.TryGetValue(visualEffect, out type))
-            return null;
+            return;
+        targetList = targetList ?? new List<UnitController>();
+        if (visualEffect != UnitAbility.VisualEffectType.HealerTargetGlow && visualEffect != UnitAbility.VisualEffectType.VampireTargetGlow)
+        {
+            StartEffect(type, owner, targetList, unitAbility);
+            return;
+        }
+        for (int i = 0; i < targetList.Count; i++)
+            StartEffect(type, targetList[i], new List<UnitController>(), unitAbility);
+    }
+
+    private static void StartEffect(Type type, UnitController owner, List<UnitController> targetList, UnitAbility unitAbility)
+    {
         // A pool of a subclass also answers (FXVampireSelf is an FXVampireTarget): the first pool wins.
         AbilityVFXController fx = (AbilityVFXController)Lanveren<PoolManager>.instance.GetPoolable(type);
         if (fx == null)
-            return null;
-        fx.Init(owner, targetList ?? new List<UnitController>(), unitAbility);
-        return fx;
+            return;
+        // The target glow of a vampire plays and ends through its own Init; the common one only
+        // attaches it.
+        if (type == typeof(FXVampireTarget))
+            ((FXVampireTarget)fx).Init(owner);
+        else
+            fx.Init(owner, targetList, unitAbility);
     }
 
     protected virtual void Start()
