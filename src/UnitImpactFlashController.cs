@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using MyPools;
 
 /// <summary>
 /// Drives shader colours on a unit's mesh: hit flashes, lane-change tint, animated VFX flashes and
