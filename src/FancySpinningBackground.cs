@@ -1,9 +1,9 @@
 using System;
 using UnityEngine;
-using UIMappings;
-using UIController;
-using UIController.GlobalModuleManager;
-using UIController.ScreenManager;
+using static UIMappings;
+using static UIController;
+using static UIController.GlobalModuleManager;
+using static UIController.ScreenManager;
 
 public class FancySpinningBackground : GlobalUIModule
 {

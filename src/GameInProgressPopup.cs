@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 /// <summary>
 /// Shows a live minutes:seconds countdown to endTime and fires the hide action once the server time

@@ -1,7 +1,7 @@
 using System;
-using UIMappings;
-using UIController.GlobalModuleManager;
-using UIController.ScreenManager;
+using static UIMappings;
+using static UIController.GlobalModuleManager;
+using static UIController.ScreenManager;
 using UnityEngine;
 
 public class GameOverBanner : GlobalUIModule

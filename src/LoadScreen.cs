@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UIController;
-using UIController.ScreenManager;
+using static UIController;
+using static UIController.ScreenManager;
 
 public class LoadScreen : UIScreen
 {

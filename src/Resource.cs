@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using UIController.GlobalModuleManager;
-using UIController.OtherPopUpManager;
-using UIController.ScreenManager;
-using UIController.SlideInManager;
+using static UIController.GlobalModuleManager;
+using static UIController.OtherPopUpManager;
+using static UIController.ScreenManager;
+using static UIController.SlideInManager;
+using static UIController;
 using UnityEngine;
 
 public class Resource {

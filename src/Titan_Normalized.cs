@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using UIMappings;
+using static UIMappings;
 
 /// <summary>
 /// A UI-ready titan. SkinController, AnimationController and TitanData stay null until the

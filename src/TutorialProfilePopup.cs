@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using UIController.OtherPopUpManager;
+using static UIController.OtherPopUpManager;
 using UnityEngine;
 
 

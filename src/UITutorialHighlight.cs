@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using UIController;
+using static UIController;
 using UnityEngine;
-using UIController.GlobalModuleManager;
-using UIController.UIObjectsGenerator;
+using static UIController.GlobalModuleManager;
+using static UIController.UIObjectsGenerator;
 using UIAnimation;
 
 [RequireComponent(typeof(UIPanel))]

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using UIMappings;
+using static UIMappings;
 
 /// <summary>
 /// Icon sprites are picked by orb first, then by the selected titan's ID.

@@ -1,7 +1,7 @@
 using System;
 using JetBrains.Annotations;
 using Seltalio.Common;
-using UIController.OtherPopUpManager;
+using static UIController.OtherPopUpManager;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,7 @@
 using Seltalio.Common.UI;
 using System;
 using System.Collections.Generic;
-using UIMappings;
+using static UIMappings;
 using UnityEngine;
 
 /// <summary>

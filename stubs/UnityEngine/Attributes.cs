@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's inspector and component attributes (Unity engine): SerializeField,
-// HideInInspector, Header, Tooltip, RequireComponent, ExecuteInEditMode, AddComponentMenu. Only
+// HideInInspector, Header, Tooltip, RequireComponent, ExecuteInEditMode, AddComponentMenu and the
+// base of custom inspector attributes, PropertyAttribute. Only
 // SerializeField and RequireComponent carry meaning at run time; the rest are markers.
 using System;
 
@@ -37,6 +38,9 @@ namespace UnityEngine
 
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
     }
+
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    public abstract class PropertyAttribute : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ExecuteInEditMode : Attribute { }

@@ -109,6 +109,7 @@ namespace UnityEngine.Headless {
             Time.levelLoadTime = Time.timeValue;
             if (SceneBuilder == null || !SceneBuilder(name))
                 Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+            else SceneManagement.SceneManager.Loaded(name);
         }
 
         // ---- objects and components ----

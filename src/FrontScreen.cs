@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The main menu: the player's name, level, currencies and selected titan, kept up to date by the
+/// profile's events, and a button for each popup of the menu and for play. Pending rewards (from a
+/// match or a purchase) are applied when the menu shows and after each purchase in its popups.
+/// </summary>
+public class FrontScreen : UIController.ScreenManager.UIScreen
+{
+    [SerializeField] private UILabel _nameLabel;
+    [SerializeField] private UILabel _levelLabel;
+    [SerializeField] private UILabel _goldLabel;
+    [SerializeField] private UILabel _tokenLabel;
+    [SerializeField] private UILabel _titanLabel;
+
+    [SerializeField] private GameObject _playButton;
+    [SerializeField] private UILabel _playLabel;
+    [SerializeField] private GameObject _shopButton;
+    [SerializeField] private GameObject _deckButton;
+    [SerializeField] private GameObject _profileButton;
+    [SerializeField] private GameObject _tournamentButton;
+    [SerializeField] private GameObject _settingsButton;
+
+    public override void Init()
+    {
+        UIController.OtherPopUpManager popups = UIController.instance.otherPopupManager;
+        UIEventListener.Get(_playButton).onClick = go => Play();
+        UIEventListener.Get(_shopButton).onClick = go => popups.CreatePopup<ShopPopup>().Show(CheckCelebrationFlow);
+        UIEventListener.Get(_deckButton).onClick = go => popups.CreatePopup<UnitOrSpellSelectPopup>().Show(null, CheckCelebrationFlow);
+        UIEventListener.Get(_profileButton).onClick = go => popups.CreatePopup<ProfilePopup>().Show(CheckCelebrationFlow);
+        UIEventListener.Get(_tournamentButton).onClick = go => popups.CreatePopup<TournamentPopup>().Show();
+        UIEventListener.Get(_settingsButton).onClick = go => popups.CreatePopup<SettingsPopup>().Show();
+        _playLabel.text = Strings.Get(StringID.FRONT_SCREEN_PLAY_BUTTON);
+
+        LocalPlayerManager profile = GameManager.instance.PlayerProfile;
+        profile.OnCurrencyChanged += Refresh;
+        profile.OnLevelChanged += Refresh;
+        profile.OnNameChanged += Refresh;
+        profile.OnTitanSelectionChanged += Refresh;
+    }
+
+    private void OnDestroy()
+    {
+        if (GameManager.instance == null)
+        {
+            return;
+        }
+        LocalPlayerManager profile = GameManager.instance.PlayerProfile;
+        profile.OnCurrencyChanged -= Refresh;
+        profile.OnLevelChanged -= Refresh;
+        profile.OnNameChanged -= Refresh;
+        profile.OnTitanSelectionChanged -= Refresh;
+    }
+
+    public override void Show(Action callback)
+    {
+        base.Show(() =>
+        {
+            Refresh();
+            CheckCelebrationFlow();
+            callback.SafeInvoke();
+        });
+    }
+
+    private void CheckCelebrationFlow()
+    {
+        GameManager.instance.PlayerProfile.AddAndClearReward();
+    }
+
+    private void Refresh<T>(T changed)
+    {
+        Refresh();
+    }
+
+    private void Refresh()
+    {
+        LocalPlayer player = GameManager.instance.PlayerProfile.Model;
+        _nameLabel.text = player.Name;
+        // Levels count from 0 in the data and from 1 on screen.
+        _levelLabel.text = (GameManager.instance.GameData.GetCurrentLevel(player.levels).level + 1).ToString();
+        _goldLabel.text = Amount(player.currency, GameCurrencyConstants.Gold);
+        _tokenLabel.text = Amount(player.currency, GameCurrencyConstants.Token);
+        _titanLabel.text = player.SelectedTitan.Titan.titanData.localizedName;
+    }
+
+    private static string Amount(IDictionary<GameCurrencyConstants, int> currency, GameCurrencyConstants type)
+    {
+        int amount;
+        currency.TryGetValue(type, out amount);
+        return amount.ToString();
+    }
+
+    /// <summary>
+    /// Once the ancients are unlocked the player picks one before the match, else the match starts.
+    /// </summary>
+    private void Play()
+    {
+        UIController ui = UIController.instance;
+        ui.otherPopupManager.FadeUI(0.5f, fadeout =>
+        {
+            if (GameManager.instance.TutorialManager.FrontScreen_AncinetUnitsAvailable())
+            {
+                ui.screenManager.PushScreen<AncientUnitsScreen>(ancients => fadeout());
+            }
+            else
+            {
+                ui.screenManager.PushScreen<LobbyScreen>(lobby =>
+                {
+                    fadeout();
+                    lobby.StartGame(new AncientUnitSelection());
+                });
+            }
+        });
+    }
+}

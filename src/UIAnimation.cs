@@ -1,0 +1,4 @@
+// The namespace that UITutorialHighlight imports; none of its types is used.
+namespace UIAnimation
+{
+}
