@@ -50,16 +50,6 @@ public static class DownloadResultExtensions
         return ShowIf(result, DownloadResult.ServerRunningOldVersion, StringID.SERVER_RUNNING_OLD_VERION, StringID.SERVER_RUNNING_OLD_VERION_MESSAGE, StringID.POPUP_OK, action);
     }
 
-    /// <summary>
-    /// Tells whether the player holds at least amount of the currency; the caller picks the popup.
-    /// </summary>
-    public static void ValidateIfNotEnoughCurrency(this UIController.OtherPopUpManager popupManager, int amount, GameCurrencyConstants currency, Action<bool> onResult)
-    {
-        int owned;
-        GameManager.instance.PlayerProfile.Model.currency.TryGetValue(currency, out owned);
-        onResult.SafeInvoke(owned >= amount);
-    }
-
     private static DownloadResult ShowIf(DownloadResult result, DownloadResult kind, string title, string message, string button, Action action)
     {
         if (result == kind)

@@ -114,6 +114,7 @@ public class ScrollView : MonoBehaviour
                 container.model.SetLayerRecursively(rootPanel.gameObject.layer);
             }
             container.model.SetActive(true);
+            container.modelTransform.SetAsLastSibling();
             if (!container.isMeasured)
             {
                 container.Measure();
