@@ -1,6 +1,4 @@
 using UnityEngine;
-using Prime31;
-using DG.Tweening;
 using Seltalio.Common.UI;
 using Debug = UnityEngine.Debug;
 using Seltalio;
