@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Seltalio.Common;
 using Seltalio.Common.UI;
-using UIController.ScreenManager;
-using UIMappings;
+using static UIController.ScreenManager;
+using static UIMappings;
 using UnityEngine;
 
 public class AncientUnitsScreen : UIScreen

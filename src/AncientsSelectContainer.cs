@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using JetBrains.Annotations;
 using Seltalio.Common.UI;
-using UIMappings;
+using static UIMappings;
 using UnityEngine;
 
 /// <summary>

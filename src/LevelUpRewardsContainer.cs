@@ -1,6 +1,6 @@
 using System.Text;
 using Seltalio.Common.UI;
-using UIMappings;
+using static UIMappings;
 using UnityEngine;
 using System.Collections.Generic;
 

@@ -11,12 +11,30 @@ public class ModelInfo : MonoBehaviour
     public Renderer mesh;
     public Animation animation;
     public GenericUnitVisual genericUnitVisual;
+    /// <summary>
+    /// Scale of the model when it stands in a menu rather than on a lane.
+    /// </summary>
+    public float menuScaleFactor = 1f;
 
     private Vector3 initialScale = Vector3.one;
 
     void Awake()
     {
         initialScale = transform.localScale;
+    }
+
+    /// <summary>
+    /// Readies the model for a menu camera: every renderer below it draws with the given shader.
+    /// </summary>
+    public void InitForUI(Shader shader)
+    {
+        foreach (Renderer renderer in GetComponentsInChildren<Renderer>(true))
+        {
+            foreach (Material material in renderer.materials)
+            {
+                material.shader = shader;
+            }
+        }
     }
 
     public void ResetScale()

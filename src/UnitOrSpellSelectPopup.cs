@@ -1,7 +1,7 @@
 using System;
 using JetBrains.Annotations;
 using Seltalio.Common;
-using UIController.OtherPopUpManager;
+using static UIController.OtherPopUpManager;
 using UnityEngine;
 
 /// <summary>
@@ -51,9 +51,9 @@ public class UnitOrSpellSelectPopup : FrontScreenPopup
             new UITabGroup.TabViewData(_btnStateHandlerAncient.Button, _ancientsContainer.Show));
 
         _tabGroup.OnButtonPressed += ButtonClicked;
-        _btnStateHandlerUnit.Label.text = Strings.Get(StringID.MW_POPUP_NOTIFICATION_UNLOCKED_UNIT_UNIT);
-        _btnStateHandlerSpell.Label.text = Strings.Get(StringID.MW_POPUP_NOTIFICATION_UNLOCKED_UNIT_SPELL);
-        _btnStateHandlerAncient.Label.text = Strings.Get(StringID.MW_POPUP_NOTIFICATION_UNLOCKED_UNIT_ANCIENT);
+        _btnStateHandlerUnit.Label.text = Strings.Get(StringID.UNIT_OR_SPELL_SELECT_POPUP_UNITS_TAB);
+        _btnStateHandlerSpell.Label.text = Strings.Get(StringID.UNIT_OR_SPELL_SELECT_POPUP_SPELLS_TAB);
+        _btnStateHandlerAncient.Label.text = Strings.Get(StringID.UNIT_OR_SPELL_SELECT_POPUP_ANCIENTS_TAB);
     }
 
     /// <summary>

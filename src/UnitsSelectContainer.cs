@@ -1,7 +1,7 @@
 using Seltalio.Common.UI;
 using System;
 using System.Collections.Generic;
-using UIMappings;
+using static UIMappings;
 using UnityEngine;
 
 /// <summary>
@@ -287,6 +287,10 @@ public class UnitsSelectContainer : MonoBehaviour
                 unitcmp.SetCell(obj);
             }
             return container;
+        }
+
+        public interface IUnitCellContainer
+        {
         }
 
         public class UnitsHeader : IUnitCellContainer

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using UIMappings;
+using static UIMappings;
 
 /// <summary>
 /// Popup that pays gold to upgrade a rare unit, shows stat gain, cost and token progress, and plays
