@@ -288,8 +288,8 @@ public class AncientsSelectContainer : MonoBehaviour
         setActive = setActive && GameManager.instance.PlayerProfile.Model.TutorialCompleted;
         gameObject.SetActive(setActive);
 
-        // This tests the component's enabled flag, not the active state that was just set.
-        if (enabled)
+        // The unlock hand-holding opens only when the tab is shown; hiding it closes the highlight.
+        if (setActive)
         {
             AncientUnitSelection unlockable;
             if (GameManager.instance.TutorialManager.ShouldShowAncientUnlockNotification(out unlockable))
