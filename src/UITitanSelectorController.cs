@@ -44,6 +44,7 @@ public class UITitanSelectorController : UIController.ScreenManager.UIScreen
 
     private TitanSelectorSlotController _centredSlot;
     private bool _dragging;
+    private bool _shown;
 
     public override void Init()
     {
@@ -78,6 +79,7 @@ public class UITitanSelectorController : UIController.ScreenManager.UIScreen
             _pageDots.Init(_titanSelector.slotControllers);
             _pageDots.Show();
             _titanSelector.CameraZoomIn(_cameraZoomDuration);
+            _shown = true;
             callback.SafeInvoke();
         }, () => OnCelebrationFlowCheck.SafeInvoke());
     }
@@ -87,6 +89,7 @@ public class UITitanSelectorController : UIController.ScreenManager.UIScreen
     /// </summary>
     public override void Hide()
     {
+        _shown = false;
         _skinButtons.DeactivateSkinSelection();
         _infoPanel.Hide();
         _pageDots.CleanUp();
@@ -128,7 +131,7 @@ public class UITitanSelectorController : UIController.ScreenManager.UIScreen
     /// </summary>
     private void Update()
     {
-        if (_titanSelector.slotControllers == null || _titanSelector.slotControllers.Length == 0)
+        if (!_shown)
         {
             return;
         }
