@@ -138,8 +138,3 @@ public class ScrollView : MonoBehaviour
         rootPanel.clipOffset = Vertical ? new Vector2(rootPanel.clipOffset.x, -distance) : new Vector2(distance, rootPanel.clipOffset.y);
     }
 }
-
-// The namespace the list's callers import; its types are global.
-namespace Seltalio.Common.UI
-{
-}

@@ -289,6 +289,10 @@ public class UnitsSelectContainer : MonoBehaviour
             return container;
         }
 
+        public interface IUnitCellContainer
+        {
+        }
+
         public class UnitsHeader : IUnitCellContainer
         {
             public string TypeText;
