@@ -7,6 +7,7 @@ namespace PelmeTra { }
 namespace Seltalio.ChartBoost { }
 namespace Seltalio.Common.UI { }
 namespace Seltalio.Commons { }
+namespace Seltalio.Plugins.Utilities { }
 namespace Seltalio.Coregame.Service.DTO { }
 namespace Seltalio.Shared.AssetBalancing.Service.DTO { }
 namespace UI { }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityMetridLib;
 
 /// <summary>
 /// Shop cell offering a bundle in exchange for watching a video ad.
