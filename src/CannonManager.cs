@@ -12,6 +12,8 @@ public class CannonManager : Lanveren<CannonManager>
 
     private CannonController[] _cannons;
     private double overchargeStartTime;
+    [SerializeField]
+    private OverchargeFXController overchargeFX;
 
     public PlayerController overChargingPlayer { get; private set; }
 
@@ -81,10 +83,13 @@ public class CannonManager : Lanveren<CannonManager>
         overChargingPlayer = player;
         this.overchargeStartTime = overchargeStartTime;
         InGameEvents.OverchargeBegin(player.isLocalPlayer);
+        overchargeFX.StartOvercharge();
     }
 
     public void CancelOvercharge()
     {
+        if (overChargingPlayer != null)
+            overchargeFX.CancelOvercharge();
         overChargingPlayer = null;
     }
 
@@ -97,6 +102,8 @@ public class CannonManager : Lanveren<CannonManager>
         for (int i = 0; i < all.Length; i++)
             damage += (int)all[i].stats.GetStatValue(DestructibleStatType.Damage);
         InGameEvents.CannonAttack(player.isLocalPlayer, damage);
+        for (int i = 0; i < all.Length; i++)
+            PoolManager.instance.GetPoolable<OverchargeImpactFX>().Init(all[i].laneID, player);
         if (PlayerManager.isServer)
             NetworkSingleTon<PlayerNetworkController>.instance.ChangeStatValue(player.opponent.playerID, -damage, PlayerStatType.Health, -1, true);
     }
@@ -109,6 +116,22 @@ public class CannonManager : Lanveren<CannonManager>
             foreach (Renderer cannonRenderer in all[i].GetComponentsInChildren<Renderer>(true))
                 cannonRenderer.enabled = toggle;
         }
+    }
+
+    void OnEnable()
+    {
+        InGameEvents.OnGameOver += OnGameOver;
+    }
+
+    void OnDisable()
+    {
+        InGameEvents.OnGameOver -= OnGameOver;
+    }
+
+    void OnGameOver(GameResults results)
+    {
+        if (overChargingPlayer != null)
+            overchargeFX.GameEnded();
     }
 
     void Update()

@@ -1,10 +1,13 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// A pool of copies of one Poolable template. Copies are made from the template when the pool is
 /// empty; a returned copy is parked at its pool position, switched off and kept for the next get.
+/// One copy is made when the pool starts and lives one frame before it is put away, so that a copy
+/// handed out has run its Start, where effects set themselves up.
 /// </summary>
 public class GameObjectPoolController : MonoBehaviour
 {
@@ -30,6 +33,29 @@ public class GameObjectPoolController : MonoBehaviour
             template.gameObject.SetActive(false);
         }
         isInitialized = true;
+        StartCoroutine(Prewarm());
+    }
+
+    private IEnumerator Prewarm()
+    {
+        Poolable poolable = Create();
+        poolable.gameObject.SetActive(true);
+        yield return null;
+        if (poolable && !poolable.isInPool)
+        {
+            PutBackPoolable(poolable);
+        }
+    }
+
+    private Poolable Create()
+    {
+        Poolable poolable = Instantiate(template, transform.position, Quaternion.identity) as Poolable;
+        poolable.transform = poolable.gameObject.transform;
+        poolable.rigidbody = poolable.GetComponent<Rigidbody>();
+        poolable.transform.parent = transform;
+        poolable.poolPosition = transform.position;
+        poolable.SetGameObjectPool(this);
+        return poolable;
     }
 
     public bool IsPoolable<T>() where T : Poolable
@@ -52,12 +78,7 @@ public class GameObjectPoolController : MonoBehaviour
         }
         else
         {
-            poolable = Instantiate(template, transform.position, Quaternion.identity) as Poolable;
-            poolable.transform = poolable.gameObject.transform;
-            poolable.rigidbody = poolable.GetComponent<Rigidbody>();
-            poolable.transform.parent = transform;
-            poolable.poolPosition = transform.position;
-            poolable.SetGameObjectPool(this);
+            poolable = Create();
         }
 
         poolable.isInPool = false;

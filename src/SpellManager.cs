@@ -136,8 +136,26 @@ public class SpellManager : Lanveren<SpellManager>
                     effects[j].AffectUnitClient(spellData, caster, unit);
                 effects[j].AffectUnit(spellData, caster, unit);
             }
+            IImpactVFXController impact = ImpactEffect(spellData.visualEffect);
+            if (impact != null)
+                impact.Init(unit, caster, unit.lane, (float)castTime);
             if (spellData.showTextFeedback && unit.uiUnitController != null)
                 unit.uiUnitController.ShowTextFeedback(spellData.localizedName, caster.isLocalPlayer);
+        }
+    }
+
+    /// <summary>
+    /// The impact effect of a spell on each unit it affects, by the spell's visual effect, from its pool.
+    /// </summary>
+    static IImpactVFXController ImpactEffect(SpellVisualEffectType visualEffect)
+    {
+        switch (visualEffect)
+        {
+            case SpellVisualEffectType.Hex: return PoolManager.instance.GetPoolable<SpellFXHexController>();
+            case SpellVisualEffectType.FreezeImpact: return PoolManager.instance.GetPoolable<SpellFXFreezeImpactController>();
+            case SpellVisualEffectType.Heal: return PoolManager.instance.GetPoolable<SpellHealFXController>();
+            case SpellVisualEffectType.GeniePower: return PoolManager.instance.GetPoolable<SpellFXGeniePowerController>();
+            default: return null;
         }
     }
 

@@ -92,6 +92,7 @@ public class UnitAbilityController : MonoBehaviour
             if (PlayerManager.isServer)
                 ability.abilityEffects[i].ActivateServer(unitController, targets);
         }
+        AbilityVFXController.Spawn(ability.visualEffect, unitController, targets, ability);
     }
 
     /// <summary>

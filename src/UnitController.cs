@@ -352,6 +352,7 @@ public class UnitController : Poolable, IDestructibleController
         this.attackStartTime = attackStartTime;
         state = UnitState.Attack;
         animationController.SetNextAnimationState(UnitState.Attack);
+        AbilityVFXController.Spawn(InterfaceStaticData.GetUnitData(unitID).attackVisual, this, null, null);
     }
 
     /// <summary>
