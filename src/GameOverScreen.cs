@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Magic;
 using static UIMappings;
+using static UIMappings.Shared;
 using UIModulesShared;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -70,12 +70,14 @@ public class GameOverScreen_Tutorial : UIController.ScreenManager.UIScreen
     }
 
     /// <summary>
-    /// As the game over screen leaves: fade, clear, end the match and rebuild the menu, which
+    /// The shown rewards are the profile's from now on (so the next result shows only its own).
+    /// Then, as the game over screen leaves: fade, clear, end the match and rebuild the menu, which
     /// shows the story screen while the tutorial goes on.
     /// </summary>
     private void Continue()
     {
         _lblTapToContinue.text = string.Empty;
+        GameManager.instance.PlayerProfile.AddAndClearReward();
         UIController.instance.otherPopupManager.FadeUI(0.5f, fadeout =>
         {
             UIController.instance.ClearStack();

@@ -1,10 +1,8 @@
 using System;
 using UnityEngine;
 using Seltalio.Common.UI;
-using Prime31;
 using JetBrains.Annotations;
 using StringID = UnityEngine.StringID;
-using GameData = GameManager.GameData;
 
 public class TournamentPopup : FrontScreenPopup
 {

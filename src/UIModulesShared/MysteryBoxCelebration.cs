@@ -6,13 +6,16 @@ namespace UIModulesShared
 {
     /// <summary>
     /// Shows won rewards one after another over the screen: each reward's item comes in with its
-    /// sound, and a tap moves on to the next; after the last, onDone runs (the caller hides the
-    /// module).
+    /// sound under its title and amount, and a tap moves on to the next; after the last, onDone runs
+    /// (the caller hides the module).
     /// </summary>
     public class MysteryBoxCelebration : UIController.GlobalModuleManager.GlobalUIModule
     {
         [SerializeField]
         private UILabel _titleLabel;
+
+        [SerializeField]
+        private UILabel _rewardLabel;
 
         [SerializeField]
         private UILabel _tapLabel;
@@ -61,6 +64,7 @@ namespace UIModulesShared
 
             RewardItem reward = _rewards[_index];
             int index = _index;
+            _rewardLabel.text = string.Format(reward.RewardTitle, reward.GetAmountAsString());
             UIMappings.KAssetManager.GetAssets(manager => manager.GetRewardModelResource(reward, prefab =>
             {
                 // A tap may have moved on while the prefab loaded.
