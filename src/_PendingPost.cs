@@ -4,25 +4,23 @@
 using System;
 using UnityEngine;
 
-// ---- social (issue 12): the manager GameManager holds ----
+// ---- social (shop and tournaments): the manager GameManager holds ----
 public class SocialManager
 {
     public Texture GetProfilePicture() { throw null; }
 }
 
-// ---- shop: the game's ad managers over the ad service (issue 11) ----
-public class VideoAdsManager : MonoBehaviour
+// ---- shop: the game's ad managers over the ad service ----
+public class VideoAdsManager : Lanveren<VideoAdsManager>
 {
-    public static VideoAdsManager instance;
-    public bool isInitialized;
     public Action OnVideoWatched;
+    public bool isInitialized { get { throw null; } }
     public bool IsVideoAvailable() { throw null; }
     public void TryCachingVideosAgain() { throw null; }
     public bool PlayVideoIfAvailable() { throw null; }
 }
 
-public class ScreenAdsManager : MonoBehaviour
+public class ScreenAdsManager : Lanveren<ScreenAdsManager>
 {
-    public static ScreenAdsManager instance;
     public void SetAllowCache(bool allow) { throw null; }
 }
