@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using JetBrains.Annotations;
-using UIMappings;
+using static UIMappings;
 using UnityEngine;
 
 /// <summary>

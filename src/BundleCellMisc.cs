@@ -1,4 +1,4 @@
-using UIMappings;
+using static UIMappings;
 using UnityEngine;
 
 /// <summary>

@@ -8,8 +8,8 @@ public class ConfirmPurchasePopup : ConfirmationPopup
         // order.
         Show(Strings.Get(StringID.CONFIRM_PURCHASE_POPUP_TITLE),
             string.Format(Strings.Get(StringID.CONFIRM_PURCHASE_POPUP_BODY), productName, price, TitanExtensions.Properties(currency).localizedName),
-            Strings.Get(StringID.CANCEL_PURCHASE_BUTTON),
             Strings.Get(StringID.CONFIRM_PURCHASE_BUTTON),
+            Strings.Get(StringID.CANCEL_PURCHASE_BUTTON),
             yesAction,
             noAction);
     }

@@ -4,7 +4,6 @@ using UnityEngine;
 using Seltalio;
 using Seltalio.Common.UI;
 using StringID = UnityEngine.StringID;
-using GameData = GameManager.GameData;
 
 public class ShopPopup : FrontScreenPopup
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using UIMappings;
+using static UIMappings;
 using UnityEngine;
 
 public class SkillMysteryBoxItem : MysteryBoxItem

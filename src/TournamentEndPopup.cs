@@ -1,7 +1,7 @@
 using UnityEngine;
 
 using System;
-using UIController.OtherPopUpManager;
+using static UIController.OtherPopUpManager;
 using UnityEngine.UI;
 
 public class TournamentEndPopup : OkPopup

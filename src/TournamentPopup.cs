@@ -4,7 +4,6 @@ using Seltalio.Common.UI;
 using Prime31;
 using JetBrains.Annotations;
 using StringID = UnityEngine.StringID;
-using GameData = GameManager.GameData;
 
 public class TournamentPopup : FrontScreenPopup
 {

@@ -1,5 +1,5 @@
 using System;
-using UIController.OtherPopUpManager;
+using static UIController.OtherPopUpManager;
 using UnityEngine;
 using UnityEngine.UI;
 

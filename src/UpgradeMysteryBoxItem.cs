@@ -1,5 +1,5 @@
 using System;
-using UIMappings;
+using static UIMappings;
 using UnityEngine;
 
 public class UpgradeMysteryBoxItem : MysteryBoxItem

@@ -8,6 +8,7 @@ using InAppPurchase.Internal;
 using Seltalio.Common.Backend.PurchaseValidation;
 using Seltalio.Plugins.DeviceUtility;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 namespace Seltalio.IAP
 {
@@ -510,7 +511,7 @@ namespace Seltalio.IAP
                             {
                                 GameEvents.LogInAppPurchaseEvent(product);
                                 // Shop rewards are added only when the product is known locally.
-                                localPlayer.Rewards[Rewards.RewardsListType.Purchases] += AddShopRewards(product);
+                                localPlayer.Rewards[Rewards.RewardsListType.InApp] += AddShopRewards(product);
                             }
 
                             player = localPlayer;
