@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyPools;
 
 /// <summary>
 /// Empty component; Start and Update do nothing, so it adds no behaviour to a unit.
