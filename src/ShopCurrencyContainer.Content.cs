@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Seltalio.Common.UI;
 using Seltalio.IAP;
+using UnityEngine;
 
 public partial class ShopCurrencyContainer
 {
