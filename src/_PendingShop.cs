@@ -157,7 +157,7 @@ public class LimitAttribute : Attribute
     public LimitAttribute(Type type, float limit) { throw new NotImplementedException(); }
 }
 
-// UI framework (issue 5): the reward items of the mystery boxes and the tournament rewards.
+// UI framework (issue 5): the reward items of the mystery boxes.
 public class MysteryBoxItem : MonoBehaviour
 {
     public enum Mode
@@ -175,8 +175,4 @@ public class MysteryBoxItem : MonoBehaviour
     protected virtual void OnShow(Wrapper item, Action callback) { throw new NotImplementedException(); }
     protected void SpawnInstance(string resourceName, Action<GameObject> callback) { throw new NotImplementedException(); }
     public virtual void SetMode(Mode mode, Action callback = null) { throw new NotImplementedException(); }
-}
-
-public class TournamentMysteryBoxItem : MysteryBoxItem
-{
 }
