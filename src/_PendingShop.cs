@@ -4,7 +4,6 @@
 // one comes from. Bodiless: nothing here runs.
 using System;
 using System.Collections.Generic;
-using Seltalio.IAP;
 using UnityEngine;
 
 // Namespaces the screens import (FrontScreenPopup, TournamentPopup, ShopCurrencyContainer ...);
