@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Seltalio.Common.UI;
-using Prime31;
 using JetBrains.Annotations;
 using StringID = UnityEngine.StringID;
 
