@@ -21,6 +21,8 @@ public class GameObjectPoolController : MonoBehaviour
 
     public bool isInitialized { get; private set; }
 
+    public bool IsPoolEmpty { get { return pool.Count == 0; } }
+
     /// <summary>
     /// A template that lives in the scene (isSceneObject) is switched off, so it never plays
     /// itself; its copies are switched on as they are handed out.
