@@ -2,20 +2,18 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The prize of a tournament rank: a TournamentRewardItem's Amount is the rank tier, shown as that
-/// rank's trophy.
+/// The trophy of a tournament rank, one model a tier: showing a tournament reward (whose Amount is
+/// the tier) shows that tier's trophy only; a tier beyond the models shows none.
 /// </summary>
 public class TournamentMysteryBoxItem : MysteryBoxItem
 {
-    [SerializeField]
-    private UISprite trophy;
+    [SerializeField] private GameObject[] _trophies;
 
     protected override void OnShow(Wrapper item, Action callback)
     {
-        var ranks = GameManager.instance.GameData.TournamentRanks;
-        if (item.rewardItem is TournamentRewardItem && ranks.Count > 0)
+        for (int i = 0; i < _trophies.Length; i++)
         {
-            trophy.spriteName = ranks[Mathf.Clamp(item.rewardItem.Amount, 0, ranks.Count - 1)].IconName;
+            _trophies[i].SetActive(i == item.rewardItem.Amount);
         }
         callback.SafeInvoke();
     }
