@@ -44,6 +44,7 @@ namespace UnityEngine {
         List<AnimationState> _states = new List<AnimationState>();
 
         public AnimationClip clip { get; set; }
+        public bool playAutomatically { get; set; } = true;
         public AnimationState this[string name] { get { return State(name); } }
         public bool isPlaying { get { return _states.Any(s => s.enabled); } }
 

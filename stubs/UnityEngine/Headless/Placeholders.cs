@@ -46,7 +46,13 @@ namespace UnityEngine.Headless {
         static void FillFields(object target, Component owner, GameObject go) {
             foreach (FieldInfo f in SerializedFields(target.GetType())) {
                 object value = f.GetValue(target);
-                if (value != null) continue;
+                if (value != null) {
+                    if (IsPlainSerializable(value.GetType()) && _depth < MaxDepth) {
+                        _depth++;
+                        try { FillFields(value, owner, go); } finally { _depth--; }
+                    }
+                    continue;
+                }
                 Object provided = target == owner ? Engine.FieldProvider?.Invoke(owner, f) : null;
                 if (provided != null) { f.SetValue(target, provided); continue; }
                 object made = Make(f, go, owner);
