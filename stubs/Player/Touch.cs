@@ -2,7 +2,7 @@
 // delivered as each UI kit receives them: NGUI's messages (OnPress, OnClick, OnDragStart, OnDrag,
 // OnDragOver, OnDrop, OnDragEnd) with UICamera's hovered object and current touch set, and uGUI's
 // pointer, click and drag handlers through the event system (ExecuteEvents), with the object under
-// the finger answering EventSystem raycasts.
+// the finger answering EventSystem raycasts; the finger is also mouse button 0 at its position.
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -17,6 +17,8 @@ namespace Player {
             _pos = Screen(pressed);
             UICamera.currentTouch = new UICamera.MouseOrTouch { pos = _pos, current = pressed, pressed = pressed };
             UICamera.hoveredObject = pressed;
+            Input.mousePosition = _pos;
+            Input.Press(KeyCode.Mouse0);
             pressed.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
             if (pressed) _pointer = ExecuteEvents.PointerDown(pressed);
         }
@@ -35,6 +37,7 @@ namespace Player {
             UICamera.currentTouch.dragged = _pressed;
             UICamera.hoveredObject = over;
             UICamera.isDragging = true;
+            Input.mousePosition = to;
             _pressed.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
             _pressed.SendMessage("OnDrag", UICamera.currentTouch.delta, SendMessageOptions.DontRequireReceiver);
             if (over) over.SendMessage("OnDragOver", _pressed, SendMessageOptions.DontRequireReceiver);
@@ -48,6 +51,7 @@ namespace Player {
             if (_pressed) _pressed.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             if (click && _pressed) _pressed.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
             if (_pointer != null) ExecuteEvents.PointerUp(_pointer, over);
+            Input.Release(KeyCode.Mouse0);
             UICamera.hoveredObject = null;
             UICamera.isDragging = false;
         }
