@@ -41,9 +41,10 @@ public class GameObjectPoolController : MonoBehaviour
     private IEnumerator Prewarm()
     {
         Poolable poolable = Create();
+        poolable.isInPool = true;
         poolable.gameObject.SetActive(true);
         yield return null;
-        if (poolable && !poolable.isInPool)
+        if (poolable && !pool.Contains(poolable))
         {
             PutBackPoolable(poolable);
         }
