@@ -17,6 +17,9 @@ public class FrontScreen : UIController.ScreenManager.UIScreen
 
     [SerializeField] private GameObject _playButton;
     [SerializeField] private UILabel _playLabel;
+    [SerializeField] private GameObject _titansButton;
+    [SerializeField] private UILabel _titansLabel;
+    [SerializeField] private GameObject _skillTreeButton;
     [SerializeField] private GameObject _shopButton;
     [SerializeField] private GameObject _deckButton;
     [SerializeField] private GameObject _profileButton;
@@ -28,10 +31,32 @@ public class FrontScreen : UIController.ScreenManager.UIScreen
         UIController.OtherPopUpManager popups = UIController.instance.otherPopupManager;
         UIEventListener.Get(_playButton).onClick = go => Play();
         UIEventListener.Get(_shopButton).onClick = go => popups.CreatePopup<ShopPopup>().Show(CheckCelebrationFlow);
-        UIEventListener.Get(_deckButton).onClick = go => popups.CreatePopup<UnitOrSpellSelectPopup>().Show(null, CheckCelebrationFlow);
-        UIEventListener.Get(_profileButton).onClick = go => popups.CreatePopup<ProfilePopup>().Show(CheckCelebrationFlow);
-        UIEventListener.Get(_tournamentButton).onClick = go => popups.CreatePopup<TournamentPopup>().Show();
+        UIEventListener.Get(_deckButton).onClick = go =>
+        {
+            // The deck lists fill on the profile's titan and ancient events.
+            popups.CreatePopup<UnitOrSpellSelectPopup>().Show(null, CheckCelebrationFlow);
+            GameManager.instance.PlayerProfile.FireOnTitanSelectionChanged();
+            GameManager.instance.PlayerProfile.FireOnAncientPropertiesChanged();
+        };
+        UIEventListener.Get(_profileButton).onClick = go =>
+        {
+            popups.CreatePopup<ProfilePopup>().Show(CheckCelebrationFlow);
+            GameManager.instance.PlayerProfile.FireOnLevelChanged();
+        };
+        UIEventListener.Get(_tournamentButton).onClick = go =>
+        {
+            popups.CreatePopup<TournamentPopup>().Show();
+            GameManager.instance.PlayerProfile.UpdateTournament(null);
+        };
         UIEventListener.Get(_settingsButton).onClick = go => popups.CreatePopup<SettingsPopup>().Show();
+        UIEventListener.Get(_skillTreeButton).onClick = go => popups.CreatePopup<SkillTreePopup>().Show();
+        UIEventListener.Get(_titansButton).onClick = go => popups.FadeUI(0.5f, fadeout =>
+            UIController.instance.screenManager.PushScreen<UITitanSelectorController>(selector =>
+            {
+                selector.OnCelebrationFlowCheck = CheckCelebrationFlow;
+                fadeout();
+            }));
+        _titansLabel.text = Strings.Get(StringID.FRONT_SCREEN_TITAN_SELECT_BUTTON);
         _playLabel.text = Strings.Get(StringID.FRONT_SCREEN_PLAY_BUTTON);
 
         LocalPlayerManager profile = GameManager.instance.PlayerProfile;
@@ -67,6 +92,11 @@ public class FrontScreen : UIController.ScreenManager.UIScreen
     private void CheckCelebrationFlow()
     {
         GameManager.instance.PlayerProfile.AddAndClearReward();
+        // Reaching the menu after the tutorial is the celebration of the tournament's unlock.
+        if (GameManager.instance.PlayerProfile.Model.TutorialCompleted)
+        {
+            GameManager.instance.TutorialManager.MarkTutorialElementAsSeen("TournamentUnlockedCelebration");
+        }
     }
 
     private void Refresh<T>(T changed)

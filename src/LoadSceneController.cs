@@ -98,8 +98,14 @@ public class LoadSceneController : MonoBehaviour
         loader.AddLoadAction(units, (done, print) =>
         {
             Action run = null;
-            run = () => step(result => result.ValidateSuccess(done).ValidateFailure(run).ValidateTimeOut(run).ValidateCouldNotConnect(run)
-                .ValidateUpdateTheApp(run).ValidateServerRunningOldVersion(run));
+            Action<DownloadResult> handle = result => result.ValidateSuccess(done).ValidateFailure(run).ValidateTimeOut(run)
+                .ValidateCouldNotConnect(run).ValidateUpdateTheApp(run).ValidateServerRunningOldVersion(run);
+            // A step that throws (say, the static data cannot be read) fails as a failed download does.
+            run = () =>
+            {
+                try { step(handle); }
+                catch (Exception ex) { ex.ToString().LogError(); handle(DownloadResult.Failure); }
+            };
             run();
         }, status);
     }
