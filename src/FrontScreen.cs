@@ -83,7 +83,6 @@ public class FrontScreen : UIController.ScreenManager.UIScreen
     {
         base.Show(() =>
         {
-            Refresh();
             CheckCelebrationFlow();
             callback.SafeInvoke();
         });
@@ -92,6 +91,8 @@ public class FrontScreen : UIController.ScreenManager.UIScreen
     private void CheckCelebrationFlow()
     {
         GameManager.instance.PlayerProfile.AddAndClearReward();
+        // A spend comes as a negative pending reward, which raises no currency event.
+        Refresh();
         // Reaching the menu after the tutorial is the celebration of the tournament's unlock.
         if (GameManager.instance.PlayerProfile.Model.TutorialCompleted)
         {
