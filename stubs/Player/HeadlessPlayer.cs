@@ -57,9 +57,16 @@ namespace Player {
                     if (t.gameObject.activeInHierarchy) yield return t.gameObject;
         }
 
-        /// <summary>An object by its path from its root, or by a name (or path end) unique among active objects.</summary>
+        /// <summary>An object by its path from its root, or by a name (or path end) unique among active objects;
+        /// "PATH#N" is the N-th (from 1) of the active objects that PATH names, for rows of like cells.</summary>
         public GameObject Find(string path) {
             List<GameObject> all = Active().ToList();
+            int hash = path.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out int n)) {
+                string name = path.Substring(0, hash);
+                List<GameObject> like = all.Where(g => PathOf(g) == name || g.name == name || PathOf(g).EndsWith("/" + name)).ToList();
+                if (n >= 1 && n <= like.Count) return like[n - 1];
+            }
             GameObject exact = all.FirstOrDefault(g => PathOf(g) == path);
             if (exact != null) return exact;
             List<GameObject> found = all.Where(g => g.name == path || PathOf(g).EndsWith("/" + path)).ToList();
