@@ -160,6 +160,12 @@ public partial class DefaultServer
     }
 
     /// <summary>
+    /// The player of the last answer as JSON, with the rewards it lists (the stand-in of the
+    /// game's HTTP server sends it as its answer).
+    /// </summary>
+    public string LastAnswer { get; private set; }
+
+    /// <summary>
     /// Saves the player and answers with it on the next frame; the rewards listed in this answer
     /// are then cleared.
     /// </summary>
@@ -172,6 +178,7 @@ public partial class DefaultServer
         me.Experience = player.Experience;
         me.ParagonExperience = player.ParagonExperience;
         LocalPlayer answer = Gamedata.Convert(player);
+        LastAnswer = JsonConvert.SerializeObject(player);
         player.Rewards = NoRewards();
         JsonFile.Write(PlayerFile, player);
         Later(() => callback.SafeInvoke(result, answer));

@@ -4,8 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The one GameManager (instance) lives from the first scene on, across scene loads, and holds the
 /// game's services: the player's profile, the static game data, the server (the offline
-/// DefaultServer), the tutorial state, notifications and social. The boot screen runs the start-up
-/// steps below one after another, in the order written; each reports its result to its callback.
+/// DefaultServer; ServerAdapter over HTTP when Globals.serverState is not OFFLINE), the tutorial
+/// state, notifications and social. The boot screen runs the start-up steps below one after another, in the order written; each reports its result to its callback.
 /// </summary>
 public class GameManager : MonoBehaviour
 {
@@ -17,7 +17,7 @@ public class GameManager : MonoBehaviour
     public SocialManager SocialManager = new SocialManager();
 
     public GameData GameData { get; private set; } = new GameData();
-    public IServerAdapter Server { get; private set; } = new DefaultServer();
+    public IServerAdapter Server { get; private set; } = Globals.serverState == Globals.ServerState.OFFLINE ? new DefaultServer() : new ServerAdapter(new HttpAdapter());
 
     /// <summary>
     /// A second GameManager (the first scene loaded again) removes itself. The profile talks to

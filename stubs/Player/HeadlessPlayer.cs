@@ -23,6 +23,21 @@ namespace Player {
 
         public bool Quit { get { return _quit || Engine.QuitRequested; } }
 
+        /// <summary>
+        /// The online path (server state DEV) against the server at url: the game's server, the item
+        /// manager, push subscriptions and the purchase check all on it (the ping check follows
+        /// SERVER_URL). Set before the first scene loads.
+        /// </summary>
+        public static void UseServer(string url) {
+            if (!url.EndsWith("/")) url += "/";
+            Globals.ServerSettings settings = Globals.settings[Globals.ServerState.DEV];
+            settings.SERVER_URL = url;
+            settings.ITEMMANAGER_URL_DEFAULT = url + "itemmanager/storeitems";
+            settings.MASS_PUSH_NOTIFICATIONS_URL_DEFAULT = url + "masspush/";
+            settings.PURCHASE_VALIDATION_URL_DEFAULT = url + "purchasevalidation/";
+            Globals.serverState = Globals.ServerState.DEV;
+        }
+
         public void Start(string scene) {
             Engine.LoadSceneNow(scene);
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -25,10 +26,12 @@ namespace Seltalio.Common.HTTP {
 		private static readonly HttpClient _client = new HttpClient { Timeout = TimeSpan.FromSeconds( 10 ) };
 
 		/// <summary>
-		/// A null body sends none; otherwise it goes as JSON. done gets the status and the body.
+		/// A null body sends none; otherwise it goes as JSON. done gets the status and the body; the
+		/// answer's header fields are added to responseHeaders when one is given.
 		/// </summary>
-		public static IEnumerator Send( string method, Uri uri, string jsonBody, Headers headers, Action<int, string> done ) {
-			var task = uri.IsFile ? Task.FromResult( ReadFile( uri ) ) : Fetch( method, uri, jsonBody, headers );
+		public static IEnumerator Send( string method, Uri uri, string jsonBody, Headers headers, Action<int, string> done, Headers responseHeaders = null ) {
+			var received = responseHeaders ?? new Headers();
+			var task = uri.IsFile ? Task.FromResult( ReadFile( uri ) ) : Fetch( method, uri, jsonBody, headers, received );
 			while( !task.IsCompleted ) {
 				yield return null;
 			}
@@ -39,7 +42,7 @@ namespace Seltalio.Common.HTTP {
 			return File.Exists( uri.LocalPath ) ? Tuple.Create( 200, File.ReadAllText( uri.LocalPath ) ) : Tuple.Create( 404, (string) null );
 		}
 
-		private static async Task<Tuple<int, string>> Fetch( string method, Uri uri, string jsonBody, Headers headers ) {
+		private static async Task<Tuple<int, string>> Fetch( string method, Uri uri, string jsonBody, Headers headers, Headers received ) {
 			try {
 				using( var request = new HttpRequestMessage( new HttpMethod( method ), uri ) ) {
 					if( jsonBody != null ) {
@@ -51,6 +54,9 @@ namespace Seltalio.Common.HTTP {
 						}
 					}
 					using( var response = await _client.SendAsync( request ).ConfigureAwait( false ) ) {
+						foreach( var header in response.Headers.Concat( response.Content.Headers ) ) {
+							received[header.Key] = string.Join( ",", header.Value );
+						}
 						return Tuple.Create( (int) response.StatusCode, await response.Content.ReadAsStringAsync().ConfigureAwait( false ) );
 					}
 				}

@@ -1,0 +1,226 @@
+// The online path: GameManager's start-up through ServerAdapter and HttpAdapter against the
+// backend stand-in (stubs/Backend, its own process on a free loopback port), and HttpAdapter's
+// rules against a scripted answerer on loopback.
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Player;
+using Seltalio.Titan.Service.DTO.Common;
+using Seltalio.Titan.Service.DTO.Login;
+using UnityEngine;
+using UnityEngine.Headless;
+using Xunit;
+
+namespace Game.Tests {
+    public class OnlineTests {
+        static int FreePort() {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>Steps the engine until the callback has answered (the network answers in wall time).</summary>
+        static DownloadResult Call(Action<Action<DownloadResult>> call) {
+            DownloadResult result = null;
+            call(r => result = r);
+            Stopwatch clock = Stopwatch.StartNew();
+            while (result == null && clock.Elapsed.TotalSeconds < 20) {
+                Engine.Step();
+                Thread.Sleep(1);
+            }
+            Assert.NotNull(result);
+            return result;
+        }
+
+        /// <summary>The online start's steps up to the loaded player; the server state goes back to offline at the end of the test.</summary>
+        static GameManager Boot(string url, bool toThePlayer = true) {
+            Engine.Reset(Path.Combine(Path.GetTempPath(), "online-" + Guid.NewGuid().ToString("N")));
+            HeadlessPlayer.UseServer(url);
+            GameManager gm = new GameObject("GameManager").AddComponent<GameManager>();
+            Assert.IsType<ServerAdapter>(gm.Server);
+            Assert.Equal(DownloadResult.Success, Call(gm.InitOnlineSettings));
+            if (toThePlayer) {
+                Assert.Equal(DownloadResult.Success, Call(gm.LoadGameSettings));
+                Assert.Equal(DownloadResult.Success, Call(gm.Authenticate));
+                Assert.Equal(DownloadResult.Success, Call(gm.LoadUser));
+            }
+            return gm;
+        }
+
+        /// <summary>The backend stand-in, run from the test's output as its own process (its engine is not the game's).</summary>
+        sealed class Backend : IDisposable {
+            readonly Process _process;
+            public readonly string Url;
+
+            public Backend() {
+                int port = FreePort();
+                Url = "http://127.0.0.1:" + port + "/";
+                string dll = Path.Combine(AppContext.BaseDirectory, "Backend.dll");
+                _process = new Process { StartInfo = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet", "\"" + dll + "\" " + port) { RedirectStandardOutput = true, UseShellExecute = false } };
+                ManualResetEventSlim listening = new ManualResetEventSlim();
+                _process.OutputDataReceived += (sender, line) => { if (line.Data != null && line.Data.Contains("listening")) listening.Set(); };
+                _process.Start();
+                _process.BeginOutputReadLine();
+                Assert.True(listening.Wait(TimeSpan.FromSeconds(30)), "the backend did not start");
+            }
+
+            /// <summary>The backend's own record of the player, asked over HTTP apart from the game.</summary>
+            public PlayerResponse Player() {
+                using (HttpClient client = new HttpClient()) {
+                    string login = client.PostAsync(Url + "api/login", new StringContent("{}")).Result.Content.ReadAsStringAsync().Result;
+                    client.DefaultRequestHeaders.Add("Authorization", "Bearer " + JsonConvert.DeserializeObject<LoginResponse>(login).Token);
+                    return JsonConvert.DeserializeObject<PlayerResponse>(client.GetStringAsync(Url + "api/player/info").Result);
+                }
+            }
+
+            public void Dispose() {
+                _process.Kill();
+                _process.WaitForExit();
+            }
+        }
+
+        [Fact]
+        public void TheOnlineStartLoadsTheBackendsPlayer() {
+            using (Backend backend = new Backend()) {
+                try {
+                    GameManager gm = Boot(backend.Url);
+                    Assert.True(StaticDataManager.isLoaded);
+                    Assert.Equal("Knight", gm.PlayerProfile.Model.SelectedTitan.Titan.titanData.referenceName);
+                    Assert.Equal(1000, gm.PlayerProfile.Model.currency[GameCurrencyConstants.Gold]);
+                    // The server's clock, not this machine's: the backend's starts at 2026-01-01.
+                    Assert.InRange(gm.Server.ServerTime, new DateTime(2026, 1, 1), new DateTime(2026, 1, 1, 0, 1, 0));
+                } finally {
+                    Globals.serverState = Globals.ServerState.OFFLINE;
+                }
+            }
+        }
+
+        [Fact]
+        public void APurchaseOnlineTakesItsPriceFromTheBackendsWallet() {
+            using (Backend backend = new Backend()) {
+                try {
+                    GameManager gm = Boot(backend.Url);
+                    PurchasebleBundlePack mana = gm.GameData.ConsumableBundles.Find(b => b.BundleId == 1);
+                    Assert.Equal(DownloadResult.Success, Call(done => gm.PlayerProfile.PurchaseBundle(mana, GameCurrencyConstants.Gold, (r, p) => done(r))));
+                    PlayerResponse player = backend.Player();
+                    Assert.Equal(750, player.Wallet[CurrencyType.Gold]);
+                    Assert.Equal(3, player.ManaCharges);
+                } finally {
+                    Globals.serverState = Globals.ServerState.OFFLINE;
+                }
+            }
+        }
+
+        [Fact]
+        public void AnUnreachableServerCannotBeConnectedTo() {
+            try {
+                GameManager gm = Boot("http://127.0.0.1:" + FreePort() + "/", false);
+                DownloadResult result = Call(gm.LoadGameSettings);
+                Assert.Equal(DownloadResult.CouldNotConnect, result);
+                Assert.Equal(0, result.ErrorCode);
+            } finally {
+                Globals.serverState = Globals.ServerState.OFFLINE;
+            }
+        }
+
+        /// <summary>
+        /// Answers each request on loopback by its path: "settings" gives the static data with hash
+        /// "abc"; a number gives that status, with {"ErrorCode": code} when the query names a code.
+        /// Keeps the headers of each request.
+        /// </summary>
+        sealed class Answerer : IDisposable {
+            readonly HttpListener _listener = new HttpListener();
+            public readonly string Url = "http://127.0.0.1:" + FreePort() + "/";
+            public readonly List<NameValueCollection> Requests = new List<NameValueCollection>();
+
+            public Answerer() {
+                _listener.Prefixes.Add(Url);
+                _listener.Start();
+                Task.Run(() => {
+                    while (true) {
+                        HttpListenerContext context;
+                        try { context = _listener.GetContext(); } catch (Exception) { return; }
+                        lock (Requests) Requests.Add(context.Request.Headers);
+                        string path = context.Request.Url.AbsolutePath.Trim('/');
+                        string code = context.Request.QueryString["code"];
+                        string body = path == "settings" ? "static data" : code != null ? "{\"ErrorCode\":" + code + "}" : "";
+                        if (path == "settings") context.Response.Headers[HttpAdapter.StaticDataHashHeader] = "abc";
+                        context.Response.StatusCode = path == "settings" ? 200 : int.Parse(path);
+                        byte[] bytes = Encoding.UTF8.GetBytes(body);
+                        context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                        context.Response.Close();
+                    }
+                });
+            }
+
+            public string LastHash() {
+                lock (Requests) return Requests[Requests.Count - 1][HttpAdapter.StaticDataHashHeader];
+            }
+
+            public void Dispose() { _listener.Close(); }
+        }
+
+        static DownloadResult Get(HttpAdapter adapter, string url, HttpAdapter.RequestFlags flags = 0) {
+            return Call(done => adapter.CreateAuthedGet<object>(new Uri(url), (r, body) => done(r), null, flags));
+        }
+
+        [Fact]
+        public void TheStaticDataHashIsRegisteredFromItsAnswerAndSentUnlessIgnored() {
+            Engine.Reset(null);
+            using (Answerer server = new Answerer()) {
+                HttpAdapter adapter = new HttpAdapter();
+                Assert.Equal(DownloadResult.Success, Get(adapter, server.Url + "200"));
+                Assert.Null(server.LastHash());
+                // A plain answer carrying a hash registers nothing; the static data's answer does.
+                object raw = null;
+                Assert.Equal(DownloadResult.Success, Call(done => adapter.CreateGet<object>(new Uri(server.Url + "settings"), (r, body) => { raw = body; done(r); })));
+                Assert.Equal(DownloadResult.Success, Get(adapter, server.Url + "200"));
+                Assert.Null(server.LastHash());
+                Assert.Equal(DownloadResult.Success, Call(done => adapter.CreateGet<object>(new Uri(server.Url + "settings"), (r, body) => { raw = body; done(r); }, null, HttpAdapter.RequestFlags.RegisterStaticDataHash)));
+                Assert.Equal("static data", raw);
+                Assert.Equal(DownloadResult.Success, Get(adapter, server.Url + "200"));
+                Assert.Equal("abc", server.LastHash());
+                Assert.Equal(DownloadResult.Success, Get(adapter, server.Url + "200", HttpAdapter.RequestFlags.IgnoreStaticDataHash));
+                Assert.Null(server.LastHash());
+                // A server whose static data has changed answers 426: the app is to be updated.
+                Assert.Equal(DownloadResult.UpdateTheApp, Get(adapter, server.Url + "426"));
+            }
+        }
+
+        [Fact]
+        public void ErrorStatusesGiveTheResultKindsWithTheirCodes() {
+            Engine.Reset(null);
+            using (Answerer server = new Answerer()) {
+                HttpAdapter adapter = new HttpAdapter();
+                Action<DownloadResult, int, string> expect = (kind, code, path) => {
+                    DownloadResult result = Get(adapter, server.Url + path);
+                    Assert.Equal(kind, result);
+                    Assert.Equal(code, result.ErrorCode);
+                };
+                expect(DownloadResult.Success, 0, "200");
+                expect(DownloadResult.Failure, 400, "400");
+                expect(DownloadResult.Failure, 6006, "400?code=6006");
+                expect(DownloadResult.Failure, 500, "500");
+                expect(DownloadResult.TimeOut, 408, "408");
+                expect(DownloadResult.TimeOut, 504, "504");
+                expect(DownloadResult.UpdateTheApp, 426, "426");
+                expect(DownloadResult.ServerRunningOldVersion, 404, "404");
+                // A copy of TestDownloadResult answers in place of the server.
+                adapter.TestDownloadResult = DownloadResult.TimeOut;
+                expect(DownloadResult.TimeOut, 0, "200");
+            }
+            Assert.Equal(DownloadResult.CouldNotConnect, Get(new HttpAdapter(), "http://127.0.0.1:" + FreePort() + "/200"));
+        }
+    }
+}
