@@ -8,6 +8,8 @@ using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
+using System.Diagnostics;
+using System.Threading;
 
 namespace UnityEngine.Headless {
     public static class Engine {
@@ -48,6 +50,7 @@ namespace UnityEngine.Headless {
             Directory.CreateDirectory(DataPath);
             ResourcesRoot = resourcesRoot ?? Path.Combine(AppContext.BaseDirectory, "Resources");
             PlayerPrefs.Load();
+            _busyBaseline = BusyWorkers();
         }
 
         public static void LoadScene(string name) { _pendingScene = name; }
@@ -58,8 +61,25 @@ namespace UnityEngine.Headless {
             for (int i = 0; i < frames && !QuitRequested; i++) Step();
         }
 
+        static int _busyBaseline;
+
+        static int BusyWorkers() {
+            ThreadPool.GetMaxThreads(out int max, out _);
+            ThreadPool.GetAvailableThreads(out int available, out _);
+            return max - available;
+        }
+
+        /// <summary>Work the game hands to the thread pool finishes before the next frame, as on an
+        /// infinitely fast device, so that a run repeats however fast this machine is (waits at most
+        /// 30 s of real time).</summary>
+        static void Settle() {
+            Stopwatch watch = Stopwatch.StartNew();
+            while ((ThreadPool.PendingWorkItemCount > 0 || BusyWorkers() > _busyBaseline) && watch.ElapsedMilliseconds < 30000) Thread.Sleep(1);
+        }
+
         /// <summary>One frame of the player loop.</summary>
         public static void Step() {
+            Settle();
             Time.frames++;
             Time.unscaledValue += FrameTime;
             Time.timeValue += FrameTime * Time.timeScale;
