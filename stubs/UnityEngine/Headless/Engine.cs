@@ -50,7 +50,6 @@ namespace UnityEngine.Headless {
             Directory.CreateDirectory(DataPath);
             ResourcesRoot = resourcesRoot ?? Path.Combine(AppContext.BaseDirectory, "Resources");
             PlayerPrefs.Load();
-            _busyBaseline = BusyWorkers();
         }
 
         public static void LoadScene(string name) { _pendingScene = name; }
@@ -61,25 +60,24 @@ namespace UnityEngine.Headless {
             for (int i = 0; i < frames && !QuitRequested; i++) Step();
         }
 
-        static int _busyBaseline;
-
         static int BusyWorkers() {
             ThreadPool.GetMaxThreads(out int max, out _);
             ThreadPool.GetAvailableThreads(out int available, out _);
             return max - available;
         }
 
-        /// <summary>Work the game hands to the thread pool finishes before the next frame, as on an
+        /// <summary>Work that a frame handed to the thread pool finishes before the next frame, as on an
         /// infinitely fast device, so that a run repeats however fast this machine is (waits at most
         /// 30 s of real time).</summary>
-        static void Settle() {
+        static void Settle(long pending, int busy) {
             Stopwatch watch = Stopwatch.StartNew();
-            while ((ThreadPool.PendingWorkItemCount > 0 || BusyWorkers() > _busyBaseline) && watch.ElapsedMilliseconds < 30000) Thread.Sleep(1);
+            while ((ThreadPool.PendingWorkItemCount > pending || BusyWorkers() > busy) && watch.ElapsedMilliseconds < 30000) Thread.Sleep(1);
         }
 
         /// <summary>One frame of the player loop.</summary>
         public static void Step() {
-            Settle();
+            long pending = ThreadPool.PendingWorkItemCount;
+            int busy = BusyWorkers();
             Time.frames++;
             Time.unscaledValue += FrameTime;
             Time.timeValue += FrameTime * Time.timeScale;
@@ -107,6 +105,7 @@ namespace UnityEngine.Headless {
             }
             foreach (AsyncOperation op in _operations.ToArray()) if (op.isDone) { _operations.Remove(op); op.Complete(); }
             Input.EndFrame();
+            Settle(pending, busy);
         }
 
         public static void Quit() {
