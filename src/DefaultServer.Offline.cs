@@ -716,8 +716,8 @@ public partial class DefaultServer
     }
 
     /// <summary>
-    /// MysteryBoxClaim gives an ancient box, FirstHealthUpgrade the first hit point upgrade; each
-    /// code is granted once.
+    /// MysteryBoxClaim gives an ancient box, FirstHealthUpgrade the first hit point upgrade,
+    /// LikeSpellbindersPage the 100 gold its shop cell offers; each code is granted once.
     /// </summary>
     public void ClaimOneTime(string code, Action<DownloadResult, LocalPlayer> callback = null)
     {
@@ -729,6 +729,10 @@ public partial class DefaultServer
             if (code == LocalPlayer.OneTimeClaim.MysteryBoxClaim && Gamedata.AncientBundles.Count > 0)
             {
                 OpenBox(player.Rewards.OneTimeClaimable, Gamedata.AncientBundles[0].ID);
+            }
+            else if (code == LocalPlayer.OneTimeClaim.LikeSpellbindersPage)
+            {
+                Grant(Box(player.Rewards.OneTimeClaimable), RewardType.Gold, 100);
             }
             else if (code == LocalPlayer.OneTimeClaim.FirstHealthUpgrade)
             {

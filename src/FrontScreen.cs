@@ -83,7 +83,6 @@ public class FrontScreen : UIController.ScreenManager.UIScreen
     {
         base.Show(() =>
         {
-            Refresh();
             CheckCelebrationFlow();
             callback.SafeInvoke();
         });
@@ -91,7 +90,15 @@ public class FrontScreen : UIController.ScreenManager.UIScreen
 
     private void CheckCelebrationFlow()
     {
+        // What the shop's boxes held is celebrated once applied.
+        List<RewardItem> opened = new List<RewardItem>(GameManager.instance.PlayerProfile.Model.Rewards[Rewards.RewardsListType.Store].RewardList);
         GameManager.instance.PlayerProfile.AddAndClearReward();
+        Refresh();
+        if (opened.Count > 0)
+        {
+            UIModulesShared.MysteryBoxCelebration celebration = UIController.instance.globalModuleManager.CreateGlobalModule<UIModulesShared.MysteryBoxCelebration>(gameObject);
+            celebration.Show(() => Destroy(celebration.gameObject), opened, false);
+        }
         // Reaching the menu after the tutorial is the celebration of the tournament's unlock.
         if (GameManager.instance.PlayerProfile.Model.TutorialCompleted)
         {

@@ -29,7 +29,7 @@ public static class Globals
         /// </summary>
         public string SERVER_URL = "http://127.0.0.1/";
         /// <summary>
-        /// Empty: the store item list is empty.
+        /// The item manager's list of store items; empty: the list is empty.
         /// </summary>
         public string ITEMMANAGER_URL_DEFAULT = string.Empty;
         public string PURCHASE_VALIDATION_URL_DEFAULT = "http://127.0.0.1/purchasevalidation/";
@@ -59,7 +59,8 @@ public static class Globals
         { ServerState.LIVE, new ServerSettings() },
         { ServerState.STAGING, new ServerSettings() },
         { ServerState.DEV, new ServerSettings() },
-        { ServerState.OFFLINE, new ServerSettings() }
+        // Offline, the store items are the list shipped with the game's data.
+        { ServerState.OFFLINE, new ServerSettings { ITEMMANAGER_URL_DEFAULT = new System.Uri(Path.Combine(Application.dataPath, "Resources/Core/Static Data/store_items.json")).AbsoluteUri } }
     };
 
     /// <summary>

@@ -386,12 +386,12 @@ public class UIController : MonoBehaviour
         }
 
         /// <summary>
-        /// The box's contents are not in its shop data, so both reward groups start empty.
+        /// What the box may hold, from its shop data.
         /// </summary>
         public void CreateMysteryBoxRewardsPopup(ShopMiscContainer.MiscListAdapter.AncientBoxContainer box)
         {
             CreatePopup<MysteryBoxRewardsPopup>().Show(box.box.localizedName, box.property.Icon, Strings.Get(StringID.MYSTERYBOX_REWARDS_POPUP_DESCRIPTION),
-                new List<MysteryBoxShopBundle.RewardsPopupItem>(), new List<MysteryBoxShopBundle.RewardsPopupItem>());
+                box.box.ChanceRewards, box.box.GuaranteedRewards);
         }
 
         public void CreateUpgradeAncientPopup(AncientUnitSelection ancient, Action<Action> purchaseAction, Action<Action> hideAction)
