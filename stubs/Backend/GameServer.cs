@@ -6,10 +6,11 @@
 // api/login gives a session (Bearer token) that the other api/ calls need (else 401); api/settings/client
 // serves src/Resources/Core/Static Data/titan_static_data.json with its hash in X-Static-Data-Hash, and
 // a call that sends another hash gets 426; leaderboards list the player; the item manager's product
-// list (products.json), the purchase check (the game's simulated validator) and push subscriptions
-// (accepted) are served under itemmanager/, purchasevalidation/ and masspush/. A refused call
-// answers 400 (402 for too little currency), an unknown path 404. Date is the offline server's
-// clock, simulated like the game's: it moves a frame for each call, so a run repeats.
+// list (the game's own, Resources/Core/Static Data/store_items.json), the purchase check (the game's
+// simulated validator) and push subscriptions (accepted) are served under itemmanager/,
+// purchasevalidation/ and masspush/. A refused call answers 400 (402 for too little currency), an
+// unknown path 404. Date is the offline server's clock, simulated like the game's: it moves a frame
+// for each call, so a run repeats.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -41,9 +42,7 @@ namespace Backend {
 
         public GameServer(int port) {
             Engine.Reset(null);
-            string products = Path.Combine(AppContext.BaseDirectory, "products.json");
-            _products = File.ReadAllText(products);
-            Globals.serverSettings.ITEMMANAGER_URL_DEFAULT = new Uri(products).AbsoluteUri;
+            _products = File.ReadAllText(new Uri(Globals.serverSettings.ITEMMANAGER_URL_DEFAULT).LocalPath);
             Wait(done => OnlineSettingsValues.instance.Init(done));
             _game.GetGameSettings();
             _staticData = UnityEngine.Resources.Load<UnityEngine.TextAsset>(StaticDataManager.textAssetPath).text;
