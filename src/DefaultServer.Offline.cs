@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Newtonsoft.Json;
 using Seltalio.Common;
 using Seltalio.Common.Backend.Authentication;
@@ -119,8 +120,8 @@ public partial class DefaultServer
     }
 
     /// <summary>
-    /// A new daily challenge each UTC day; a new tournament when the last one has ended, whose
-    /// rank rewards are granted.
+    /// A new daily challenge each UTC day; a new tournament (numbered from 0) when the last one has
+    /// ended, whose rank rewards are granted.
     /// </summary>
     void Refresh(PlayerResponse player)
     {
@@ -132,7 +133,7 @@ public partial class DefaultServer
         }
         if (player.Tournament == null || now >= player.Tournament.Finish)
         {
-            int number = 1;
+            int number = 0;
             if (player.Tournament != null)
             {
                 number = player.Tournament.Number + 1;
@@ -148,15 +149,37 @@ public partial class DefaultServer
                 Finish = now.Date + TournamentLength,
                 Participants = new List<TournamentParticipant> { new TournamentParticipant { TournamentParticipantType = TournamentParticipantType.ActivePlayer } }
             };
+            // The other players are the opponents of the offline matches, each with the battle
+            // points of their week: the first named most.
+            for (int i = 0; i < AiNames.Length; i++)
+            {
+                player.Tournament.Participants.Add(new TournamentParticipant { TournamentParticipantType = TournamentParticipantType.Random, Name = AiNames[i], Rating = AiRating(i), BattlePoints = 2 * (AiNames.Length - i) });
+            }
         }
     }
 
-    /// <summary>
-    /// The player's own entry of the tournament, the only one offline.
-    /// </summary>
+    static int AiRating(int i)
+    {
+        return StartingRating + (AiNames.Length / 2 - i) * 25;
+    }
+
     static TournamentParticipant Me(PlayerResponse player)
     {
-        return player.Tournament.Participants[0];
+        return player.Tournament.Participants.First(x => x.TournamentParticipantType == TournamentParticipantType.ActivePlayer);
+    }
+
+    /// <summary>
+    /// Orders the participants by battle points (the player first among equals) and splits the
+    /// order into as many equal groups as there are ranks: the first group holds rank 0, the best.
+    /// </summary>
+    void Rank(TournamentRecord tournament)
+    {
+        List<TournamentParticipant> order = tournament.Participants.OrderByDescending(x => x.BattlePoints).ThenBy(x => x.TournamentParticipantType).ToList();
+        for (int i = 0; i < order.Count; i++)
+        {
+            order[i].Rank = i * Gamedata.TournamentRanks.Count / order.Count;
+        }
+        tournament.Participants = order;
     }
 
     /// <summary>
@@ -171,6 +194,7 @@ public partial class DefaultServer
         me.Rating = player.Rating;
         me.Experience = player.Experience;
         me.ParagonExperience = player.ParagonExperience;
+        Rank(player.Tournament);
         LocalPlayer answer = Gamedata.Convert(player);
         player.Rewards = NoRewards();
         JsonFile.Write(PlayerFile, player);
@@ -940,8 +964,9 @@ public partial class DefaultServer
     }
 
     /// <summary>
-    /// Offline the player is alone on the board: first worldwide and in their own country; the
-    /// board of another country lists nobody.
+    /// Offline the board holds the player and the opponents of the offline matches, by rating (the
+    /// player first among equals); a country's board those of that country. Ranks count from 0; the
+    /// player is -1 on the board of another country.
     /// </summary>
     public void GetCountryLeaderBoard(string country, Action<DownloadResult, LeaderBoard> callback = null)
     {
@@ -953,14 +978,19 @@ public partial class DefaultServer
             RatingPoints = player.Rating,
             Experience = player.Experience,
             ParagonExperience = player.ParagonExperience,
-            Rank = 0
+            Rank = -1
         };
-        LeaderboardResponse board = new LeaderboardResponse { Player = me, Leaderboard = new List<LeaderboardPlayerResponse>() };
-        if (country == null || country == player.Country)
+        List<LeaderboardPlayerResponse> all = new List<LeaderboardPlayerResponse> { me };
+        for (int i = 0; i < AiNames.Length; i++)
         {
-            board.Leaderboard.Add(me);
+            all.Add(new LeaderboardPlayerResponse { Name = AiNames[i], Country = AiCountries[i], RatingPoints = AiRating(i) });
         }
-        LeaderBoard answer = Gamedata.Convert(board);
+        List<LeaderboardPlayerResponse> board = all.Where(x => country == null || x.Country == country).OrderByDescending(x => x.RatingPoints).ThenBy(x => x != me).ToList();
+        for (int i = 0; i < board.Count; i++)
+        {
+            board[i].Rank = i;
+        }
+        LeaderBoard answer = Gamedata.Convert(new LeaderboardResponse { Player = me, Leaderboard = board });
         Later(() => callback.SafeInvoke(DownloadResult.Success, answer));
     }
 
@@ -972,6 +1002,7 @@ public partial class DefaultServer
 
     public INotificationSubscriptionServer GetNotificationSubscriptionServer()
     {
-        return new NotificationSubscriptionServer(new Uri(Globals.serverSettings.MASS_PUSH_NOTIFICATIONS_URL_DEFAULT), string.Empty);
+        // Offline there is no push service: the game's own stand-in takes every subscription.
+        return new NotificationsManager.DummyNotificationSubscriptionServer();
     }
 }

@@ -46,7 +46,7 @@ public class FrontScreen : UIController.ScreenManager.UIScreen
         UIEventListener.Get(_tournamentButton).onClick = go =>
         {
             popups.CreatePopup<TournamentPopup>().Show();
-            GameManager.instance.PlayerProfile.UpdateTournament(null);
+            GameManager.instance.PlayerProfile.UpdateTournament((result, player) => CheckCelebrationFlow());
         };
         UIEventListener.Get(_settingsButton).onClick = go => popups.CreatePopup<SettingsPopup>().Show();
         UIEventListener.Get(_skillTreeButton).onClick = go => popups.CreatePopup<SkillTreePopup>().Show();
@@ -89,14 +89,78 @@ public class FrontScreen : UIController.ScreenManager.UIScreen
         });
     }
 
+    /// <summary>
+    /// Once the server's clock has passed the end of the profile's tournament, the tournament is
+    /// fetched again: the server grants the ended one's rewards and starts the next. Pending rewards
+    /// are applied; a tournament reward among them ends a tournament (its popup, then the next
+    /// one's start). Then, one at a time, the popups the tutorial state asks for.
+    /// </summary>
     private void CheckCelebrationFlow()
     {
-        GameManager.instance.PlayerProfile.AddAndClearReward();
-        // Reaching the menu after the tutorial is the celebration of the tournament's unlock.
-        if (GameManager.instance.PlayerProfile.Model.TutorialCompleted)
+        LocalPlayerManager profile = GameManager.instance.PlayerProfile;
+        TutorialManager tutorial = GameManager.instance.TutorialManager;
+        UIController.OtherPopUpManager popups = UIController.instance.otherPopupManager;
+        IServerAdapter server = GameManager.instance.Server;
+        if (profile.Model.TutorialCompleted && server.ServerTime >= profile.Model.Tournament.EndDate)
         {
-            GameManager.instance.TutorialManager.MarkTutorialElementAsSeen("TournamentUnlockedCelebration");
+            profile.UpdateTournament((result, player) =>
+            {
+                if (result == DownloadResult.Success && server.ServerTime < player.Tournament.EndDate)
+                {
+                    CheckCelebrationFlow();
+                }
+            });
+            return;
         }
+        RewardItem ended = profile.Model.Rewards[Rewards.RewardsListType.TournamentRewards].RewardList.Find(x => x is TournamentRewardItem);
+        profile.AddAndClearReward();
+        // Reaching the menu after the tutorial is the celebration of the tournament's unlock.
+        if (profile.Model.TutorialCompleted)
+        {
+            tutorial.MarkTutorialElementAsSeen("TournamentUnlockedCelebration");
+        }
+        if (ended != null)
+        {
+            popups.CreatePopup<TournamentEndPopup>().Show(Strings.Get(StringID.TOURNAMENT_END_POPUP_TITLE), string.Format(Strings.Get(StringID.TOURNAMENT_END_POPUP_BODY1), ended.Amount + 1),
+                Strings.Get(StringID.TOURNAMENT_END_POPUP_CLOSE_TEXT), (TournamentRewardItem)ended, hide =>
+                {
+                    hide();
+                    popups.CreatePopup<TournamentStartPopup>().Show(Strings.Get(StringID.TOURNAMENT_START_POPUP_TITLE), Strings.Get(StringID.TOURNAMENT_START_POPUP_BODY1),
+                        Strings.Get(StringID.TOURNAMENT_START_POPUP_CLOSE_TEXT), Then(CheckCelebrationFlow));
+                });
+        }
+        else if (tutorial.ShouldDisplayChangeLog())
+        {
+            popups.CreatePopup<WelcomePopup>().Show(Then(CheckCelebrationFlow));
+        }
+        else if (tutorial.ShouldShowGetFirstHealthUpgrade())
+        {
+            popups.CreatePopup<UpgradesClaimPopup>().Show(Strings.Get(StringID.TUTORIAL_UPGRADE_POPUP_TITLE), Strings.Get(StringID.TUTORIAL_UPGRADE_POPUP_MESSAGE),
+                Strings.Get(StringID.TUTORIAL_UPGRADE_POPUP_OK_BUTTON), hide => profile.ClaimOneTime(LocalPlayer.OneTimeClaim.FirstHealthUpgrade, (result, player) => Then(CheckCelebrationFlow)(hide)));
+        }
+        else if (profile.Model.TutorialCompleted && !profile.Model.TipsSeen.Contains("NotificationsPopup"))
+        {
+            // The player is asked once whether to allow notifications.
+            tutorial.MarkTutorialElementAsSeen("NotificationsPopup");
+            popups.CreatePopup<NotificationsPopup>().Show(Strings.Get(StringID.NOTIFICATION_POPUP_TITLE), Strings.Get(StringID.NOTIFICATION_POPUP_MESSAGE),
+                Strings.Get(StringID.NOTIFICATION_POPUP_YES_BUTTON), Strings.Get(StringID.NOTIFICATION_POPUP_NO_BUTTON), hide =>
+                {
+                    GameManager.instance.NotificationsManager.NotificationsEnabled = true;
+                    hide();
+                });
+        }
+    }
+
+    /// <summary>
+    /// A popup's hide action that hides it, then goes on with next.
+    /// </summary>
+    private static Action<Action> Then(Action next)
+    {
+        return hide =>
+        {
+            hide();
+            next();
+        };
     }
 
     private void Refresh<T>(T changed)

@@ -1,6 +1,7 @@
 using System;
 using Newtonsoft.Json;
 using Seltalio.Common.IO;
+using UnityEngine;
 
 /// <summary>
 /// The player's device settings (sound, music, notifications, install date), kept as a file in the
@@ -26,11 +27,16 @@ public class SaveGame
 
     private static SaveGame _instance;
 
+    private readonly string _folder = Application.persistentDataPath;
+
+    /// <summary>
+    /// The settings of the current player data folder.
+    /// </summary>
     public static SaveGame instance
     {
         get
         {
-            if (_instance == null)
+            if (_instance == null || _instance._folder != Application.persistentDataPath)
             {
                 _instance = new SaveGame();
             }

@@ -101,6 +101,11 @@ public class ScrollView : MonoBehaviour
             int type = _adapter.GetModelType(i);
             Container reused = _recycled.Find(c => c.modelType == type);
             _recycled.Remove(reused);
+            // A cell is given its item while active, as its coroutines need.
+            if (reused != null)
+            {
+                reused.model.SetActive(true);
+            }
             Container container = _adapter.GetContainer(reused, i);
             if (container == null)
             {
