@@ -8,6 +8,8 @@ using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
+using System.Diagnostics;
+using System.Threading;
 
 namespace UnityEngine.Headless {
     public static class Engine {
@@ -58,8 +60,24 @@ namespace UnityEngine.Headless {
             for (int i = 0; i < frames && !QuitRequested; i++) Step();
         }
 
+        static int BusyWorkers() {
+            ThreadPool.GetMaxThreads(out int max, out _);
+            ThreadPool.GetAvailableThreads(out int available, out _);
+            return max - available;
+        }
+
+        /// <summary>Work that a frame handed to the thread pool finishes before the next frame, as on an
+        /// infinitely fast device, so that a run repeats however fast this machine is (waits at most
+        /// 30 s of real time).</summary>
+        static void Settle(long pending, int busy) {
+            Stopwatch watch = Stopwatch.StartNew();
+            while ((ThreadPool.PendingWorkItemCount > pending || BusyWorkers() > busy) && watch.ElapsedMilliseconds < 30000) Thread.Sleep(1);
+        }
+
         /// <summary>One frame of the player loop.</summary>
         public static void Step() {
+            long pending = ThreadPool.PendingWorkItemCount;
+            int busy = BusyWorkers();
             Time.frames++;
             Time.unscaledValue += FrameTime;
             Time.timeValue += FrameTime * Time.timeScale;
@@ -87,6 +105,7 @@ namespace UnityEngine.Headless {
             }
             foreach (AsyncOperation op in _operations.ToArray()) if (op.isDone) { _operations.Remove(op); op.Complete(); }
             Input.EndFrame();
+            Settle(pending, busy);
         }
 
         public static void Quit() {
