@@ -1,0 +1,101 @@
+// The main menu's titans, ancients, skill tree and profile upgrades: each change from the taps to
+// the profile, the screen and (after a new start with the same data folder) the save.
+using System;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Player;
+using Xunit;
+
+namespace Game.Tests {
+    public class MenuTests {
+        const string Ancient = "UIController/popupsHolder/UnitOrSpellSelectPopup/_ancientsContainer/_ancientsListView/rootPanel/AncientListCell/";
+
+        /// <summary>A player past the tutorial (its first menu popups seen), its save edited, started on
+        /// the menu; then each tap, two seconds apart.</summary>
+        static HeadlessPlayer Menu(Action<JObject> edit, out string dir, params string[] taps) {
+            dir = GameRun.TutorialDonePlayer();
+            string file = Path.Combine(dir, "offline_player.json");
+            JObject save = JObject.Parse(File.ReadAllText(file));
+            ((JArray)save["TipsSeen"]).Add("NotificationsPopup");
+            ((JArray)save["OneTimeClaimables"]).Add("FirstHealthUpgrade");
+            edit(save);
+            File.WriteAllText(file, save.ToString());
+            return Tap(GameRun.Start(dir, 10f), taps);
+        }
+
+        static HeadlessPlayer Tap(HeadlessPlayer player, params string[] taps) {
+            foreach (string tap in taps) {
+                player.Execute("tap " + tap);
+                player.Execute("wait 2");
+            }
+            return player;
+        }
+
+        static LocalPlayer Model { get { return GameManager.instance.PlayerProfile.Model; } }
+
+        static AncientUnitSelection Dragon { get { return Model.AncientUnitSelections.Values.First(); } }
+
+        [Fact]
+        public void AnotherOwnedTitanIsSelectedInTheProfileAndTheMenu() {
+            // Buying the Sorcerer selects it; the Knight is then chosen again.
+            HeadlessPlayer player = Menu(s => s["Wallet"]["Gold"] = 3000, out string dir,
+                "_titansButton", "PageDot(Clone)#2", "Buy/Two/Button1", "ConfirmPurchasePopup/yesObject");
+            Assert.Equal(2, Model.SelectedTitan.Titan.titanData.ID);
+            Assert.Equal(1000, Model.currency[GameCurrencyConstants.Gold]);
+            Tap(player, "PageDot(Clone)#1", "_selectButton", "_backButton");
+            Assert.Equal(1, Model.SelectedTitan.Titan.titanData.ID);
+            Assert.Contains("FrontScreen/_titanLabel \"Knight\"", GameRun.Screen(player));
+            player = GameRun.Start(dir, 10f);
+            Assert.Contains("FrontScreen/_titanLabel \"Knight\"", GameRun.Screen(player));
+            Assert.Equal(2, Model.OwnedTitans.Count);
+        }
+
+        [Fact]
+        public void AnAncientUpgradeWithEnoughTokensRaisesItsLevelAndTakesItsPrice() {
+            HeadlessPlayer player = Menu(s => s["AncientUnits"]["7"] = JObject.FromObject(new { AncientTokens = 20, UpgradeLevel = 1 }), out string dir,
+                "_deckButton", Ancient + "AncientCell/expandButton", Ancient + "_ancientInfoCell/Button/Purchase", "UpgradeAncientPopup/_purchaseBtn",
+                "ConfirmPurchasePopup/yesObject");
+            Assert.Equal(2, Dragon.UpgradeLevel);
+            Assert.Equal(10, Dragon.AncientTokens);
+            Assert.Contains("FrontScreen/_goldLabel \"0\"", GameRun.Screen(player));
+            GameRun.Start(dir, 10f);
+            Assert.Equal(2, Dragon.UpgradeLevel);
+            Assert.Equal(0, Model.currency[GameCurrencyConstants.Gold]);
+        }
+
+        [Fact]
+        public void AnAncientUpgradeWithTooFewTokensShowsTheNotEnoughPopupAndChangesNothing() {
+            HeadlessPlayer player = Menu(s => s["AncientUnits"]["7"] = JObject.FromObject(new { AncientTokens = 2, UpgradeLevel = 1 }), out string dir,
+                "_deckButton", Ancient + "AncientCell/expandButton", Ancient + "_ancientInfoCell/Button/Disabled");
+            Assert.Contains("MysteryBoxClaimPopup/titleLabel \"Not enough tokens\"", GameRun.Screen(player));
+            Assert.Equal(1, Dragon.UpgradeLevel);
+            Assert.Equal(2, Dragon.AncientTokens);
+            Assert.Equal(1000, Model.currency[GameCurrencyConstants.Gold]);
+        }
+
+        [Fact]
+        public void ASkillChoiceIsSavedAndAppliedInTheNextMatch() {
+            // Level 4's first skill starts the match with one more mana.
+            Menu(s => { s["SkillsUnlocked"] = 2; s["AncientUnits"]["7"]["UpgradeLevel"] = 1; }, out string dir,
+                "_skillTreeButton", "Skill1#2", "SkillTreePopup/hideObject");
+            HeadlessPlayer player = Tap(GameRun.Start(dir, 10f), "_skillTreeButton");
+            Assert.Contains("SkillTreeCell/_lblDescription \"Head Start\"", GameRun.Screen(player));
+            Tap(player, "SkillTreePopup/hideObject", "_playButton", "_selectButton");
+            player.Execute("wait 5");
+            Assert.Equal(new[] { -1, 0 }, Model.SelectedTitan.SkillSelections);
+            Assert.Equal(4, PlayerManager.GetLocalPlayer().stats.GetStat(PlayerStatType.Mana).InitialValue);
+        }
+
+        [Fact]
+        public void AnUpgradePurchaseRaisesTheUpgradeAndTakesItsPrice() {
+            HeadlessPlayer player = Menu(s => s["MaximumUpgradeLevels"]["HitPoints"] = 1, out string dir,
+                "_profileButton", "Buy/One/Button", "ConfirmPurchasePopup/yesObject");
+            Assert.Equal(1, Model.CurrentUpgradeValues[UpgradeablesConstants.HitPoints]);
+            Assert.Contains("FrontScreen/_goldLabel \"800\"", GameRun.Screen(player));
+            GameRun.Start(dir, 10f);
+            Assert.Equal(1, Model.CurrentUpgradeValues[UpgradeablesConstants.HitPoints]);
+            Assert.Equal(800, Model.currency[GameCurrencyConstants.Gold]);
+        }
+    }
+}
