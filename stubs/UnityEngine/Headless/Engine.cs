@@ -285,9 +285,8 @@ namespace UnityEngine.Headless {
 
         static void Broadcast(string message) {
             foreach (MonoBehaviour mb in _behaviours.ToArray()) {
-                if (!mb.started || !mb.enabledValue || mb.destroyed || !mb.gameObject.activeInHierarchy) continue;
                 Action<MonoBehaviour> a = Fast(mb.GetType(), message);
-                if (a == null) continue;
+                if (a == null || !mb.started || !mb.enabledValue || mb.destroyed || !mb.gameObject.activeInHierarchy) continue;
                 try { a(mb); } catch (Exception ex) { Debug.LogException(ex); }
             }
         }
