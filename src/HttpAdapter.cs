@@ -13,8 +13,9 @@ using UnityEngine;
 /// <summary>
 /// The game's HTTP client for its server, under ServerAdapter. Bodies are the DTOs as JSON with
 /// their own (PascalCase) names; an answer of type object is handed over as the raw body string.
-/// Each request runs through SimpleRequest as a coroutine, so every callback runs on the main
-/// thread, a frame or more later. An authed request carries the session that Authenticate got.
+/// Each request (a Request) runs through SimpleRequest as a coroutine, so every callback runs on
+/// the main thread, a frame or more later. An authed request carries the session that Authenticate
+/// got.
 ///
 /// The static data hash: the answer that brings the static data (RegisterStaticDataHash) carries
 /// its hash in the header X-Static-Data-Hash; from then on every request sends it back in that
@@ -151,7 +152,8 @@ public class HttpAdapter
     }
 
     /// <summary>
-    /// Sends the request with its headers; done gets the status (0: no connection) and the body.
+    /// Sends the request with its headers; done gets the status (0: no connection) and the body. A
+    /// request that does not succeed is logged (GameEvents.LogError).
     /// </summary>
     private void Fetch(string method, Uri uri, string body, bool authed, RequestFlags flags, Action<int, string> done)
     {
@@ -164,9 +166,10 @@ public class HttpAdapter
         {
             headers[StaticDataHashHeader] = _staticDataHash;
         }
-        Headers received = new Headers();
-        CoroutineUtil.StartCoroutine(SimpleRequest.Send(method, uri, body, headers, (status, text) =>
+        new Request(method, uri, body, headers, request =>
         {
+            int status = request.response != null ? request.response.status : SimpleRequest.NO_CONNECTION;
+            Headers received = request.response != null ? request.response.headers : new Headers();
             string value;
             DateTimeOffset date;
             if (received.TryGetValue("Date", out value) && DateTimeOffset.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out date))
@@ -174,12 +177,17 @@ public class HttpAdapter
                 _serverDate = date.UtcDateTime;
                 _serverDateAt = Time.realtimeSinceStartup;
             }
-            if (status / 100 == 2 && (flags & RequestFlags.RegisterStaticDataHash) != 0 && received.TryGetValue(StaticDataHashHeader, out value))
+            if (request.isSuccessful && (flags & RequestFlags.RegisterStaticDataHash) != 0 && received.TryGetValue(StaticDataHashHeader, out value))
             {
                 _staticDataHash = value;
             }
-            done(status, text);
-        }, received));
+            DownloadResult result = ResultOf(status, request.text);
+            if (result != DownloadResult.Success)
+            {
+                GameEvents.LogError(result, request);
+            }
+            done(status, request.text);
+        }).FetchResponseAsync();
     }
 
     private static DownloadResult ResultOf(int status, string body)

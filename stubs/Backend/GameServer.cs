@@ -8,9 +8,9 @@
 // a call that sends another hash gets 426; leaderboards list the player; the item manager's product
 // list (the game's own, Resources/Core/Static Data/store_items.json), the purchase check (the game's
 // simulated validator) and push subscriptions (accepted) are served under itemmanager/,
-// purchasevalidation/ and masspush/. A refused call answers 400 (402 for too little currency), an
-// unknown path 404. Date is the offline server's clock, simulated like the game's: it moves a frame
-// for each call, so a run repeats.
+// purchasevalidation/ and masspush/; the root answers the ping check. A refused call answers 400
+// (402 for too little currency), an unknown path 404. Date is the offline server's clock, simulated
+// like the game's: it moves a frame for each call, so a run repeats.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -40,8 +40,8 @@ namespace Backend {
         readonly Dictionary<string, Action<string, Answer>> _calls;
         readonly string _staticData, _staticDataHash, _products;
 
-        public GameServer(int port) {
-            Engine.Reset(null);
+        public GameServer(int port, string dataDir) {
+            Engine.Reset(dataDir);
             _products = File.ReadAllText(new Uri(Globals.serverSettings.ITEMMANAGER_URL_DEFAULT).LocalPath);
             Wait(done => OnlineSettingsValues.instance.Init(done));
             _game.GetGameSettings();
@@ -120,6 +120,7 @@ namespace Backend {
                         Reply(context, 200, JsonConvert.SerializeObject(new { valid = result.receiptStatus == InAppPurchase.ReceiptStatus.Valid, purchase_token = result.purchaseToken })));
                     return;
                 case "masspush":
+                case "":
                     Reply(context, 200, "{}");
                     return;
             }

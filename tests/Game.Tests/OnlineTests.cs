@@ -1,5 +1,5 @@
-// The online path: GameManager's start-up through ServerAdapter and HttpAdapter against the
-// backend stand-in (stubs/Backend, its own process on a free loopback port), and HttpAdapter's
+// The online path: the Player started with --server against the backend stand-in (stubs/Backend,
+// its own process on a free loopback port) or an address where nothing answers, and HttpAdapter's
 // rules against a scripted answerer on loopback.
 using System;
 using System.Collections.Generic;
@@ -13,6 +13,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Player;
 using Seltalio.Titan.Service.DTO.Common;
 using Seltalio.Titan.Service.DTO.Login;
@@ -43,31 +44,17 @@ namespace Game.Tests {
             return result;
         }
 
-        /// <summary>The online start's steps up to the loaded player; the server state goes back to offline at the end of the test.</summary>
-        static GameManager Boot(string url, bool toThePlayer = true) {
-            Engine.Reset(Path.Combine(Path.GetTempPath(), "online-" + Guid.NewGuid().ToString("N")));
-            HeadlessPlayer.UseServer(url);
-            GameManager gm = new GameObject("GameManager").AddComponent<GameManager>();
-            Assert.IsType<ServerAdapter>(gm.Server);
-            Assert.Equal(DownloadResult.Success, Call(gm.InitOnlineSettings));
-            if (toThePlayer) {
-                Assert.Equal(DownloadResult.Success, Call(gm.LoadGameSettings));
-                Assert.Equal(DownloadResult.Success, Call(gm.Authenticate));
-                Assert.Equal(DownloadResult.Success, Call(gm.LoadUser));
-            }
-            return gm;
-        }
-
-        /// <summary>The backend stand-in, run from the test's output as its own process (its engine is not the game's).</summary>
+        /// <summary>The backend stand-in, run from the test's output as its own process (its engine is
+        /// not the game's), serving the player of that data folder.</summary>
         sealed class Backend : IDisposable {
             readonly Process _process;
             public readonly string Url;
 
-            public Backend() {
+            public Backend(string dataDir) {
                 int port = FreePort();
                 Url = "http://127.0.0.1:" + port + "/";
                 string dll = Path.Combine(AppContext.BaseDirectory, "Backend.dll");
-                _process = new Process { StartInfo = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet", "\"" + dll + "\" " + port) { RedirectStandardOutput = true, UseShellExecute = false } };
+                _process = new Process { StartInfo = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet", "\"" + dll + "\" " + port + " --data \"" + dataDir + "\"") { RedirectStandardOutput = true, UseShellExecute = false } };
                 ManualResetEventSlim listening = new ManualResetEventSlim();
                 _process.OutputDataReceived += (sender, line) => { if (line.Data != null && line.Data.Contains("listening")) listening.Set(); };
                 _process.Start();
@@ -85,21 +72,49 @@ namespace Game.Tests {
             }
 
             public void Dispose() {
-                _process.Kill();
+                if (!_process.HasExited) _process.Kill();
                 _process.WaitForExit();
             }
         }
 
+        const string Box = "UIController/popupsHolder/ShopPopup/_shopMiscContainer/_miscListView/rootPanel/AncientBoxCellMisc/Price1";
+
+        static void Tap(HeadlessPlayer player, params string[] paths) {
+            foreach (string path in paths) {
+                player.Execute("tap " + path);
+                player.Execute("wait 1");
+            }
+        }
+
+        /// <summary>The README's done-when: the backend serves the README's player past the tutorial
+        /// (given 2000 gold); the Player started online reaches the menu with it, a box bought in the
+        /// shop takes its 1000 gold from the backend's wallet, and once the backend is stopped the
+        /// next purchase shows the connection error.</summary>
         [Fact]
-        public void TheOnlineStartLoadsTheBackendsPlayer() {
-            using (Backend backend = new Backend()) {
+        public void TheOnlineStartReachesTheMenuWithTheBackendsPlayerWhosePurchasesReachTheBackend() {
+            string dir = GameRun.TutorialDonePlayer(), file = Path.Combine(dir, "offline_player.json");
+            JObject save = JObject.Parse(File.ReadAllText(file));
+            save["Name"] = "Online";
+            save["Wallet"]["Gold"] = 2000;
+            File.WriteAllText(file, save.ToString());
+            using (Backend backend = new Backend(dir)) {
                 try {
-                    GameManager gm = Boot(backend.Url);
-                    Assert.True(StaticDataManager.isLoaded);
-                    Assert.Equal("Knight", gm.PlayerProfile.Model.SelectedTitan.Titan.titanData.referenceName);
-                    Assert.Equal(1000, gm.PlayerProfile.Model.currency[GameCurrencyConstants.Gold]);
+                    HeadlessPlayer.UseServer(backend.Url);
+                    HeadlessPlayer player = GameRun.Start(GameRun.NewDataFolder(), 10f);
+                    string menu = GameRun.Screen(player);
+                    Assert.Contains("FrontScreen/_nameLabel \"Online\"", menu);
+                    Assert.Contains("FrontScreen/_goldLabel \"2000\"", menu);
+                    Assert.Contains("FrontScreen/_playButton [tap]", menu);
+                    Assert.IsType<ServerAdapter>(GameManager.instance.Server);
                     // The server's clock, not this machine's: the backend's starts at 2026-01-01.
-                    Assert.InRange(gm.Server.ServerTime, new DateTime(2026, 1, 1), new DateTime(2026, 1, 1, 0, 1, 0));
+                    Assert.InRange(GameManager.instance.Server.ServerTime, new DateTime(2026, 1, 1), new DateTime(2026, 1, 1, 0, 1, 0));
+                    Tap(player, "UpgradesClaimPopup/hideObject", "NotificationsPopup/hideObject", "_shopButton", Box, "ConfirmPurchasePopup/yesObject");
+                    Assert.Equal(1000, backend.Player().Wallet[CurrencyType.Gold]);
+                    backend.Dispose();
+                    Tap(player, "_tapArea", "_tapArea", Box, "ConfirmPurchasePopup/yesObject");
+                    string screen = GameRun.Screen(player);
+                    Assert.Contains("ErrorPopup/titleLabel \"No connection\"", screen);
+                    Assert.Contains("ErrorPopup/hideLabel \"OK\"", screen);
                 } finally {
                     Globals.serverState = Globals.ServerState.OFFLINE;
                 }
@@ -107,26 +122,14 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void APurchaseOnlineTakesItsPriceFromTheBackendsWallet() {
-            using (Backend backend = new Backend()) {
-                try {
-                    GameManager gm = Boot(backend.Url);
-                    PurchasebleBundlePack mana = gm.GameData.ConsumableBundles.Find(b => b.BundleId == 1);
-                    Assert.Equal(DownloadResult.Success, Call(done => gm.PlayerProfile.PurchaseBundle(mana, GameCurrencyConstants.Gold, (r, p) => done(r))));
-                    PlayerResponse player = backend.Player();
-                    Assert.Equal(750, player.Wallet[CurrencyType.Gold]);
-                    Assert.Equal(3, player.ManaCharges);
-                } finally {
-                    Globals.serverState = Globals.ServerState.OFFLINE;
-                }
-            }
-        }
-
-        [Fact]
-        public void AnUnreachableServerCannotBeConnectedTo() {
+        public void AnUnreachableServerCannotBeConnectedToAndTheStartOffersToRetry() {
             try {
-                GameManager gm = Boot("http://127.0.0.1:" + FreePort() + "/", false);
-                DownloadResult result = Call(gm.LoadGameSettings);
+                HeadlessPlayer.UseServer("http://127.0.0.1:" + FreePort() + "/");
+                HeadlessPlayer player = GameRun.Start(GameRun.NewDataFolder(), 5f);
+                string screen = GameRun.Screen(player);
+                Assert.Contains("ErrorPopup/titleLabel \"No connection\"", screen);
+                Assert.Contains("ErrorPopup/hideLabel \"Retry\"", screen);
+                DownloadResult result = Call(GameManager.instance.LoadGameSettings);
                 Assert.Equal(DownloadResult.CouldNotConnect, result);
                 Assert.Equal(0, result.ErrorCode);
             } finally {
@@ -171,15 +174,22 @@ namespace Game.Tests {
             public void Dispose() { _listener.Close(); }
         }
 
+        /// <summary>An adapter beside a GameManager, as in the game (a failed request is logged with the
+        /// player's details).</summary>
+        static HttpAdapter Adapter() {
+            Engine.Reset(null);
+            new GameObject("GameManager").AddComponent<GameManager>();
+            return new HttpAdapter();
+        }
+
         static DownloadResult Get(HttpAdapter adapter, string url, HttpAdapter.RequestFlags flags = 0) {
             return Call(done => adapter.CreateAuthedGet<object>(new Uri(url), (r, body) => done(r), null, flags));
         }
 
         [Fact]
         public void TheStaticDataHashIsRegisteredFromItsAnswerAndSentUnlessIgnored() {
-            Engine.Reset(null);
             using (Answerer server = new Answerer()) {
-                HttpAdapter adapter = new HttpAdapter();
+                HttpAdapter adapter = Adapter();
                 Assert.Equal(DownloadResult.Success, Get(adapter, server.Url + "200"));
                 Assert.Null(server.LastHash());
                 // A plain answer carrying a hash registers nothing; the static data's answer does.
@@ -200,9 +210,8 @@ namespace Game.Tests {
 
         [Fact]
         public void ErrorStatusesGiveTheResultKindsWithTheirCodes() {
-            Engine.Reset(null);
             using (Answerer server = new Answerer()) {
-                HttpAdapter adapter = new HttpAdapter();
+                HttpAdapter adapter = Adapter();
                 Action<DownloadResult, int, string> expect = (kind, code, path) => {
                     DownloadResult result = Get(adapter, server.Url + path);
                     Assert.Equal(kind, result);
@@ -216,6 +225,18 @@ namespace Game.Tests {
                 expect(DownloadResult.TimeOut, 504, "504");
                 expect(DownloadResult.UpdateTheApp, 426, "426");
                 expect(DownloadResult.ServerRunningOldVersion, 404, "404");
+                // A failed request is logged as the analytics event "Error", which LIVE and STAGING send.
+                List<string> logged = new List<string>();
+                Action<string, string> listen = (kind, text) => logged.Add(text);
+                UnityEngine.Debug.written += listen;
+                try {
+                    Globals.serverState = Globals.ServerState.STAGING;
+                    expect(DownloadResult.Failure, 500, "500");
+                } finally {
+                    Globals.serverState = Globals.ServerState.OFFLINE;
+                    UnityEngine.Debug.written -= listen;
+                }
+                Assert.Contains(logged, line => line.Contains("\"name\":\"Error\"") && line.Contains("\"URL\":\"GET " + server.Url + "500\"") && line.Contains("\"HTTPStatus\":\"500\""));
                 // A copy of TestDownloadResult answers in place of the server.
                 adapter.TestDownloadResult = DownloadResult.TimeOut;
                 expect(DownloadResult.TimeOut, 0, "200");
