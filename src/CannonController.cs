@@ -127,7 +127,7 @@ public class CannonController : MonoBehaviour, IDestructibleController
             }
         }
 
-        if (cannonOwner != null && now >= nextAttackTime)
+        if (cannonOwner != null && now >= nextAttackTime && !Lanveren<GameSceneController>.instance.isGameEnded)
         {
             nextAttackTime = now + AttackInterval();
             NetworkSingleTon<CannonNetworkController>.instance.AttackVillage(networkID, cannonOwner.opponent.playerID, now, now + FlightTime);

@@ -136,7 +136,7 @@ public class CannonManager : Lanveren<CannonManager>
 
     void Update()
     {
-        if (overChargingPlayer != null && PlayerManager.isServer && now >= overchargeStartTime + OverchargeDuration)
+        if (overChargingPlayer != null && PlayerManager.isServer && now >= overchargeStartTime + OverchargeDuration && !Lanveren<GameSceneController>.instance.isGameEnded)
         {
             // Not again before the peers' answer restarts the clock.
             overchargeStartTime = double.MaxValue - OverchargeDuration;

@@ -28,7 +28,7 @@ using TournamentRecord = Seltalio.Titan.Service.DTO.Common.Tournament;
 /// </summary>
 public partial class DefaultServer
 {
-    const string PlayerFile = "offline_player.json";
+    public const string PlayerFile = "offline_player.json";
     const string PurchasesFile = "offline_purchases.json";
     static readonly DateTime ClockStart = new DateTime(2026, 1, 1, 0, 0, 0, DateTimeKind.Utc);
     static readonly TimeSpan TournamentLength = TimeSpan.FromDays(7);

@@ -39,6 +39,20 @@ public static class Globals
         /// </summary>
         public string STATISTICS_URL_DEFAULT = string.Empty;
 
+        /// <summary>
+        /// The offline server, which has no address: the match's connection watch then fetches its
+        /// player file in the player data folder, which answers while the offline server does.
+        /// </summary>
+        public bool isOffline;
+
+        /// <summary>
+        /// What the match's connection watch fetches to see that the server answers.
+        /// </summary>
+        public string PING_CHECK_URL
+        {
+            get { return isOffline ? new System.Uri(Path.Combine(Application.persistentDataPath, DefaultServer.PlayerFile)).AbsoluteUri : SERVER_URL; }
+        }
+
         private string _onlineSettingsUrl;
 
         /// <summary>
@@ -59,7 +73,7 @@ public static class Globals
         { ServerState.LIVE, new ServerSettings() },
         { ServerState.STAGING, new ServerSettings() },
         { ServerState.DEV, new ServerSettings() },
-        { ServerState.OFFLINE, new ServerSettings() }
+        { ServerState.OFFLINE, new ServerSettings { isOffline = true } }
     };
 
     /// <summary>

@@ -6,10 +6,14 @@ public static class InterfaceIngame
 {
     /// <summary>
     /// Plays the card in the hand slot on a lane: the card must be there, ready, allowed on the
-    /// lane and paid for. The mana is spent here; every peer then activates the card.
+    /// lane and paid for, and the match under way. The mana is spent here; every peer then
+    /// activates the card.
     /// </summary>
     public static bool ActivateOrb(PlayerController player, int handIndex, OrbType orbType, int orbID, int laneID)
     {
+        GameSceneController gameScene = Lanveren<GameSceneController>.instance;
+        if (!gameScene.isInSession || gameScene.isGameEnded)
+            return false;
         OrbPool orbPool = player.orbManager.GetOrbPool(orbType);
         if (orbPool == null || handIndex < 0 || handIndex >= orbPool.hand.Length)
             return false;

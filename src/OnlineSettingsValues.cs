@@ -376,7 +376,7 @@ public class OnlineSettingsValues : MonoBehaviour
     private const int MAX_ALLOWED_LOW_PING_TIME_DEFAULT = 10;
 
     private const string PING_CHECK_URL = "ping_check_url";      
-    private static string PING_CHECK_URL_DEFAULT { get { return Globals.serverSettings.SERVER_URL; } }
+    private static string PING_CHECK_URL_DEFAULT { get { return Globals.serverSettings.PING_CHECK_URL; } }
 
     private const string MASS_PUSH_NOTIFICATIONS_URL = "mass_push_notifications_url";      
     private const string MASS_PUSH_NOTIFICATIONS_URL_DEFAULT = "https://masspush.game-services.example/";
