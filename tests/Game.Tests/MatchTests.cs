@@ -29,6 +29,7 @@ namespace Game.Tests {
             GameRun.Start(dir, 8f, TextWriter.Null);
             UIController.instance.screenManager.PushScreen<LobbyScreen>(lobby => lobby.StartGame(new AncientUnitSelection()));
             Assert.True(RunUntil(() => PlayerManager.instance != null && Lanveren<GameSceneController>.instance.isInSession, 20f));
+            Assert.True(RunUntil(() => AI.orbManager.GetOrbPool(OrbType.Unit).hand.All(o => o != null), 1f));
             if (!computerPlays) AI.aiController.BattleEnded();
         }
 
@@ -95,12 +96,17 @@ namespace Game.Tests {
             Assert.True(units.hand.All(o => o.readyTime >= Now + settings.firstOrbCoolDown - 0.1));
             Assert.True(RunUntil(() => units.hand.All(o => o.readyTime <= Now), settings.firstOrbCoolDown + 1f));
 
-            // Too little mana, or a lane the card may not use (no lane, a freeze without targets): refused, nothing spent.
+            // Too little mana (spent on the cheap cards first), or a lane the card may not use (no
+            // lane, a freeze without targets): refused, nothing spent.
             Orb dear = units.hand.Concat(Local.orbManager.GetOrbPool(OrbType.Spell).hand).OrderBy(o => o.cost).Last();
+            while (Local.stats.GetStatValue(PlayerStatType.Mana) >= dear.cost) {
+                Orb cheap = units.hand.Where(o => o != null && o != dear && o.CanOrbBeActivated()).OrderBy(o => o.cost).First();
+                Assert.True(InterfaceIngame.ActivateOrb(Local, cheap.handIndex, OrbType.Unit, cheap.orbID, 0));
+            }
             int mana = Local.stats.GetStatValue(PlayerStatType.Mana);
-            Assert.True(dear.cost > mana);
             Assert.False(InterfaceIngame.ActivateOrb(Local, dear.handIndex, dear.orbType, dear.orbID, 1));
-            Assert.False(InterfaceIngame.ActivateOrb(Local, units.hand[0].handIndex, OrbType.Unit, units.hand[0].orbID, 7));
+            Orb any = units.hand.First(o => o != null);
+            Assert.False(InterfaceIngame.ActivateOrb(Local, any.handIndex, OrbType.Unit, any.orbID, 7));
             Assert.Equal(mana, Local.stats.GetStatValue(PlayerStatType.Mana));
 
             // Mana rises by one every manaRegenTime.
@@ -116,13 +122,14 @@ namespace Game.Tests {
             Assert.Same(freeze, InHand(Local, OrbType.Spell, 2));
 
             // A played card costs its mana; its slot gets the next card, playable after the cool-down.
-            Orb cheap = units.hand.OrderBy(o => o.cost).First();
+            Orb played = units.hand.First(o => o != null);
+            Assert.True(RunUntil(() => played.CanOrbBeActivated(), 10f));
             mana = Local.stats.GetStatValue(PlayerStatType.Mana);
-            Assert.True(InterfaceIngame.ActivateOrb(Local, cheap.handIndex, OrbType.Unit, cheap.orbID, 1));
-            Assert.Equal(mana - cheap.cost, Local.stats.GetStatValue(PlayerStatType.Mana));
+            Assert.True(InterfaceIngame.ActivateOrb(Local, played.handIndex, OrbType.Unit, played.orbID, 1));
+            Assert.Equal(mana - played.cost, Local.stats.GetStatValue(PlayerStatType.Mana));
             Engine.Step();
-            Orb next = units.hand[cheap.handIndex];
-            Assert.NotSame(cheap, next);
+            Orb next = units.hand[played.handIndex];
+            Assert.NotSame(played, next);
             Assert.Equal(Now + settings.unitOrbCoolDown, next.readyTime, 1);
             Assert.False(InterfaceIngame.ActivateOrb(Local, next.handIndex, OrbType.Unit, next.orbID, 1));
         }
@@ -179,6 +186,130 @@ namespace Game.Tests {
             Assert.Equal(Local.playerID, PlayerManager.GetWinnerID());
             Assert.NotNull(results);
             Assert.True(Lanveren<GameSceneController>.instance.isGameEnded);
+        }
+
+        [Fact]
+        public void AUnitCardPutsItsUnitsOnItsLaneTheyTakeTheCannonAndHitTheVillage() {
+            StartMatch();
+            int unitID = Local.orbManager.GetOrbPool(OrbType.Unit).hand[0].orbID;
+            Assert.True(Play(Local, OrbType.Unit, unitID, 2));
+            UnitController unit = Spawned(Local, unitID, 2);
+            Assert.True(Vector3.Distance(LaneManager.instance.GetLane(2).GetLanePosition(0f, true), unit.transform.position) < 0.5f);
+
+            CannonController cannon = Lanveren<CannonManager>.instance.GetCannon(2);
+            Assert.True(RunUntil(() => cannon.cannonOwner == Local, 30f));
+            Assert.True(RunUntil(() => unit.state == UnitState.Move, 1f));
+            // The cannon's shots would hit the same village: it goes back to no side.
+            NetworkSingleTon<CannonNetworkController>.instance.NeutralizeCannon(cannon.networkID);
+
+            int damage = -1, expected = 0, lost = 0;
+            Action<bool, int, int> reached = (isLocal, id, d) => {
+                if (damage < 0) { damage = d; expected = (int)unit.stats.GetStatValue(DestructibleStatType.VillageDamage); }
+            };
+            Action<bool, int, int> hit = (isLocal, delta, lane) => lost = !isLocal && damage > 0 && lost == 0 ? -delta : lost;
+            InGameEvents.OnUnitReachVillage += reached;
+            InGameEvents.OnHealthChange += hit;
+            try {
+                Assert.True(RunUntil(() => lost > 0, 30f));
+            } finally {
+                InGameEvents.OnUnitReachVillage -= reached;
+                InGameEvents.OnHealthChange -= hit;
+            }
+            Assert.Equal(expected, damage);
+            Assert.Equal(damage, lost);
+            Assert.True(unit.isInPool);
+        }
+
+        [Fact]
+        public void TwoOpposingUnitsMeetAndOneDies() {
+            StartMatch();
+            int enemyID = AI.orbManager.GetOrbPool(OrbType.Unit).hand[0].orbID;
+            Assert.True(Play(Local, OrbType.Unit, 1, 1));
+            Assert.True(Play(AI, OrbType.Unit, enemyID, 1));
+            UnitController mine = Spawned(Local, 1, 1), theirs = Spawned(AI, enemyID, 1);
+            UnitController dead = null;
+            UnitManager.EventHandler died = u => dead = dead ?? (u.laneID == 1 ? u : null);
+            Units.OnUnitDeath += died;
+            Assert.True(RunUntil(() => dead != null, 40f));
+            Assert.Contains(dead, new[] { mine, theirs });
+            Assert.True(dead.isInPool);
+            UnitController survivor = dead == mine ? theirs : mine;
+            Assert.True(survivor.isActive && survivor.health < survivor.maxHealth);
+        }
+
+        [Fact]
+        public void AFreezeStopsUnitsForItsDurationAndTheBoulderDamagesUnitsOnItsLane() {
+            StartMatch();
+            int enemyID = AI.orbManager.GetOrbPool(OrbType.Unit).hand[0].orbID;
+            Assert.True(Play(AI, OrbType.Unit, enemyID, 0));
+            UnitController enemy = Spawned(AI, enemyID, 0);
+            Assert.True(Play(Local, OrbType.Spell, 2, 0));
+            Engine.Step();
+            float laneT = enemy.laneT;
+            Engine.Run(2.8f);
+            Assert.Equal(laneT, enemy.laneT);
+            Engine.Run(0.5f);
+            Assert.True(enemy.laneT > laneT);
+
+            int health = enemy.health;
+            Assert.True(Play(Local, OrbType.Spell, 1, 0));
+            Assert.True(RunUntil(() => enemy.health == health - 60, 10f));
+        }
+
+        [Fact]
+        public void AnOnTickAbilityFiresAndAnAuraReachesFriendsOnItsLaneOnly() {
+            StartMatch();
+            // The giant's aura: friends on its lane deal 1.5 times their damage. The spearman heals
+            // friends on its lane every 2 seconds.
+            Assert.True(Play(Local, OrbType.Unit, 3, 1));
+            Assert.NotNull(Spawned(Local, 3, 1));
+            Assert.True(Play(Local, OrbType.Unit, 2, 1));
+            UnitController spearman = Spawned(Local, 2, 1);
+            double spawned = spearman.abilityController.lastTimeActivated[0];
+            Engine.Run(4.5f);
+            Assert.True(spearman.abilityController.lastTimeActivated[0] >= spawned + 4);
+
+            Assert.True(Play(Local, OrbType.Unit, 1, 2));
+            UnitController friendElsewhere = Spawned(Local, 1, 2);
+            Assert.Equal(1.5f * spearman.stats.GetStatValue(DestructibleStatType.Damage, false), spearman.stats.GetStatValue(DestructibleStatType.Damage), 3);
+            Assert.Equal(friendElsewhere.stats.GetStatValue(DestructibleStatType.Damage, false), friendElsewhere.stats.GetStatValue(DestructibleStatType.Damage));
+        }
+
+        [Fact]
+        public void StatConditionsAddThenMultiplyExpireOnNetworkTimeAndReachTheirAuraTargets() {
+            StartMatch();
+            Assert.True(Play(Local, OrbType.Unit, 1, 1));
+            UnitController unit = Spawned(Local, 1, 1);
+            float damage = unit.stats.GetStatValue(DestructibleStatType.Damage);
+            unit.conditions.AddCondition(new DestructibleStatCondition((SpellData)null, 10f, false, 1f, DestructibleStatType.Damage,
+                PlayerTargetType.None, LaneTargetType.None, false, null, StatBlendMode.Add));
+            unit.conditions.AddCondition(new DestructibleStatCondition((SpellData)null, 2f, false, 2f, DestructibleStatType.Damage,
+                PlayerTargetType.None, LaneTargetType.None, false, null, StatBlendMode.Multiply));
+            Assert.Equal((damage + 10f) * 2f, unit.stats.GetStatValue(DestructibleStatType.Damage));
+            double end = Now + 1;
+            Assert.True(RunUntil(() => Now > end, 2f));
+            Engine.Step();
+            Assert.Equal(damage * 2f, unit.stats.GetStatValue(DestructibleStatType.Damage));
+            Engine.Run(1.1f);
+            Assert.Equal(damage, unit.stats.GetStatValue(DestructibleStatType.Damage));
+
+            // Auras: Enemy on every lane reaches the enemy on another lane, not friends; Friendly on its lane reaches itself only here.
+            int enemyID = AI.orbManager.GetOrbPool(OrbType.Unit).hand[0].orbID;
+            Assert.True(Play(AI, OrbType.Unit, enemyID, 0));
+            UnitController enemy = Spawned(AI, enemyID, 0);
+            Assert.True(Play(Local, OrbType.Unit, Local.orbManager.GetOrbPool(OrbType.Unit).hand[0].orbID, 2));
+            UnitController friend = Units.allActiveUnits.Last(u => u.player == Local && u.laneID == 2);
+            unit.conditions.AddCondition(new DestructibleStatCondition((SpellData)null, 0.5f, false, 10f, DestructibleStatType.AttackSpeed,
+                PlayerTargetType.Enemy, LaneTargetType.All, false, null, StatBlendMode.Multiply));
+            unit.conditions.AddCondition(new DestructibleStatCondition((SpellData)null, 3f, false, 10f, DestructibleStatType.Range,
+                PlayerTargetType.Friendly, LaneTargetType.Targeted, false, null, StatBlendMode.Add));
+            Func<UnitController, DestructibleStatType, float> change = (u, stat) => u.stats.GetStatValue(stat) - u.stats.GetStatValue(stat, false);
+            Assert.Equal(-0.5f * enemy.stats.GetStatValue(DestructibleStatType.AttackSpeed, false), change(enemy, DestructibleStatType.AttackSpeed), 3);
+            Assert.Equal(0f, change(unit, DestructibleStatType.AttackSpeed));
+            Assert.Equal(0f, change(friend, DestructibleStatType.AttackSpeed));
+            Assert.Equal(3f, change(unit, DestructibleStatType.Range));
+            Assert.Equal(0f, change(friend, DestructibleStatType.Range));
+            Assert.Equal(0f, change(enemy, DestructibleStatType.Range));
         }
     }
 }
