@@ -223,18 +223,23 @@ namespace Game.Tests {
         [Fact]
         public void TwoOpposingUnitsMeetAndOneDies() {
             StartMatch();
+            // The spearman shoots arrows from its reach; the other side's first card fights as its data says.
             int enemyID = AI.orbManager.GetOrbPool(OrbType.Unit).hand[0].orbID;
-            Assert.True(Play(Local, OrbType.Unit, 1, 1));
+            Assert.True(Play(Local, OrbType.Unit, 2, 1));
             Assert.True(Play(AI, OrbType.Unit, enemyID, 1));
-            UnitController mine = Spawned(Local, 1, 1), theirs = Spawned(AI, enemyID, 1);
+            UnitController mine = Spawned(Local, 2, 1), theirs = Spawned(AI, enemyID, 1);
             UnitController dead = null;
+            float firstHitFrom = 0f;
             UnitManager.EventHandler died = u => dead = dead ?? (u.laneID == 1 ? u : null);
             Units.OnUnitDeath += died;
-            Assert.True(RunUntil(() => dead != null, 40f));
+            Assert.True(RunUntil(() => {
+                if (firstHitFrom == 0f && theirs.health < theirs.maxHealth)
+                    firstHitFrom = Vector3.Distance(mine.transform.position, theirs.transform.position);
+                return dead != null;
+            }, 40f));
+            Assert.True(firstHitFrom > 2f);
             Assert.Contains(dead, new[] { mine, theirs });
-            Assert.True(dead.isInPool);
-            UnitController survivor = dead == mine ? theirs : mine;
-            Assert.True(survivor.isActive && survivor.health < survivor.maxHealth);
+            Assert.True(dead.isInPool && dead.health == 0);
         }
 
         [Fact]
