@@ -186,10 +186,13 @@ namespace Game.Tests {
             Assert.Equal(Local.playerID, PlayerManager.GetWinnerID());
             Assert.NotNull(results);
             Assert.True(Lanveren<GameSceneController>.instance.isGameEnded);
+            Orb card = Local.orbManager.GetOrbPool(OrbType.Unit).hand[0];
+            Engine.Run(2f);
+            Assert.False(InterfaceIngame.ActivateOrb(Local, card.handIndex, OrbType.Unit, card.orbID, 1));
         }
 
         [Fact]
-        public void AUnitCardPutsItsUnitsOnItsLaneTheyTakeTheCannonAndHitTheVillage() {
+        public void AUnitCardPutsItsUnitsOnItsLaneTheyTakeTheCannonWhichFiresAndHitTheVillage() {
             StartMatch();
             int unitID = Local.orbManager.GetOrbPool(OrbType.Unit).hand[0].orbID;
             Assert.True(Play(Local, OrbType.Unit, unitID, 2));
@@ -199,6 +202,9 @@ namespace Game.Tests {
             CannonController cannon = Lanveren<CannonManager>.instance.GetCannon(2);
             Assert.True(RunUntil(() => cannon.cannonOwner == Local, 30f));
             Assert.True(RunUntil(() => unit.state == UnitState.Move, 1f));
+            int health = AI.stats.GetStatValue(PlayerStatType.Health);
+            Assert.True(RunUntil(() => AI.stats.GetStatValue(PlayerStatType.Health) < health, 3f));
+            Assert.Equal(health - (int)cannon.stats.GetStatValue(DestructibleStatType.Damage), AI.stats.GetStatValue(PlayerStatType.Health));
             // The cannon's shots would hit the same village: it goes back to no side.
             NetworkSingleTon<CannonNetworkController>.instance.NeutralizeCannon(cannon.networkID);
 
