@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Pooled name label; follower is assigned in Start, so Show needs Start to have run first.
+/// Pooled name label; follower and text are found in Awake, before Show.
 /// </summary>
 public class UIUnitNameText : Poolable
 {
@@ -12,7 +12,7 @@ public class UIUnitNameText : Poolable
 
     public uGUIFollowGameObject follower;
 
-    void Start()
+    void Awake()
     {
         follower = GetComponent<uGUIFollowGameObject>();
         text = GetComponentInChildren<Text>();

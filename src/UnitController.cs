@@ -58,6 +58,7 @@ public class UnitController : Poolable, IDestructibleController
     private DestructibleColliderManager colliderManager;
     private UnitAnimationController defaultAnimationController;
     private Rigidbody body;
+    private UIUnitNameText nameText;
     private float forcedMoveTarget;
     private float forcedMoveSpeed;
     private int colliderResetSteps;
@@ -128,6 +129,7 @@ public class UnitController : Poolable, IDestructibleController
         if (vfxController)
             vfxController.Init(this);
         uiUnitController = Lanveren<UIUnitManager>.instance.Subscribe(this);
+        nameText = Lanveren<UIUnitManager>.instance.ShowName(this);
         UpdateUI();
     }
 
@@ -151,6 +153,8 @@ public class UnitController : Poolable, IDestructibleController
         if (uiUnitController != null)
             Lanveren<UIUnitManager>.instance.Unsubscribe(this);
         uiUnitController = null;
+        Lanveren<UIUnitManager>.instance.HideName(nameText);
+        nameText = null;
         Lanveren<UnitManager>.instance.abilityManager.RemoveAbilitiesForUnit(networkID);
         conditions.Init(this);
         targets.Clear();
