@@ -430,9 +430,19 @@ public partial class DefaultServer
         {
             Name = AiNames[pick % AiNames.Length],
             Country = AiCountries[pick * 3 % AiCountries.Length],
-            Rating = Mathf.Max(0, player.Rating + pick * 37 % 101 - 50)
+            Rating = AiRating(player)
         };
         Later(() => callback.SafeInvoke(DownloadResult.Success, GameData.ConvertAi(ai)));
+    }
+
+    /// <summary>
+    /// The rating of the opponent GetAiInfo gives for the next match. The match report carries no
+    /// rating for the computer (its settings hold it only as aiMatchmakingRating), so FinishMatch
+    /// rates a match against the computer with this one.
+    /// </summary>
+    static int AiRating(PlayerResponse player)
+    {
+        return Mathf.Max(0, player.Rating + player.NumberOfGamesPlayed * 37 % 101 - 50);
     }
 
     /// <summary>
@@ -668,6 +678,7 @@ public partial class DefaultServer
     {
         PlayerResponse player = Player;
         bool win = local.GameState == GameStateType.Win;
+        int remoteRating = remote.ArtificialIntelligence ? AiRating(player) : remote.Rating;
         player.NumberOfGamesPlayed++;
         player.WonLastGame = win;
         player.CurrentWinStreak = win ? player.CurrentWinStreak + 1 : 0;
@@ -694,7 +705,7 @@ public partial class DefaultServer
         {
             Grant(box, RewardType.Token, WinTokens);
         }
-        double expected = 1.0 / (1.0 + Math.Pow(10.0, (remote.Rating - player.Rating) / 400.0));
+        double expected = 1.0 / (1.0 + Math.Pow(10.0, (remoteRating - player.Rating) / 400.0));
         int rating = (int)Math.Round(RatingFactor * ((win ? 1.0 : 0.0) - expected));
         Grant(box, RewardType.RatingPoints, Mathf.Max(rating, -player.Rating));
         _lastGameId = MatchId;
