@@ -147,7 +147,8 @@ public class LocalPlayer
     /// <summary>
     /// Adds (sign 1) or takes off (sign -1) every kind of reward in the branch: currencies,
     /// experience (levels[type].experienceNeeded; the caller recomputes the levels), battle points
-    /// with their bonus, rating, consumables, upgrade maxima, skill unlocks and ancient tokens.
+    /// with their bonus (the player's and its tournament entry's), rating, consumables, upgrade
+    /// maxima, skill unlocks and ancient tokens.
     /// </summary>
     static LocalPlayer Apply(LocalPlayer player, RewardBranch rewards, int sign)
     {
@@ -181,6 +182,8 @@ public class LocalPlayer
             }
         }
         result.BattlePoints += sign * (rewards.BattlePointRewardItem.Amount + rewards.BattlePointRewardItem.Bonus);
+        // The tournament entry is shown too (the results screen's stars fly the match's points into it).
+        result.Tournament.you.BattlePoints += sign * (rewards.BattlePointRewardItem.Amount + rewards.BattlePointRewardItem.Bonus);
         result.MatchmakingRating += sign * rewards.MMRRewardItem.Amount;
         result.SkillUnlockedSoFar += sign * rewards.SkillRewardItem.Amount;
         return result;
