@@ -18,8 +18,17 @@ namespace UnityEngine {
         public int pixelHeight { get { return Screen.height; } }
 
         static Camera[] Enabled() { return Engine.FindObjects(typeof(Camera)).Cast<Camera>().Where(c => c.enabled).ToArray(); }
-        /// <summary>The first enabled camera tagged "MainCamera", or null.</summary>
-        public static Camera main { get { return Enabled().FirstOrDefault(c => c.CompareTag("MainCamera")); } }
+        static Camera _main;
+        static int _mainFrame = -1;
+        /// <summary>The first enabled camera tagged "MainCamera", or null; once found, kept for the rest of
+        /// the frame while it stays so (the HUD asks for it once a unit a frame).</summary>
+        public static Camera main {
+            get {
+                if (_mainFrame == Time.frameCount && _main && _main.enabled && _main.gameObject.activeInHierarchy && _main.CompareTag("MainCamera")) return _main;
+                _mainFrame = Time.frameCount;
+                return _main = Enabled().FirstOrDefault(c => c.CompareTag("MainCamera"));
+            }
+        }
         public static Camera[] allCameras { get { return Enabled(); } }
 
         /// <summary>Half the height of the view at that distance in front of the camera.</summary>
