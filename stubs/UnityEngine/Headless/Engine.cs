@@ -44,6 +44,7 @@ namespace UnityEngine.Headless {
             Coroutines.Reset(); Invokes.Reset(); Resources.Reset(); Input.Reset();
             _pendingScene = null; _constructing = 0; creatingAssets = false; QuitRequested = false; ActiveScene = "";
             Time.Reset();
+            Random.InitState(12345);
             DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(DataPath);
             ResourcesRoot = resourcesRoot ?? Path.Combine(AppContext.BaseDirectory, "Resources");
