@@ -39,6 +39,20 @@ public static class Globals
         /// </summary>
         public string STATISTICS_URL_DEFAULT = string.Empty;
 
+        /// <summary>
+        /// The offline server, which has no address: the match's connection watch then fetches its
+        /// player file in the player data folder, which answers while the offline server does.
+        /// </summary>
+        public bool isOffline;
+
+        /// <summary>
+        /// What the match's connection watch fetches to see that the server answers.
+        /// </summary>
+        public string PING_CHECK_URL
+        {
+            get { return isOffline ? new System.Uri(Path.Combine(Application.persistentDataPath, DefaultServer.PlayerFile)).AbsoluteUri : SERVER_URL; }
+        }
+
         private string _onlineSettingsUrl;
 
         /// <summary>
@@ -60,7 +74,7 @@ public static class Globals
         { ServerState.STAGING, new ServerSettings() },
         { ServerState.DEV, new ServerSettings() },
         // Offline, the store items are the list shipped with the game's data.
-        { ServerState.OFFLINE, new ServerSettings { ITEMMANAGER_URL_DEFAULT = new System.Uri(Path.Combine(Application.dataPath, "Resources/Core/Static Data/store_items.json")).AbsoluteUri } }
+        { ServerState.OFFLINE, new ServerSettings { isOffline = true, ITEMMANAGER_URL_DEFAULT = new System.Uri(Path.Combine(Application.dataPath, "Resources/Core/Static Data/store_items.json")).AbsoluteUri } }
     };
 
     /// <summary>
