@@ -39,7 +39,7 @@ public class FXShieldBotAttackController : AbilityVFXController
     anim.SetTrigger("impact");
     yield return wait;
     ToggleAnimator(false);
-    // Resets only; this effect never calls ReturnToPool itself.
     ResetPoolable();
+    ReturnToPool();
   }
 }

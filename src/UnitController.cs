@@ -155,6 +155,21 @@ public class UnitController : Poolable, IDestructibleController
         conditions.Init(this);
         targets.Clear();
         unitLinkReference = null;
+        // Effects still attached would be put away with the unit, their own clean-up stopped: they
+        // go back to their pools now.
+        foreach (Poolable fx in GetComponentsInChildren<Poolable>())
+        {
+            if (fx == this)
+                continue;
+            fx.transform.parent = null;
+            if (fx is AbilityVFXController)
+            {
+                ((AbilityVFXController)fx).Remove();
+                continue;
+            }
+            fx.ResetPoolable();
+            fx.ReturnToPool();
+        }
         ReturnToPool();
     }
 
