@@ -22,7 +22,7 @@ public class DeathTitanPowerFXController : TitanPowerFXController
 
 	void Start()
 	{
-		// The curves are sampled from 0 up to this 2.7.
+		// Seconds the effect shows; the curves are sampled from 0 to 1 over it.
 		duration = 2.7f;
 		CacheMaterial();
 		ToggleEffect(false);
@@ -49,9 +49,7 @@ public class DeathTitanPowerFXController : TitanPowerFXController
 	IEnumerator FadeAlpha()
 	{
 		float percent = 0;
-		// percent only reaches 1 after duration seconds, so the loop runs about 2.7 × 2.7 ≈ 7.3
-		// seconds and the curves are sampled over 0 to 2.7.
-		while (percent < duration)
+		while (percent < 1f)
 		{
 			rend.sharedMaterial.SetFloat("_Alpha", alphaCurve.Evaluate(percent));
 			percent += (Time.deltaTime/duration);
@@ -65,7 +63,7 @@ public class DeathTitanPowerFXController : TitanPowerFXController
 		// X offset is kept, and only Y scrolls.
 		float xOffset = rend.sharedMaterial.mainTextureOffset.x;
 		
-		while (percent < duration)
+		while (percent < 1f)
 		{
 			float yOffset = uvCurve.Evaluate(percent);
 			rend.sharedMaterial.mainTextureOffset = new Vector2(xOffset, yOffset);

@@ -1,0 +1,151 @@
+// Effects and animation in a match from the program's start (a player who has finished the
+// tutorial taps Play, then Select): unit clips, pooled ability and condition effects, the titan's
+// power and the islands' damage stages. Nothing is drawn: the tests read the effects' own objects.
+using System;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Player;
+using UnityEngine;
+using UnityEngine.Headless;
+using Xunit;
+
+namespace Game.Tests {
+    public class EffectsTests {
+        static PlayerController Local { get { return PlayerManager.GetLocalPlayer(); } }
+        static PlayerController AI { get { return PlayerManager.GetAIPlayer(); } }
+        static double Now { get { return NetworkSingleTon<TimeManager>.instance.networkTime; } }
+
+        /// <summary>The computer only plays the cards a test plays for it.</summary>
+        static void StartMatch() {
+            string dir = GameRun.TutorialDonePlayer();
+            UnityEngine.Random.InitState(1);
+            string file = Path.Combine(dir, "offline_player.json");
+            JObject save = JObject.Parse(File.ReadAllText(file));
+            save["PowerCharges"] = 1;
+            File.WriteAllText(file, save.ToString());
+            HeadlessPlayer player = GameRun.Start(dir, 8f);
+            player.Execute("tap _playButton");
+            Engine.Run(3f);
+            player.Execute("tap _selectButton");
+            Assert.True(RunUntil(() => PlayerManager.instance != null && Lanveren<GameSceneController>.instance.isInSession, 20f));
+            Assert.True(RunUntil(() => AI.orbManager.GetOrbPool(OrbType.Unit).hand.All(o => o != null), 1f));
+            AI.aiController.BattleEnded();
+        }
+
+        static bool RunUntil(Func<bool> done, float seconds) {
+            for (float t = 0; t < seconds && !done(); t += Time.deltaTime) Engine.Step();
+            return done();
+        }
+
+        /// <summary>Plays the card of that ID (or the hand's first card) once ready and paid for; a
+        /// card not in the hand is drawn by playing the others on lane 2. A unit card gives its unit.</summary>
+        static UnitController Play(PlayerController player, OrbType type, int orbID, int lane) {
+            Orb[] hand = player.orbManager.GetOrbPool(type).hand;
+            for (int i = 0; i < 4 && orbID >= 0 && !hand.Any(o => o != null && o.orbID == orbID); i++)
+                Play(player, type, hand.First(o => o != null).orbID, 2);
+            Orb orb = hand.First(o => o != null && (o.orbID == orbID || orbID < 0));
+            Assert.True(RunUntil(() => orb.CanOrbBeActivated(), 20f));
+            Assert.True(InterfaceIngame.ActivateOrb(player, orb.handIndex, type, orb.orbID, lane));
+            UnitController unit = null;
+            if (type == OrbType.Unit)
+                RunUntil(() => (unit = UnitManager.instance.allActiveUnits.LastOrDefault(u => u.player == player && u.unitID == orb.orbID && u.isActive)) != null, 5f);
+            return unit;
+        }
+
+        [Fact]
+        public void AUnitsClipsFollowItsStateChanges() {
+            StartMatch();
+            UnitController unit = Play(Local, OrbType.Unit, -1, 1), enemy = Play(AI, OrbType.Unit, -1, 1);
+            Animation anim = unit.animationController.GetAnimationComponent();
+            Assert.Same(unit.modelController.activeModel.animation, anim);
+            bool ran = false, attacked = false;
+            UnitState before = UnitState.None;
+            RunUntil(() => {
+                if (unit.state == before) return enemy.isDying || unit.isDying;
+                before = unit.state;
+                // The clip of the new state plays from the next frame on.
+                Engine.Step();
+                if (before == UnitState.Move) {
+                    Assert.True(anim.IsPlaying("run"));
+                    ran = true;
+                }
+                if (before == UnitState.Attack && unit.attackStartTime > Now) {
+                    // The attack clip ends when the hit lands.
+                    Assert.True(anim.IsPlaying("attack"));
+                    Assert.Equal(unit.attackStartTime - Now, anim["attack"].length - anim["attack"].time, 1);
+                    attacked = true;
+                }
+                return false;
+            }, 30f);
+            Assert.True(ran && attacked);
+            UnitController dying = enemy.isDying ? enemy : unit;
+            Assert.True(dying.isDying);
+            Assert.True(dying.animationController.GetAnimationComponent().IsPlaying("die"));
+        }
+
+        [Fact]
+        public void AnAbilitysVisualEffectComesFromItsPoolAndGoesBack() {
+            StartMatch();
+            // The spearman's heal ticks every 2 s with the healer effect.
+            UnitController spearman = Play(Local, OrbType.Unit, 2, 0);
+            FXHealerAbilityController fx = null;
+            Assert.True(RunUntil(() => (fx = spearman.GetComponentInChildren<FXHealerAbilityController>()) != null, 5f));
+            Assert.False(fx.isInPool);
+            Assert.True(RunUntil(() => fx.isInPool, 3.5f));
+            Assert.False(fx.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void AFreezeShowsItsSustainEffectWhileItLasts() {
+            StartMatch();
+            UnitController enemy = Play(AI, OrbType.Unit, -1, 1);
+            Play(Local, OrbType.Spell, 2, 1);
+            Assert.True(RunUntil(() => enemy.conditions.GetCondition<DestructibleFreezeCondition>() != null, 2f));
+            Engine.Step();
+            SpellFXFreezeSustainController sustain = enemy.vfxController.GetComponentInChildren<SpellFXFreezeSustainController>();
+            Assert.False(sustain.isInPool);
+            Assert.True(sustain.anim.GetCurrentAnimatorStateInfo(0).IsName("sustain"));
+            Assert.All(enemy.animationController.GetAnimationComponent().Cast<AnimationState>(), s => Assert.Equal(0f, s.speed));
+
+            Assert.True(RunUntil(() => enemy.conditions.GetCondition<DestructibleFreezeCondition>() == null, 10f));
+            Assert.True(RunUntil(() => sustain.isInPool, 1f));
+            Assert.Null(enemy.vfxController.GetComponentInChildren<SpellFXFreezeSustainController>());
+            Assert.All(enemy.animationController.GetAnimationComponent().Cast<AnimationState>(), s => Assert.Equal(1f, s.speed));
+        }
+
+        [Fact]
+        public void TheTitanPlaysTheSpellCastStateWithItsPowerEffect() {
+            StartMatch();
+            TitanAnimationController titan = NetworkSingleTon<TitanManager>.instance.GetTitan(Local).GetComponentInChildren<TitanAnimationController>();
+            Animator figure = titan.GetComponentInChildren<Animator>();
+            Renderer powerFX = titan.GetComponentInChildren<DeathTitanPowerFXController>().GetComponentInChildren<Renderer>(true);
+            Assert.True(figure.GetCurrentAnimatorStateInfo(0).IsName("start"));
+            Assert.False(powerFX.enabled);
+
+            // The power needs enemies to hit.
+            Play(AI, OrbType.Unit, -1, 1);
+            Assert.True(RunUntil(() => Local.CanActivateTitanPower(), 40f));
+            InterfaceIngame.ActivateTitanPower();
+            Assert.True(figure.GetCurrentAnimatorStateInfo(0).IsName("spellcast"));
+            Assert.True(powerFX.enabled);
+            Engine.Run(3f);
+            Assert.False(powerFX.enabled);
+        }
+
+        [Fact]
+        public void AnIslandsDamageStageShowsWhenItsHealthCrossesIt() {
+            StartMatch();
+            IslandController island = IslandManager.instance.GetIsland(Local);
+            Renderer scorch = island.GetComponentInChildren<IslandDamageVisual>().GetComponentInChildren<Renderer>(true);
+            int health = Local.stats.GetStatValue(PlayerStatType.Health);
+            // The first stage is at 75 % of the health.
+            NetworkSingleTon<PlayerNetworkController>.instance.ChangeStatValue(Local.playerID, -health / 5, PlayerStatType.Health, 1, true);
+            Engine.Run(0.5f);
+            Assert.False(scorch.enabled);
+            NetworkSingleTon<PlayerNetworkController>.instance.ChangeStatValue(Local.playerID, -health / 10, PlayerStatType.Health, 1, true);
+            Engine.Run(0.5f);
+            Assert.True(scorch.enabled);
+        }
+    }
+}
