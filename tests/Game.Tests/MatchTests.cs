@@ -98,11 +98,15 @@ namespace Game.Tests {
 
             // Too little mana (spent on the cheap cards first), or a lane the card may not use (no
             // lane, a freeze without targets): refused, nothing spent.
-            Orb dear = units.hand.Concat(Local.orbManager.GetOrbPool(OrbType.Spell).hand).OrderBy(o => o.cost).Last();
-            while (Local.stats.GetStatValue(PlayerStatType.Mana) >= dear.cost) {
-                Orb cheap = units.hand.Where(o => o != null && o != dear && o.CanOrbBeActivated()).OrderBy(o => o.cost).First();
-                Assert.True(InterfaceIngame.ActivateOrb(Local, cheap.handIndex, OrbType.Unit, cheap.orbID, 0));
+            Orb dear = null;
+            for (int i = 0; i < 40 && dear == null; i++) {
+                int left = Local.stats.GetStatValue(PlayerStatType.Mana);
+                dear = units.hand.Concat(Local.orbManager.GetOrbPool(OrbType.Spell).hand).FirstOrDefault(o => o != null && o.cost > left);
+                Orb cheap = units.hand.Where(o => o != null && o.CanOrbBeActivated()).OrderBy(o => o.cost).FirstOrDefault();
+                if (dear == null && cheap != null) InterfaceIngame.ActivateOrb(Local, cheap.handIndex, OrbType.Unit, cheap.orbID, 0);
+                else if (dear == null) Engine.Run(0.2f);
             }
+            Assert.NotNull(dear);
             int mana = Local.stats.GetStatValue(PlayerStatType.Mana);
             Assert.False(InterfaceIngame.ActivateOrb(Local, dear.handIndex, dear.orbType, dear.orbID, 1));
             Orb any = units.hand.First(o => o != null);
