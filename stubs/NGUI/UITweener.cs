@@ -2,7 +2,8 @@
 // its factor each Update by the frame's time over its duration (unscaled time when ignoreTimeScale),
 // forward or in reverse, eases it by `method` and the animation curve and applies it (OnUpdate). At
 // the end it applies the end value, disables itself and runs its onFinished delegates once, with
-// `current` set to it. Begin<T> reuses the object's tween of group 0 or adds one.
+// `current` set to it, then sends callWhenFinished to eventReceiver (NGUI's older way, which a prefab
+// may wire; here the asset table sets the two). Begin<T> reuses the object's tween of group 0 or adds one.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -18,6 +19,8 @@ public abstract class UITweener : MonoBehaviour {
     public int tweenGroup;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
+    GameObject eventReceiver;
+    string callWhenFinished;
     float mFactor;
     bool mReverse;
     List<EventDelegate> mTemp;
@@ -41,6 +44,7 @@ public abstract class UITweener : MonoBehaviour {
         EventDelegate.Execute(mTemp);
         foreach (EventDelegate ed in mTemp) if (ed != null && !ed.oneShot) EventDelegate.Add(onFinished, ed);
         mTemp = null;
+        if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
         current = before;
     }
 
