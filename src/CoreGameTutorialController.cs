@@ -633,14 +633,14 @@ public class TutorialStory
         if (isActive && !isComplete)
         {
             // While this story is active, each SpawnEnemyUnit lane gets a new enemy whenever it
-            // has none. This keeps a target in place every frame instead of spawning a fixed
-            // count.
+            // has none, one still spawning included. This keeps a target in place every frame
+            // instead of spawning a fixed count.
             if (GetAction(TutorialStoryActionData.TutorialActionType.SpawnEnemyUnit) != null)
             {
                 List<TutorialStoryActionData> actions = GetActions(TutorialStoryActionData.TutorialActionType.SpawnEnemyUnit);
                 for (int i = 0; i < actions.Count; i++)
                 {
-                    if (Lanveren<UnitManager>.instance.GetUnits(PlayerManager.GetLocalPlayer().playerID, PlayerTargetType.Enemy, actions[i].laneID, true, false, LaneTargetType.Targeted).Count == 0)
+                    if (Lanveren<UnitManager>.instance.GetUnits(PlayerManager.GetLocalPlayer().playerID, PlayerTargetType.Enemy, actions[i].laneID, false, false, LaneTargetType.Targeted).Count == 0)
                     {
                         // Lanes 0 to 2 are used as given. -1 and -2 pick a lane chosen by
                         // CoreGameTools; any other value spawns nothing.
