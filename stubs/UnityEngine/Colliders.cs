@@ -13,7 +13,6 @@ namespace UnityEngine {
         public bool isTrigger { get { return _isTrigger; } set { _isTrigger = value; } }
         /// <summary>The Rigidbody on this object or the nearest parent.</summary>
         public Rigidbody attachedRigidbody { get { return owner != null ? owner.GetComponentInParent<Rigidbody>() : null; } }
-        public Bounds bounds { get { Shape s = GetShape(); return new Bounds(s.center, (s.extents + Vector3.one * s.radius) * 2f); } }
 
         internal bool Live { get { return this && _enabled && owner != null && !owner.isAsset && owner.activeInHierarchy; } }
 
