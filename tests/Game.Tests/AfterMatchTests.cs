@@ -21,9 +21,10 @@ namespace Game.Tests {
 
         static JObject Save(string dir) { return JObject.Parse(File.ReadAllText(Path.Combine(dir, "offline_player.json"))); }
 
-        /// <summary>Play, select the ancient, and in the match drag each card onto each lane in
-        /// turn (a unit goes to the first, a spell only where it has targets), the first lane moving
-        /// on every round, until the match ends. The online settings offer the double-up.</summary>
+        /// <summary>Play, select the ancient, and in the match drag each card in turn until the match
+        /// ends: a unit card onto each lane (it goes to the first), the first lane moving on every
+        /// round; a spell card, as the tutorial's hints say, onto the lane of the most enemies while
+        /// it has any. The online settings offer the double-up.</summary>
         static HeadlessPlayer WinAMatch(string dir) {
             File.WriteAllText(Path.Combine(dir, "online_settings.json"), "{\"game_over_double_up\": 1}");
             HeadlessPlayer player = GameRun.Start(dir, 10f);
@@ -34,7 +35,11 @@ namespace Game.Tests {
             for (int frame = 0; frame < 900 && !(PlayerManager.instance != null && Lanveren<GameSceneController>.instance.isInSession); frame++) Engine.Step();
             for (int round = 0; round < 60 && !Lanveren<GameSceneController>.instance.isGameEnded; round++, Engine.Run(0.1f))
                 for (int card = 0; card < 4; card++)
-                    for (int lane = 0; lane < 3; lane++) player.Execute("drag Card" + card + " HotSpot" + (round + card + lane) % 3);
+                    for (int lane = 0; lane < 3; lane++) {
+                        int target = card < 2 ? (round + card + lane) % 3 : CoreGameTools.GetLaneIDWithMostUnits(PlayerTargetType.Enemy, 1);
+                        if (card < 2 || Lanveren<UnitManager>.instance.GetUnits(PlayerManager.GetLocalPlayer().playerID, PlayerTargetType.Enemy, target).Count > 0)
+                            player.Execute("drag Card" + card + " HotSpot" + target);
+                    }
             Assert.Equal(PlayerManager.GetLocalPlayer().playerID, PlayerManager.GetWinnerID());
             return player;
         }

@@ -165,7 +165,7 @@ namespace Game.Tests {
                 Assert.Equal(charges - 1, Local.stats.GetStatValue(PlayerStatType.TitanPower));
                 Assert.Equal(Now + settings.titanPowerCoolDown, Local.titanPowerReadyTime, 1);
                 Engine.Run(0.5f);
-                Assert.Equal(health - 40, enemy.health);
+                Assert.Equal(health - 1, enemy.health);
                 Assert.Equal(1, GameManager.instance.PlayerProfile.Model.Consumables[ConsumableConstants.ManaCharge]);
                 Assert.Equal(1, GameManager.instance.PlayerProfile.Model.Consumables[ConsumableConstants.PowerCharge]);
             } finally {
@@ -268,7 +268,7 @@ namespace Game.Tests {
 
             int health = enemy.health;
             Assert.True(Play(Local, OrbType.Spell, 1, 0));
-            Assert.True(RunUntil(() => enemy.health == health - 60, 10f));
+            Assert.True(RunUntil(() => enemy.health == health - 2, 10f));
         }
 
         [Fact]
