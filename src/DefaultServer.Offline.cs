@@ -24,14 +24,14 @@ using TournamentRecord = Seltalio.Titan.Service.DTO.Common.Tournament;
 /// must run first). Every change is saved; every answer is the player as GameData.Convert makes
 /// it, given to the callback on the next frame, as a server's would come. Rewards granted by a
 /// call are listed in that one answer's Rewards (the client holds them back until it adds them),
-/// so each reaches the client once. The clock is simulated: it starts at ClockStart and follows
-/// Time.realtimeSinceStartup, so a run repeats exactly.
+/// so each reaches the client once. The clock is the device's: read at the program's start, it
+/// follows the game's time (Time.realtimeSinceStartup) from there.
 /// </summary>
 public partial class DefaultServer
 {
     public const string PlayerFile = "offline_player.json";
     const string PurchasesFile = "offline_purchases.json";
-    static readonly DateTime ClockStart = new DateTime(2026, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+    readonly DateTime _clockStart = DateTime.UtcNow.AddSeconds(-Time.realtimeSinceStartup);
     static readonly TimeSpan TournamentLength = TimeSpan.FromDays(7);
 
     const int StartingGold = 1000;

@@ -6,11 +6,11 @@
 // api/login gives a session (Bearer token) that the other api/ calls need (else 401); api/settings/client
 // serves src/Resources/Core/Static Data/titan_static_data.json with its hash in X-Static-Data-Hash, and
 // a call that sends another hash gets 426; leaderboards list the player; the item manager's product
-// list (the game's own, Resources/Core/Static Data/store_items.json), the purchase check (the game's
-// simulated validator) and push subscriptions (accepted) are served under itemmanager/,
-// purchasevalidation/ and masspush/; the root answers the ping check. A refused call answers 400
-// (402 for too little currency), an unknown path 404. Date is the offline server's clock, simulated
-// like the game's: it moves a frame for each call, so a run repeats.
+// list (the game's own, Resources/Core/Static Data/store_items.json), the purchase check (it refuses
+// every receipt, as no store here issues one, so api/purchase/in-app pays nothing) and push
+// subscriptions (accepted) are served under itemmanager/, purchasevalidation/ and masspush/; the root
+// answers the ping check. A refused call answers 400 (402 for too little currency), an unknown path
+// 404. Date is the offline server's clock: this machine's at the start, then a frame for each call.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -20,8 +20,6 @@ using System.Net;
 using System.Security.Cryptography;
 using System.Text;
 using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
-using Seltalio.Common.Backend.PurchaseValidation;
 using Seltalio.Titan.Service.DTO.Admin;
 using Seltalio.Titan.Service.DTO.Common;
 using Seltalio.Titan.Service.DTO.CoreGame;
@@ -57,7 +55,8 @@ namespace Backend {
                 { "api/purchase/upgradeancientunit", With<UpgradeAncientUnitRequest>((r, done) => _game.PurchaseAncientUpgrade(r.AncientUnitId, done)) },
                 { "api/purchase/skin", With<TitanSkinRequest>((r, done) => _game.PurchaseOutfit(r.TitanType, Skin(r.TitanType, r.Skin), Currency(r.Currency), done)) },
                 { "api/purchase/upgrade", With<UpgradeRequest>((r, done) => _game.Upgrade(Currency(r.Currency), r.Upgrade.Convert(), done)) },
-                { "api/purchase/in-app", With<InAppPurchaseRequest>((r, done) => _game.ValidateIAP(r.PurchaseToken, r.ItemManagerToken, done)) },
+                // Pays only for a purchase token that the purchase check issued, and it issues none.
+                { "api/purchase/in-app", (body, done) => done(DownloadResult.Failure, null) },
                 { "api/player/videoad", With<VideoAdSeenRequest>((r, done) => _game.WatchVideoBundle(r.VideoId, done)) },
                 { "api/titan/select", With<TitanRequest>((r, done) => _game.SelectTitan(r.TitanType, done)) },
                 { "api/player/skills", With<SkillsRequest>((r, done) => _game.SelectSkills(r.TitanType, r.SkillTree.OrderBy(p => p.Key).Select(p => (int)p.Value - 1).ToList(), done)) },
@@ -115,9 +114,8 @@ namespace Backend {
                     Reply(context, 200, _products);
                     return;
                 case "purchasevalidation":
-                    JObject check = JObject.Parse(body);
-                    new SimulatedPurchaseValidationServer().ValidateTransaction((string)check["product_id"], (string)check["receipt"], result =>
-                        Reply(context, 200, JsonConvert.SerializeObject(new { valid = result.receiptStatus == InAppPurchase.ReceiptStatus.Valid, purchase_token = result.purchaseToken })));
+                    // The store's validation service: no store on this machine issues a receipt.
+                    Reply(context, 200, JsonConvert.SerializeObject(new { valid = false }));
                     return;
                 case "masspush":
                 case "":

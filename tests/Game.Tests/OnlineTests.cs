@@ -62,13 +62,21 @@ namespace Game.Tests {
                 Assert.True(listening.Wait(TimeSpan.FromSeconds(30)), "the backend did not start");
             }
 
-            /// <summary>The backend's own record of the player, asked over HTTP apart from the game.</summary>
+            /// <summary>A client of the backend apart from the game, with a session of its own.</summary>
+            HttpClient Client() {
+                HttpClient client = new HttpClient();
+                string login = client.PostAsync(Url + "api/login", new StringContent("{}")).Result.Content.ReadAsStringAsync().Result;
+                client.DefaultRequestHeaders.Add("Authorization", "Bearer " + JsonConvert.DeserializeObject<LoginResponse>(login).Token);
+                return client;
+            }
+
+            /// <summary>The backend's own record of the player.</summary>
             public PlayerResponse Player() {
-                using (HttpClient client = new HttpClient()) {
-                    string login = client.PostAsync(Url + "api/login", new StringContent("{}")).Result.Content.ReadAsStringAsync().Result;
-                    client.DefaultRequestHeaders.Add("Authorization", "Bearer " + JsonConvert.DeserializeObject<LoginResponse>(login).Token);
-                    return JsonConvert.DeserializeObject<PlayerResponse>(client.GetStringAsync(Url + "api/player/info").Result);
-                }
+                using (HttpClient client = Client()) return JsonConvert.DeserializeObject<PlayerResponse>(client.GetStringAsync(Url + "api/player/info").Result);
+            }
+
+            public HttpResponseMessage Post(string path, object body) {
+                using (HttpClient client = Client()) return client.PostAsync(Url + path, new StringContent(JsonConvert.SerializeObject(body))).Result;
             }
 
             public void Dispose() {
@@ -106,9 +114,11 @@ namespace Game.Tests {
                     Assert.Contains("FrontScreen/_goldLabel \"2000\"", menu);
                     Assert.Contains("FrontScreen/_playButton [tap]", menu);
                     Assert.IsType<ServerAdapter>(GameManager.instance.Server);
-                    // The server's clock, not this machine's: the backend's starts at 2026-01-01.
-                    Assert.InRange(GameManager.instance.Server.ServerTime, new DateTime(2026, 1, 1), new DateTime(2026, 1, 1, 0, 1, 0));
                     Tap(player, "UpgradesClaimPopup/hideObject", "NotificationsPopup/hideObject", "_shopButton", Box, "ConfirmPurchasePopup/yesObject");
+                    Assert.Equal(1000, backend.Player().Wallet[CurrencyType.Gold]);
+                    // No store issues a receipt here: a made-up one is refused, and a made-up token pays nothing.
+                    Assert.Contains("\"valid\":false", backend.Post("purchasevalidation", new { product_id = "cointier1", receipt = "made-up" }).Content.ReadAsStringAsync().Result);
+                    Assert.Equal(HttpStatusCode.BadRequest, backend.Post("api/purchase/in-app", new { PurchaseToken = "made-up", ItemManagerToken = "storeitem-cointier1" }).StatusCode);
                     Assert.Equal(1000, backend.Player().Wallet[CurrencyType.Gold]);
                     backend.Dispose();
                     Tap(player, "_tapArea", "_tapArea", Box, "ConfirmPurchasePopup/yesObject");

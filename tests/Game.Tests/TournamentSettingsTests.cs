@@ -51,6 +51,23 @@ namespace Game.Tests {
             Assert.Equal(league1.localPosition.y, panel.clipOffset.y);
         }
 
+        /// <summary>The offline server's clock is the device's: a saved tournament ending in an hour
+        /// shows an hour left; once its end has passed, the next start ends it with its rewards.</summary>
+        [Fact]
+        public void TheTournamentEndsByTheDevicesClock() {
+            string dir = GameRun.TutorialDonePlayer(), file = Path.Combine(dir, "offline_player.json");
+            System.Action<System.DateTime> finish = at => {
+                JObject save = JObject.Parse(File.ReadAllText(file));
+                save["Tournament"]["Finish"] = at;
+                File.WriteAllText(file, save.ToString());
+            };
+            finish(System.DateTime.UtcNow.AddHours(1));
+            Assert.Contains("TournamentCellTop/_timeLeftLabel \"0h 59m", GameRun.Screen(Menu(dir, "_tournamentButton")));
+            finish(System.DateTime.UtcNow.AddMinutes(-1));
+            Assert.Contains("TournamentEndPopup/titleLabel \"The tournament is over\"", GameRun.Screen(Menu(dir)));
+            Assert.Equal(1, (int)JObject.Parse(File.ReadAllText(file))["Tournament"]["Number"]);
+        }
+
         [Fact]
         public void TheWorldLeaderboardListsItsPlayers() {
             HeadlessPlayer player = Menu(null, "_tournamentButton", "WorldTab");
