@@ -35,7 +35,6 @@ public static class InGameEvents
     public static void GameOver(GameResults results) { if (OnGameOver != null) OnGameOver(results); }
     public static void TriggerShowGameOverScreen() { if (ShowGameOverScreen != null) ShowGameOverScreen(); }
     public static void TriggerOnGameOverScreenShown() { if (OnGameOverScreenShown != null) OnGameOverScreenShown(); }
-    public static void TriggerReturnToMainMenu() { if (ReturnToMainMenu != null) ReturnToMainMenu(); }
 
     public static void OrbActivated(bool isLocalPlayer, OrbType orbType, int orbID) { if (OnOrbActivated != null) OnOrbActivated(isLocalPlayer, orbType, orbID); }
     public static void HealthChange(bool isLocalPlayer, int delta, int laneID) { if (OnHealthChange != null) OnHealthChange(isLocalPlayer, delta, laneID); }

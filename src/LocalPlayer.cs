@@ -20,7 +20,7 @@ public class LocalPlayer
     public static class OneTimeClaim
     {
         public const string MysteryBoxClaim = "MysteryBoxClaim";
-        public const string LikeSpellbindersPage = "LikeSpellbindersPage";
+        public const string LikeSpellbindersPage = nameof(LikeSpellbindersPage);
         public const string FirstHealthUpgrade = "FirstHealthUpgrade";
     }
 

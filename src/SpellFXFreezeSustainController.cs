@@ -26,9 +26,7 @@ public class SpellFXFreezeSustainController : ISustainVFXController {
         this.unitController = unitController;
         // Tints the unit for tintDuration (0.4 s). CleanUp later sends black over the same
         // duration.
-        // A unit without a model (missing art) has no flash controller to tint.
-        if (unitController.animationController.flashController)
-            unitController.animationController.flashController.DoCustomColoring(freezeTintColor,tintDuration);
+        unitController.animationController.flashController.DoCustomColoring(freezeTintColor,tintDuration);
 
 		ToggleAnimator(true);
 		// Position and scale are copied once without parenting, so the effect stays where the unit
@@ -45,7 +43,7 @@ public class SpellFXFreezeSustainController : ISustainVFXController {
 
     private IEnumerator CleanUp() {
         // A destroyed unit tests false here, so the recolor is skipped.
-        if (unitController && unitController.animationController.flashController) {
+        if (unitController) {
             unitController.animationController.flashController.DoCustomColoring(Color.black, tintDuration);
         }
         transform.parent = null;

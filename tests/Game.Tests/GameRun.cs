@@ -3,6 +3,10 @@ using System.IO;
 using Newtonsoft.Json.Linq;
 using Player;
 using UnityEngine.Headless;
+using Xunit;
+
+// One engine a process: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Game.Tests {
     public static class GameRun {

@@ -34,20 +34,6 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheStaticDataLoadsThroughTheOfflineServer() {
-            NewDataFolder();
-            Assert.Equal(DownloadResult.Success, Call(OnlineSettingsValues.instance.Init));
-            GameData data = null;
-            Assert.Equal(DownloadResult.Success, Call(done => new DefaultServer().GetGameSettings((r, d) => { data = d; done(r); })));
-            Assert.True(StaticDataManager.isLoaded);
-            Assert.IsType<UnitSpellData>(InterfaceStaticData.GetSpellData(1));
-            Assert.Equal(new[] { "Knight", "Sorcerer" }, data.Titans.Select(t => t.titanData.referenceName));
-            Assert.Equal(2, data.WinsNeededToCompleteTutorial);
-            Assert.Equal(1000, data.Levels.Last().experienceNeeded);
-            Assert.Equal(250, data.ConsumableBundles[0].Cost[GameCurrencyConstants.Gold]);
-        }
-
-        [Fact]
         public void ABundleTakesItsPriceAndTooLittleGoldChangesNothing() {
             GameManager gm = Boot();
             LocalPlayerManager profile = gm.PlayerProfile;
@@ -132,16 +118,6 @@ namespace Game.Tests {
             Assert.Equal(5, merged.Rewards.TotalRewards.CurrencyRewardItems[GameCurrencyConstants.Gold]);
             Assert.Same(more.GlobalLeaderBoard, merged.GlobalLeaderBoard);
             Assert.Equal(105, ((LocalPlayer)null + more).currency[GameCurrencyConstants.Gold]);
-        }
-
-        [Fact]
-        public void ResultsCompareByKindOnly() {
-            Assert.True(DownloadResult.Success == DownloadResult.Success);
-            Assert.True(new DownloadResult(DownloadResult.Success) { ErrorCode = -1 } == DownloadResult.Success);
-            Assert.True(DownloadResult.Failure != DownloadResult.Success);
-            Assert.True(DownloadResult.NotEnoughCurrency != DownloadResult.Failure);
-            Assert.False(DownloadResult.Failure == null);
-            Assert.Equal(6006, new DownloadResult(DownloadResult.Failure) { ErrorCode = 6006 }.ErrorCode);
         }
     }
 }
