@@ -20,4 +20,12 @@ public abstract class AbstractListAdapter
     {
         return 0;
     }
+
+    /// <summary>
+    /// The item at dataIndex, which a container keeps while the list shows it.
+    /// </summary>
+    public virtual object GetItemObject(int dataIndex)
+    {
+        return null;
+    }
 }

@@ -24,6 +24,7 @@ public class Container
     public Action onRecycleContainer;
 
     internal int modelType;
+    internal object item;
 
     public Container(GameObject prefab)
     {

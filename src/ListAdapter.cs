@@ -22,6 +22,11 @@ public abstract class ListAdapter<T> : AbstractListAdapter
         return _dataList[index];
     }
 
+    public override object GetItemObject(int dataIndex)
+    {
+        return _dataList[dataIndex];
+    }
+
     /// <summary>
     /// Lays the list out again after its data changed, from the item at index.
     /// </summary>

@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// A list over an NGUI UIScrollView: the adapter's items, each in a container under the root panel,
 /// laid out one after the other along the scroll direction (down, or right for a horizontal
-/// UIScrollView). Containers are reused by model type when the list is laid out again.
+/// UIScrollView). When the list is laid out again, an item keeps its container; a new item gets a
+/// new one from the adapter, and the containers of items no longer listed are destroyed.
 /// </summary>
 public class ScrollView : MonoBehaviour
 {
@@ -99,7 +100,8 @@ public class ScrollView : MonoBehaviour
         for (int i = 0; i < count; i++)
         {
             int type = _adapter.GetModelType(i);
-            Container reused = _recycled.Find(c => c.modelType == type);
+            object item = _adapter.GetItemObject(i);
+            Container reused = _recycled.Find(c => c.modelType == type && Equals(c.item, item));
             _recycled.Remove(reused);
             // A cell is given its item while active, as its coroutines need.
             if (reused != null)
@@ -112,6 +114,7 @@ public class ScrollView : MonoBehaviour
                 continue;
             }
             container.modelType = type;
+            container.item = item;
             container.dataIndex = i;
             if (container.modelTransform.parent != rootPanelTransform)
             {
@@ -130,6 +133,11 @@ public class ScrollView : MonoBehaviour
             position = container.bottom;
             _active.Add(container);
         }
+        foreach (Container c in _recycled)
+        {
+            Destroy(c.model);
+        }
+        _recycled.Clear();
     }
 
     /// <summary>

@@ -52,6 +52,16 @@ namespace Game.Tests {
         }
 
         [Fact]
+        public void TheDeckOpenedAgainShowsEachTappedCardsDetails() {
+            // Each opening lists the cards anew; a tap on the second shows the card as on the first.
+            HeadlessPlayer player = Menu(s => { }, out _, "_deckButton", "UnitsTab", "UnitCell/expandButton#1",
+                "UnitOrSpellSelectPopup/hideObject", "_deckButton", "UnitsTab", "UnitCell/expandButton#2");
+            Assert.Contains("_unitInfoCell/_labelNameText \"Spearman\"", GameRun.Screen(player));
+            Tap(player, "SpellsTab", "SpellCell/expandButton#2");
+            Assert.Contains("_spellInfoCell/_labelName \"Freeze\"", GameRun.Screen(player));
+        }
+
+        [Fact]
         public void AnAncientUpgradeWithEnoughTokensRaisesItsLevelAndTakesItsPrice() {
             HeadlessPlayer player = Menu(s => s["AncientUnits"]["7"] = JObject.FromObject(new { AncientTokens = 20, UpgradeLevel = 1 }), out string dir,
                 "_deckButton", Ancient + "AncientCell/expandButton", Ancient + "_ancientInfoCell/Button/Purchase", "UpgradeAncientPopup/_purchaseBtn",
