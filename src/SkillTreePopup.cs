@@ -92,6 +92,7 @@ public class SkillTreePopup : FrontScreenPopup
 
     private SkillTreeListAdapter _adapter;
     private readonly List<SkillTreeObject> _contentList = new List<SkillTreeObject>();
+    private bool _firstSelectionDone;
 
     public override void Init()
     {
@@ -155,7 +156,8 @@ public class SkillTreePopup : FrontScreenPopup
     }
 
     /// <summary>
-    /// Unsaved choices go to the server as the popup closes.
+    /// Unsaved choices go to the server as the popup closes; then the first selection's tip, whose
+    /// answer holds the saved choices (an earlier answer would replace the unsaved ones).
     /// </summary>
     public override void Hide()
     {
@@ -164,7 +166,14 @@ public class SkillTreePopup : FrontScreenPopup
         profile.SaveSelectedSkills(profile.Model.SelectedTitan, profile.Model.SelectedTitan.SkillSelections, (result, player) =>
         {
             UIController.instance.otherPopupManager.ActivateBlocker(false, true, true);
-            result.ValidateFailure(null)
+            result.ValidateSuccess(() =>
+                {
+                    if (_firstSelectionDone)
+                    {
+                        GameManager.instance.TutorialManager.MarkTutorialElementAsSeen(FIRST_SELECTION_TIP);
+                    }
+                })
+                .ValidateFailure(null)
                 .ValidateTimeOut(null)
                 .ValidateCouldNotConnect(null)
                 .ValidateUpdateTheApp()
@@ -189,9 +198,6 @@ public class SkillTreePopup : FrontScreenPopup
 
     private void FirstSelectionDone(bool done)
     {
-        if (done)
-        {
-            GameManager.instance.TutorialManager.MarkTutorialElementAsSeen(FIRST_SELECTION_TIP);
-        }
+        _firstSelectionDone |= done;
     }
 }

@@ -85,16 +85,19 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void ASkillChoiceIsSavedAndAppliedInTheNextMatch() {
-            // Level 4's first skill starts the match with one more mana.
+        public void SkillChoicesInTwoRowsAreSavedAndAppliedInTheNextMatch() {
+            // Level 2's second skill makes the Giant (unit 3) cheaper, level 4's the Boulder (spell 1).
             Menu(s => { s["SkillsUnlocked"] = 2; s["AncientUnits"]["7"]["UpgradeLevel"] = 1; }, out string dir,
-                "_skillTreeButton", "Skill1#2", "SkillTreePopup/hideObject");
+                "_skillTreeButton", "Skill2#1", "Skill2#2", "SkillTreePopup/hideObject");
             HeadlessPlayer player = Tap(GameRun.Start(dir, 10f), "_skillTreeButton");
-            Assert.Contains("SkillTreeCell/_lblDescription \"Head Start\"", GameRun.Screen(player));
+            Assert.Contains("SkillTreeCell/_lblDescription \"Cheap Giant\"", GameRun.Screen(player));
+            Assert.Contains("SkillTreeCell/_lblDescription \"Cheap Boulder\"", GameRun.Screen(player));
             Tap(player, "SkillTreePopup/hideObject", "_playButton", "_selectButton");
             player.Execute("wait 5");
-            Assert.Equal(new[] { -1, 0 }, Model.SelectedTitan.SkillSelections);
-            Assert.Equal(4, PlayerManager.GetLocalPlayer().stats.GetStat(PlayerStatType.Mana).InitialValue);
+            Assert.Equal(new[] { 1, 1 }, Model.SelectedTitan.SkillSelections);
+            foreach (IOrbData card in new[] { InterfaceStaticData.GetOrbData(OrbType.Unit, 3), InterfaceStaticData.GetOrbData(OrbType.Spell, 1) }) {
+                Assert.Equal(card.orbCost - 1, new Orb(card, PlayerManager.GetLocalPlayer()).cost);
+            }
         }
 
         [Fact]
