@@ -399,9 +399,14 @@ public class UIController : MonoBehaviour
             CreatePopup<UpgradeAncientPopup>().Show(ancient, purchaseAction, hideAction);
         }
 
+        /// <summary>
+        /// It tells of an ancient that the tokens unlock, so it closes once none is left to unlock.
+        /// </summary>
         public void CreateAncientUnlockPopup(string title, string message, string okText, Action<Action> hideAction)
         {
-            CreatePopup<OkPopup>("AncientUnlockPopup").Show(title, message, okText, hideAction);
+            OkPopup popup = CreatePopup<OkPopup>("AncientUnlockPopup");
+            popup.Show(title, message, okText, hideAction);
+            popup.DelayUntilCondition(() => !GameManager.instance.TutorialManager.ShouldShowAncientUnlockNotification(), popup.Hide);
         }
 
         public void CreateMysteryBoxClaimPopup(string title, string message, string okText, Action<Action> hideAction)
