@@ -1,7 +1,9 @@
 // Stand-in for UnityEngine.ParticleSystem (Unity engine): a plain holder. It remembers whether it
 // plays (Play/Stop, with its child systems by default), how many particles it was asked to emit
 // (Emit adds, Clear empties) and its settings (Unity's defaults); nothing is simulated or drawn.
+// As in Unity, it comes with its ParticleSystemRenderer.
 namespace UnityEngine {
+    [RequireComponent(typeof(ParticleSystemRenderer))]
     public class ParticleSystem : Component {
         bool _playing;
         bool _emissionEnabled = true;
