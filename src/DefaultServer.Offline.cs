@@ -35,6 +35,8 @@ public partial class DefaultServer
     static readonly TimeSpan TournamentLength = TimeSpan.FromDays(7);
 
     const int StartingGold = 1000;
+    // A new player holds a charge of each, which the tutorial's potion and titan power show.
+    const int StartingCharges = 1;
     const int StartingRating = 1000;
     const float StartingAILevel = 0.5f;
     const int WinExperience = 50;
@@ -80,6 +82,8 @@ public partial class DefaultServer
             Rating = StartingRating,
             ArtificialIntelligenceLevel = StartingAILevel,
             Wallet = new Dictionary<CurrencyType, int> { { CurrencyType.Gold, StartingGold }, { CurrencyType.Token, 0 } },
+            ManaCharges = StartingCharges,
+            PowerCharges = StartingCharges,
             Titans = new Dictionary<int, TitanRecord>(),
             CurrentUpgradeLevels = new Dictionary<UpgradeType, int>(),
             MaximumUpgradeLevels = new Dictionary<UpgradeType, int>(),

@@ -34,7 +34,7 @@ public class TitanConnector : Lanveren<TitanConnector>
 
     /// <summary>
     /// tutorialMatches is the number of tutorial matches played, which picks the next one. Both
-    /// sides take their titans and cards from the tutorial's rules.
+    /// sides take their titans and cards from the tutorial's rules; the computer holds no charges.
     /// </summary>
     public void InitTutorialMatch(int tutorialMatches, PlayerGameSettings playerSettings)
     {
@@ -43,8 +43,8 @@ public class TitanConnector : Lanveren<TitanConnector>
             playerSettings.startingHealth, playerSettings.maxMana, playerSettings.numManaBundles, playerSettings.maxManaBundles,
             playerSettings.numTitanPowers, playerSettings.maxTitanPowers, playerSettings.ancientUnit, playerSettings.skillPoints);
         PlayerGameSettings ai = new PlayerGameSettings(data, playerSettings.aiUsername, playerSettings.aiCountryID, true, 0,
-            playerSettings.startingHealth, playerSettings.maxMana, playerSettings.numManaBundles, playerSettings.maxManaBundles,
-            playerSettings.numTitanPowers, playerSettings.maxTitanPowers, -1, new int[0]);
+            playerSettings.startingHealth, playerSettings.maxMana, 0, playerSettings.maxManaBundles,
+            0, playerSettings.maxTitanPowers, -1, new int[0]);
         LoadGame(local, ai, data.ID);
     }
 

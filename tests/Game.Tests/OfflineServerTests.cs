@@ -60,13 +60,13 @@ namespace Game.Tests {
             Assert.Equal(DownloadResult.Success, Call(done => profile.PurchaseBundle(power, GameCurrencyConstants.Gold, (r, p) => done(r))));
             profile.AddAndClearReward();
             Assert.Equal(350, profile.Model.currency[GameCurrencyConstants.Gold]);
-            Assert.Equal(3, profile.Model.Consumables[ConsumableConstants.ManaCharge]);
-            Assert.Equal(2, profile.Model.Consumables[ConsumableConstants.PowerCharge]);
+            Assert.Equal(4, profile.Model.Consumables[ConsumableConstants.ManaCharge]);
+            Assert.Equal(3, profile.Model.Consumables[ConsumableConstants.PowerCharge]);
 
             Assert.Equal(DownloadResult.NotEnoughCurrency, Call(done => profile.PurchaseBundle(power, GameCurrencyConstants.Gold, (r, p) => done(r))));
             Assert.Equal(DownloadResult.Success, Call(gm.LoadUser));
             Assert.Equal(350, profile.Model.currency[GameCurrencyConstants.Gold]);
-            Assert.Equal(2, profile.Model.Consumables[ConsumableConstants.PowerCharge]);
+            Assert.Equal(3, profile.Model.Consumables[ConsumableConstants.PowerCharge]);
         }
 
         [Fact]

@@ -66,8 +66,8 @@ namespace Game.Tests {
         public void ABundleWithEnoughGoldIsBoughtAfterTheConfirmation() {
             string screen = GameRun.Screen(Shop(1000, Misc + "BundleCellMisc/Price1", "ConfirmPurchasePopup/yesObject"));
             Assert.Contains("FrontScreen/_goldLabel \"750\"", screen);
-            Assert.Contains(Misc + "BundleCellMisc/_lblOwnedValue \"3\"", screen);
-            Assert.Equal(3, Model.Consumables[ConsumableConstants.ManaCharge]);
+            Assert.Contains(Misc + "BundleCellMisc/_lblOwnedValue \"4\"", screen);
+            Assert.Equal(4, Model.Consumables[ConsumableConstants.ManaCharge]);
         }
 
         [Fact]
@@ -76,7 +76,7 @@ namespace Game.Tests {
             Assert.Contains("NotEnoughCurrencyPopup/titleLabel \"Not enough Gold\"", screen);
             Assert.DoesNotContain("ConfirmPurchasePopup", screen);
             Assert.Equal(100, Model.currency[GameCurrencyConstants.Gold]);
-            Assert.Equal(0, Model.Consumables[ConsumableConstants.ManaCharge]);
+            Assert.Equal(1, Model.Consumables[ConsumableConstants.ManaCharge]);
         }
 
         [Fact]
@@ -96,7 +96,7 @@ namespace Game.Tests {
         [Fact]
         public void AWatchedVideoGrantsItsBundle() {
             Shop(1000, Misc + "VideoBundleCellMisc/WatchVideo");
-            Assert.Equal(1, Model.Consumables[ConsumableConstants.ManaCharge]);
+            Assert.Equal(2, Model.Consumables[ConsumableConstants.ManaCharge]);
         }
     }
 }

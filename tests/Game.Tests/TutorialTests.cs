@@ -1,6 +1,8 @@
 // The tutorial from a new player's first start: its matches' stories, hints and rules, the story
 // screen after a match, and the skip.
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 using Player;
 using UnityEngine;
@@ -29,11 +31,21 @@ namespace Game.Tests {
             return GameRun.Screen(player);
         }
 
-        [Fact]
-        public void ANewPlayerWinsTheFirstTutorialMatchAndReachesTheStoryScreen() {
-            HeadlessPlayer player = FirstMatch();
-            // As the hints say, onto the lane of the most enemies (else the middle): the spell, and
-            // units while fewer than two of ours are there.
+        /// <summary>A new player's data folder after the first tutorial match was won.</summary>
+        static string AfterTheFirstMatch() {
+            string dir = GameRun.NewDataFolder();
+            GameRun.Start(dir, 3f);
+            string file = Path.Combine(dir, "offline_player.json");
+            JObject save = JObject.Parse(File.ReadAllText(file));
+            save["TutorialStep"] = 1;
+            save["NumberOfGamesPlayed"] = 1;
+            File.WriteAllText(file, save.ToString());
+            return dir;
+        }
+
+        /// <summary>Plays on as the hints say, onto the lane of the most enemies (else the middle): the
+        /// spell, and units while fewer than two of ours are there; until the match ends.</summary>
+        static void PlayToTheEnd(HeadlessPlayer player) {
             for (int i = 0; i < 80 && !Lanveren<GameSceneController>.instance.isGameEnded; i++) {
                 int lane = CoreGameTools.GetLaneIDWithMostUnits(PlayerTargetType.Enemy, 1);
                 player.Execute("drag Card2 HotSpot" + lane);
@@ -43,6 +55,12 @@ namespace Game.Tests {
                 }
                 Engine.Run(1f);
             }
+        }
+
+        [Fact]
+        public void ANewPlayerWinsTheFirstTutorialMatchAndReachesTheStoryScreen() {
+            HeadlessPlayer player = FirstMatch();
+            PlayToTheEnd(player);
             Assert.Contains("VictoryBanner/banner_state_Lbl \"Victory!\"", Until(player, "_lblTapToContinue \"Tap to continue\""));
             Until(player, "MysteryBoxCelebration/_rewardLabel \"New Orb\"", "_closeScreenButton");
             string story = Until(player, "StoryframeScreen/_continueButton", "_tapArea");
@@ -87,14 +105,44 @@ namespace Game.Tests {
         }
 
         [Fact]
+        public void TheSecondMatchsStoriesLeadToThePotionAndTheTitanPowerWhichCostNoCharge() {
+            HeadlessPlayer player = GameRun.Start(AfterTheFirstMatch(), 6f);
+            Until(player, "SelectButton [tap]", "_continueButton");
+            // Each story draws its card half a second after it shows.
+            Until(player, "Send him down a lane", "SelectButton");
+            Engine.Run(1f);
+            player.Execute("drag Card1 HotSpot1");
+            Until(player, "Freeze</color> stops the enemy units");
+            Engine.Run(1f);
+            player.Execute("drag Card2 HotSpot1");
+            Until(player, "ManaPotion/TutorialBox/Text \"Low on mana?");
+            PlayerController local = PlayerManager.GetLocalPlayer();
+            int mana = local.stats.GetStatValue(PlayerStatType.Mana);
+            player.Execute("tap PotionOrb");
+            Assert.True(local.stats.GetStatValue(PlayerStatType.Mana) > mana);
+            Until(player, "TitanPower/TutorialBox/Text \"Tap your titan's power");
+            // The story brings an enemy to strike.
+            List<UnitController> enemies = null;
+            for (int i = 0; i < 20 && (enemies = Lanveren<UnitManager>.instance.GetUnits(local.playerID, PlayerTargetType.Enemy, 0, true, false, LaneTargetType.All)).Count == 0; i++)
+                Engine.Run(0.2f);
+            Dictionary<UnitController, int> health = enemies.ToDictionary(u => u, u => u.health);
+            Assert.NotEmpty(enemies);
+            player.Execute("tap TitanPowerOrb");
+            Engine.Run(0.5f);
+            Assert.All(enemies, u => Assert.True(u.health < health[u] || !u.isActive));
+            Assert.DoesNotContain("TutorialBox", GameRun.Screen(player));
+            // The uses while their stories showed the buttons took no charge of the match or the player.
+            Assert.Equal(1, local.stats.GetStatValue(PlayerStatType.ManaPotion));
+            Assert.Equal(1, local.stats.GetStatValue(PlayerStatType.TitanPower));
+            PlayToTheEnd(player);
+            Assert.Contains("VictoryBanner", Until(player, "_lblTapToContinue"));
+            Assert.Equal(1, GameManager.instance.PlayerProfile.Model.Consumables[ConsumableConstants.ManaCharge]);
+            Assert.Equal(1, GameManager.instance.PlayerProfile.Model.Consumables[ConsumableConstants.PowerCharge]);
+        }
+
+        [Fact]
         public void TheSkipAsksAndGoesToTheTournamentUnlockAndTheMenu() {
-            string dir = GameRun.NewDataFolder();
-            GameRun.Start(dir, 3f);
-            string file = Path.Combine(dir, "offline_player.json");
-            JObject save = JObject.Parse(File.ReadAllText(file));
-            save["TutorialStep"] = 1;
-            save["NumberOfGamesPlayed"] = 1;
-            File.WriteAllText(file, save.ToString());
+            string dir = AfterTheFirstMatch();
             File.WriteAllText(Path.Combine(dir, "online_settings.json"), "{\"ab_skip_tutorial\": 100}");
             HeadlessPlayer player = GameRun.Start(dir, 6f);
             Until(player, "ConfirmSkipTutorialPopup/titleLabel \"Skip the tutorial?\"", "Skip/Button");
