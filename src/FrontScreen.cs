@@ -50,12 +50,7 @@ public class FrontScreen : UIController.ScreenManager.UIScreen
         };
         UIEventListener.Get(_settingsButton).onClick = go => popups.CreatePopup<SettingsPopup>().Show();
         UIEventListener.Get(_skillTreeButton).onClick = go => popups.CreatePopup<SkillTreePopup>().Show();
-        UIEventListener.Get(_titansButton).onClick = go => popups.FadeUI(0.5f, fadeout =>
-            UIController.instance.screenManager.PushScreen<UITitanSelectorController>(selector =>
-            {
-                selector.OnCelebrationFlowCheck = CheckCelebrationFlow;
-                fadeout();
-            }));
+        UIEventListener.Get(_titansButton).onClick = go => OpenTitans();
         _titansLabel.text = Strings.Get(StringID.FRONT_SCREEN_TITAN_SELECT_BUTTON);
         _playLabel.text = Strings.Get(StringID.FRONT_SCREEN_PLAY_BUTTON);
 
@@ -145,6 +140,30 @@ public class FrontScreen : UIController.ScreenManager.UIScreen
             popups.CreatePopup<UpgradesClaimPopup>().Show(Strings.Get(StringID.TUTORIAL_UPGRADE_POPUP_TITLE), Strings.Get(StringID.TUTORIAL_UPGRADE_POPUP_MESSAGE),
                 Strings.Get(StringID.TUTORIAL_UPGRADE_POPUP_OK_BUTTON), hide => profile.ClaimOneTime(LocalPlayer.OneTimeClaim.FirstHealthUpgrade, (result, player) => Then(CheckCelebrationFlow)(hide)));
         }
+        else if (ChargesDue("ManaChargesUnlocked"))
+        {
+            // The charge flies to the shop, whose bundles list the charges held.
+            tutorial.MarkTutorialElementAsSeen("ManaChargesUnlocked");
+            popups.CreatePopup<TutorialManaChargesPopup>().Show(Strings.Get(StringID.MANA_TUTORIAL_TITLE), Strings.Get(StringID.MANA_TUTORIAL_BODY1),
+                Strings.Get(StringID.MANA_CLOSE_TEXT), _shopButton, Then(CheckCelebrationFlow));
+        }
+        else if (ChargesDue("TitanPowerChargesUnlocked"))
+        {
+            tutorial.MarkTutorialElementAsSeen("TitanPowerChargesUnlocked");
+            popups.CreatePopup<TutorialPowerChargesPopup>().Show(Strings.Get(StringID.TITAN_POWER_TUTORIAL_TITLE), Strings.Get(StringID.TITAN_POWER_TUTORIAL_BODY1),
+                Strings.Get(StringID.TITAN_POWER_CLOSE_TEXT), _shopButton, Then(CheckCelebrationFlow));
+        }
+        else if (tutorial.ShouldShowTitanUnlockPopup())
+        {
+            // Its button opens the titans as the titans button does.
+            tutorial.MarkTutorialElementAsSeen("TitanPopupUnlocked");
+            popups.CreatePopup<TutorialTitanUnlockPopup>().Show(Strings.Get(StringID.TUTORIAL_TITAN_UNLOCK_POPUP_TITLE), Strings.Get(StringID.TUTORIAL_TITAN_UNLOCK_POPUP_BODY),
+                Strings.Get(StringID.TUTORIAL_TITAN_UNLOCK_POPUP_BUTTON), Strings.Get(StringID.POPUP_OK), Then(CheckCelebrationFlow), hide =>
+                {
+                    hide();
+                    OpenTitans();
+                });
+        }
         else if (profile.Model.TutorialCompleted && !profile.Model.TipsSeen.Contains("NotificationsPopup"))
         {
             // The player is asked once whether to allow notifications.
@@ -156,6 +175,30 @@ public class FrontScreen : UIController.ScreenManager.UIScreen
                     hide();
                 });
         }
+    }
+
+    /// <summary>
+    /// A charges tip of the tutorial's matches is due while the tutorial reaches it. The menu first
+    /// shows after the tutorial, so there it stays due until seen (the shop lists the charges once
+    /// it is seen).
+    /// </summary>
+    private static bool ChargesDue(string tip)
+    {
+        LocalPlayer player = GameManager.instance.PlayerProfile.Model;
+        return GameManager.instance.TutorialManager.ShouldShowTutorialElement(tip) || (player.TutorialCompleted && !player.TipsSeen.Contains(tip));
+    }
+
+    /// <summary>
+    /// The titan selector; back from it, the menu's popups are checked again.
+    /// </summary>
+    private void OpenTitans()
+    {
+        UIController.instance.otherPopupManager.FadeUI(0.5f, fadeout =>
+            UIController.instance.screenManager.PushScreen<UITitanSelectorController>(selector =>
+            {
+                selector.OnCelebrationFlowCheck = CheckCelebrationFlow;
+                fadeout();
+            }));
     }
 
     /// <summary>

@@ -97,5 +97,16 @@ namespace Game.Tests {
             Assert.Equal(1, Model.CurrentUpgradeValues[UpgradeablesConstants.HitPoints]);
             Assert.Equal(800, Model.currency[GameCurrencyConstants.Gold]);
         }
+
+        [Fact]
+        public void ATitanThePlayerCanAffordIsOfferedOnceAndTheOfferOpensTheTitans() {
+            // The Sorcerer costs 2000 gold; the offer waits for the online setting's 25 matches.
+            HeadlessPlayer player = Menu(s => { s["Wallet"]["Gold"] = 2000; s["NumberOfGamesPlayed"] = 25; }, out string dir);
+            Assert.Contains("TutorialTitanUnlockPopup/titleLabel \"A new titan\"", GameRun.Screen(player));
+            Tap(player, "TutorialTitanUnlockPopup/rateAppBtn");
+            Assert.Contains("UITitanSelectorController/_infoPanel/labelTitanName \"Knight\"", GameRun.Screen(player));
+            Assert.DoesNotContain("TutorialTitanUnlockPopup", GameRun.Screen(player));
+            Assert.DoesNotContain("TutorialTitanUnlockPopup", GameRun.Screen(GameRun.Start(dir, 10f)));
+        }
     }
 }
