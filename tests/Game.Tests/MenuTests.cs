@@ -36,6 +36,19 @@ namespace Game.Tests {
 
         static AncientUnitSelection Dragon { get { return Model.AncientUnitSelections.Values.First(); } }
 
+        static AncientUnitSelection Hydra { get { return Model.AncientUnitSelections.Values.First(a => a.unit.unitData.ID == 8); } }
+
+        [Fact]
+        public void ALockedAncientIsUnlockedInTheDeckWithItsTokensAndGoldAndCanThenBePicked() {
+            Menu(s => s["AncientUnits"]["8"]["AncientTokens"] = 5, out string dir,
+                "_deckButton", "AncientUnlockPopup/hideObject", "UITutorialHighlight/_ancientInfoCell/Button/Purchase", "ConfirmPurchasePopup/yesObject",
+                "UnitOrSpellSelectPopup/hideObject", "_playButton", "AncientUnitListCell#2", "_selectButton");
+            Assert.Equal(1, Hydra.UpgradeLevel);
+            Assert.Equal(0, Hydra.AncientTokens);
+            Assert.Equal(500, Model.currency[GameCurrencyConstants.Gold]);
+            Assert.Equal(8, PlayerManager.GetLocalPlayer().settings.ancientUnit);
+        }
+
         [Fact]
         public void AnotherOwnedTitanIsSelectedInTheProfileAndTheMenu() {
             // Buying the Sorcerer selects it; the Knight is then chosen again.
@@ -77,7 +90,7 @@ namespace Game.Tests {
         [Fact]
         public void ASkillChoiceIsSavedAndAppliedInTheNextMatch() {
             // Level 4's first skill starts the match with one more mana.
-            Menu(s => { s["SkillsUnlocked"] = 2; s["AncientUnits"]["7"]["UpgradeLevel"] = 1; }, out string dir,
+            Menu(s => s["SkillsUnlocked"] = 2, out string dir,
                 "_skillTreeButton", "Skill1#2", "SkillTreePopup/hideObject");
             HeadlessPlayer player = Tap(GameRun.Start(dir, 10f), "_skillTreeButton");
             Assert.Contains("SkillTreeCell/_lblDescription \"Head Start\"", GameRun.Screen(player));
