@@ -129,8 +129,8 @@ namespace Player {
         static bool TakesTap(GameObject go) {
             foreach (Component c in go.GetComponents<Component>()) {
                 if (!(c is MonoBehaviour mb) || !mb.enabled) continue;
-                if (TapMessages.Any(m => Messages.Find(c.GetType(), m) != null)) return true;
-                if (c.GetType().GetInterfaces().Any(i => i.Name == "IPointerClickHandler" || i.Name == "IPointerDownHandler")) return true;
+                if (Touch.NguiHits(go) && TapMessages.Any(m => Messages.Find(c.GetType(), m) != null)) return true;
+                if (Touch.UguiTakes(go) && c.GetType().GetInterfaces().Any(i => i.Name == "IPointerClickHandler" || i.Name == "IPointerDownHandler")) return true;
             }
             return false;
         }

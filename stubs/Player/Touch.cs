@@ -3,12 +3,20 @@
 // OnDragOver, OnDrop, OnDragEnd) with UICamera's hovered object and current touch set, and uGUI's
 // pointer, click and drag handlers through the event system (ExecuteEvents), with the object under
 // the finger answering EventSystem raycasts; the finger is also mouse button 0 at its position.
+// As in NGUI, whose UICamera raycasts only enabled colliders, an object without an enabled collider
+// takes no NGUI message (a placeholder with none stands for a scene object whose collider, like the
+// rest of it, is not known, and takes them); as in uGUI, a Selectable that is not interactable takes
+// no pointer event.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.Headless;
+using UnityEngine.UI;
 
 namespace Player {
     class Touch {
         readonly GameObject _pressed;
+        readonly bool _nguiPressed;
         PointerEventData _pointer;
         Vector2 _pos;
 
@@ -19,8 +27,21 @@ namespace Player {
             UICamera.hoveredObject = pressed;
             Input.mousePosition = _pos;
             Input.Press(KeyCode.Mouse0);
-            pressed.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-            if (pressed) _pointer = ExecuteEvents.PointerDown(pressed);
+            _nguiPressed = NguiHits(pressed);
+            if (_nguiPressed) pressed.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+            if (pressed && UguiTakes(pressed)) _pointer = ExecuteEvents.PointerDown(pressed);
+        }
+
+        /// <summary>Whether NGUI's UICamera would hit the object: it raycasts enabled colliders only.</summary>
+        internal static bool NguiHits(GameObject go) {
+            Collider[] colliders = go.GetComponents<Collider>();
+            return colliders.Any(c => c.enabled) || colliders.Length == 0 && Placeholders.IsPlaceholder(go);
+        }
+
+        /// <summary>Whether uGUI gives the object pointer events: not where a Selectable is not interactable.</summary>
+        internal static bool UguiTakes(GameObject go) {
+            Selectable selectable = go.GetComponent<Selectable>();
+            return selectable == null || selectable.IsInteractable();
         }
 
         static Vector2 Screen(GameObject go) {
@@ -38,18 +59,22 @@ namespace Player {
             UICamera.hoveredObject = over;
             UICamera.isDragging = true;
             Input.mousePosition = to;
-            _pressed.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
-            _pressed.SendMessage("OnDrag", UICamera.currentTouch.delta, SendMessageOptions.DontRequireReceiver);
-            if (over) over.SendMessage("OnDragOver", _pressed, SendMessageOptions.DontRequireReceiver);
+            if (_nguiPressed) {
+                _pressed.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
+                _pressed.SendMessage("OnDrag", UICamera.currentTouch.delta, SendMessageOptions.DontRequireReceiver);
+                if (over && NguiHits(over)) over.SendMessage("OnDragOver", _pressed, SendMessageOptions.DontRequireReceiver);
+            }
             if (_pointer != null) ExecuteEvents.DragOver(_pointer, over);
             _pos = to;
         }
 
         internal void Release(GameObject over, bool click) {
-            if (!click && over) over.SendMessage("OnDrop", _pressed, SendMessageOptions.DontRequireReceiver);
-            if (!click && _pressed) _pressed.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver);
-            if (_pressed) _pressed.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-            if (click && _pressed) _pressed.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            if (_nguiPressed) {
+                if (!click && over && NguiHits(over)) over.SendMessage("OnDrop", _pressed, SendMessageOptions.DontRequireReceiver);
+                if (!click && _pressed) _pressed.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver);
+                if (_pressed) _pressed.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+                if (click && _pressed) _pressed.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            }
             if (_pointer != null) ExecuteEvents.PointerUp(_pointer, over);
             Input.Release(KeyCode.Mouse0);
             UICamera.hoveredObject = null;

@@ -41,7 +41,7 @@ namespace UnityEngine {
             if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) {
                 if (type.IsAbstract && type != typeof(Object)) return null;
                 return Engine.CreateAsset<Object>(() => {
-                    GameObject go = new GameObject(name);
+                    GameObject go = new GameObject(name) { isPlaceholder = true };
                     if (typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type) ?? go.AddComponent(type);
                     return go;
                 });

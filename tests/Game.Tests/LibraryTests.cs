@@ -32,7 +32,7 @@ namespace Game.Tests {
 
         [Fact]
         public void ATapOnAnNguiButtonRunsItsOnClick() {
-            UIButton button = new GameObject("Play").AddComponent<UIButton>();
+            UIButton button = new GameObject("Play", typeof(BoxCollider)).AddComponent<UIButton>();
             int clicks = 0;
             EventDelegate.Add(button.onClick, new EventDelegate(() => clicks++));
             _player.Execute("tap Play");

@@ -39,6 +39,20 @@ namespace Game.Tests {
         static AncientUnitSelection Hydra { get { return Model.AncientUnitSelections.Values.First(a => a.unit.unitData.ID == 8); } }
 
         [Fact]
+        public void TheVaultsSelectStartsTheMatchWithAnUnlockedAncientAndDoesNothingForALockedOne() {
+            // The vault lists the Dragon, unlocked from the start, then the Hydra, locked.
+            HeadlessPlayer player = Menu(s => { }, out string dir, "_playButton", "AncientUnitListCell#2");
+            Assert.Contains("AncientUnitsScreen/_selectButtonLabel \"Locked\"", GameRun.Screen(player));
+            Assert.DoesNotContain("_selectButton [tap]", GameRun.Screen(player));
+            Tap(player, "_selectButton");
+            Assert.IsType<AncientUnitsScreen>(UIController.instance.screenManager.Top);
+            Tap(player, "AncientUnitListCell#1");
+            Assert.Contains("AncientUnitsScreen/_selectButton [tap]", GameRun.Screen(player));
+            Tap(player, "_selectButton");
+            Assert.Equal(7, PlayerManager.GetLocalPlayer().settings.ancientUnit);
+        }
+
+        [Fact]
         public void ALockedAncientIsUnlockedInTheDeckWithItsTokensAndGoldAndCanThenBePicked() {
             Menu(s => s["AncientUnits"]["8"]["AncientTokens"] = 5, out string dir,
                 "_deckButton", "AncientUnlockPopup/hideObject", "UITutorialHighlight/_ancientInfoCell/Button/Purchase", "ConfirmPurchasePopup/yesObject",

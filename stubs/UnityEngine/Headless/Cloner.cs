@@ -42,6 +42,7 @@ namespace UnityEngine.Headless {
             dst.activeSelfValue = src.activeSelfValue;
             dst.layer = src.layer;
             dst.tag = src.tag;
+            dst.isPlaceholder = src.isPlaceholder;
             map[src] = dst;
             map[src.transform] = dst.transform;
             if (src.transform is RectTransform srt) ((RectTransform)dst.transform).CopyRect(srt);

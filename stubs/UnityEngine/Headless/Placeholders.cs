@@ -89,6 +89,9 @@ namespace UnityEngine.Headless {
             return null;
         }
 
+        /// <summary>Whether the object was made here for a field, or is a blank prefab of Resources (or a copy of either).</summary>
+        public static bool IsPlaceholder(GameObject go) { return go.isPlaceholder; }
+
         static Transform Child(GameObject go, string name, bool rect) {
             Transform existing = go.transform.Find(name);
             if (existing != null) return existing;
@@ -97,6 +100,7 @@ namespace UnityEngine.Headless {
             try {
                 GameObject child = rect ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
                 child.transform.SetParent(go.transform, false);
+                child.isPlaceholder = true;
                 return child.transform;
             } finally { Engine.creatingAssets = was; }
         }
