@@ -78,8 +78,14 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void AnEmoteTapShowsTheEmote() {
+        public void TheEmoteToggleSlidesThePanelInAndAnEmoteTapShowsTheEmote() {
             HeadlessPlayer player = Match();
+            UnityEngine.RectTransform frame = (UnityEngine.RectTransform)player.Find("Emotes/Frame").transform;
+            Assert.Equal(-750f, frame.anchoredPosition.x);
+            player.Execute("wait 3"); // the toggle waits one emote cooldown from the match's start
+            player.Execute("tap Emotes/Toggle");
+            player.Execute("wait 1");
+            Assert.Equal(0f, frame.anchoredPosition.x);
             player.Execute("tap Emote0");
             Assert.Equal("\"Well played!\"", Shown(player, "Emotes/LocalEmote/Text/Label"));
         }
