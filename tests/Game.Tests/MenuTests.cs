@@ -36,6 +36,33 @@ namespace Game.Tests {
 
         static AncientUnitSelection Dragon { get { return Model.AncientUnitSelections.Values.First(); } }
 
+        static AncientUnitSelection Hydra { get { return Model.AncientUnitSelections.Values.First(a => a.unit.unitData.ID == 8); } }
+
+        [Fact]
+        public void TheVaultsSelectStartsTheMatchWithAnUnlockedAncientAndDoesNothingForALockedOne() {
+            // The vault lists the Dragon, unlocked from the start, then the Hydra, locked.
+            HeadlessPlayer player = Menu(s => { }, out string dir, "_playButton", "AncientUnitListCell#2");
+            Assert.Contains("AncientUnitsScreen/_selectButtonLabel \"Locked\"", GameRun.Screen(player));
+            Assert.DoesNotContain("_selectButton [tap]", GameRun.Screen(player));
+            Tap(player, "_selectButton");
+            Assert.IsType<AncientUnitsScreen>(UIController.instance.screenManager.Top);
+            Tap(player, "AncientUnitListCell#1");
+            Assert.Contains("AncientUnitsScreen/_selectButton [tap]", GameRun.Screen(player));
+            Tap(player, "_selectButton");
+            Assert.Equal(7, PlayerManager.GetLocalPlayer().settings.ancientUnit);
+        }
+
+        [Fact]
+        public void ALockedAncientIsUnlockedInTheDeckWithItsTokensAndGoldAndCanThenBePicked() {
+            Menu(s => s["AncientUnits"]["8"]["AncientTokens"] = 5, out string dir,
+                "_deckButton", "AncientUnlockPopup/hideObject", "UITutorialHighlight/_ancientInfoCell/Button/Purchase", "ConfirmPurchasePopup/yesObject",
+                "UnitOrSpellSelectPopup/hideObject", "_playButton", "AncientUnitListCell#2", "_selectButton");
+            Assert.Equal(1, Hydra.UpgradeLevel);
+            Assert.Equal(0, Hydra.AncientTokens);
+            Assert.Equal(500, Model.currency[GameCurrencyConstants.Gold]);
+            Assert.Equal(8, PlayerManager.GetLocalPlayer().settings.ancientUnit);
+        }
+
         [Fact]
         public void AnotherOwnedTitanIsSelectedInTheProfileAndTheMenu() {
             // Buying the Sorcerer selects it; the Knight is then chosen again.
@@ -87,7 +114,7 @@ namespace Game.Tests {
         [Fact]
         public void SkillChoicesInTwoRowsAreSavedAndAppliedInTheNextMatch() {
             // Level 2's second skill makes the Giant (unit 3) cheaper, level 4's the Boulder (spell 1).
-            Menu(s => { s["SkillsUnlocked"] = 2; s["AncientUnits"]["7"]["UpgradeLevel"] = 1; }, out string dir,
+            Menu(s => s["SkillsUnlocked"] = 2, out string dir,
                 "_skillTreeButton", "Skill2#1", "Skill2#2", "SkillTreePopup/hideObject");
             HeadlessPlayer player = Tap(GameRun.Start(dir, 10f), "_skillTreeButton");
             Assert.Contains("SkillTreeCell/_lblDescription \"Cheap Giant\"", GameRun.Screen(player));
