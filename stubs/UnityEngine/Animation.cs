@@ -76,7 +76,6 @@ namespace UnityEngine {
             s.Start(Time.time + wait);
             return s;
         }
-        public void Stop() { foreach (AnimationState s in _states) s.Stop(); }
 
         public IEnumerator GetEnumerator() { return _states.ToList().GetEnumerator(); }
     }

@@ -11,15 +11,12 @@ namespace UnityEngine
         float m_Value;
         float m_InTangent;
         float m_OutTangent;
-#pragma warning disable 414
-        int m_TangentMode; // the tangent-mode bits, which CurveExtended.KeyframeUtil sets by reflection
-#pragma warning restore 414
 
         public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
 
         public Keyframe(float time, float value, float inTangent, float outTangent)
         {
-            m_Time = time; m_Value = value; m_InTangent = inTangent; m_OutTangent = outTangent; m_TangentMode = 0;
+            m_Time = time; m_Value = value; m_InTangent = inTangent; m_OutTangent = outTangent;
         }
 
         public float time { get { return m_Time; } set { m_Time = value; } }

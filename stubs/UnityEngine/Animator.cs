@@ -1,8 +1,8 @@
 // Stand-in for Unity's Mecanim types (Unity engine): Animator, AnimatorStateInfo, StateMachineBehaviour,
 // RuntimeAnimatorController, AnimatorCullingMode. There is no controller asset: the Animator remembers
-// the state last played, cross-faded or triggered (a trigger enters the state of its name), and its
+// the state last played or triggered (a trigger enters the state of its name), and its
 // parameters; GetCurrentAnimatorStateInfo answers from that state. A state lasts 1 s (as a Mecanim state
-// without motion does), so normalizedTime grows by speed each second. The entry state, the tags of
+// without motion does), so normalizedTime grows by one each second. The entry state, the tags of
 // states and the state machine behaviours on states, which the controller asset would give, are
 // private fields the asset table may set; a behaviour hears OnStateEnter and OnStateExit of its state.
 using System;
@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine {
-    public enum AnimatorCullingMode { AlwaysAnimate = 0, CullUpdateTransforms = 1, CullCompletely = 2 }
+    public enum AnimatorCullingMode { AlwaysAnimate = 0 }
 
     public class Animator : Behaviour {
         const float StateLength = 1f;
@@ -20,7 +20,6 @@ namespace UnityEngine {
         string[] _stateTags = new string[0]; // "State=Tag" pairs
         string[] _behaviours = new string[0]; // "State=BehaviourType" pairs
         RuntimeAnimatorController _controller;
-        float _speed = 1f;
         // runtime state, fresh for each Animator (a clone starts over, as in Unity)
         int _of, _state;
         float _startTime, _since;
@@ -42,10 +41,6 @@ namespace UnityEngine {
             return (int)~c;
         }
 
-        public float speed {
-            get { return _speed; }
-            set { Own(); _startTime = NormalizedTime(); _since = Time.time; _speed = value; }
-        }
         public AnimatorCullingMode cullingMode { get; set; }
         /// <summary>A blank controller (no clips) when none was set: the asset is missing.</summary>
         public RuntimeAnimatorController runtimeAnimatorController {
@@ -68,7 +63,7 @@ namespace UnityEngine {
             _since = Time.time;
         }
 
-        float NormalizedTime() { return _startTime + (Time.time - _since) * _speed / StateLength; }
+        float NormalizedTime() { return _startTime + (Time.time - _since) / StateLength; }
 
         void Enter(int state, float normalizedTime) {
             Own();
@@ -83,34 +78,20 @@ namespace UnityEngine {
 
         void Notify(int state, Action<StateMachineBehaviour, AnimatorStateInfo> call) {
             foreach (KeyValuePair<int, StateMachineBehaviour> b in _made.ToArray())
-                if (b.Key == state) call(b.Value, new AnimatorStateInfo(state, 0, NormalizedTime(), StateLength, _speed));
+                if (b.Key == state) call(b.Value, new AnimatorStateInfo(state, 0, NormalizedTime()));
         }
 
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { Enter(StringToHash(stateName), normalizedTime); }
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) { Enter(stateNameHash, normalizedTime); }
-        public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity) { Enter(StringToHash(stateName), normalizedTime); }
-        public void CrossFade(int stateNameHash, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity) { Enter(stateNameHash, normalizedTime); }
 
         public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
         public void SetTrigger(int id) { Set(id, true); Enter(id, 0f); }
-        public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
-        public void ResetTrigger(int id) { Set(id, false); }
 
         void Set(int id, object value) { Own(); _params[id] = value; }
         T Get<T>(int id) { Own(); return _params.TryGetValue(id, out object v) && v is T t ? t : default(T); }
 
-        public void SetBool(string name, bool value) { Set(StringToHash(name), value); }
-        public void SetBool(int id, bool value) { Set(id, value); }
-        public bool GetBool(string name) { return Get<bool>(StringToHash(name)); }
-        public bool GetBool(int id) { return Get<bool>(id); }
-        public void SetFloat(string name, float value) { Set(StringToHash(name), value); }
-        public void SetFloat(int id, float value) { Set(id, value); }
         public float GetFloat(string name) { return Get<float>(StringToHash(name)); }
-        public float GetFloat(int id) { return Get<float>(id); }
         public void SetInteger(string name, int value) { Set(StringToHash(name), value); }
-        public void SetInteger(int id, int value) { Set(id, value); }
-        public int GetInteger(string name) { return Get<int>(StringToHash(name)); }
-        public int GetInteger(int id) { return Get<int>(id); }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) {
             Own();
@@ -119,7 +100,7 @@ namespace UnityEngine {
                 int eq = pair.IndexOf('=');
                 if (eq > 0 && StringToHash(pair.Substring(0, eq)) == _state) tag = StringToHash(pair.Substring(eq + 1));
             }
-            return new AnimatorStateInfo(_state, tag, NormalizedTime(), StateLength, _speed);
+            return new AnimatorStateInfo(_state, tag, NormalizedTime());
         }
 
         /// <summary>Recorder playback is never started here, so there is none to stop.</summary>
@@ -131,17 +112,14 @@ namespace UnityEngine {
 
     public struct AnimatorStateInfo {
         readonly int _name, _tag;
-        readonly float _normalizedTime, _length, _speed;
+        readonly float _normalizedTime;
 
-        internal AnimatorStateInfo(int name, int tag, float normalizedTime, float length, float speed) {
-            _name = name; _tag = tag; _normalizedTime = normalizedTime; _length = length; _speed = speed;
+        internal AnimatorStateInfo(int name, int tag, float normalizedTime) {
+            _name = name; _tag = tag; _normalizedTime = normalizedTime;
         }
 
         public int shortNameHash { get { return _name; } }
-        public int tagHash { get { return _tag; } }
         public float normalizedTime { get { return _normalizedTime; } }
-        public float length { get { return _length; } }
-        public float speed { get { return _speed; } }
         /// <summary>By short name, or by full path ("Base Layer.Idle").</summary>
         public bool IsName(string name) { return Animator.StringToHash(name.Substring(name.IndexOf('.') + 1)) == _name || Animator.StringToHash(name) == _name; }
         public bool IsTag(string tag) { return Animator.StringToHash(tag) == _tag; }

@@ -4,25 +4,20 @@ using System;
 using UnityEngine.Headless;
 
 namespace UnityEngine {
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WP8Player = 20 }
-    public enum SystemLanguage { English = 10, Unknown = 43 }
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, WP8Player = 20 }
+    public enum SystemLanguage { English = 10 }
 
     public static class Application {
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return true; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static string persistentDataPath { get { return Engine.DataPath; } }
-        public static string temporaryCachePath { get { return Engine.DataPath; } }
         public static string dataPath { get { return AppContext.BaseDirectory; } }
         /// <summary>The files shipped with the app (asset bundles): StreamingAssets beside the program.</summary>
         public static string streamingAssetsPath { get { return System.IO.Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
         public static string version { get { return "1.0"; } }
         public static int targetFrameRate { get; set; } = 30;
-        public static bool runInBackground { get; set; }
         public static void Quit() { Engine.Quit(); }
         public static void OpenURL(string url) { Console.Out.WriteLine("[url] " + url); }
     }
@@ -34,7 +29,7 @@ namespace UnityEngine {
         public static int sleepTimeout { get; set; }
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public static class SystemInfo {
         public static string deviceModel { get { return "Headless Player"; } }
@@ -51,7 +46,7 @@ namespace UnityEngine {
         public static void StopActivityIndicator() { }
     }
 
-    public enum AnisotropicFiltering { Disable = 0, Enable = 1, ForceEnable = 2 }
+    public enum AnisotropicFiltering { Disable = 0 }
     public static class QualitySettings {
         public static int antiAliasing { get; set; }
         public static AnisotropicFiltering anisotropicFiltering { get; set; }

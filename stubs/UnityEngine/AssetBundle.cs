@@ -17,24 +17,13 @@ namespace UnityEngine {
         public static AssetBundle LoadFromFile(string path) { return new AssetBundle { name = Path.GetFileName(path) }; }
         public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return Engine.Track(new AssetBundleCreateRequest { assetBundle = LoadFromFile(path) }); }
 
-        public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
-        public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
         public Object LoadAsset(string name, Type type) {
             string key = name + "|" + type.FullName;
             if (!_assets.TryGetValue(key, out Object asset) || !asset)
                 _assets[key] = asset = Engine.ResourceProvider?.Invoke(this.name + "/" + name, type) ?? Resources.Placeholder(name, type);
             return asset;
         }
-        public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(Object)); }
-        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return LoadAssetAsync(name, typeof(T)); }
         public AssetBundleRequest LoadAssetAsync(string name, Type type) { return Engine.Track(new AssetBundleRequest { load = () => LoadAsset(name, type) }); }
-
-        /// <summary>The bundle is gone afterwards; with true, the assets loaded from it too.</summary>
-        public void Unload(bool unloadAllLoadedObjects) {
-            if (unloadAllLoadedObjects) foreach (Object asset in _assets.Values) if (asset) DestroyImmediate(asset);
-            _assets.Clear();
-            destroyed = true;
-        }
     }
 
     public class AssetBundleRequest : AsyncOperation {

@@ -40,18 +40,13 @@ namespace UnityEngine {
         }
 
         public Shader shader { get; set; }
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
         /// <summary>-1 (the default) means the shader's queue, 2000 (geometry) for every shader here.</summary>
         public int renderQueue { get { return _renderQueue < 0 ? 2000 : _renderQueue; } set { _renderQueue = value; } }
 
-        public bool HasProperty(string name) { return _values.ContainsKey(name) || _values.ContainsKey(name + "_ST"); }
-
         public void SetFloat(string name, float value) { _values[name] = value; }
-        public void SetFloat(int nameID, float value) { SetFloat(Shader.NameOf(nameID), value); }
         public float GetFloat(string name) { return _values.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-        public float GetFloat(int nameID) { return GetFloat(Shader.NameOf(nameID)); }
 
         public void SetColor(string name, Color value) { _values[name] = value; }
         public void SetColor(int nameID, Color value) { SetColor(Shader.NameOf(nameID), value); }
@@ -59,7 +54,6 @@ namespace UnityEngine {
             if (!_values.TryGetValue(name, out object v)) return default(Color);
             return v is Vector4 q ? new Color(q.x, q.y, q.z, q.w) : v is Color c ? c : default(Color);
         }
-        public Color GetColor(int nameID) { return GetColor(Shader.NameOf(nameID)); }
 
         public void SetVector(string name, Vector4 value) { _values[name] = value; }
 
@@ -91,7 +85,7 @@ namespace UnityEngine {
         public event FontTextureRebuildCallback textureRebuildCallback;
     }
 
-    public enum MeshTopology { Triangles = 0, Quads = 2, Lines = 3, LineStrip = 4, Points = 5 }
+    public enum MeshTopology { Triangles = 0 }
 
     /// <summary>Geometry arrays; like Unity, the getters and setters copy.</summary>
     public sealed class Mesh : Object {

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.AudioClip and UnityEngine.AudioSource (Unity engine): silent. A source
-// remembers its clip and settings and whether it plays: from Play (or the end of a PlayDelayed delay)
+// remembers its clip and settings and whether it plays: from the end of a PlayDelayed delay
 // until the clip's length has passed in real time, or until Stop; a looping one until Stop. Pause
 // holds it where it is until UnPause. A blank clip has no samples (length 0).
 namespace UnityEngine {
@@ -11,7 +11,7 @@ namespace UnityEngine {
 
     public sealed class AudioSource : Behaviour {
         bool _on, _paused;
-        float _start, _oneShotsEnd, _pausedAt;
+        float _start, _pausedAt;
 
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
@@ -24,14 +24,12 @@ namespace UnityEngine {
         public bool isPlaying {
             get {
                 float now = Time.unscaledTime;
-                return _on && (loop || now < _start + Length(clip)) || now < _oneShotsEnd;
+                return _on && (loop || now < _start + Length(clip));
             }
         }
 
-        public void Play() { PlayDelayed(0f); }
         public void PlayDelayed(float delay) { _on = true; _paused = false; _start = Time.unscaledTime + Mathf.Max(0f, delay); }
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { _oneShotsEnd = Mathf.Max(_oneShotsEnd, Time.unscaledTime + Length(clip)); }
-        public void Stop() { _on = false; _paused = false; _oneShotsEnd = 0f; }
+        public void Stop() { _on = false; _paused = false; }
         public void Pause() { if (_on) { _paused = true; _on = false; _pausedAt = Time.unscaledTime; } }
         public void UnPause() { if (_paused) { _paused = false; _on = true; _start += Time.unscaledTime - _pausedAt; } }
     }

@@ -10,8 +10,6 @@ namespace UnityEngine {
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
         public int pixelWidth { get { return Screen.width; } }
@@ -29,7 +27,6 @@ namespace UnityEngine {
                 return _main = Enabled().FirstOrDefault(c => c.CompareTag("MainCamera"));
             }
         }
-        public static Camera[] allCameras { get { return Enabled(); } }
 
         /// <summary>Half the height of the view at that distance in front of the camera.</summary>
         float HalfHeight(float distance) { return orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * distance; }

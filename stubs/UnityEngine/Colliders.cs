@@ -29,7 +29,6 @@ namespace UnityEngine {
     public class BoxCollider : Collider {
         Vector3 _center;
         Vector3 _size = Vector3.one;
-        public Vector3 center { get { return _center; } set { _center = value; } }
         public Vector3 size { get { return _size; } set { _size = value; } }
         internal override Shape GetShape() {
             return new Shape { center = transform.TransformPoint(_center), extents = Abs(Vector3.Scale(_size, transform.lossyScale)) * 0.5f };
@@ -39,8 +38,6 @@ namespace UnityEngine {
     public class SphereCollider : Collider {
         Vector3 _center;
         float _radius = 0.5f;
-        public Vector3 center { get { return _center; } set { _center = value; } }
-        public float radius { get { return _radius; } set { _radius = value; } }
         internal override Shape GetShape() {
             Vector3 s = Abs(transform.lossyScale);
             return new Shape { center = transform.TransformPoint(_center), radius = _radius * Mathf.Max(s.x, Mathf.Max(s.y, s.z)) };

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.LayerMask (Unity engine): a bit mask of layers, and the layer names of
-// the project settings: Unity's built-in layers plus the game's own ("DestructibleUnit").
+// Stand-in for UnityEngine.LayerMask (Unity engine): the layer names of the project settings:
+// Unity's built-in layers plus the game's own ("DestructibleUnit").
 using System;
 
 namespace UnityEngine
@@ -14,11 +14,6 @@ namespace UnityEngine
             names[0] = "Default"; names[1] = "TransparentFX"; names[2] = "Ignore Raycast"; names[4] = "Water"; names[5] = "UI";
             names[8] = "DestructibleUnit";
         }
-
-        int m_Mask;
-
-        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-        public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
 
         // -1 for a name the project does not define.
         public static int NameToLayer(string layerName) { return string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(names, layerName); }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.MonoBehaviour (Unity engine): the base of scripts; its messages are found
 // by name and run by the headless engine's loop, with coroutines and Invoke in simulated time.
-using System;
 using System.Collections;
 using System.Reflection;
 using UnityEngine.Headless;
@@ -8,9 +7,6 @@ using UnityEngine.Headless;
 namespace UnityEngine {
     public class MonoBehaviour : Behaviour {
         internal bool awoken, started, startQueued;
-        internal int order;
-
-        public bool useGUILayout { get; set; } = true;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine, null); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -20,8 +16,6 @@ namespace UnityEngine {
             object routine = m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
             return Coroutines.Start(this, routine as IEnumerator, methodName);
         }
-        [Obsolete] public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-        public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, c => c.root == routine); }
         public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, c => c == routine); }
         public void StopCoroutine(string methodName) { Coroutines.Stop(this, c => c.methodName == methodName); }
         public void StopAllCoroutines() { Coroutines.Stop(this, c => true); }
@@ -30,9 +24,5 @@ namespace UnityEngine {
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Invokes.Add(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Invokes.Cancel(this, null); }
         public void CancelInvoke(string methodName) { Invokes.Cancel(this, methodName); }
-        public bool IsInvoking() { return Invokes.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return Invokes.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -14,14 +14,10 @@ namespace UnityEngine {
         public Ray(Vector3 origin, Vector3 direction) { _origin = origin; _direction = direction.normalized; }
         public Vector3 origin { get { return _origin; } set { _origin = value; } }
         public Vector3 direction { get { return _direction; } set { _direction = value.normalized; } }
-        public Vector3 GetPoint(float distance) { return _origin + _direction * distance; }
     }
 
     public struct RaycastHit {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public static class Physics {
@@ -67,7 +63,7 @@ namespace UnityEngine {
                 float? t = Entry(ray, c.GetShape());
                 if (t.HasValue && t.Value <= best) {
                     best = t.Value;
-                    hitInfo = new RaycastHit { collider = c, point = ray.GetPoint(t.Value), distance = t.Value };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return hitInfo.collider != null;

@@ -17,12 +17,7 @@ namespace UnityEngine {
         public static void Save() { System.IO.File.WriteAllText(File, JsonSerializer.Serialize(_values)); }
         public static bool HasKey(string key) { return _values.ContainsKey(key); }
         public static void DeleteKey(string key) { _values.Remove(key); Save(); }
-        public static void DeleteAll() { _values.Clear(); Save(); }
         public static string GetString(string key, string defaultValue = "") { return _values.TryGetValue(key, out string v) ? v : defaultValue; }
         public static void SetString(string key, string value) { _values[key] = value; Save(); }
-        public static int GetInt(string key, int defaultValue = 0) { return _values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue; }
-        public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
-        public static float GetFloat(string key, float defaultValue = 0f) { return _values.TryGetValue(key, out string v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : defaultValue; }
-        public static void SetFloat(string key, float value) { SetString(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
     }
 }

@@ -20,6 +20,5 @@ namespace UnityEngine
 
         // Min edges inside, max edges outside, as in Unity.
         public bool Contains(Vector2 point) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
-        public bool Contains(Vector3 point) { return Contains((Vector2)point); }
     }
 }

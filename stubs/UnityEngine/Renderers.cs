@@ -52,7 +52,6 @@ namespace UnityEngine {
 
     public class MeshFilter : Component {
         Mesh _mesh;
-        public Mesh sharedMesh { get { return _mesh; } set { _mesh = value; } }
         /// <summary>This filter's own copy of the mesh, made on first use (a new empty mesh if none).</summary>
         public Mesh mesh {
             get {

@@ -7,7 +7,6 @@ using UnityEngine.Headless;
 namespace UnityEngine.SceneManagement {
     public struct Scene {
         public string name { get; internal set; }
-        public bool isLoaded { get { return true; } }
     }
 
     public enum LoadSceneMode { Single }

@@ -17,7 +17,6 @@ namespace UnityEngine {
         public WWW(string url) : this(url, null, null) { }
 
         public WWW(string url, byte[] postData, Dictionary<string, string> headers) {
-            this.url = url;
             responseHeaders = new Dictionary<string, string>();
             byte[] bytes = new byte[0];
             try {
@@ -49,11 +48,9 @@ namespace UnityEngine {
             }
         }
 
-        public string url { get; }
         public string text { get; }
         public string error { get; private set; }
         public Dictionary<string, string> responseHeaders { get; }
-        public bool isDone { get { return true; } }
         public override bool keepWaiting { get { return false; } }
     }
 }

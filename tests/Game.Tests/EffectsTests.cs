@@ -119,7 +119,7 @@ namespace Game.Tests {
             StartMatch();
             TitanAnimationController titan = NetworkSingleTon<TitanManager>.instance.GetTitan(Local).GetComponentInChildren<TitanAnimationController>();
             Animator figure = titan.GetComponentInChildren<Animator>();
-            Renderer powerFX = titan.GetComponentInChildren<DeathTitanPowerFXController>().GetComponentInChildren<Renderer>(true);
+            Renderer powerFX = titan.GetComponentInChildren<DeathTitanPowerFXController>().GetComponentsInChildren<Renderer>(true)[0];
             Assert.True(figure.GetCurrentAnimatorStateInfo(0).IsName("start"));
             Assert.False(powerFX.enabled);
 
@@ -137,7 +137,7 @@ namespace Game.Tests {
         public void AnIslandsDamageStageShowsWhenItsHealthCrossesIt() {
             StartMatch();
             IslandController island = IslandManager.instance.GetIsland(Local);
-            Renderer scorch = island.GetComponentInChildren<IslandDamageVisual>().GetComponentInChildren<Renderer>(true);
+            Renderer scorch = island.GetComponentInChildren<IslandDamageVisual>().GetComponentsInChildren<Renderer>(true)[0];
             int health = Local.stats.GetStatValue(PlayerStatType.Health);
             // The first stage is at 75 % of the health.
             NetworkSingleTon<PlayerNetworkController>.instance.ChangeStatValue(Local.playerID, -health / 5, PlayerStatType.Health, 1, true);

@@ -7,7 +7,7 @@ namespace UnityEngine.EventSystems {
     }
 
     public class PointerEventData : BaseEventData {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
+        public enum InputButton { Left = 0 }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
@@ -18,12 +18,9 @@ namespace UnityEngine.EventSystems {
         public RaycastResult pointerPressRaycast { get; set; }
         public bool eligibleForClick { get; set; }
         public bool dragging { get; set; }
-        public int clickCount { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }
         public InputButton button { get; set; }
-        public Camera enterEventCamera { get { return EventCamera(pointerCurrentRaycast.module); } }
         public Camera pressEventCamera { get { return EventCamera(pointerPressRaycast.module); } }
 
         static Camera EventCamera(BaseRaycaster module) { return module == null ? null : module.eventCamera; }
@@ -32,6 +29,5 @@ namespace UnityEngine.EventSystems {
     public struct RaycastResult {
         public GameObject gameObject { get; set; }
         public BaseRaycaster module;
-        public int index;
     }
 }

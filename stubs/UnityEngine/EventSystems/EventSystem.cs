@@ -22,7 +22,7 @@ namespace UnityEngine.EventSystems {
             GameObject target = pointerTarget;
             if (target == null || !target.activeInHierarchy) return;
             for (Transform t = target.transform; t != null; t = t.parent)
-                raycastResults.Add(new RaycastResult { gameObject = t.gameObject, module = t.GetComponentInParent<BaseRaycaster>(), index = raycastResults.Count });
+                raycastResults.Add(new RaycastResult { gameObject = t.gameObject, module = t.GetComponentInParent<BaseRaycaster>() });
         }
     }
 

@@ -58,7 +58,6 @@ namespace UnityEngine.EventSystems {
             if (EventSystem.current == null) new GameObject("EventSystem").AddComponent<EventSystem>();
             PointerEventData data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
             MoveTo(data, target);
-            data.delta = Vector2.zero;
             data.pressPosition = data.position;
             data.pointerPressRaycast = data.pointerCurrentRaycast;
             data.eligibleForClick = true;
@@ -90,7 +89,6 @@ namespace UnityEngine.EventSystems {
             MoveTo(data, over);
             Execute(data.pointerPress, data, pointerUpHandler);
             if (data.eligibleForClick && data.pointerPress != null && data.pointerPress == GetEventHandler<IPointerClickHandler>(over)) {
-                data.clickCount = 1;
                 Execute(data.pointerPress, data, pointerClickHandler);
             }
             data.eligibleForClick = false;
@@ -101,15 +99,12 @@ namespace UnityEngine.EventSystems {
             EventSystem.pointerTarget = null;
         }
 
-        public static void Tap(GameObject target) { PointerUp(PointerDown(target), target); }
-
         // The pointer goes to the object's screen point (through its root canvas's camera): it becomes
         // the object under the pointer and gets enter, with the parents it was not already over.
         static void MoveTo(PointerEventData data, GameObject go) {
             EventSystem.pointerTarget = go;
             Canvas[] canvases = go.GetComponentsInParent<Canvas>();
             Vector2 screen = RectTransformUtility.WorldToScreenPoint(canvases.Length == 0 ? null : canvases[canvases.Length - 1].worldCamera, go.transform.position);
-            data.delta = screen - data.position;
             data.position = screen;
             Input.mousePosition = screen;
             List<RaycastResult> hits = new List<RaycastResult>();

@@ -12,7 +12,7 @@ namespace UnityEngine.Headless {
     static class Cloner {
         const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation, bool worldSpace) {
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation) {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
             if (source == null) {
@@ -29,7 +29,6 @@ namespace UnityEngine.Headless {
                     root.name = source.name + "(Clone)";
                     foreach (KeyValuePair<Object, Object> p in map.ToArray())
                         if (p.Key is Component c && !(c is Transform)) CopyFields(c, (Component)p.Value, map);
-                    if (parent != null) root.transform.SetParent(parent, worldSpace);
                     if (position.HasValue) root.transform.position = position.Value;
                     if (rotation.HasValue) root.transform.rotation = rotation.Value;
                 });

@@ -37,7 +37,6 @@ namespace UnityEngine.Headless {
         static readonly List<KeyValuePair<Object, float>> _destroys = new List<KeyValuePair<Object, float>>();
         static readonly List<AsyncOperation> _operations = new List<AsyncOperation>();
         static string _pendingScene;
-        static int _order;
 
         /// <summary>Destroys everything and starts again at time 0 with this data folder.</summary>
         public static void Reset(string dataPath, string resourcesRoot = null) {
@@ -126,7 +125,6 @@ namespace UnityEngine.Headless {
             foreach (GameObject go in _objects.ToArray())
                 if (go && go.transform.parent == null && !go.dontDestroyOnLoad) DestroyNow(go);
             ActiveScene = name;
-            Time.levelLoadTime = Time.timeValue;
             if (SceneBuilder == null || !SceneBuilder(name))
                 Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
             else SceneManagement.SceneManager.Loaded(name);
@@ -140,18 +138,6 @@ namespace UnityEngine.Headless {
         public static IEnumerable<GameObject> Roots() { return SceneObjects().Where(g => g.transform.parent == null); }
 
         internal static int RootIndex(Transform t) { return Roots().Select(g => g.transform).ToList().IndexOf(t); }
-
-        internal static GameObject Find(string path) {
-            string[] parts = path.TrimStart('/').Split('/');
-            foreach (GameObject go in SceneObjects()) {
-                if (!go.activeInHierarchy || go.name != parts[parts.Length - 1]) continue;
-                Transform t = go.transform;
-                int i = parts.Length - 1;
-                while (i > 0 && t.parent != null && t.parent.name == parts[i - 1]) { t = t.parent; i--; }
-                if (i == 0 && (!path.StartsWith("/") || t.parent == null)) return go;
-            }
-            return null;
-        }
 
         internal static IEnumerable<Object> FindObjects(Type type) {
             if (type == typeof(GameObject)) return SceneObjects().Where(g => g.activeInHierarchy);
@@ -186,7 +172,7 @@ namespace UnityEngine.Headless {
             go.components.Add(c);
             if (c is Transform tr) go.transform = tr;
             MonoBehaviour mb = c as MonoBehaviour;
-            if (mb != null) { mb.order = ++_order; if (!go.isAsset) _behaviours.Add(mb); }
+            if (mb != null && !go.isAsset) _behaviours.Add(mb);
             if (_constructing > 0) { _constructed.Add(c); return c; }
             Placeholders.Fill(c);
             if (mb != null && !go.isAsset && go.activeInHierarchy) Wake(mb);
@@ -230,8 +216,6 @@ namespace UnityEngine.Headless {
             foreach (Component c in made)
                 if (c is MonoBehaviour mb && mb && !mb.awoken && !mb.gameObject.isAsset && mb.gameObject.activeInHierarchy) Wake(mb);
         }
-
-        internal static bool Constructing { get { return _constructing > 0; } }
 
         /// <summary>Creates a prefab or other asset: its objects are kept out of the scene and get no messages.</summary>
         public static T CreateAsset<T>(Func<T> make) {
@@ -322,7 +306,6 @@ namespace UnityEngine.Headless {
         // ---- destruction ----
 
         internal static void ScheduleDestroy(Object obj, float t) {
-            if (t <= 0f) obj.destroyPending = true;
             _destroys.Add(new KeyValuePair<Object, float>(obj, Time.timeValue + t));
         }
 

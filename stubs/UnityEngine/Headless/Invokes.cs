@@ -19,10 +19,6 @@ namespace UnityEngine.Headless {
                 if (e.owner == (object)owner && (name == null || e.name == name)) { e.cancelled = true; entries.Remove(e); }
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string name) {
-            return entries.Any(e => e.owner == (object)owner && (name == null || e.name == name));
-        }
-
         internal static void Run() {
             foreach (Entry e in entries.Where(x => x.due <= Time.time).OrderBy(x => x.due).ToArray()) {
                 if (e.cancelled) continue;

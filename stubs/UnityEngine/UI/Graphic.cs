@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI {
-    public enum CanvasUpdate { Prelayout = 0, Layout = 1, PostLayout = 2, PreRender = 3, LatePreRender = 4, MaxUpdateValue = 5 }
+    public enum CanvasUpdate { Prelayout = 0, PreRender = 3 }
 
     public abstract class Graphic : UIBehaviour {
         static Material _defaultMaterial;
@@ -24,9 +24,6 @@ namespace UnityEngine.UI {
         public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
 
-        /// <summary>The geometry of the last PreRender rebuild, after the mesh effects.</summary>
-        internal VertexHelper geometry { get; private set; }
-
         internal void SetVerticesDirty() { _verticesDirty = true; }
 
         public virtual void Rebuild(CanvasUpdate update) {
@@ -37,7 +34,6 @@ namespace UnityEngine.UI {
             List<BaseMeshEffect> effects = new List<BaseMeshEffect>();
             GetComponents(effects);
             foreach (BaseMeshEffect effect in effects) if (effect.isActiveAndEnabled) effect.ModifyMesh(vh);
-            geometry = vh;
         }
 
         protected virtual void OnPopulateMesh(VertexHelper vh) {

@@ -2,7 +2,7 @@
 // (0..1) as set; SetNativeSize sizes the rect to the sprite.
 namespace UnityEngine.UI {
     public class Image : MaskableGraphic {
-        public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
+        public enum Type { Tiled = 2, Filled = 3 }
 
         Sprite _sprite;
         float _fillAmount = 1f;
