@@ -43,6 +43,4 @@ public class EventDelegate {
     public static void Add(List<EventDelegate> list, EventDelegate del) {
         if (list != null && del != null && !list.Contains(del)) list.Add(del);
     }
-
-    public static bool Remove(List<EventDelegate> list, EventDelegate del) { return list != null && list.Remove(del); }
 }

@@ -2,8 +2,7 @@
 // child, a copy of a prefab named after it, or a child carrying a new component) placed at the
 // parent's origin on the parent's layer; the camera that draws a layer; ImmediatelyCreateDrawCalls,
 // which only brings the anchors under the object up to date (nothing is drawn). BetterList: NGUI's
-// growable array (buffer and size).
-using System;
+// list (buffer and size).
 using System.Collections.Generic;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -50,11 +49,6 @@ public class BetterList<T> {
     public int size;
 
     public T this[int i] { get { return buffer[i]; } set { buffer[i] = value; } }
-
-    public void Add(T item) {
-        if (buffer == null || size == buffer.Length) Array.Resize(ref buffer, Math.Max(32, size * 2));
-        buffer[size++] = item;
-    }
 
     public IEnumerator<T> GetEnumerator() {
         for (int i = 0; i < size; i++) yield return buffer[i];

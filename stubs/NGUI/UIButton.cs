@@ -8,7 +8,7 @@ using UnityEngine;
 public class UIWidgetContainer : MonoBehaviour { }
 
 public class UIButtonColor : UIWidgetContainer {
-    public enum State { Normal, Hover, Pressed, Disabled }
+    public enum State { Normal, Pressed, Disabled }
 
     State mState;
 

@@ -2,7 +2,7 @@
 // added to an object by Get(go), it turns the NGUI messages the object receives (OnClick, OnPress,
 // OnDrag, OnDragEnd) into calls of its delegates. UICamera: the touch being handled (currentTouch:
 // pos, delta, current, pressed, dragged), the hovered object and whether a drag is going on; the
-// Player sets them before each message. Notify sends a message to an active object.
+// Player sets them before each message.
 using UnityEngine;
 
 public class UIEventListener : MonoBehaviour {
@@ -38,8 +38,4 @@ public class UICamera : MonoBehaviour {
     public static MouseOrTouch currentTouch = new MouseOrTouch();
     public static GameObject hoveredObject;
     public static bool isDragging;
-
-    public static void Notify(GameObject go, string funcName, object obj) {
-        if (go != null && go.activeInHierarchy) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
-    }
 }

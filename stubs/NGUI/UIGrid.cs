@@ -6,7 +6,7 @@ using System;
 using UnityEngine;
 
 public class UIGrid : UIWidgetContainer {
-    public enum Arrangement { Horizontal, Vertical }
+    public enum Arrangement { Horizontal }
 
     public Arrangement arrangement = Arrangement.Horizontal;
     public int maxPerLine;

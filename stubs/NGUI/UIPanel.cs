@@ -29,7 +29,7 @@ public class UIPanel : UIRect {
 }
 
 public class UIRoot : MonoBehaviour {
-    public enum Scaling { Flexible, Constrained, ConstrainedOnMobiles }
+    public enum Scaling { Flexible, Constrained }
 
     public Scaling scalingStyle = Scaling.Flexible;
     public int manualHeight = 720;
