@@ -4,12 +4,10 @@
 using ExitGames.Client.Photon;
 using UnityEngine;
 
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
+public enum PhotonTargets { All, Others, OthersBuffered }
 
 public class PhotonPlayer {
     public readonly int ID;
-    public string NickName { get; set; } = "";
-    public bool IsLocal { get { return ID == PhotonNetwork.player.ID; } }
     public PhotonPlayer(int id) { ID = id; }
 }
 

@@ -1,7 +1,6 @@
 // Stand-in for Photon PUN's PhotonView, Photon.MonoBehaviour and [PunRPC] (Photon Unity Networking):
 // an RPC runs every [PunRPC] method of that name on the view's object at once for the targets that
-// include this client (All, MasterClient, buffered and via-server forms); Others reach nobody, as no
-// second player joins the offline room.
+// include this client (All); Others reach nobody, as no second player joins the offline room.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -12,7 +11,6 @@ public class PunRPC : Attribute { }
 
 public class PhotonView : UnityEngine.MonoBehaviour {
     public int viewID;
-    public bool isMine { get { return true; } }
 
     public void RPC(string methodName, PhotonTargets target, params object[] parameters) {
         if (target == PhotonTargets.Others || target == PhotonTargets.OthersBuffered) return;
