@@ -12,8 +12,6 @@ namespace Seltalio.Plugins.Ads {
 
         public AdNetwork(string id) { this.id = id; }
 
-        public bool IsCached(AdFormat format) { return true; }
-
         /// <summary>Loads an ad of the format; done tells whether one is ready.</summary>
         public void Cache(AdFormat format, Action<bool> done) { if (done != null) done(true); }
 

@@ -1,17 +1,15 @@
 // Stand-in for Seltalio.Plugins.DeviceUtility.DeviceUtility (native device plugin): the values of
 // this headless device. The version is the app's, the locale en_US, the id fixed; the clipboard is
-// kept in memory; memory, battery and disk figures are the plugin's "not available" answers (0 for
+// set and never read back; memory, battery and disk figures are the plugin's "not available" answers (0 for
 // memory, -1 otherwise), as the device has no such readings.
 using UnityEngine;
 
 namespace Seltalio.Plugins.DeviceUtility {
     public static class DeviceUtility {
-        static string _clipBoard = "";
-
         public static string GetBundleVersion() { return Application.version; }
         public static string GetLocale() { return "en_US"; }
         public static string GetDeviceIdentifier() { return SystemInfo.deviceUniqueIdentifier; }
-        public static void SetDeviceClipBoard(string text) { _clipBoard = text ?? ""; }
+        public static void SetDeviceClipBoard(string text) { }
 
         public static int GetDeviceFreeMemory() { return 0; }
         public static int GetCurrentMemoryUsage() { return 0; }

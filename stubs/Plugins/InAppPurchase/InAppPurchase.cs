@@ -3,7 +3,7 @@
 namespace InAppPurchase {
     public enum PurchaseResult { Success, Cancelled }
     public enum ReceiptStatus { Valid, Invalid }
-    public enum RestoreFinishedResult { Success, Failed }
+    public enum RestoreFinishedResult { }
     public enum IsIAPConsumableValue { IAPConsumable, IAPNotConsumable, IAPUnknown }
 
     /// <summary>What the store answers for one product id.</summary>
