@@ -118,6 +118,9 @@ public class UnitController : Poolable, IDestructibleController
         animationController.Init(this);
         abilityController.Init(this);
         serverController.Init(this);
+        // The model's attached visual (a staff, a blade, a trail) follows this unit's life.
+        if (modelController.activeModel && modelController.activeModel.genericUnitVisual)
+            modelController.activeModel.genericUnitVisual.Activate(this);
 
         colliderManager.Init(this);
         colliderManager.SetColliderSize(DestructibleColliderType.Body, unitData.colliderWidth);

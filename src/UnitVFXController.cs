@@ -4,9 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// A unit's sustain effects (a child of the unit; UnitController calls Init each life and
-/// ManualUpdate each frame): freeze, stun tint, the web of roots and the fast-run marker, while
-/// the unit has such a condition or stands in such an aura. Everything ends when the unit is
-/// removed.
+/// ManualUpdate each frame): freeze, stun tint, the web of roots, the death march's spell shield and
+/// the fast-run marker, while the unit has such a condition or stands in such an aura. Everything
+/// ends when the unit is removed.
 /// </summary>
 public class UnitVFXController : VFXController
 {
@@ -20,6 +20,7 @@ public class UnitVFXController : VFXController
             new VFXCondition(typeof(DestructibleFreezeCondition), typeof(SpellFXFreezeSustainController)),
             new VFXCondition(typeof(DestructibleStunCondition), typeof(SpellFXStunConditionController)),
             new VFXCondition(typeof(DestructibleRootCondition), typeof(SpellFXSpiderWebController)),
+            new VFXCondition(typeof(DestructibleSpellShieldCondition), typeof(SpellFXDeathMarchSustainController)),
             new VFXStatCondition(typeof(SpellFXFastRunController), DestructibleStatType.MovementSpeed)
         };
         for (int i = 0; i < vfxConditions.Length; i++)
