@@ -39,11 +39,15 @@ namespace Game.Tests {
         }
 
         /// <summary>Plays the card of that ID (or the hand's first card) once ready and paid for; a
-        /// card not in the hand is drawn by playing the others on lane 2. A unit card gives its unit.</summary>
+        /// card not in the hand is drawn by playing the others on lane 2, whose units are taken off
+        /// the field again. A unit card gives its unit.</summary>
         static UnitController Play(PlayerController player, OrbType type, int orbID, int lane) {
             Orb[] hand = player.orbManager.GetOrbPool(type).hand;
-            for (int i = 0; i < 4 && orbID >= 0 && !hand.Any(o => o != null && o.orbID == orbID); i++)
-                Play(player, type, hand.First(o => o != null).orbID, 2);
+            for (int i = 0; i < 30 && orbID >= 0 && !hand.Any(o => o != null && o.orbID == orbID); i++) {
+                UnitController drawn = Play(player, type, hand.First(o => o != null).orbID, 2);
+                if (drawn != null)
+                    NetworkSingleTon<UnitNetworkController>.instance.RemoveUnit(drawn.networkID, false);
+            }
             Orb orb = hand.First(o => o != null && (o.orbID == orbID || orbID < 0));
             Assert.True(RunUntil(() => orb.CanOrbBeActivated(), 20f));
             Assert.True(InterfaceIngame.ActivateOrb(player, orb.handIndex, type, orb.orbID, lane));

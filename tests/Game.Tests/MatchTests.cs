@@ -42,17 +42,26 @@ namespace Game.Tests {
             return player.orbManager.GetOrbPool(type).hand.FirstOrDefault(o => o != null && o.orbID == orbID);
         }
 
-        /// <summary>Waits until the card is ready and paid for and plays it; a unit card not in the
-        /// hand is drawn by playing the hand's other unit cards on lane 0 first.</summary>
+        /// <summary>Waits until the card is ready and paid for and plays it; a card not in the hand
+        /// is drawn first.</summary>
         static bool Play(PlayerController player, OrbType type, int orbID, int lane) {
-            for (int i = 0; i < 4 && InHand(player, type, orbID) == null; i++) {
-                Orb other = player.orbManager.GetOrbPool(type).hand.First(o => o != null);
-                RunUntil(() => other.CanOrbBeActivated(), 20f);
-                InterfaceIngame.ActivateOrb(player, other.handIndex, type, other.orbID, 0);
-                Engine.Step();
-            }
+            Draw(player, type, orbID);
             Orb orb = InHand(player, type, orbID);
             return RunUntil(() => orb.CanOrbBeActivated(), 20f) && InterfaceIngame.ActivateOrb(player, orb.handIndex, type, orbID, lane);
+        }
+
+        /// <summary>Draws the cards into the hand by playing the hand's other cards on lane 0, whose
+        /// units are taken off the field again.</summary>
+        static void Draw(PlayerController player, OrbType type, params int[] orbIDs) {
+            for (int i = 0; i < 30 && orbIDs.Any(id => InHand(player, type, id) == null); i++) {
+                Orb other = null;
+                RunUntil(() => (other = player.orbManager.GetOrbPool(type).hand.FirstOrDefault(o => o != null && !orbIDs.Contains(o.orbID))) != null && other.CanOrbBeActivated(), 20f);
+                InterfaceIngame.ActivateOrb(player, other.handIndex, type, other.orbID, 0);
+                Engine.Step();
+                UnitController drawn = type == OrbType.Unit ? Spawned(player, other.orbID, 0) : null;
+                if (drawn != null)
+                    NetworkSingleTon<UnitNetworkController>.instance.RemoveUnit(drawn.networkID, false);
+            }
         }
 
         static UnitController Spawned(PlayerController player, int unitID, int lane) {
@@ -276,6 +285,7 @@ namespace Game.Tests {
             StartMatch();
             // The giant's aura: friends on its lane deal 1.5 times their damage. The spearman heals
             // friends on its lane every 2 seconds.
+            Draw(Local, OrbType.Unit, 3, 2);
             Assert.True(Play(Local, OrbType.Unit, 3, 1));
             Assert.NotNull(Spawned(Local, 3, 1));
             Assert.True(Play(Local, OrbType.Unit, 2, 1));
@@ -284,8 +294,10 @@ namespace Game.Tests {
             Engine.Run(4.5f);
             Assert.True(spearman.abilityController.lastTimeActivated[0] >= spawned + 4);
 
-            Assert.True(Play(Local, OrbType.Unit, 1, 2));
-            UnitController friendElsewhere = Spawned(Local, 1, 2);
+            // Whichever unit card comes next is the friend on another lane.
+            int other = Local.orbManager.GetOrbPool(OrbType.Unit).hand.First(o => o != null).orbID;
+            Assert.True(Play(Local, OrbType.Unit, other, 2));
+            UnitController friendElsewhere = Spawned(Local, other, 2);
             Assert.Equal(1.5f * spearman.stats.GetStatValue(DestructibleStatType.Damage, false), spearman.stats.GetStatValue(DestructibleStatType.Damage), 3);
             Assert.Equal(friendElsewhere.stats.GetStatValue(DestructibleStatType.Damage, false), friendElsewhere.stats.GetStatValue(DestructibleStatType.Damage));
         }
