@@ -9,7 +9,7 @@ using UnityEngine;
 /// cannon; a unit spell finds the units it aims at (and is aborted when it needs some and finds
 /// none), then puts its conditions on the lanes and acts on those units, rolls a boulder down the
 /// lanes, or sweeps them with a beam that acts on each unit as it passes. Spell objects (boulders)
-/// are stepped here each frame.
+/// are stepped here each frame, and taken off the lanes at the end of the game.
 /// </summary>
 public class SpellManager : Lanveren<SpellManager>
 {
@@ -33,6 +33,26 @@ public class SpellManager : Lanveren<SpellManager>
     }
 
     private double now { get { return NetworkSingleTon<TimeManager>.instance.networkTime; } }
+
+    void OnEnable()
+    {
+        Lanveren<TitanConnector>.instance.OnGameEnded += OnGameEnded;
+    }
+
+    /// <summary>
+    /// The spell objects still on the lanes at the end of the game go in a puff of smoke, as the
+    /// units go with it.
+    /// </summary>
+    void OnGameEnded()
+    {
+        Lanveren<TitanConnector>.instance.OnGameEnded -= OnGameEnded;
+        for (int i = spellControllers.Count - 1; i >= 0; i--)
+        {
+            if (spellControllers[i] && !spellControllers[i].isInPool)
+                spellControllers[i].RemoveFromBattleField(true);
+        }
+        spellControllers.Clear();
+    }
 
     public List<SpellObjectController> GetSpellControllers(int lane)
     {

@@ -19,6 +19,9 @@ public class UIOrbSlotController : MonoBehaviour
     [SerializeField]
     private Text textCost;
 
+    [SerializeField]
+    private OrbSocketAnimationController socketAnimation;
+
     public OrbType orbType { get; private set; }
     public int handIndex { get; private set; }
 
@@ -111,7 +114,9 @@ public class UIOrbSlotController : MonoBehaviour
         {
             if (InterfaceIngame.ActivateOrb(PlayerManager.GetLocalPlayer(), handIndex, orbType, orb.orbID, laneHotSpot.laneID))
             {
-                // The slot stays empty until the next card is dealt into it.
+                // The slot stays empty until the next card is dealt into it; its socket smoulders
+                // for the wait.
+                socketAnimation.OrbWasCast(orbType == OrbType.Unit ? InterfaceStaticData.gameSettings.unitOrbCoolDown : InterfaceStaticData.gameSettings.spellOrbCoolDown);
                 orb = null;
                 orbDragController.ResetPosition();
                 Show(false);

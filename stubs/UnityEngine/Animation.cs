@@ -1,10 +1,12 @@
 // Stand-in for Unity's legacy animation (Unity engine): Animation, AnimationState, AnimationClip,
 // QueueMode. Nothing moves: an Animation remembers which of its states play, and each state's time
 // runs with game time at its speed until the clip's length is reached (clips play once). The indexer
-// and GetClip give a state and a clip for any name (the art is missing); a blank clip lasts 1 s.
+// and GetClip give a state and a clip for any name (the art is missing); a blank clip lasts 1 s. The
+// clips' animation events, which the clip assets would carry, are a private field the asset table may set.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace UnityEngine {
@@ -20,6 +22,7 @@ namespace UnityEngine {
     public sealed class AnimationState {
         float _time, _mark, _speed = 1f;
         bool _on;
+        internal int plays; // counts the starts, so that an event waits for its own play only
 
         public string name { get; internal set; }
         public AnimationClip clip { get; internal set; }
@@ -35,13 +38,14 @@ namespace UnityEngine {
         public bool enabled { get { return _on && time < length; } set { if (value) Start(Time.time); else { _time = time; _on = false; } } }
 
         /// <summary>Plays from the time set on it, or from 0 once it has run out.</summary>
-        internal void Start(float at) { _time = _on && time >= length ? 0f : time; _on = true; _mark = at; }
+        internal void Start(float at) { _time = _on && time >= length ? 0f : time; _on = true; _mark = at; plays++; }
         internal void Stop() { _on = false; _time = 0f; }
         internal float Remaining { get { return !enabled ? 0f : _speed > 0f ? (length - time) / _speed : float.PositiveInfinity; } }
     }
 
     public sealed class Animation : Behaviour, IEnumerable {
         List<AnimationState> _states = new List<AnimationState>();
+        string[] _events = new string[0]; // "clip=Function@time" pairs, the clips' animation events
 
         public AnimationClip clip { get; set; }
         public bool playAutomatically { get; set; } = true;
@@ -63,6 +67,7 @@ namespace UnityEngine {
             AnimationState s = State(animation);
             foreach (AnimationState other in _states) if (other != s) other.Stop();
             s.Start(Time.time);
+            Schedule(s);
             return true;
         }
         /// <summary>No blending here: the fade ends at once.</summary>
@@ -74,9 +79,28 @@ namespace UnityEngine {
             float wait = _states.Where(x => x != s).Select(x => x.Remaining).DefaultIfEmpty(0f).Max();
             s.Stop();
             s.Start(Time.time + wait);
+            Schedule(s);
             return s;
         }
         public void Stop() { foreach (AnimationState s in _states) s.Stop(); }
+
+        /// <summary>An event of the clip calls its function on the scripts of this object (as SendMessage)
+        /// when the state's time passes the event's, unless the state stops or starts again first; an
+        /// event the play starts past is skipped. A coroutine of the object's first script waits for it.</summary>
+        void Schedule(AnimationState s) {
+            MonoBehaviour host = GetComponent<MonoBehaviour>();
+            foreach (string pair in _events) {
+                int eq = pair.IndexOf('='), at = pair.LastIndexOf('@');
+                if (eq <= 0 || at < eq || pair.Substring(0, eq) != s.name || host == null || !host.isActiveAndEnabled) continue;
+                float time = float.Parse(pair.Substring(at + 1), CultureInfo.InvariantCulture);
+                if (s.time <= time) host.StartCoroutine(Fire(s, s.plays, pair.Substring(eq + 1, at - eq - 1), time));
+            }
+        }
+
+        IEnumerator Fire(AnimationState s, int play, string function, float time) {
+            while (s.plays == play && s.enabled && s.time < time) yield return null;
+            if (s.plays == play && s.time >= time) gameObject.SendMessage(function, SendMessageOptions.DontRequireReceiver);
+        }
 
         public IEnumerator GetEnumerator() { return _states.ToList().GetEnumerator(); }
     }

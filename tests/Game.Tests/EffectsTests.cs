@@ -2,6 +2,7 @@
 // tutorial taps Play, then Select): unit clips, pooled ability and condition effects, the titan's
 // power and the islands' damage stages. Nothing is drawn: the tests read the effects' own objects.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -16,8 +17,9 @@ namespace Game.Tests {
         static PlayerController AI { get { return PlayerManager.GetAIPlayer(); } }
         static double Now { get { return NetworkSingleTon<TimeManager>.instance.networkTime; } }
 
-        /// <summary>The computer only plays the cards a test plays for it.</summary>
-        static void StartMatch() {
+        /// <summary>The computer only plays the cards a test plays for it; its titan is drawn at the
+        /// select, the Sorcerer with the random numbers from seed 2.</summary>
+        static void StartMatch(bool sorcererComputer = false) {
             string dir = GameRun.TutorialDonePlayer();
             UnityEngine.Random.InitState(1);
             string file = Path.Combine(dir, "offline_player.json");
@@ -27,6 +29,8 @@ namespace Game.Tests {
             HeadlessPlayer player = GameRun.Start(dir, 8f);
             player.Execute("tap _playButton");
             Engine.Run(3f);
+            if (sorcererComputer)
+                UnityEngine.Random.InitState(2);
             player.Execute("tap _selectButton");
             Assert.True(RunUntil(() => PlayerManager.instance != null && Lanveren<GameSceneController>.instance.isInSession, 20f));
             Assert.True(RunUntil(() => AI.orbManager.GetOrbPool(OrbType.Unit).hand.All(o => o != null), 1f));
@@ -98,6 +102,57 @@ namespace Game.Tests {
             Assert.False(fx.isInPool);
             Assert.True(RunUntil(() => fx.isInPool, 3.5f));
             Assert.False(fx.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void TheEffectsOfTheTitansUnitKindsComeFromTheirPoolsAndAreBackAtTheMatchsEnd() {
+            StartMatch(true);
+            Assert.Equal("Sorcerer", AI.titanData.referenceName);
+            Type[] effects = {
+                typeof(FXVampireAbilityController), typeof(FXVampireSelf), typeof(FXVampireTarget), typeof(FXSkeletonAbilityController),
+                typeof(FXConverterAbilityController), typeof(FXMinotaurAbilityGlowController), typeof(FXMinotaurAbilityBurstController),
+                typeof(FXBomberAbilityController), typeof(FXNecromancerAbilityController), typeof(FXNecromancerGlowAbility),
+                typeof(FXDefenderFortifyAbilityController), typeof(FXScoutAbilityController), typeof(FXWizardAbilityController),
+                typeof(FXUIManaPopUpController), typeof(FXLaserBotAbilityController), typeof(FXGargoyleFortifyController),
+                typeof(FXSandWraithAttack), typeof(SandwormCraterFXController), typeof(SpellFXDeathMarchSustainController),
+                typeof(HitSplashVFX), typeof(OverchargeImpactFX), typeof(SmokePuffFXController)
+            };
+            HashSet<Type> taken = new HashSet<Type>();
+            List<string> errors = new List<string>();
+            Action<string, string> listen = (kind, text) => { if (kind == "error") errors.Add(text); };
+            UnityEngine.Debug.written += listen;
+            try {
+                // Both sides play the card they have held longest once they can pay for it, round
+                // the lanes; the villages are held up until every effect but the smoke puff was out.
+                int lane = 0;
+                Func<bool> shown = () => effects.All(t => taken.Contains(t) || t == typeof(SmokePuffFXController));
+                RunUntil(() => {
+                    foreach (PlayerController side in new[] { Local, AI }) {
+                        if (side.stats.GetStatValue(PlayerStatType.Health) < 40)
+                            NetworkSingleTon<PlayerNetworkController>.instance.ChangeStatValue(side.playerID, 40, PlayerStatType.Health, -1, true);
+                        Orb orb = side.orbManager.orbPools.SelectMany(p => p.hand).Where(o => o != null && Enumerable.Range(0, 3).Any(o.IsOrbAllowed)).OrderBy(o => o.readyTime).FirstOrDefault();
+                        if (orb == null || !orb.CanOrbBeActivated())
+                            continue;
+                        lane = Enumerable.Range(lane + 1, 3).Select(l => l % 3).First(orb.IsOrbAllowed);
+                        InterfaceIngame.ActivateOrb(side, orb.handIndex, orb.orbType, orb.orbID, lane);
+                    }
+                    taken.UnionWith(UnityEngine.Object.FindObjectsOfType<Poolable>().Where(p => !p.isInPool).Select(p => p.GetType()));
+                    return shown();
+                }, 900f);
+                Assert.Equal(effects.Where(t => t != typeof(SmokePuffFXController)), effects.Where(taken.Contains));
+
+                // A boulder still rolling at the end goes in a puff of smoke.
+                Play(Local, OrbType.Spell, 1, 1);
+                Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<BoulderController>() != null, 2f));
+                NetworkSingleTon<PlayerNetworkController>.instance.ChangeStatValue(AI.playerID, -AI.stats.GetStatValue(PlayerStatType.Health), PlayerStatType.Health, 1, true);
+                Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<SmokePuffFXController>() != null, 2f));
+                Engine.Run(5f);
+                Assert.True(Lanveren<GameSceneController>.instance.isGameEnded);
+                Assert.Empty(UnityEngine.Object.FindObjectsOfType<Poolable>().Where(p => effects.Contains(p.GetType()) && !p.isInPool));
+                Assert.Empty(errors);
+            } finally {
+                UnityEngine.Debug.written -= listen;
+            }
         }
 
         [Fact]
