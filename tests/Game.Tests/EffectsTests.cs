@@ -3,30 +3,25 @@
 // power and the islands' damage stages. Nothing is drawn: the tests read the effects' own objects.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using Newtonsoft.Json.Linq;
 using Player;
 using UnityEngine;
 using UnityEngine.Headless;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests {
     public class EffectsTests {
-        static PlayerController Local { get { return PlayerManager.GetLocalPlayer(); } }
-        static PlayerController AI { get { return PlayerManager.GetAIPlayer(); } }
         static double Now { get { return NetworkSingleTon<TimeManager>.instance.networkTime; } }
 
         /// <summary>The computer only plays the cards a test plays for it; its titan is drawn at the
         /// select, the Sorcerer with the random numbers from seed 2, when the player brings the Hydra.</summary>
         static void StartMatch(bool sorcererComputer = false) {
-            string dir = GameRun.TutorialDonePlayer();
+            string dir = GameRun.TutorialDonePlayer(save => {
+                save["PowerCharges"] = 1;
+                save["AncientUnits"]["8"]["UpgradeLevel"] = 1;
+            });
             UnityEngine.Random.InitState(1);
-            string file = Path.Combine(dir, "offline_player.json");
-            JObject save = JObject.Parse(File.ReadAllText(file));
-            save["PowerCharges"] = 1;
-            save["AncientUnits"]["8"]["UpgradeLevel"] = 1;
-            File.WriteAllText(file, save.ToString());
             HeadlessPlayer player = GameRun.Start(dir, 8f);
             player.Execute("tap _playButton");
             Engine.Run(3f);
@@ -36,13 +31,8 @@ namespace Game.Tests {
             }
             player.Execute("tap _selectButton");
             Assert.True(RunUntil(() => PlayerManager.instance != null && Lanveren<GameSceneController>.instance.isInSession, 20f));
-            Assert.True(RunUntil(() => AI.orbManager.GetOrbPool(OrbType.Unit).hand.All(o => o != null), 1f));
-            AI.aiController.BattleEnded();
-        }
-
-        static bool RunUntil(Func<bool> done, float seconds) {
-            for (float t = 0; t < seconds && !done(); t += Time.deltaTime) Engine.Step();
-            return done();
+            Assert.True(RunUntil(() => Computer.orbManager.GetOrbPool(OrbType.Unit).hand.All(o => o != null), 1f));
+            Computer.aiController.BattleEnded();
         }
 
         /// <summary>Plays the card of that ID (or the hand's first card) once ready and paid for; a
@@ -67,7 +57,7 @@ namespace Game.Tests {
         [Fact]
         public void AUnitsClipsFollowItsStateChanges() {
             StartMatch();
-            UnitController unit = Play(Local, OrbType.Unit, -1, 1), enemy = Play(AI, OrbType.Unit, -1, 1);
+            UnitController unit = Play(Local, OrbType.Unit, -1, 1), enemy = Play(Computer, OrbType.Unit, -1, 1);
             Animation anim = unit.animationController.GetAnimationComponent();
             Assert.Same(unit.modelController.activeModel.animation, anim);
             bool ran = false, attacked = false;
@@ -110,7 +100,7 @@ namespace Game.Tests {
         [Fact]
         public void TheEffectsOfTheTitansUnitKindsComeFromTheirPoolsAndAreBackAtTheMatchsEnd() {
             StartMatch(true);
-            Assert.Equal("Sorcerer", AI.titanData.referenceName);
+            Assert.Equal("Sorcerer", Computer.titanData.referenceName);
             Type[] effects = {
                 typeof(FXVampireAbilityController), typeof(FXVampireSelf), typeof(FXVampireTarget), typeof(FXSkeletonAbilityController),
                 typeof(FXConverterAbilityController), typeof(FXMinotaurAbilityGlowController), typeof(FXMinotaurAbilityBurstController),
@@ -130,7 +120,7 @@ namespace Game.Tests {
                 int lane = 0;
                 Func<bool> shown = () => effects.All(t => taken.Contains(t) || t == typeof(SmokePuffFXController));
                 RunUntil(() => {
-                    foreach (PlayerController side in new[] { Local, AI }) {
+                    foreach (PlayerController side in new[] { Local, Computer }) {
                         if (side.stats.GetStatValue(PlayerStatType.Health) < 40)
                             NetworkSingleTon<PlayerNetworkController>.instance.ChangeStatValue(side.playerID, 40, PlayerStatType.Health, -1, true);
                         Orb orb = side.orbManager.orbPools.SelectMany(p => p.hand).Where(o => o != null && Enumerable.Range(0, 3).Any(o.IsOrbAllowed)).OrderBy(o => o.readyTime).FirstOrDefault();
@@ -147,7 +137,7 @@ namespace Game.Tests {
                 // A boulder still rolling at the end goes in a puff of smoke.
                 Play(Local, OrbType.Spell, 1, 1);
                 Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<BoulderController>() != null, 2f));
-                NetworkSingleTon<PlayerNetworkController>.instance.ChangeStatValue(AI.playerID, -AI.stats.GetStatValue(PlayerStatType.Health), PlayerStatType.Health, 1, true);
+                NetworkSingleTon<PlayerNetworkController>.instance.ChangeStatValue(Computer.playerID, -Computer.stats.GetStatValue(PlayerStatType.Health), PlayerStatType.Health, 1, true);
                 Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<SmokePuffFXController>() != null, 2f));
                 Engine.Run(5f);
                 Assert.True(Lanveren<GameSceneController>.instance.isGameEnded);
@@ -161,7 +151,7 @@ namespace Game.Tests {
         [Fact]
         public void AFreezeShowsItsSustainEffectWhileItLasts() {
             StartMatch();
-            UnitController enemy = Play(AI, OrbType.Unit, -1, 1);
+            UnitController enemy = Play(Computer, OrbType.Unit, -1, 1);
             Play(Local, OrbType.Spell, 2, 1);
             Assert.True(RunUntil(() => enemy.conditions.GetCondition<DestructibleFreezeCondition>() != null, 2f));
             Engine.Step();
@@ -186,7 +176,7 @@ namespace Game.Tests {
             Assert.False(powerFX.enabled);
 
             // The power needs enemies to hit.
-            Play(AI, OrbType.Unit, -1, 1);
+            Play(Computer, OrbType.Unit, -1, 1);
             Assert.True(RunUntil(() => Local.CanActivateTitanPower(), 40f));
             InterfaceIngame.ActivateTitanPower();
             Assert.True(figure.GetCurrentAnimatorStateInfo(0).IsName("spellcast"));

@@ -1,7 +1,9 @@
 // Runs the game from its start as `dotnet run --project stubs/Player` does, for the tests.
+using System;
 using System.IO;
 using Newtonsoft.Json.Linq;
 using Player;
+using UnityEngine;
 using UnityEngine.Headless;
 using Xunit;
 
@@ -25,18 +27,44 @@ namespace Game.Tests {
             return player;
         }
 
-        /// <summary>A data folder holding a player who has finished the tutorial, made as the README
-        /// says: one start makes the player, then its save file is marked.</summary>
-        public static string TutorialDonePlayer() {
-            string dir = NewDataFolder();
-            Start(dir, 3f);
+        /// <summary>Edits the saved player of that data folder, as a user's saved player would have it.</summary>
+        public static void EditSave(string dir, Action<JObject> edit) {
             string file = Path.Combine(dir, "offline_player.json");
             JObject save = JObject.Parse(File.ReadAllText(file));
-            save["TutorialStep"] = 2;
-            ((JArray)save["TipsSeen"]).Add("TournamentUnlockedCelebration");
+            edit(save);
             File.WriteAllText(file, save.ToString());
+        }
+
+        /// <summary>A data folder holding a player who has finished the tutorial, made as the README
+        /// says: one start makes the player, then its save file is marked (and edited so).</summary>
+        public static string TutorialDonePlayer(Action<JObject> edit = null) {
+            string dir = NewDataFolder();
+            Start(dir, 3f);
+            EditSave(dir, save => {
+                save["TutorialStep"] = 2;
+                ((JArray)save["TipsSeen"]).Add("TournamentUnlockedCelebration");
+                edit?.Invoke(save);
+            });
             return dir;
         }
+
+        /// <summary>Each tap, then that many seconds.</summary>
+        public static HeadlessPlayer Tap(HeadlessPlayer player, float wait, params string[] taps) {
+            foreach (string tap in taps) {
+                player.Execute("tap " + tap);
+                player.Execute("wait " + wait);
+            }
+            return player;
+        }
+
+        /// <summary>Runs frame by frame until done.</summary>
+        public static bool RunUntil(Func<bool> done, float seconds) {
+            for (float t = 0; t < seconds && !done(); t += Time.deltaTime) Engine.Step();
+            return done();
+        }
+
+        public static PlayerController Local { get { return PlayerManager.GetLocalPlayer(); } }
+        public static PlayerController Computer { get { return PlayerManager.GetAIPlayer(); } }
 
         public static string Screen(HeadlessPlayer player) {
             return string.Join("\n", player.Screen());

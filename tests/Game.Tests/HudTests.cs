@@ -11,14 +11,13 @@ namespace Game.Tests {
         /// <summary>A tutorial-done player in a match against the computer, its HUD in. The player holds
         /// charges and a tougher village when asked; the connection check reads the player's file.</summary>
         static HeadlessPlayer Match(bool charges = false) {
-            string dir = GameRun.TutorialDonePlayer();
+            string dir = GameRun.TutorialDonePlayer(save => {
+                if (charges) {
+                    save["ManaCharges"] = 1;
+                    save["CurrentUpgradeLevels"]["HitPoints"] = 20;
+                }
+            });
             string file = Path.Combine(dir, "offline_player.json");
-            JObject save = JObject.Parse(File.ReadAllText(file));
-            if (charges) {
-                save["ManaCharges"] = 1;
-                save["CurrentUpgradeLevels"]["HitPoints"] = 20;
-            }
-            File.WriteAllText(file, save.ToString());
             File.WriteAllText(Path.Combine(dir, "online_settings.json"), new JObject { ["ping_check_url"] = new Uri(file).AbsoluteUri }.ToString());
             HeadlessPlayer player = GameRun.Start(dir, 6f);
             foreach (string line in new[] { "tap _playButton", "wait 2", "tap _selectButton", "wait 3" }) player.Execute(line);

@@ -3,39 +3,30 @@
 using System;
 using System.IO;
 using System.Linq;
-using Newtonsoft.Json.Linq;
 using Seltalio.Titan.Service.DTO.CoreGame;
 using UnityEngine;
 using UnityEngine.Headless;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests {
     public class MatchTests {
-        static PlayerController Local { get { return PlayerManager.GetLocalPlayer(); } }
-        static PlayerController AI { get { return PlayerManager.GetAIPlayer(); } }
         static double Now { get { return NetworkSingleTon<TimeManager>.instance.networkTime; } }
         static UnitManager Units { get { return Lanveren<UnitManager>.instance; } }
 
         /// <summary>A player who has finished the tutorial and holds two charges of each, from the
         /// main menu into a match through the lobby's StartGame; the computer only plays if asked.</summary>
         static void StartMatch(bool computerPlays = false) {
-            string dir = GameRun.TutorialDonePlayer();
-            string file = Path.Combine(dir, "offline_player.json");
-            JObject save = JObject.Parse(File.ReadAllText(file));
-            save["ManaCharges"] = 2;
-            save["PowerCharges"] = 2;
-            File.WriteAllText(file, save.ToString());
+            string dir = GameRun.TutorialDonePlayer(save => {
+                save["ManaCharges"] = 2;
+                save["PowerCharges"] = 2;
+            });
             GameRun.Start(dir, 8f, TextWriter.Null);
             UIController.instance.screenManager.PushScreen<LobbyScreen>(lobby => lobby.StartGame(new AncientUnitSelection()));
             Assert.True(RunUntil(() => PlayerManager.instance != null && Lanveren<GameSceneController>.instance.isInSession, 20f));
-            Assert.True(RunUntil(() => AI.orbManager.GetOrbPool(OrbType.Unit).hand.All(o => o != null), 1f));
-            if (!computerPlays) AI.aiController.BattleEnded();
-        }
-
-        static bool RunUntil(Func<bool> done, float seconds) {
-            for (float t = 0; t < seconds && !done(); t += Time.deltaTime) Engine.Step();
-            return done();
+            Assert.True(RunUntil(() => Computer.orbManager.GetOrbPool(OrbType.Unit).hand.All(o => o != null), 1f));
+            if (!computerPlays) Computer.aiController.BattleEnded();
         }
 
         static Orb InHand(PlayerController player, OrbType type, int orbID) {
@@ -86,7 +77,7 @@ namespace Game.Tests {
                 InGameEvents.OnOrbActivated -= played;
             }
             Assert.True(computerCards > 0);
-            Assert.Equal(AI.playerID, PlayerManager.GetWinnerID());
+            Assert.Equal(Computer.playerID, PlayerManager.GetWinnerID());
             Assert.True(Local.stats.GetStatValue(PlayerStatType.Health) <= 0);
             Assert.Same(Local.playerResult, results.local);
 
@@ -164,9 +155,9 @@ namespace Game.Tests {
                 Assert.Equal(Now + settings.manaPotionCoolDown, Local.manaPotionReadyTime, 1);
 
                 // The titan power (Knight's Wrath) needs enemies: the computer's card is played by the same path.
-                int enemyID = AI.orbManager.GetOrbPool(OrbType.Unit).hand[0].orbID;
-                Assert.True(Play(AI, OrbType.Unit, enemyID, 1));
-                UnitController enemy = Spawned(AI, enemyID, 1);
+                int enemyID = Computer.orbManager.GetOrbPool(OrbType.Unit).hand[0].orbID;
+                Assert.True(Play(Computer, OrbType.Unit, enemyID, 1));
+                UnitController enemy = Spawned(Computer, enemyID, 1);
                 Assert.True(RunUntil(() => Local.CanActivateTitanPower(), 40f));
                 int health = enemy.health;
                 charges = Local.stats.GetStatValue(PlayerStatType.TitanPower);
@@ -192,7 +183,7 @@ namespace Game.Tests {
             Action<GameResults> over = r => results = r;
             InGameEvents.OnGameOver += over;
             try {
-                NetworkSingleTon<GameNetworkController>.instance.HandleGameOver(AI.playerID, GameStateType.Lose);
+                NetworkSingleTon<GameNetworkController>.instance.HandleGameOver(Computer.playerID, GameStateType.Lose);
             } finally {
                 InGameEvents.OnGameOver -= over;
             }
@@ -215,9 +206,9 @@ namespace Game.Tests {
             CannonController cannon = Lanveren<CannonManager>.instance.GetCannon(2);
             Assert.True(RunUntil(() => cannon.cannonOwner == Local, 30f));
             Assert.True(RunUntil(() => unit.state == UnitState.Move, 1f));
-            int health = AI.stats.GetStatValue(PlayerStatType.Health);
-            Assert.True(RunUntil(() => AI.stats.GetStatValue(PlayerStatType.Health) < health, 3f));
-            Assert.Equal(health - (int)cannon.stats.GetStatValue(DestructibleStatType.Damage), AI.stats.GetStatValue(PlayerStatType.Health));
+            int health = Computer.stats.GetStatValue(PlayerStatType.Health);
+            Assert.True(RunUntil(() => Computer.stats.GetStatValue(PlayerStatType.Health) < health, 3f));
+            Assert.Equal(health - (int)cannon.stats.GetStatValue(DestructibleStatType.Damage), Computer.stats.GetStatValue(PlayerStatType.Health));
             // The cannon's shots would hit the same village: it goes back to no side.
             NetworkSingleTon<CannonNetworkController>.instance.NeutralizeCannon(cannon.networkID);
 
@@ -243,10 +234,10 @@ namespace Game.Tests {
         public void TwoOpposingUnitsMeetAndOneDies() {
             StartMatch();
             // The spearman shoots arrows from its reach; the other side's first card fights as its data says.
-            int enemyID = AI.orbManager.GetOrbPool(OrbType.Unit).hand[0].orbID;
+            int enemyID = Computer.orbManager.GetOrbPool(OrbType.Unit).hand[0].orbID;
             Assert.True(Play(Local, OrbType.Unit, 2, 1));
-            Assert.True(Play(AI, OrbType.Unit, enemyID, 1));
-            UnitController mine = Spawned(Local, 2, 1), theirs = Spawned(AI, enemyID, 1);
+            Assert.True(Play(Computer, OrbType.Unit, enemyID, 1));
+            UnitController mine = Spawned(Local, 2, 1), theirs = Spawned(Computer, enemyID, 1);
             UnitController dead = null;
             float firstHitFrom = 0f;
             UnitManager.EventHandler died = u => dead = dead ?? (u.laneID == 1 ? u : null);
@@ -264,9 +255,9 @@ namespace Game.Tests {
         [Fact]
         public void AFreezeStopsUnitsForItsDurationAndTheBoulderDamagesUnitsOnItsLane() {
             StartMatch();
-            int enemyID = AI.orbManager.GetOrbPool(OrbType.Unit).hand[0].orbID;
-            Assert.True(Play(AI, OrbType.Unit, enemyID, 0));
-            UnitController enemy = Spawned(AI, enemyID, 0);
+            int enemyID = Computer.orbManager.GetOrbPool(OrbType.Unit).hand[0].orbID;
+            Assert.True(Play(Computer, OrbType.Unit, enemyID, 0));
+            UnitController enemy = Spawned(Computer, enemyID, 0);
             Assert.True(Play(Local, OrbType.Spell, 2, 0));
             Engine.Step();
             float laneT = enemy.laneT;
@@ -321,9 +312,9 @@ namespace Game.Tests {
             Assert.Equal(damage, unit.stats.GetStatValue(DestructibleStatType.Damage));
 
             // Auras: Enemy on every lane reaches the enemy on another lane, not friends; Friendly on its lane reaches itself only here.
-            int enemyID = AI.orbManager.GetOrbPool(OrbType.Unit).hand[0].orbID;
-            Assert.True(Play(AI, OrbType.Unit, enemyID, 0));
-            UnitController enemy = Spawned(AI, enemyID, 0);
+            int enemyID = Computer.orbManager.GetOrbPool(OrbType.Unit).hand[0].orbID;
+            Assert.True(Play(Computer, OrbType.Unit, enemyID, 0));
+            UnitController enemy = Spawned(Computer, enemyID, 0);
             Assert.True(Play(Local, OrbType.Unit, Local.orbManager.GetOrbPool(OrbType.Unit).hand[0].orbID, 2));
             UnitController friend = Units.allActiveUnits.Last(u => u.player == Local && u.laneID == 2);
             unit.conditions.AddCondition(new DestructibleStatCondition((SpellData)null, 0.5f, false, 10f, DestructibleStatType.AttackSpeed,

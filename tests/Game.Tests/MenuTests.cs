@@ -1,7 +1,6 @@
 // The main menu's titans, ancients, skill tree and profile upgrades: each change from the taps to
 // the profile, the screen and (after a new start with the same data folder) the save.
 using System;
-using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Player;
@@ -14,22 +13,16 @@ namespace Game.Tests {
         /// <summary>A player past the tutorial (its first menu popups seen), its save edited, started on
         /// the menu; then each tap, two seconds apart.</summary>
         static HeadlessPlayer Menu(Action<JObject> edit, out string dir, params string[] taps) {
-            dir = GameRun.TutorialDonePlayer();
-            string file = Path.Combine(dir, "offline_player.json");
-            JObject save = JObject.Parse(File.ReadAllText(file));
-            ((JArray)save["TipsSeen"]).Add("NotificationsPopup");
-            ((JArray)save["OneTimeClaimables"]).Add("FirstHealthUpgrade");
-            edit(save);
-            File.WriteAllText(file, save.ToString());
+            dir = GameRun.TutorialDonePlayer(save => {
+                ((JArray)save["TipsSeen"]).Add("NotificationsPopup");
+                ((JArray)save["OneTimeClaimables"]).Add("FirstHealthUpgrade");
+                edit(save);
+            });
             return Tap(GameRun.Start(dir, 10f), taps);
         }
 
         static HeadlessPlayer Tap(HeadlessPlayer player, params string[] taps) {
-            foreach (string tap in taps) {
-                player.Execute("tap " + tap);
-                player.Execute("wait 2");
-            }
-            return player;
+            return GameRun.Tap(player, 2f, taps);
         }
 
         static LocalPlayer Model { get { return GameManager.instance.PlayerProfile.Model; } }

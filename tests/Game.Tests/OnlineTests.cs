@@ -13,7 +13,6 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using Player;
 using Seltalio.Titan.Service.DTO.Common;
 using Seltalio.Titan.Service.DTO.Login;
@@ -87,24 +86,16 @@ namespace Game.Tests {
 
         const string Box = "UIController/popupsHolder/ShopPopup/_shopMiscContainer/_miscListView/rootPanel/AncientBoxCellMisc/Price1";
 
-        static void Tap(HeadlessPlayer player, params string[] paths) {
-            foreach (string path in paths) {
-                player.Execute("tap " + path);
-                player.Execute("wait 1");
-            }
-        }
-
         /// <summary>The README's done-when: the backend serves the README's player past the tutorial
         /// (given 2000 gold); the Player started online reaches the menu with it, a box bought in the
         /// shop takes its 1000 gold from the backend's wallet, and once the backend is stopped the
         /// next purchase shows the connection error.</summary>
         [Fact]
         public void TheOnlineStartReachesTheMenuWithTheBackendsPlayerWhosePurchasesReachTheBackend() {
-            string dir = GameRun.TutorialDonePlayer(), file = Path.Combine(dir, "offline_player.json");
-            JObject save = JObject.Parse(File.ReadAllText(file));
-            save["Name"] = "Online";
-            save["Wallet"]["Gold"] = 2000;
-            File.WriteAllText(file, save.ToString());
+            string dir = GameRun.TutorialDonePlayer(save => {
+                save["Name"] = "Online";
+                save["Wallet"]["Gold"] = 2000;
+            });
             using (Backend backend = new Backend(dir)) {
                 try {
                     HeadlessPlayer.UseServer(backend.Url);
@@ -114,14 +105,14 @@ namespace Game.Tests {
                     Assert.Contains("FrontScreen/_goldLabel \"2000\"", menu);
                     Assert.Contains("FrontScreen/_playButton [tap]", menu);
                     Assert.IsType<ServerAdapter>(GameManager.instance.Server);
-                    Tap(player, "UpgradesClaimPopup/hideObject", "NotificationsPopup/hideObject", "_shopButton", Box, "ConfirmPurchasePopup/yesObject");
+                    GameRun.Tap(player, 1f, "UpgradesClaimPopup/hideObject", "NotificationsPopup/hideObject", "_shopButton", Box, "ConfirmPurchasePopup/yesObject");
                     Assert.Equal(1000, backend.Player().Wallet[CurrencyType.Gold]);
                     // No store issues a receipt here: a made-up one is refused, and a made-up token pays nothing.
                     Assert.Contains("\"valid\":false", backend.Post("purchasevalidation", new { product_id = "cointier1", receipt = "made-up" }).Content.ReadAsStringAsync().Result);
                     Assert.Equal(HttpStatusCode.BadRequest, backend.Post("api/purchase/in-app", new { PurchaseToken = "made-up", ItemManagerToken = "storeitem-cointier1" }).StatusCode);
                     Assert.Equal(1000, backend.Player().Wallet[CurrencyType.Gold]);
                     backend.Dispose();
-                    Tap(player, "_tapArea", "_tapArea", Box, "ConfirmPurchasePopup/yesObject");
+                    GameRun.Tap(player, 1f, "_tapArea", "_tapArea", Box, "ConfirmPurchasePopup/yesObject");
                     string screen = GameRun.Screen(player);
                     Assert.Contains("ErrorPopup/titleLabel \"No connection\"", screen);
                     Assert.Contains("ErrorPopup/hideLabel \"OK\"", screen);

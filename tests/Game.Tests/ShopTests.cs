@@ -1,6 +1,5 @@
 // The main menu's shop: the store's currency packs (unpaid, and paid only where a test makes the
 // store pay), gold-priced bundles, ancient boxes and video bundles, each from a tap to its result.
-using System.IO;
 using System.Linq;
 using InAppPurchase.Internal;
 using Newtonsoft.Json.Linq;
@@ -15,17 +14,11 @@ namespace Game.Tests {
         /// <summary>The shop opened from the menu by a player past the tutorial who has seen the mana
         /// charges (so the mana bundle is offered) and holds that much gold; then each tap, a second apart.</summary>
         static HeadlessPlayer Shop(int gold, params string[] taps) {
-            string dir = GameRun.TutorialDonePlayer(), file = Path.Combine(dir, "offline_player.json");
-            JObject save = JObject.Parse(File.ReadAllText(file));
-            save["Wallet"]["Gold"] = gold;
-            ((JArray)save["TipsSeen"]).Add("ManaChargesUnlocked");
-            File.WriteAllText(file, save.ToString());
-            HeadlessPlayer player = GameRun.Start(dir, 10f);
-            foreach (string tap in new[] { "_shopButton" }.Concat(taps)) {
-                player.Execute("tap " + tap);
-                player.Execute("wait 1");
-            }
-            return player;
+            string dir = GameRun.TutorialDonePlayer(save => {
+                save["Wallet"]["Gold"] = gold;
+                ((JArray)save["TipsSeen"]).Add("ManaChargesUnlocked");
+            });
+            return GameRun.Tap(GameRun.Start(dir, 10f), 1f, new[] { "_shopButton" }.Concat(taps).ToArray());
         }
 
         static LocalPlayer Model { get { return GameManager.instance.PlayerProfile.Model; } }
@@ -83,10 +76,7 @@ namespace Game.Tests {
         public void ABoxShowsWhatItHoldsAndItsRewardsWhenBought() {
             HeadlessPlayer player = Shop(1000, Misc + "AncientBoxCellMisc/rewardsButton");
             Assert.Contains("MysteryBoxRewardsPopup/Guaranteed/Reward1/Name \"Ancient tokens\"", GameRun.Screen(player));
-            foreach (string tap in new[] { "MysteryBoxRewardsPopup/hideObject", Misc + "AncientBoxCellMisc/Price1", "ConfirmPurchasePopup/yesObject" }) {
-                player.Execute("tap " + tap);
-                player.Execute("wait 1");
-            }
+            GameRun.Tap(player, 1f, "MysteryBoxRewardsPopup/hideObject", Misc + "AncientBoxCellMisc/Price1", "ConfirmPurchasePopup/yesObject");
             Assert.Contains("MysteryBoxCelebration/_rewardLabel \"Ancient Box\"", GameRun.Screen(player));
             player.Execute("tap _tapArea");
             Assert.Contains("MysteryBoxCelebration/_rewardLabel \"5 Ancient Tokens\"", GameRun.Screen(player));

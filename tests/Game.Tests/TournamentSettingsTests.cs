@@ -12,12 +12,7 @@ namespace Game.Tests {
 
         /// <summary>The main menu of that player (a new one by default), then these taps.</summary>
         static HeadlessPlayer Menu(string dir, params string[] taps) {
-            HeadlessPlayer player = GameRun.Start(dir ?? GameRun.TutorialDonePlayer(), 10f);
-            foreach (string tap in taps) {
-                player.Execute("tap " + tap);
-                player.Execute("wait 1");
-            }
-            return player;
+            return GameRun.Tap(GameRun.Start(dir ?? GameRun.TutorialDonePlayer(), 10f), 1f, taps);
         }
 
         /// <summary>The names the rows of a list show, top to bottom.</summary>
@@ -39,10 +34,7 @@ namespace Game.Tests {
 
         [Fact]
         public void TheRewardsTabScrollsToThePlayersRank() {
-            string dir = GameRun.TutorialDonePlayer(), file = Path.Combine(dir, "offline_player.json");
-            JObject save = JObject.Parse(File.ReadAllText(file));
-            save["Tournament"]["Participants"].First(p => (int)p["TournamentParticipantType"] == 1)["BattlePoints"] = 20;
-            File.WriteAllText(file, save.ToString());
+            string dir = GameRun.TutorialDonePlayer(save => save["Tournament"]["Participants"].First(p => (int)p["TournamentParticipantType"] == 1)["BattlePoints"] = 20);
             HeadlessPlayer player = Menu(dir, "_tournamentButton", "_rewardButton");
             Assert.Contains("TournamentRewardsListCell/TokenAmount \"10\"", GameRun.Screen(player));
             UIPanel panel = player.Find("_tournamentRewards/_scrollView/rootPanel").GetComponent<UIPanel>();
@@ -55,17 +47,11 @@ namespace Game.Tests {
         /// shows an hour left; once its end has passed, the next start ends it with its rewards.</summary>
         [Fact]
         public void TheTournamentEndsByTheDevicesClock() {
-            string dir = GameRun.TutorialDonePlayer(), file = Path.Combine(dir, "offline_player.json");
-            System.Action<System.DateTime> finish = at => {
-                JObject save = JObject.Parse(File.ReadAllText(file));
-                save["Tournament"]["Finish"] = at;
-                File.WriteAllText(file, save.ToString());
-            };
-            finish(System.DateTime.UtcNow.AddHours(1));
+            string dir = GameRun.TutorialDonePlayer(save => save["Tournament"]["Finish"] = System.DateTime.UtcNow.AddHours(1));
             Assert.Contains("TournamentCellTop/_timeLeftLabel \"0h 59m", GameRun.Screen(Menu(dir, "_tournamentButton")));
-            finish(System.DateTime.UtcNow.AddMinutes(-1));
+            GameRun.EditSave(dir, save => save["Tournament"]["Finish"] = System.DateTime.UtcNow.AddMinutes(-1));
             Assert.Contains("TournamentEndPopup/titleLabel \"The tournament is over\"", GameRun.Screen(Menu(dir)));
-            Assert.Equal(1, (int)JObject.Parse(File.ReadAllText(file))["Tournament"]["Number"]);
+            Assert.Equal(1, (int)JObject.Parse(File.ReadAllText(Path.Combine(dir, "offline_player.json")))["Tournament"]["Number"]);
         }
 
         [Fact]

@@ -3,7 +3,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Newtonsoft.Json.Linq;
 using Player;
 using UnityEngine;
 using UnityEngine.Headless;
@@ -35,11 +34,10 @@ namespace Game.Tests {
         static string AfterTheFirstMatch() {
             string dir = GameRun.NewDataFolder();
             GameRun.Start(dir, 3f);
-            string file = Path.Combine(dir, "offline_player.json");
-            JObject save = JObject.Parse(File.ReadAllText(file));
-            save["TutorialStep"] = 1;
-            save["NumberOfGamesPlayed"] = 1;
-            File.WriteAllText(file, save.ToString());
+            GameRun.EditSave(dir, save => {
+                save["TutorialStep"] = 1;
+                save["NumberOfGamesPlayed"] = 1;
+            });
             return dir;
         }
 
