@@ -12,7 +12,6 @@ using static Game.Tests.GameRun;
 
 namespace Game.Tests {
     public class EffectsTests {
-        static double Now { get { return NetworkSingleTon<TimeManager>.instance.networkTime; } }
 
         /// <summary>The computer only plays the cards a test plays for it; its titan is drawn at the
         /// select, the Sorcerer with the random numbers from seed 2, when the player brings the Hydra.</summary>

@@ -65,6 +65,7 @@ namespace Game.Tests {
 
         public static PlayerController Local { get { return PlayerManager.GetLocalPlayer(); } }
         public static PlayerController Computer { get { return PlayerManager.GetAIPlayer(); } }
+        public static double Now { get { return NetworkSingleTon<TimeManager>.instance.networkTime; } }
 
         public static string Screen(HeadlessPlayer player) {
             return string.Join("\n", player.Screen());

@@ -12,7 +12,6 @@ using static Game.Tests.GameRun;
 
 namespace Game.Tests {
     public class MatchTests {
-        static double Now { get { return NetworkSingleTon<TimeManager>.instance.networkTime; } }
         static UnitManager Units { get { return Lanveren<UnitManager>.instance; } }
 
         /// <summary>A player who has finished the tutorial and holds two charges of each, from the
