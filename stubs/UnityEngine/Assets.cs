@@ -1,7 +1,6 @@
 // Stand-in for Unity's art assets (Unity engine): Material (keeps every value set on it, by name or
 // Shader.PropertyToID), Shader, Texture, Texture2D, Sprite, Font and Mesh. There is no art: these are
 // plain holders, nothing is drawn; a missing asset is a blank one (see Headless/Placeholders).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {

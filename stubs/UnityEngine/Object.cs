@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Object (Unity engine): the base of every engine object. Equal to null
 // once destroyed (at the end of the frame, as in Unity); Instantiate deep-clones (see Headless/Cloner).
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Headless;
 
