@@ -34,23 +34,14 @@ namespace Game.Tests {
             Computer.aiController.BattleEnded();
         }
 
-        /// <summary>Plays the card of that ID (or the hand's first card) once ready and paid for; a
-        /// card not in the hand is drawn by playing the others on lane 2, whose units are taken off
-        /// the field again. A unit card gives its unit.</summary>
+        /// <summary>Plays the card of that ID (drawn first), or the hand's first card, once ready and
+        /// paid for. A unit card gives its unit.</summary>
         static UnitController Play(PlayerController player, OrbType type, int orbID, int lane) {
-            Orb[] hand = player.orbManager.GetOrbPool(type).hand;
-            for (int i = 0; i < 30 && orbID >= 0 && !hand.Any(o => o != null && o.orbID == orbID); i++) {
-                UnitController drawn = Play(player, type, hand.First(o => o != null).orbID, 2);
-                if (drawn != null)
-                    NetworkSingleTon<UnitNetworkController>.instance.RemoveUnit(drawn.networkID, false);
-            }
-            Orb orb = hand.First(o => o != null && (o.orbID == orbID || orbID < 0));
+            if (orbID >= 0) Draw(player, type, orbID);
+            Orb orb = orbID >= 0 ? InHand(player, type, orbID) : player.orbManager.GetOrbPool(type).hand.First(o => o != null);
             Assert.True(RunUntil(() => orb.CanOrbBeActivated(), 20f));
             Assert.True(InterfaceIngame.ActivateOrb(player, orb.handIndex, type, orb.orbID, lane));
-            UnitController unit = null;
-            if (type == OrbType.Unit)
-                RunUntil(() => (unit = UnitManager.instance.allActiveUnits.LastOrDefault(u => u.player == player && u.unitID == orb.orbID && u.isActive)) != null, 5f);
-            return unit;
+            return type == OrbType.Unit ? Spawned(player, orb.orbID, lane) : null;
         }
 
         [Fact]

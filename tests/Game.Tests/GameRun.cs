@@ -1,6 +1,7 @@
 // Runs the game from its start as `dotnet run --project stubs/Player` does, for the tests.
 using System;
 using System.IO;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 using Player;
 using UnityEngine;
@@ -66,6 +67,32 @@ namespace Game.Tests {
         public static PlayerController Local { get { return PlayerManager.GetLocalPlayer(); } }
         public static PlayerController Computer { get { return PlayerManager.GetAIPlayer(); } }
         public static double Now { get { return NetworkSingleTon<TimeManager>.instance.networkTime; } }
+
+        /// <summary>The card of that ID in the player's hand, if it is there.</summary>
+        public static Orb InHand(PlayerController player, OrbType type, int orbID) {
+            return player.orbManager.GetOrbPool(type).hand.FirstOrDefault(o => o != null && o.orbID == orbID);
+        }
+
+        /// <summary>Draws the cards into the hand by playing the hand's other cards on lane 0, whose
+        /// units are taken off the field again.</summary>
+        public static void Draw(PlayerController player, OrbType type, params int[] orbIDs) {
+            for (int i = 0; i < 30 && orbIDs.Any(id => InHand(player, type, id) == null); i++) {
+                Orb other = null;
+                RunUntil(() => (other = player.orbManager.GetOrbPool(type).hand.FirstOrDefault(o => o != null && !orbIDs.Contains(o.orbID))) != null && other.CanOrbBeActivated(), 20f);
+                InterfaceIngame.ActivateOrb(player, other.handIndex, type, other.orbID, 0);
+                Engine.Step();
+                UnitController drawn = type == OrbType.Unit ? Spawned(player, other.orbID, 0) : null;
+                if (drawn != null)
+                    NetworkSingleTon<UnitNetworkController>.instance.RemoveUnit(drawn.networkID, false);
+            }
+        }
+
+        /// <summary>The player's unit of that ID that came onto the lane last.</summary>
+        public static UnitController Spawned(PlayerController player, int unitID, int lane) {
+            UnitController unit = null;
+            RunUntil(() => (unit = UnitManager.instance.allActiveUnits.LastOrDefault(u => u.player == player && u.unitID == unitID && u.laneID == lane && u.isActive)) != null, 5f);
+            return unit;
+        }
 
         public static string Screen(HeadlessPlayer player) {
             return string.Join("\n", player.Screen());

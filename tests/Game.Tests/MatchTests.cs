@@ -28,36 +28,12 @@ namespace Game.Tests {
             if (!computerPlays) Computer.aiController.BattleEnded();
         }
 
-        static Orb InHand(PlayerController player, OrbType type, int orbID) {
-            return player.orbManager.GetOrbPool(type).hand.FirstOrDefault(o => o != null && o.orbID == orbID);
-        }
-
         /// <summary>Waits until the card is ready and paid for and plays it; a card not in the hand
         /// is drawn first.</summary>
         static bool Play(PlayerController player, OrbType type, int orbID, int lane) {
             Draw(player, type, orbID);
             Orb orb = InHand(player, type, orbID);
             return RunUntil(() => orb.CanOrbBeActivated(), 20f) && InterfaceIngame.ActivateOrb(player, orb.handIndex, type, orbID, lane);
-        }
-
-        /// <summary>Draws the cards into the hand by playing the hand's other cards on lane 0, whose
-        /// units are taken off the field again.</summary>
-        static void Draw(PlayerController player, OrbType type, params int[] orbIDs) {
-            for (int i = 0; i < 30 && orbIDs.Any(id => InHand(player, type, id) == null); i++) {
-                Orb other = null;
-                RunUntil(() => (other = player.orbManager.GetOrbPool(type).hand.FirstOrDefault(o => o != null && !orbIDs.Contains(o.orbID))) != null && other.CanOrbBeActivated(), 20f);
-                InterfaceIngame.ActivateOrb(player, other.handIndex, type, other.orbID, 0);
-                Engine.Step();
-                UnitController drawn = type == OrbType.Unit ? Spawned(player, other.orbID, 0) : null;
-                if (drawn != null)
-                    NetworkSingleTon<UnitNetworkController>.instance.RemoveUnit(drawn.networkID, false);
-            }
-        }
-
-        static UnitController Spawned(PlayerController player, int unitID, int lane) {
-            UnitController unit = null;
-            RunUntil(() => (unit = Units.allActiveUnits.LastOrDefault(u => u.player == player && u.unitID == unitID && u.laneID == lane && u.isActive)) != null, 5f);
-            return unit;
         }
 
         [Fact]
