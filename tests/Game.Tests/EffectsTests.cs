@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Player;
 using UnityEngine;
 using UnityEngine.Headless;
@@ -101,6 +102,7 @@ namespace Game.Tests {
                 typeof(HitSplashVFX), typeof(OverchargeImpactFX), typeof(SmokePuffFXController)
             };
             HashSet<Type> taken = new HashSet<Type>();
+            HashSet<IOrbData> played = new HashSet<IOrbData>();
             List<string> errors = new List<string>();
             Action<string, string> listen = (kind, text) => { if (kind == "error") errors.Add(text); };
             UnityEngine.Debug.written += listen;
@@ -118,11 +120,14 @@ namespace Game.Tests {
                             continue;
                         lane = Enumerable.Range(lane + 1, 3).Select(l => l % 3).First(orb.IsOrbAllowed);
                         InterfaceIngame.ActivateOrb(side, orb.handIndex, orb.orbType, orb.orbID, lane);
+                        played.Add(orb.data);
                     }
                     taken.UnionWith(UnityEngine.Object.FindObjectsOfType<Poolable>().Where(p => !p.isInPool).Select(p => p.GetType()));
                     return shown();
                 }, 900f);
                 Assert.Equal(effects.Where(t => t != typeof(SmokePuffFXController)), effects.Where(taken.Contains));
+                // Each card played names itself in words, not by its string id.
+                Assert.DoesNotContain(played.SelectMany(d => new[] { d.localizedName, d.localizedDescription }), s => Regex.IsMatch(s, "^[A-Z0-9_]+$"));
 
                 // A boulder still rolling at the end goes in a puff of smoke.
                 Play(Local, OrbType.Spell, 1, 1);
