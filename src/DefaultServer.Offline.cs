@@ -32,6 +32,8 @@ public partial class DefaultServer
     public const string PlayerFile = "offline_player.json";
     const string PurchasesFile = "offline_purchases.json";
     readonly DateTime _clockStart = DateTime.UtcNow.AddSeconds(-Time.realtimeSinceStartup);
+    // The server's own records are in UTC; ServerTime gives the device's local time.
+    DateTime UtcClock { get { return _clockStart.AddSeconds(Time.realtimeSinceStartup); } }
     static readonly TimeSpan TournamentLength = TimeSpan.FromDays(7);
 
     const int StartingGold = 1000;
@@ -129,7 +131,7 @@ public partial class DefaultServer
     /// </summary>
     void Refresh(PlayerResponse player)
     {
-        DateTime now = ServerTime;
+        DateTime now = UtcClock;
         if (now >= player.DailyChallengeEnd)
         {
             player.DailyChallengeReward = DailyChallengeRewardStateType.Unavailable;
@@ -582,7 +584,7 @@ public partial class DefaultServer
         if (bundle != null)
         {
             GrantAll(player.Rewards.VideoAd, bundle.rewards);
-            player.LastVideoAdSeen = ServerTime;
+            player.LastVideoAdSeen = UtcClock;
         }
         Answer(callback, bundle != null ? DownloadResult.Success : DownloadResult.Failure);
     }
@@ -697,7 +699,7 @@ public partial class DefaultServer
     {
         PlayerResponse player = Player;
         player.AncientUnitSelected = AncientUnitId < 0 ? (int?)null : AncientUnitId;
-        player.CurrentlyPlaying = ServerTime;
+        player.CurrentlyPlaying = UtcClock;
         Answer(callback, DownloadResult.Success);
     }
 

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public partial class DefaultServer : IServerAdapter
 {
-    public DateTime ServerTime { get { return _clockStart.AddSeconds(Time.realtimeSinceStartup); } }
+    public DateTime ServerTime { get { return UtcClock.ToLocalTime(); } }
     
     public DownloadResult TestDownloadResult { get; set; }
     public GameData Gamedata { get; set; }

@@ -54,7 +54,7 @@ public class HttpAdapter
     public const string StaticDataHashHeader = "X-Static-Data-Hash";
 
     private string _staticDataHash;
-    private DateTime _serverDate = DateTime.UtcNow;
+    private DateTime _serverDate = DateTime.Now;
     private float _serverDateAt = Time.realtimeSinceStartup;
 
     /// <summary>
@@ -70,8 +70,8 @@ public class HttpAdapter
     public DownloadResult TestDownloadResult { get; set; }
 
     /// <summary>
-    /// The server's clock: the Date of its last answer plus the time since (the device's clock
-    /// until the first answer).
+    /// The server's clock in the device's time zone: the Date of its last answer plus the time since
+    /// (the device's clock until the first answer).
     /// </summary>
     public DateTime ServerTime
     {
@@ -174,7 +174,7 @@ public class HttpAdapter
             DateTimeOffset date;
             if (received.TryGetValue("Date", out value) && DateTimeOffset.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out date))
             {
-                _serverDate = date.UtcDateTime;
+                _serverDate = date.LocalDateTime;
                 _serverDateAt = Time.realtimeSinceStartup;
             }
             if (request.isSuccessful && (flags & RequestFlags.RegisterStaticDataHash) != 0 && received.TryGetValue(StaticDataHashHeader, out value))

@@ -163,7 +163,7 @@ namespace Backend {
             byte[] bytes = Encoding.UTF8.GetBytes(body ?? "");
             HttpListenerResponse response = context.Response;
             response.StatusCode = status;
-            response.Headers["Date"] = _game.ServerTime.ToString("r", CultureInfo.InvariantCulture);
+            response.Headers["Date"] = _game.ServerTime.ToUniversalTime().ToString("r", CultureInfo.InvariantCulture);
             response.ContentType = "application/json";
             response.ContentLength64 = bytes.Length;
             response.OutputStream.Write(bytes, 0, bytes.Length);
