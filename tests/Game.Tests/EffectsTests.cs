@@ -99,6 +99,7 @@ namespace Game.Tests {
                 typeof(FXDefenderFortifyAbilityController), typeof(FXScoutAbilityController), typeof(FXWizardAbilityController),
                 typeof(FXUIManaPopUpController), typeof(FXLaserBotAbilityController), typeof(FXGargoyleFortifyController),
                 typeof(FXSandWraithAttack), typeof(FXHydraAbilityController), typeof(SandwormCraterFXController), typeof(SpellFXDeathMarchSustainController),
+                typeof(SpellFXSpiderWebController), typeof(SpellHealFXController),
                 typeof(HitSplashVFX), typeof(OverchargeImpactFX), typeof(SmokePuffFXController)
             };
             HashSet<Type> taken = new HashSet<Type>();

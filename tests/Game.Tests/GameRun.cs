@@ -73,15 +73,16 @@ namespace Game.Tests {
             return player.orbManager.GetOrbPool(type).hand.FirstOrDefault(o => o != null && o.orbID == orbID);
         }
 
-        /// <summary>Draws the cards into the hand by playing the hand's other cards on lane 0, whose
-        /// units are taken off the field again.</summary>
+        /// <summary>Draws the cards into the hand by playing the hand's other cards, each on the first
+        /// lane that allows it (a unit's on lane 0, taken off the field again).</summary>
         public static void Draw(PlayerController player, OrbType type, params int[] orbIDs) {
             for (int i = 0; i < 30 && orbIDs.Any(id => InHand(player, type, id) == null); i++) {
                 Orb other = null;
-                RunUntil(() => (other = player.orbManager.GetOrbPool(type).hand.FirstOrDefault(o => o != null && !orbIDs.Contains(o.orbID))) != null && other.CanOrbBeActivated(), 20f);
-                InterfaceIngame.ActivateOrb(player, other.handIndex, type, other.orbID, 0);
+                RunUntil(() => (other = player.orbManager.GetOrbPool(type).hand.FirstOrDefault(o => o != null && !orbIDs.Contains(o.orbID) && Enumerable.Range(0, 3).Any(o.IsOrbAllowed))) != null && other.CanOrbBeActivated(), 20f);
+                int lane = Enumerable.Range(0, 3).First(other.IsOrbAllowed);
+                InterfaceIngame.ActivateOrb(player, other.handIndex, type, other.orbID, lane);
                 Engine.Step();
-                UnitController drawn = type == OrbType.Unit ? Spawned(player, other.orbID, 0) : null;
+                UnitController drawn = type == OrbType.Unit ? Spawned(player, other.orbID, lane) : null;
                 if (drawn != null)
                     NetworkSingleTon<UnitNetworkController>.instance.RemoveUnit(drawn.networkID, false);
             }

@@ -92,13 +92,13 @@ namespace Game.Tests {
             Engine.Run(settings.manaRegenTime);
             Assert.Equal(mana + 1, Local.stats.GetStatValue(PlayerStatType.Mana));
 
-            // A freeze needs enemies on its lane.
-            Orb freeze = InHand(Local, OrbType.Spell, 2);
-            Assert.True(RunUntil(() => freeze.CanOrbBeActivated(), 10f));
+            // A spell that needs targets (a freeze enemies, a heal friends) has none on lane 1.
+            Orb needy = Local.orbManager.GetOrbPool(OrbType.Spell).hand.First(o => ((UnitSpellData)o.data).requiresTargets);
+            Assert.True(RunUntil(() => needy.CanOrbBeActivated(), 10f));
             mana = Local.stats.GetStatValue(PlayerStatType.Mana);
-            Assert.False(InterfaceIngame.ActivateOrb(Local, freeze.handIndex, OrbType.Spell, 2, 1));
+            Assert.False(InterfaceIngame.ActivateOrb(Local, needy.handIndex, OrbType.Spell, needy.orbID, 1));
             Assert.Equal(mana, Local.stats.GetStatValue(PlayerStatType.Mana));
-            Assert.Same(freeze, InHand(Local, OrbType.Spell, 2));
+            Assert.Same(needy, InHand(Local, OrbType.Spell, needy.orbID));
 
             // A played card costs its mana; its slot gets the next card, playable after the cool-down.
             Orb played = units.hand.First(o => o != null);
@@ -230,10 +230,13 @@ namespace Game.Tests {
         [Fact]
         public void AFreezeStopsUnitsForItsDurationAndTheBoulderDamagesUnitsOnItsLane() {
             StartMatch();
+            // The freeze is drawn and paid for before the enemy comes.
+            Draw(Local, OrbType.Spell, 2);
+            Assert.True(RunUntil(() => InHand(Local, OrbType.Spell, 2).CanOrbBeActivated(), 20f));
             int enemyID = Computer.orbManager.GetOrbPool(OrbType.Unit).hand[0].orbID;
-            Assert.True(Play(Computer, OrbType.Unit, enemyID, 0));
-            UnitController enemy = Spawned(Computer, enemyID, 0);
-            Assert.True(Play(Local, OrbType.Spell, 2, 0));
+            Assert.True(Play(Computer, OrbType.Unit, enemyID, 1));
+            UnitController enemy = Spawned(Computer, enemyID, 1);
+            Assert.True(Play(Local, OrbType.Spell, 2, 1));
             Engine.Step();
             float laneT = enemy.laneT;
             Engine.Run(2.8f);
@@ -242,7 +245,7 @@ namespace Game.Tests {
             Assert.True(enemy.laneT > laneT);
 
             int health = enemy.health;
-            Assert.True(Play(Local, OrbType.Spell, 1, 0));
+            Assert.True(Play(Local, OrbType.Spell, 1, 1));
             Assert.True(RunUntil(() => enemy.health == health - 2, 10f));
         }
 
