@@ -72,7 +72,7 @@ namespace Game.Tests {
             Assert.True(RunUntil(() => units.hand.All(o => o.readyTime <= Now), settings.firstOrbCoolDown + 1f));
 
             // Too little mana (spent on the cheap cards first), or a lane the card may not use (no
-            // lane, a freeze without targets): refused, nothing spent.
+            // lane, a spell without targets): refused, nothing spent.
             Orb dear = null;
             for (int i = 0; i < 40 && dear == null; i++) {
                 int left = Local.stats.GetStatValue(PlayerStatType.Mana);
