@@ -46,14 +46,12 @@ public class AbilityEatTarget : AbilityEffect
 
     public override void ActivateServer(UnitController owner, List<UnitController> targetList)
     {
-        owner.OnLaneChange += OnUnitChangedLane;
         if (owner.behaviourController.attackType != UnitAttackType.NoAttack)
         {
             for (int i = 0; i < targetList.Count; i++)
             {
-                // Every matching target starts its own digest, but owner, target, the cached
-                // states and digestRoutine are single fields, so the last target started
-                // overwrites the earlier ones.
+                // Only the first matching target is digested, because owner, target, the cached
+                // states and digestRoutine are single fields.
                 if (targetList[i] != null && targetList[i] is UnitController)
                 {
                     if (targetList[i].abilityController.HasAbilityEffect(converterAbilityType)) continue;
@@ -63,8 +61,11 @@ public class AbilityEatTarget : AbilityEffect
                     && targetList[i].behaviourController.isUnderground == false)
                     {
                         ((SandwormAnimationController)owner.animationController).TriggerSpecificAnimation(string.Empty);
+                        owner.OnLaneChange -= OnUnitChangedLane;
+                        owner.OnLaneChange += OnUnitChangedLane;
                         digestRoutine = owner.StartCoroutine(CoDigest(owner, targetList[i], new WaitForSeconds(tickRate)));
                         targetList[i].StartCoroutine(CoIsBeingDigested(targetList[i]));
+                        break;
                     }
                 }
             }
