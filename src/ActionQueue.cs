@@ -98,7 +98,7 @@ public class ActionQueue
 					}
 				});
 				
-				foreach(var action in actionQueue) {
+				foreach(var action in new List<Action<Action>>(actionQueue)) {
 					action.SafeInvoke(internalCallback);
 				}
 				
