@@ -49,6 +49,8 @@ public class ArcherAnimationController : UnitAnimationController
 		if ((condition is DestructibleStatCondition))
 		{
 			var statCondition = (DestructibleStatCondition)condition;
+			if(unitController.conditions.GetCondition<DestructibleFreezeCondition>() != null)
+				return;
 			switch(statCondition.statType)
 			{
 				case DestructibleStatType.AttackSpeed:
