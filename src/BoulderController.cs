@@ -53,8 +53,11 @@ public class BoulderController : SpellObjectController
         // Two boulders meeting destroy each other; each one runs this branch itself.
         if(boulderHit)
         {
-            StopAudio(TitanAudioManager.GetSpellAudio(unitSpellData.ID).termination.delay);
-            TitanAudioManager.GetSpellAudio(unitSpellData.ID).termination.Play();
+            if (TitanAudioManager.GetSpellAudio(unitSpellData.ID) != null)
+            {
+                StopAudio(TitanAudioManager.GetSpellAudio(unitSpellData.ID).termination.delay);
+                TitanAudioManager.GetSpellAudio(unitSpellData.ID).termination.Play();
+            }
 
             Lanveren<SpellManager>.instance.RemoveFromSpellList(this);
 
