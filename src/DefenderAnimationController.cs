@@ -114,9 +114,6 @@ public class DefenderAnimationController : UnitAnimationController
 					else
 					{
 						anim.CrossFade("idle_fortified", 0.2f);
-						// Each repeated fortified Idle trigger moves the unit 0.2 units backward
-						// along its facing.
-						transform.position -= transform.forward * 0.2f;
 					}
 				}
 				else
