@@ -24,12 +24,12 @@ public class DestructibleStatCondition : DestructibleCondition
     }
 
     /// <summary>
-    /// Only aura and auraLane are passed to the base from this constructor.
+    /// Aura, auraLane and ignoreSelf are passed to the base from this constructor.
     /// </summary>
     public DestructibleStatCondition(AbilityEffect abilityEffect, float amount, bool disable, float duration,
         DestructibleStatType statType, PlayerTargetType aura, LaneTargetType auraLane, bool ignoreSelf,
         StatBlendMode blendMode, PlayerController sender = null, bool cacheCondition = false, bool enableVisualEffect = true)
-           : base(abilityEffect, amount, duration, aura, auraLane)
+           : base(abilityEffect, amount, duration, aura, auraLane, ignoreSelf)
     {
         this.statType = statType;
         this.disable = disable;
