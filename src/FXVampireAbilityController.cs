@@ -23,8 +23,8 @@ public class FXVampireAbilityController : AbilityVFXController
 
     for (int j = 0; j < unitAbility.abilityEffects.Length; j++)
     {
-      // This cast throws if an effect is not an AbilityStatChange.
-      AbilityStatChange change = (AbilityStatChange)unitAbility.abilityEffects[j];
+      // Effects that are not an AbilityStatChange give null and are skipped.
+      AbilityStatChange change = unitAbility.abilityEffects[j] as AbilityStatChange;
       if (change != null)
       {
         // Each stat change replaces the target list, so only the last one's targets get trails.
