@@ -1188,9 +1188,9 @@ public class GameData
 
             List<SkillPointGroupData> SkillPointGroups = staticGameData.skillPointGroups.ToList();
             // One running index hands out skill point groups in order across all skill rewards.
-            // Paragon rewards are visited once before level-ups without setting Amount, then again
-            // after, continuing from the same index. A paragon skill reward thus gets a later
-            // group on the second pass.
+            // Paragon rewards are visited once before level-ups without setting Amount. The index is
+            // then reset for level-ups, and paragons are visited again after, continuing from
+            // there. A paragon skill reward thus gets a later group on the second pass.
             int skillPointIndex = 0;
             foreach (RewardItem rewardItem2 in staticGameData.metaGameSettings.LevelsContent.paragons.rewards)
             {
@@ -1225,6 +1225,7 @@ public class GameData
 
 
             //Handle LevelContent
+            skillPointIndex = 0;
             foreach (LevelUpData levelUp in staticGameData.metaGameSettings.LevelsContent.levelUps)
             {
                 //Convert Skill Count to SkillPointGroupData
