@@ -15,6 +15,8 @@ public class HitSplashVFX : Poolable {
 	}
 
 	public void Init(UnitController target){
+		if (particles == null)
+			Start();
 		if (target != null && target.transform != null)
 			transform.position = target.transform.position + Vector3.up + Vector3.forward * -0.25f;
 	
