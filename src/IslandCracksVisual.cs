@@ -86,7 +86,7 @@ public class IslandCracksVisual : GenericEnvironmentVisual {
 		float duration = 1.0f;
 		float clip = rend.material.GetFloat("_Threshold");
 
-		if (particles.Count > 0)
+		if (particles.Count > 0 && particles[idx] != null)
 			particles[idx].Play();
 
 		// t goes from 1 to 0 over duration seconds, so the curve plays backwards; e.g. 1s at 60fps
