@@ -35,9 +35,8 @@ public class LaneManager : MonoBehaviour
         for (int i = 0; i < laneControllers.Length; i++)
         {
             // This ratio uses the raw lengths, so it must be computed before Normalize changes
-            // them. The last lane's length is read before that lane is normalized, and lane 0 is
-            // never normalized, so its length stays the reference for the rest.
-            laneControllers[i].SetLogicalScaleFactor(laneControllers[i].maxDistance / laneControllers[laneControllers.Length - 1].maxDistance);
+            // them. Lane 0 is never normalized, so its length stays the reference for the rest.
+            laneControllers[i].SetLogicalScaleFactor(laneControllers[i].maxDistance / laneControllers[0].maxDistance);
 
             if (i > 0)
                 laneControllers[i].Normalize(laneControllers[0].maxDistance);
@@ -96,12 +95,12 @@ public class LaneManager : MonoBehaviour
         int playerHp = 0;
         int oppHp = 0;
 
-        List<UnitController> playerUnits = GetUnits(laneID, requester);
+        List<UnitController> playerUnits = GetUnits(laneID, PlayerManager.GetOppositePlayer(requester));
         for (int i = 0; i < playerUnits.Count; i++)
         {
             playerHp += playerUnits[i].health;
         }
-        playerUnits = GetUnits(laneID, PlayerManager.GetOppositePlayer(requester));
+        playerUnits = GetUnits(laneID, requester);
         for (int i = 0; i < playerUnits.Count; i++)
         {
             oppHp += playerUnits[i].health;
