@@ -225,7 +225,7 @@ public class LevelUpRewardsContainer : MonoBehaviour
                                     // is appended, and scrolling targets the list end.
                                     if (currentLevel.level == GameManager.instance.GameData.Paragons.level)
                                     {
-                                        indexToScrollTo = GameManager.instance.GameData.Levels.Count;
+                                        indexToScrollTo = GameManager.instance.GameData.Levels.Count - 1;
                                         var listCell = new LevelUpRewardsListAdapter.LevelUpCellObject
                                         {
                                             level = currentLevel,
