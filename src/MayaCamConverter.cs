@@ -11,10 +11,10 @@ public class MayaCamConverter : MonoBehaviour {
 	public void ConvertCameraSettings () {
 		aspect = (float)Screen.width / Screen.height;
 		
-		// Treats mayaFOV as radians and turns it into a vertical angle for the screen aspect, but
-		// Camera.fieldOfView takes degrees and no conversion is applied. Example: 1.0 rad at 16:9
-		// gives about 0.58.
-		float fov = 2 * (float)Mathf.Atan(Mathf.Tan(mayaFOV / 2f) / aspect);
+		// Treats mayaFOV as radians and turns it into a vertical angle for the screen aspect, then
+		// converts it to degrees, which Camera.fieldOfView takes. Example: 1.0 rad at 16:9
+		// gives about 0.58 rad before the conversion.
+		float fov = 2 * (float)Mathf.Atan(Mathf.Tan(mayaFOV / 2f) / aspect) * Mathf.Rad2Deg;
 		GetComponent<Camera>().fieldOfView = fov;
 	}
 }
