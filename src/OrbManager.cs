@@ -29,6 +29,11 @@ public class OrbManager : MonoBehaviour
                 Lanveren<UIGameController>.instance.manaPotionButton.gameObject.SetActive(false);
                 Lanveren<UIGameController>.instance.titanPowerButton.gameObject.SetActive(false);
             }
+            orbPools = new OrbPool[]
+            {
+                new OrbPool(OrbType.Unit, numUnitOrbs, player),
+                new OrbPool(OrbType.Spell, numSpellOrbs, player)
+            };
         }
         else
         {
