@@ -39,7 +39,7 @@ public class OrbServerManager : MonoBehaviour
                 default:
                     break;
             }
-            for (int k = 0; Globals.devMode || k < orbRarity; k++)
+            for (int k = 0; k < (Globals.devMode ? 1 : orbRarity); k++)
             {
                 deckOrbIDs.Add(orbIDs[j]);
             }
