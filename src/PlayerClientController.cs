@@ -14,16 +14,16 @@ public class PlayerClientController : MonoBehaviour
     {
         double titanPowerCooldown = NetworkSingleTon<TimeManager>.instance.networkTime + InterfaceStaticData.gameSettings.titanPowerCoolDown;
         double manaPotionCooldown = NetworkSingleTon<TimeManager>.instance.networkTime + InterfaceStaticData.gameSettings.manaPotionCoolDown;
-        if(Lanveren<CoreGameTutorialController>.instance.isTutorial && Lanveren<CoreGameTutorialController>.instance.data.rules.freeManaBundles)
+        if(Lanveren<CoreGameTutorialController>.instance.isTutorial && Lanveren<CoreGameTutorialController>.instance.data.rules.freeTitanPowers)
         {
             titanPowerCooldown = 0;
         }
-        if (Lanveren<CoreGameTutorialController>.instance.isTutorial && Lanveren<CoreGameTutorialController>.instance.data.rules.freeTitanPowers)
+        if (Lanveren<CoreGameTutorialController>.instance.isTutorial && Lanveren<CoreGameTutorialController>.instance.data.rules.freeManaBundles)
         {
             manaPotionCooldown = 0;
         }
-        NetworkSingleTon<PlayerNetworkController>.instance.CoolDownTitanPower(playerController.playerID, manaPotionCooldown, !Lanveren<CoreGameTutorialController>.instance.isTutorial || !Lanveren<CoreGameTutorialController>.instance.data.rules.freeTitanPowers);
-        NetworkSingleTon<PlayerNetworkController>.instance.CoolDownManaPotion(playerController.playerID, titanPowerCooldown, !Lanveren<CoreGameTutorialController>.instance.isTutorial || !Lanveren<CoreGameTutorialController>.instance.data.rules.freeManaBundles);
+        NetworkSingleTon<PlayerNetworkController>.instance.CoolDownTitanPower(playerController.playerID, titanPowerCooldown, !Lanveren<CoreGameTutorialController>.instance.isTutorial || !Lanveren<CoreGameTutorialController>.instance.data.rules.freeTitanPowers);
+        NetworkSingleTon<PlayerNetworkController>.instance.CoolDownManaPotion(playerController.playerID, manaPotionCooldown, !Lanveren<CoreGameTutorialController>.instance.isTutorial || !Lanveren<CoreGameTutorialController>.instance.data.rules.freeManaBundles);
     }
 
     public void ManualUpdate()

@@ -117,6 +117,8 @@ namespace Game.Tests {
         public void ManaPotionAndTitanPowerSpendAChargeAndCoolDown() {
             StartMatch();
             CoreGameSettingsData settings = InterfaceStaticData.gameSettings;
+            // Each special card first waits its own cooldown.
+            Assert.Equal(settings.titanPowerCoolDown - settings.manaPotionCoolDown, Local.titanPowerReadyTime - Local.manaPotionReadyTime, 1);
             int potionEvents = 0, powerEvents = 0;
             Action<bool, bool> potion = (l, f) => potionEvents++, power = (l, f) => powerEvents++;
             InGameEvents.OnManaCrystalUsed += potion;
@@ -130,10 +132,10 @@ namespace Game.Tests {
                 Assert.Equal(Now + settings.manaPotionCoolDown, Local.manaPotionReadyTime, 1);
 
                 // The titan power (Knight's Wrath) needs enemies: the computer's card is played by the same path.
+                Assert.True(RunUntil(() => Local.CanActivateTitanPower(), 40f));
                 int enemyID = Computer.orbManager.GetOrbPool(OrbType.Unit).hand[0].orbID;
                 Assert.True(Play(Computer, OrbType.Unit, enemyID, 1));
                 UnitController enemy = Spawned(Computer, enemyID, 1);
-                Assert.True(RunUntil(() => Local.CanActivateTitanPower(), 40f));
                 int health = enemy.health;
                 charges = Local.stats.GetStatValue(PlayerStatType.TitanPower);
                 InterfaceIngame.ActivateTitanPower();
