@@ -230,7 +230,7 @@ public class PlayerResult
 
     void OnUnitReachVillage(bool isLocal, int unitID, int damage)
     {
-        if (!isLocal)
+        if (this.isLocal != isLocal)
         {
             return;
         }
@@ -240,7 +240,7 @@ public class PlayerResult
 
     void OnUnitDealDamage(bool isLocalPlayer, int unitID, int damage)
     {
-        if (!this.isLocal)
+        if (this.isLocal != isLocalPlayer)
         {
             return;
         }
