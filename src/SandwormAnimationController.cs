@@ -219,7 +219,7 @@ public class SandwormAnimationController : UnitAnimationController {
 						anim.CrossFade(captOut,0.2f);
 						// Starts run 0.22s before the capture exit ends so the 0.1s blend overlaps
 						// its tail.
-						StartCoroutine(CoPlayAnimationAfterDelay(run,anim[captOut].length - 0.22f,0.1f));
+						StartCoroutine(CoPlayAnimationAfterDelay(run,anim[captOut].length/customSpeed - 0.22f,0.1f));
 						particleVisuals.Play();
 					}else if(wasJustEating){
 
