@@ -5,6 +5,8 @@ public class SpellFXFreezeImpactController : IImpactVFXController {
     [SerializeField]
     private Animator anim;
 
+    private bool impactRunning;
+
     protected override void ToggleAnimator(bool toggle) {
         if (anim) {
             anim.enabled = toggle;
@@ -12,7 +14,9 @@ public class SpellFXFreezeImpactController : IImpactVFXController {
     }
 
     private void Start() {
-        StartCoroutine(Impact());
+        if (!impactRunning) {
+            StartCoroutine(Impact());
+        }
     }
 
     public override void Init(IDestructibleController target, PlayerController caster, LaneController lane, float impactTime) {
@@ -26,11 +30,13 @@ public class SpellFXFreezeImpactController : IImpactVFXController {
     }
 
     private IEnumerator Impact() {
+        impactRunning = true;
         anim.Play("leadIn");
         // The instance returns to the pool 1.2 s after leadIn starts.
         yield return new WaitForSeconds(1.2f);
         ResetPoolable();
         ToggleAnimator(false);
+        impactRunning = false;
         ReturnToPool();
     }
     public override void Init(Vector3 worldPosition, PlayerController caster, LaneController lane, float impactTime)
