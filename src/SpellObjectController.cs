@@ -29,7 +29,7 @@ public abstract class SpellObjectController : Poolable
 
 	}
 
-    void Start()
+    void OnEnable()
     {
         InGameEvents.OnGameOver += HandleGameOver;
     }
