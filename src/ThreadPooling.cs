@@ -124,7 +124,7 @@ public class ThreadPooling : MonoBehaviour
 					{
 						// When start > end the range is walked backwards. For example, start 10
 						// and end 0 visits 9 down to 0.
-						iterate(start < end ? elementIndex : start - elementIndex - 1, progress);
+						iterate(start < end ? elementIndex : start + end - elementIndex - 1, progress);
 					}
 				}, action);
 			});
