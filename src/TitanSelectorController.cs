@@ -276,7 +276,7 @@ public class TitanSelectorController : UIController.UIModule
             finalX = objectiveX;
         }
 
-        targetPosition = new Vector3(finalX, slotParent.position.y, slotParent.position.z);
+        targetPosition = new Vector3(finalX, slotParent.localPosition.y, slotParent.localPosition.z);
         decelerateTween = new GoTween(slotParent, damping, new GoTweenConfig().localPosition(targetPosition).setEaseType(easeType));
         Go.addTween(decelerateTween);
     }
