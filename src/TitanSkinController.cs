@@ -165,8 +165,8 @@ public class TitanSkinController : MonoBehaviour
 		}
 		for (int j = 0; j < skins.Length; j++)
 		{
-			// Stops at k > 0, so the first part of every skin keeps its current enabled state.
-			for (int k = skins[j].geoSets.Length - 1; k > 0; k--)
+			// Disables every part of every skin, including the first.
+			for (int k = skins[j].geoSets.Length - 1; k >= 0; k--)
 			{
 				skins[j].geoSets[k].renderer.enabled = false;
 			}
