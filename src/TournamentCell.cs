@@ -141,13 +141,20 @@ public class TournamentCell : LeaderBoardCellBase<TournamentCell.TournamentCellD
 		{
 			// no one above
 			margin.x = SMALL_MARGIN;
-			margin.y = LARGE_MARGIN;
+			margin.y = belowRank == currRank ? SMALL_MARGIN : LARGE_MARGIN;
 
 			_trophieIcon.enabled = true;
 			SetTrophieSpriteName(tournamentContainer.tournamenPlayer.Rank.IconName);
 			RefreshTrophieText(tournamentContainer);
 
-			_trophieBanner.enabled = false;
+			if (belowRank == currRank)
+			{
+				SetBanner(_trophieBanner, currRank);
+			}
+			else
+			{
+				_trophieBanner.enabled = false;
+			}
 			_banner.enabled = false;
 			_bannerBottom.enabled = false;
 		}
