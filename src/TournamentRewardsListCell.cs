@@ -27,6 +27,7 @@ public class TournamentRewardsListCell : MonoBehaviour
 
 	private GameObject _3DObject;
 	private TournamentMysteryBoxItem _item;
+	private TournamentRewards.TournamentRewardsListAdapter.TournamentRewardData _pendingData;
 
 	public UIWidget BaseWidget
 	{
@@ -41,6 +42,10 @@ public class TournamentRewardsListCell : MonoBehaviour
 			manager.GetRewardModelResource(new TournamentRewardItem(), delegate(MysteryBoxItem prefab)
 			{
 				_item = NGUITools.AddChild(_3DObjectPlaceHolder, prefab.gameObject).GetComponent<TournamentMysteryBoxItem>();
+				if (_pendingData != null)
+				{
+					Show(_pendingData);
+				}
 			});
 		}, null);
 		_amountsTitleLabel.text = Strings.Get(StringID.TOURNAMENT_REWARDS_DESCRIPTION);
@@ -52,6 +57,11 @@ public class TournamentRewardsListCell : MonoBehaviour
 		_rankLabel.text = string.Format(Strings.Get(StringID.TOURNAMENT_REWARDS_RANK), data.rank.Tier + 1);
 		this.priceAndIcons.Populate(data.rank.rewards);
 
+		if (_item == null)
+		{
+			_pendingData = data;
+			return;
+		}
 		_item.Show(UIMappings.GetRewardItemWrapper(new TournamentRewardItem { Amount = data.rank.Tier }), () => {
 			// The mesh renderer is refreshed after the preview model has updated so the new meshes
 			// get drawn.
