@@ -21,8 +21,8 @@ public class TournamentUnlockCameraController : MonoBehaviour
 	private void Update()
 	{
 		RaycastHit hitInfo;
-		// No layer mask is passed, so every collider within range can be hit.
-		if (Physics.Raycast(base.transform.position, base.transform.forward, out hitInfo, raycastDistance))
+		// Only colliders on the configured layers within range can be hit.
+		if (Physics.Raycast(base.transform.position, base.transform.forward, out hitInfo, raycastDistance, raycastMask))
 		{
 			FadeDownAlpha component = hitInfo.collider.GetComponent<FadeDownAlpha>();
 			// The list makes each object fade once and stops later hits from fading it again; it

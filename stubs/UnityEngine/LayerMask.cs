@@ -9,6 +9,11 @@ namespace UnityEngine
     {
         static readonly string[] names = new string[32];
 
+        /// <summary>The mask's bits, one per layer; a physics query takes it as its layer mask.</summary>
+        public int value;
+
+        public static implicit operator int(LayerMask mask) { return mask.value; }
+
         static LayerMask()
         {
             names[0] = "Default"; names[1] = "TransparentFX"; names[2] = "Ignore Raycast"; names[4] = "Water"; names[5] = "UI";
