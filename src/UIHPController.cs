@@ -43,6 +43,7 @@ public class UIHPController : MonoBehaviour
             return;
         // Stopping by name works only because CoRemoveEffect was started by name.
         StopCoroutine("CoRemoveEffect");
+        isRemoving = false;
         spriteDot.enabled = toggleBool;
         if (!toggleBool)
         {
