@@ -19,7 +19,7 @@ public class UIHPDotEffectController : Poolable
 		chain.append(new GoTween(transform, 0.08f, new GoTweenConfig().scale(1.1f).localRotation(Quaternion.Euler(Vector3.forward * 25f), true)));
 		chain.append(new GoTween(transform, 0.15f, new GoTweenConfig().scale(0f).localRotation(Quaternion.Euler(Vector3.forward * 25f), true)));
 		chain.setOnCompleteHandler(OnAnimationComplete);
-		chain.autoRemoveOnComplete = true;
+		chain.autoRemoveOnComplete = false;
 	}
 
 	public void Init(Transform target, bool isRed)
@@ -31,7 +31,7 @@ public class UIHPDotEffectController : Poolable
 		transform.position = target.position;
 		transform.localRotation = Quaternion.Euler(Vector3.forward * UnityEngine.Random.Range(0,360));
 
-		chain.play();
+		chain.restart();
 	}
 
 	void OnAnimationComplete (AbstractGoTween tween)

@@ -24,6 +24,12 @@ public abstract class AbstractGoTween {
         Go.addTween(this);
     }
 
+    /// <summary>Runs the tween again from its beginning, whether it is running, complete or never played.</summary>
+    public void restart() {
+        reset();
+        play();
+    }
+
     /// <summary>Stops the tween for good, without completing it.</summary>
     public void destroy() {
         destroyed = true;
