@@ -24,6 +24,7 @@ public class UILaneHotSpotController : MonoBehaviour {
     Vector3 topPosition = WorldToRect(topAnchor.transform.position, Lanveren<InGameCameraController>.instance.GetComponent<Camera>());
     Vector3 bottomPosition = WorldToRect(bottomAnchor.transform.position, Lanveren<InGameCameraController>.instance.GetComponent<Camera>());
     float yHeight = Mathf.Abs(topPosition.y - bottomPosition.y);
+    rectTransform = GetComponent<RectTransform>();
 
     // The screen-space gap is in canvas world units; converting it to local units keeps sizeDelta
     // correct when the rect is scaled.
