@@ -7,8 +7,12 @@ public class UILaneHotSpotManager : Lanveren<UILaneHotSpotManager> {
 
   // Use this for initialization
   void Start() {
-    // Unsubscribed in the handler itself, so this runs at most once per game over.
+    // Unsubscribed in the handler itself or on destroy, so this runs at most once per game over.
     InGameEvents.OnGameOver += InGameEvents_OnGameOver;
+  }
+
+  void OnDestroy() {
+    InGameEvents.OnGameOver -= InGameEvents_OnGameOver;
   }
 
   private void InGameEvents_OnGameOver(GameResults obj) {
