@@ -267,10 +267,12 @@ public partial class UIMappings
             {
                 var coroutineListner = new GameObject("KAssetManager");
                 GameObject.DontDestroyOnLoad(coroutineListner);
-                CouroutineRunner = coroutineListner.AddComponent<MonoBehaviour>();
+                CouroutineRunner = coroutineListner.AddComponent<RunnerBehaviour>();
             }
             new KAssetManager(start, finish);
         }
+
+        private class RunnerBehaviour : MonoBehaviour { }
 
         public void GetTitanUnitsIconsAsync(TitanData titan, Action<UIOrbIconController> callback)
         {
@@ -473,9 +475,9 @@ public partial class UIMappings
                             // loads until Dispose destroys it. It is stored inactive.
                             units3D[titanData].Add(unit.ID, NGUITools.AddChild(CouroutineRunner.gameObject, modelinfo.gameObject).GetComponent<ModelInfo>());
                             units3D[titanData][unit.ID].gameObject.SetActive(false);
+                            callback.SafeInvoke(units3D[titanData][unit.ID]);
                         }
 
-                        callback.SafeInvoke(units3D[titanData][unit.ID]);
                         // The kept copy was instantiated separately by AddChild, so destroying
                         // preInstance does not remove it.
                         GameObject.Destroy(preInstance);
