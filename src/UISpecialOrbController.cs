@@ -108,6 +108,12 @@ public class UISpecialOrbController : MonoBehaviour
         chargeTokenManager.SetNumberOfChargeTokens(updateChargeTokens ? count : -1, UIChargeTokenManager.ChargeTokenAnimationType.None);
         this.readyTime = readyTime;
 
+        if(coolDownCoroutine != null)
+        {
+            StopCoroutine(coolDownCoroutine);
+            coolDownCoroutine = null;
+        }
+
         if(count == 0)
         {
             imageIcon.fillAmount = 0;
