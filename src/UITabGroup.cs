@@ -127,7 +127,7 @@ public class UITabGroup
     {
         foreach (TabViewData tabViewData in _tabViewsData)
         {
-            if (tabViewData.button == selectedButton)
+            if (tabViewData != null && tabViewData.button == selectedButton)
             {
                 return tabViewData;
             }
