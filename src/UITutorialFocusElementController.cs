@@ -193,7 +193,7 @@ public class UITutorialFocusElementController : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        if (show && canvas.sortingOrder != 1000)
+        if (show && (canvas.sortingOrder != 1000 || !canvas.overrideSorting))
         {
             canvas.sortingOrder = 1000;
             canvas.sortingLayerName = "UI Overlay";
