@@ -40,6 +40,7 @@ public class UnitImpactFlashController : MonoBehaviour
         this.unitController = unitController;
         targetRenderer = unitController.modelController.activeModel.mesh;
         isFlashing = false;
+        isDoingVFXFlash = false;
 
         targetRenderer.material.SetColor(shadowColorID, Color.black);
     }
