@@ -73,11 +73,14 @@ public class UnitManager : Lanveren<UnitManager>
         
         var request = UnityAssetBundleManager.instance.LoadAssetAsync(titanName.ToLower() + "pack", assetName, typeof(GameObject));
         if (request != null) yield return StartCoroutine(request);
-        GameObject modelParent = (GameObject)Instantiate(request.GetAsset<GameObject>());
+        GameObject modelParent = request != null ? (GameObject)Instantiate(request.GetAsset<GameObject>()) : null;
         
-        modelParent.transform.parent = templateUnit.GetComponentInChildren<UnitModelController>().transform;
-        modelParent.transform.localScale = Vector3.one;
-        modelParent.transform.localRotation = Quaternion.Euler(Vector3.zero);
+        if (modelParent != null)
+        {
+            modelParent.transform.parent = templateUnit.GetComponentInChildren<UnitModelController>().transform;
+            modelParent.transform.localScale = Vector3.one;
+            modelParent.transform.localRotation = Quaternion.Euler(Vector3.zero);
+        }
         
         yield return null;
         templateUnit.modelController.LocateModelInfos();
@@ -90,11 +93,14 @@ public class UnitManager : Lanveren<UnitManager>
 
         request = UnityAssetBundleManager.instance.LoadAssetAsync(titanName.ToLower() + "pack", assetName, typeof(GameObject));
         if (request != null) yield return StartCoroutine(request);
-        modelParent = (GameObject)Instantiate(request.GetAsset<GameObject>());
+        modelParent = request != null ? (GameObject)Instantiate(request.GetAsset<GameObject>()) : null;
         
-        modelParent.transform.parent = templateUnitRemote.GetComponentInChildren<UnitModelController>().transform;
-        modelParent.transform.localScale = Vector3.one;
-        modelParent.transform.localRotation = Quaternion.Euler(Vector3.zero);
+        if (modelParent != null)
+        {
+            modelParent.transform.parent = templateUnitRemote.GetComponentInChildren<UnitModelController>().transform;
+            modelParent.transform.localScale = Vector3.one;
+            modelParent.transform.localRotation = Quaternion.Euler(Vector3.zero);
+        }
         yield return null;
         templateUnitRemote.modelController.LocateModelInfos();
         remotePool.Init(templateUnitRemote, true);
