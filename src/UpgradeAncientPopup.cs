@@ -235,7 +235,7 @@ public class UpgradeAncientPopup : PopupWithCloseButton
             });
         });
         // The completion callback is empty, so the optional done argument is never called.
-        q.RunParallel(delegate { });
+        q.RunSequentially(delegate { });
     }
 
     private void GetIcons(
