@@ -97,7 +97,7 @@ public class VFXCondition
 	}
 
 	/// <summary>
-	/// Clears both flags at once but keeps the sustainVFX reference, unlike Deactivate.
+	/// Clears both flags at once and releases the sustainVFX reference, like Deactivate.
 	/// </summary>
 	public void ForceRemoveSpell()
 	{
@@ -105,6 +105,7 @@ public class VFXCondition
 		if ((UnityEngine.Object)this.sustainVFX != (UnityEngine.Object)null)
 		{
 			this.sustainVFX.Deactivate();
+			this.sustainVFX = null;
 		}
 	}
 
