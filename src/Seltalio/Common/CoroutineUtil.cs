@@ -17,11 +17,13 @@ namespace Seltalio.Common {
 					var go = new GameObject( "CoroutineUtil" );
 					go.hideFlags = HideFlags.HideAndDontSave;
 					Object.DontDestroyOnLoad( go );
-					_runner = go.AddComponent<MonoBehaviour>();
+					_runner = go.AddComponent<Runner>();
 				}
 				return _runner;
 			}
 		}
+
+		private class Runner : MonoBehaviour { }
 
 		public static Coroutine StartCoroutine( IEnumerator routine ) {
 			return _coroutineRunner.StartCoroutine( routine );
