@@ -120,7 +120,7 @@ public class BerserkerAnimationController : UnitAnimationController
 	
 	public override void ConditionRemoved(DestructibleCondition condition)
 	{
-		if(condition is DestructibleStatCondition)
+		if(condition is DestructibleStatCondition && unitController.conditions.GetCondition<DestructibleFreezeCondition>() == null)
 		{
 			DestructibleStatCondition statCondition = (DestructibleStatCondition)condition;
 			

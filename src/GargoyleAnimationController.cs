@@ -130,7 +130,7 @@ public class GargoyleAnimationController : UnitAnimationController
 
     public override void ConditionRemoved(DestructibleCondition condition)
 	{
-		if(condition is DestructibleStatCondition)
+		if(condition is DestructibleStatCondition && unitController.conditions.GetCondition<DestructibleFreezeCondition>() == null)
 		{
 			DestructibleStatCondition statCondition = (DestructibleStatCondition)condition;
 			

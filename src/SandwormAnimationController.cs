@@ -163,7 +163,7 @@ public class SandwormAnimationController : UnitAnimationController {
 	}
 	public override void ConditionRemoved (DestructibleCondition condition)
 	{
-		if(condition is DestructibleStatCondition){
+		if(condition is DestructibleStatCondition && unitController.conditions.GetCondition<DestructibleFreezeCondition>() == null){
 			DestructibleStatCondition c = (DestructibleStatCondition)condition;
 			switch(c.statType){
 				

@@ -108,7 +108,7 @@ public class UnitAnimationController : MonoBehaviour
 
     /// <summary>
     /// Speeds come back once no freeze is left (or a spell shield overrides it); the end of an
-    /// attack or movement speed change resets that clip's speed.
+    /// attack or movement speed change resets that clip's speed unless the unit is frozen.
     /// </summary>
     public virtual void ConditionRemoved(DestructibleCondition condition)
     {
@@ -117,7 +117,7 @@ public class UnitAnimationController : MonoBehaviour
             if (!IsFrozen())
                 SetClipSpeed(1f);
         }
-        else if (condition is DestructibleStatCondition)
+        else if (condition is DestructibleStatCondition && !IsFrozen())
         {
             DestructibleStatType statType = ((DestructibleStatCondition)condition).statType;
             if (statType == DestructibleStatType.AttackSpeed)
