@@ -112,8 +112,7 @@ public class TitanAnimationController : MonoBehaviour
 		{
 			smbRandomIdle.Init(anims);
 		}
-		// The game-over handler unsubscribes from spellAborted but never from OnGameOver, so this
-		// subscription stays for the object's lifetime.
+		// The game-over handler unsubscribes from spellAborted; OnGameOver is left on destroy.
 		InGameEvents.OnGameOver += OnGameOver;
 		Lanveren<SpellManager>.instance.spellAborted += GiantPowerAborted;
 	}
@@ -168,6 +167,11 @@ public class TitanAnimationController : MonoBehaviour
 		// power effect stopped here.
 		GiantPowerAborted(PlayerManager.GetLocalPlayer().playerID, 0);
 		Lanveren<SpellManager>.instance.spellAborted -= GiantPowerAborted;
+	}
+
+	private void OnDestroy()
+	{
+		InGameEvents.OnGameOver -= OnGameOver;
 	}
 
 	private void GiantPowerAborted(int playerID, int spellID)
