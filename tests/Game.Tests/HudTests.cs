@@ -1,4 +1,4 @@
-// The match HUD and touch input (issue 8), in a match against the computer from the main menu.
+// The match HUD and touch input, in a match against the computer from the main menu.
 using System;
 using System.IO;
 using System.Linq;
