@@ -89,13 +89,13 @@ public class TitanAnimationController : MonoBehaviour
 	{
 		titanController = controller;
 		settings = controller.mySettings;
-		if ((bool)audioController)
+		if (audioController)
 		{
 			audioController.Init(controller.mySettings.titanID);
 		}
 		isInited = true;
 		manaPotionFXController.Init(this);
-		if ((bool)titanPowerFXController)
+		if (titanPowerFXController)
 		{
 			titanPowerFXController.Init(this);
 		}
@@ -108,7 +108,7 @@ public class TitanAnimationController : MonoBehaviour
 		// The random-idle behaviour is read from the first Animator only and given all of them, so
 		// every figure picks the same idle.
 		smbRandomIdle = anims[0].GetBehaviour<SMBRandomIdle>();
-		if ((bool)smbRandomIdle)
+		if (smbRandomIdle)
 		{
 			smbRandomIdle.Init(anims);
 		}
@@ -122,12 +122,12 @@ public class TitanAnimationController : MonoBehaviour
 	/// </summary>
 	public void Init(int titanID)
 	{
-		if ((bool)audioController)
+		if (audioController)
 		{
 			audioController.Init(titanID);
 		}
 		smbRandomIdle = anims[0].GetBehaviour<SMBRandomIdle>();
-		if ((bool)smbRandomIdle)
+		if (smbRandomIdle)
 		{
 			smbRandomIdle.Init(anims);
 		}
@@ -320,7 +320,7 @@ public class TitanAnimationController : MonoBehaviour
 			{
 				anims[i].SetTrigger(SpellCastInt);
 			}
-			if ((bool)titanPowerFXController)
+			if (titanPowerFXController)
 			{
 				titanPowerFXController.Show();
 			}
@@ -354,7 +354,7 @@ public class TitanAnimationController : MonoBehaviour
 			{
 				anims[i].SetTrigger(ManaPotionInt);
 			}
-			if ((bool)manaPotionFXController)
+			if (manaPotionFXController)
 			{
 				manaPotionFXController.Show();
 			}

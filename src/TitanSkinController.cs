@@ -143,10 +143,10 @@ public class TitanSkinController : MonoBehaviour
 
 	private void SkinChangeParticlesAndAnimation()
 	{
-		if ((bool)skinChangeVFXAnim)
+		if (skinChangeVFXAnim)
 		{
 			skinChangeVFXAnim.SetTrigger("impact");
-			if ((bool)skinchangeParticles)
+			if (skinchangeParticles)
 			{
 				skinchangeParticles.Play();
 			}

@@ -52,16 +52,16 @@ public class VFXCondition
 	{
 		if (!this.isActive && !this.isAuraActive)
 		{
-			this.sustainVFX = (ISustainVFXController)(object)Lanveren<PoolManager>.instance.GetPoolable(this.poolablevfxType);
+			this.sustainVFX = (ISustainVFXController)Lanveren<PoolManager>.instance.GetPoolable(this.poolablevfxType);
 			this.sustainVFX.transform.parent = VFXController.transform;
 			this.sustainVFX.transform.localPosition = Vector3.zero;
 			// Lane controllers get the sender passed through; unit controllers are activated
 			// without one.
-			if ((object)VFXController is LaneVFXController)
+			if (VFXController is LaneVFXController)
 			{
-				this.sustainVFX.Activate(((LaneVFXController)(object)VFXController).laneController, sender);
+				this.sustainVFX.Activate(((LaneVFXController)VFXController).laneController, sender);
 			}
-			if ((object)VFXController is UnitVFXController)
+			if (VFXController is UnitVFXController)
 			{
 				this.sustainVFX.Activate(VFXController.unitController);
 			}
@@ -89,7 +89,7 @@ public class VFXCondition
 		{
 			this.isActive = false;
 		}
-		if (!this.isActive && !this.isAuraActive && (bool)(UnityEngine.Object)this.sustainVFX)
+		if (!this.isActive && !this.isAuraActive && this.sustainVFX != null)
 		{
 			this.sustainVFX.Deactivate();
 			this.sustainVFX = null;
@@ -102,7 +102,7 @@ public class VFXCondition
 	public void ForceRemoveSpell()
 	{
 		this.isActive = (this.isAuraActive = false);
-		if ((UnityEngine.Object)this.sustainVFX != (UnityEngine.Object)null)
+		if (this.sustainVFX != null)
 		{
 			this.sustainVFX.Deactivate();
 			this.sustainVFX = null;
@@ -114,7 +114,7 @@ public class VFXCondition
 	/// </summary>
 	public void TriggerConditionEffect(int effectIndex)
 	{
-		if ((UnityEngine.Object)this.sustainVFX != (UnityEngine.Object)null)
+		if (this.sustainVFX != null)
 		{
 			this.sustainVFX.TriggerConditionEffect(effectIndex);
 		}
