@@ -43,7 +43,7 @@ public class AIController : MonoBehaviour {
 
         emoteHesitation = InterfaceStaticData.gameSettings.hesitationRangeInSecs;
 
-        if (Lanveren<CoreGameTutorialController>.instance.isTutorial == false) {
+        if (Singleton<CoreGameTutorialController>.instance.isTutorial == false) {
             // Opening greeting fires 12 seconds plus a random hesitation into the match, picking
             // one of the greeting IDs at random.
             StartCoroutine(DelayedEmote(12f + Random.Range(emoteHesitation.x, emoteHesitation.y), 0));
@@ -57,7 +57,7 @@ public class AIController : MonoBehaviour {
     }
 
     void InGameEvents_OnEmoteReceived(int emoteID) {
-        if (Lanveren<CoreGameTutorialController>.instance.isTutorial)
+        if (Singleton<CoreGameTutorialController>.instance.isTutorial)
             return;
 
         // Replies to a received emote only with probability generalEmoteChance, after the same
@@ -71,9 +71,9 @@ public class AIController : MonoBehaviour {
         // The emoteID argument is not used; a reply shows a random emote and otherwise a greeting
         // ID is drawn.
         if (random)
-            Lanveren<UIGameController>.instance.emotesPanel.DisplayRandomEmote(player.playerID);
+            Singleton<UIGameController>.instance.emotesPanel.DisplayRandomEmote(player.playerID);
         else
-            Lanveren<UIGameController>.instance.emotesPanel.DisplayEmote(player.playerID, emoteGreetingsIDs[Random.Range(0, emoteGreetingsIDs.Length)]);
+            Singleton<UIGameController>.instance.emotesPanel.DisplayEmote(player.playerID, emoteGreetingsIDs[Random.Range(0, emoteGreetingsIDs.Length)]);
     }
 
     public void BattleEnded() {
@@ -88,9 +88,9 @@ public class AIController : MonoBehaviour {
         while (true) {
             // Nothing is played outside a session or before nextActivationTime, but the coroutine
             // keeps ticking so it resumes once both are met.
-            if (!Lanveren<GameSceneController>.instance.isInSession || nextActivationTime > NetworkSingleTon<TimeManager>.instance.networkTime) {
+            if (!Singleton<GameSceneController>.instance.isInSession || nextActivationTime > NetworkSingleTon<TimeManager>.instance.networkTime) {
                 // Do nothing
-            } else if (Lanveren<CoreGameTutorialController>.instance.isTutorial && Lanveren<CoreGameTutorialController>.instance.IsAIDisabled()) {
+            } else if (Singleton<CoreGameTutorialController>.instance.isTutorial && Singleton<CoreGameTutorialController>.instance.IsAIDisabled()) {
                 // Do nothing
             } else {
                 if (player.CanActivateManaPotion()) {

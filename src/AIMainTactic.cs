@@ -50,7 +50,7 @@ public static class AIMainTactic {
             return false;
 
         LaneController laneController = LaneManager.instance.GetLane(laneID);
-        CannonController cannonController = Lanveren<CannonManager>.instance.GetCannon((byte)laneID);
+        CannonController cannonController = Singleton<CannonManager>.instance.GetCannon((byte)laneID);
 
         switch (orb.orbType) {
             case OrbType.Unit:
@@ -64,7 +64,7 @@ public static class AIMainTactic {
     }
 
     private static bool EvaluateUnit(PlayerController playerController, Orb orb, LaneController laneController, CannonController cannonController) {
-        List<SpellObjectController> spells = Lanveren<SpellManager>.instance.GetSpellControllers(laneController.laneID);
+        List<SpellObjectController> spells = Singleton<SpellManager>.instance.GetSpellControllers(laneController.laneID);
         for (int l = 0; l < spells.Count; l++) {
             // Never drops a unit on a lane that holds a boulder cast by the other side.
             if (spells[l].caster != playerController && spells[l].GetType() == typeof(BoulderController))
@@ -73,17 +73,17 @@ public static class AIMainTactic {
 
         UnitData data = (UnitData)orb.data;
 
-        List<UnitController> ownFriendlyUnits = Lanveren<UnitManager>.instance.GetUnits(playerController.playerID, PlayerTargetType.Friendly, laneController.laneID, false, false, LaneTargetType.Targeted);
-        List<UnitController> ownEnemyUnits = Lanveren<UnitManager>.instance.GetUnits(playerController.playerID, PlayerTargetType.Enemy, laneController.laneID, false, false, LaneTargetType.Targeted);
+        List<UnitController> ownFriendlyUnits = Singleton<UnitManager>.instance.GetUnits(playerController.playerID, PlayerTargetType.Friendly, laneController.laneID, false, false, LaneTargetType.Targeted);
+        List<UnitController> ownEnemyUnits = Singleton<UnitManager>.instance.GetUnits(playerController.playerID, PlayerTargetType.Enemy, laneController.laneID, false, false, LaneTargetType.Targeted);
 
         int ownFriendlyTotalHP = GetTotalHP(ownFriendlyUnits);
         int ownEnemyTotalHP = GetTotalHP(ownEnemyUnits);
 
         // In the tutorial, with exactly one opposing ancient, the AI will not drop a unit whose
         // health plus its lane's total would reach any enemy ancient's health.
-        if (Lanveren<CoreGameTutorialController>.instance.isTutorial && NumberOfAncients(playerController) == 1) {
+        if (Singleton<CoreGameTutorialController>.instance.isTutorial && NumberOfAncients(playerController) == 1) {
             for (int n = 0; n < ownEnemyUnits.Count; n++) {
-                if (Lanveren<StaticDataManager>.instance.GetUnitData(ownEnemyUnits[n].unitID).ancient) {
+                if (Singleton<StaticDataManager>.instance.GetUnitData(ownEnemyUnits[n].unitID).ancient) {
                     if (data.GetStatValue(DestructibleStatType.Health) + ownFriendlyTotalHP >= ownEnemyUnits[n].health)
                         return false;
                 }
@@ -131,12 +131,12 @@ public static class AIMainTactic {
 
         // If tower belongs to enemy, drop cannon drop if the other units hasn't pass the capture point
         if (data is CannonSpellData && cannonController.cannonOwner != playerController &&
-            !IsUnitsOnLanePosition(Lanveren<UnitManager>.instance.GetUnits(playerController.playerID, PlayerTargetType.Enemy, laneController.laneID, false, false, LaneTargetType.Targeted), AIMainTactic.LanePositionState.HasNotPassedTower)) {
+            !IsUnitsOnLanePosition(Singleton<UnitManager>.instance.GetUnits(playerController.playerID, PlayerTargetType.Enemy, laneController.laneID, false, false, LaneTargetType.Targeted), AIMainTactic.LanePositionState.HasNotPassedTower)) {
             return true;
         }
 
         if (data is UnitSpellData) {
-            int totalFriendlyUnits = Lanveren<UnitManager>.instance.GetUnits(playerController.playerID, PlayerTargetType.Friendly, laneController.laneID, true, false, LaneTargetType.All).Count;
+            int totalFriendlyUnits = Singleton<UnitManager>.instance.GetUnits(playerController.playerID, PlayerTargetType.Friendly, laneController.laneID, true, false, LaneTargetType.All).Count;
 
             // Do not cast any spell when the AI has less than 2 units or has no captured towers
             if (totalFriendlyUnits < 2 || NumberOfCapturedTowers(playerController) == 0)
@@ -144,12 +144,12 @@ public static class AIMainTactic {
 
             UnitSpellData unitSpellData = (UnitSpellData)data;
 
-            List<UnitController> ownFriendlyUnits = Lanveren<UnitManager>.instance.GetUnits(playerController.playerID, PlayerTargetType.Friendly, laneController.laneID, true, true, unitSpellData.lanes);
-            List<UnitController> ownEnemyUnits = Lanveren<UnitManager>.instance.GetUnits(playerController.playerID, PlayerTargetType.Enemy, laneController.laneID, true, true, unitSpellData.lanes);
+            List<UnitController> ownFriendlyUnits = Singleton<UnitManager>.instance.GetUnits(playerController.playerID, PlayerTargetType.Friendly, laneController.laneID, true, true, unitSpellData.lanes);
+            List<UnitController> ownEnemyUnits = Singleton<UnitManager>.instance.GetUnits(playerController.playerID, PlayerTargetType.Enemy, laneController.laneID, true, true, unitSpellData.lanes);
 
-            if (Lanveren<CoreGameTutorialController>.instance.isTutorial) {
+            if (Singleton<CoreGameTutorialController>.instance.isTutorial) {
                 for (int n = 0; n < ownEnemyUnits.Count; n++) {
-                    if (Lanveren<StaticDataManager>.instance.GetUnitData(ownEnemyUnits[n].unitID).ancient)
+                    if (Singleton<StaticDataManager>.instance.GetUnitData(ownEnemyUnits[n].unitID).ancient)
                         return false;
                 }
             }
@@ -166,7 +166,7 @@ public static class AIMainTactic {
             }
 
             // Do not "move" a unit if there is already another boulderMoving
-            List<SpellObjectController> controllers = Lanveren<SpellManager>.instance.GetSpellControllers(laneController.laneID);
+            List<SpellObjectController> controllers = Singleton<SpellManager>.instance.GetSpellControllers(laneController.laneID);
             if (controllers.Count > 0) {
                 // If no "move" effect, do not cast if the spell is a boulder
                 if (!unitSpellData.HasEffect<SpellEffectMove>() || !unitSpellData.HasEffect<SpellEffectSpellShield>())
@@ -217,8 +217,8 @@ public static class AIMainTactic {
 
     private static int NumberOfCapturedTowers(PlayerController playerController) {
         int count = 0;
-        for (int n = 0; n < Lanveren<CannonManager>.instance.cannons.Length; n++) {
-            if (Lanveren<CannonManager>.instance.cannons[n].cannonOwner == playerController)
+        for (int n = 0; n < Singleton<CannonManager>.instance.cannons.Length; n++) {
+            if (Singleton<CannonManager>.instance.cannons[n].cannonOwner == playerController)
                 count += 1;
         }
 
@@ -286,8 +286,8 @@ public static class AIMainTactic {
     /// </summary>
     private static int NumberOfAncients(PlayerController aiPlayerController) {
         int count = 0;
-        for (int n = 0; n < Lanveren<UnitManager>.instance.allActiveUnits.Count; n++) {
-            if (InterfaceStaticData.GetUnitData(Lanveren<UnitManager>.instance.allActiveUnits[n].unitID).ancient && Lanveren<UnitManager>.instance.allActiveUnits[n].player == aiPlayerController.opponent) {
+        for (int n = 0; n < Singleton<UnitManager>.instance.allActiveUnits.Count; n++) {
+            if (InterfaceStaticData.GetUnitData(Singleton<UnitManager>.instance.allActiveUnits[n].unitID).ancient && Singleton<UnitManager>.instance.allActiveUnits[n].player == aiPlayerController.opponent) {
                 count++;
             }
         }

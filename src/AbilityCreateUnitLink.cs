@@ -13,7 +13,7 @@ public class AbilityCreateUnitLink : AbilityEffect {
     public override void Activate(UnitController owner, List<UnitController> targetList) {
         // Links the owner to the first matching unit only. Without linkBoth, the target's existing
         // link is cleared to null instead of being left as it was.
-        List<UnitController> units = Lanveren<UnitManager>.instance.GetUnits(owner.playerID, unitTargetType, owner.laneID, false, true, laneTargetType);
+        List<UnitController> units = Singleton<UnitManager>.instance.GetUnits(owner.playerID, unitTargetType, owner.laneID, false, true, laneTargetType);
 
         for (int n = 0; n < units.Count; n++) {
             if (units[n].unitID == unitLinkTarget.orbID) {

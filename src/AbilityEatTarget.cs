@@ -80,8 +80,8 @@ public class AbilityEatTarget : AbilityEffect
     {
         // Units are looked up again by network ID so the loop stops early if either is no longer
         // registered.
-        UnitController thisUnit = Lanveren<UnitManager>.instance.GetUnit(owner.networkID);
-        UnitController targetUnit = Lanveren<UnitManager>.instance.GetUnit(target.networkID);
+        UnitController thisUnit = Singleton<UnitManager>.instance.GetUnit(owner.networkID);
+        UnitController targetUnit = Singleton<UnitManager>.instance.GetUnit(target.networkID);
         if (thisUnit == null || targetUnit == null) yield break;
 
         while (!thisUnit.isInPool)

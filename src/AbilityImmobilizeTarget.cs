@@ -14,7 +14,7 @@ public class AbilityImmobilizeTarget : AbilityEffect
 
     public override void Activate(UnitController owner, List<UnitController> targetList)
     {
-        List<UnitController> units = Lanveren<UnitManager>.instance.GetUnits(owner.playerID, targetType, owner.laneID, true, true, laneTarget);
+        List<UnitController> units = Singleton<UnitManager>.instance.GetUnits(owner.playerID, targetType, owner.laneID, true, true, laneTarget);
 
         for (int i = 0; i < units.Count; i++)
         {

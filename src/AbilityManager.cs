@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class AbilityManager : Lanveren<AbilityManager> {
+public class AbilityManager : Singleton<AbilityManager> {
     private List<QueuedAbility> queuedAbilityList = new List<QueuedAbility>();
 
     public void QueueAbility(UnitController owner, int abilityIndex, byte[] targets) {
@@ -14,7 +14,7 @@ public class AbilityManager : Lanveren<AbilityManager> {
     }
 
     private UnitAbility GetAbilityByIndex(UnitController owner, int idx) {
-        return Lanveren<StaticDataManager>.instance.GetUnitData(owner.unitID).unitAbilities[idx];
+        return Singleton<StaticDataManager>.instance.GetUnitData(owner.unitID).unitAbilities[idx];
     }
 
     public void ResolveAbilities() {

@@ -16,7 +16,7 @@ public class AbilitySpellShield : AbilityEffect
     {
         owner.conditions.AddCondition(new DestructibleSpellShieldCondition(this, 1, float.MaxValue, immuneTo, aura, auraLane, ignoreSelf, owner));
 
-        List<UnitController> units = Lanveren<UnitManager>.instance.GetUnits(owner.playerID, aura, owner.laneID, true, true, auraLane);
+        List<UnitController> units = Singleton<UnitManager>.instance.GetUnits(owner.playerID, aura, owner.laneID, true, true, auraLane);
 
         for (int i = 0; i < units.Count; i++)
         {

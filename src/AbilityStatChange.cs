@@ -25,7 +25,7 @@ public class AbilityStatChange : AbilityEffect
         }
 
         List<UnitController> units = aura == PlayerTargetType.None ? new List<UnitController> { owner } :
-            Lanveren<UnitManager>.instance.GetUnits(owner.playerID, aura, owner.laneID, true, false, auraLaneTarget);
+            Singleton<UnitManager>.instance.GetUnits(owner.playerID, aura, owner.laneID, true, false, auraLaneTarget);
         for (int i = 0; i < units.Count; i++)
         {
             units[i].ChangeHealth(null, (int)amount.amount);

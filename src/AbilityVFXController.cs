@@ -65,7 +65,7 @@ public abstract class AbilityVFXController : Poolable
     private static void StartEffect(Type type, UnitController owner, List<UnitController> targetList, UnitAbility unitAbility)
     {
         // A pool of a subclass also answers (FXVampireSelf is an FXVampireTarget): the first pool wins.
-        AbilityVFXController fx = (AbilityVFXController)Lanveren<PoolManager>.instance.GetPoolable(type);
+        AbilityVFXController fx = (AbilityVFXController)Singleton<PoolManager>.instance.GetPoolable(type);
         if (fx == null)
             return;
         // The target glow of a vampire plays and ends through its own Init; the common one only

@@ -59,9 +59,9 @@ public class BoulderController : SpellObjectController
                 TitanAudioManager.GetSpellAudio(unitSpellData.ID).termination.Play();
             }
 
-            Lanveren<SpellManager>.instance.RemoveFromSpellList(this);
+            Singleton<SpellManager>.instance.RemoveFromSpellList(this);
 
-            SpellFXBoulderExplosion explosionFX = Lanveren<PoolManager>.instance.GetPoolable<SpellFXBoulderExplosion>();
+            SpellFXBoulderExplosion explosionFX = Singleton<PoolManager>.instance.GetPoolable<SpellFXBoulderExplosion>();
             explosionFX.Init(this.transform.position, caster, this.lane);
 
             RemoveFromBattleField(false);
@@ -123,7 +123,7 @@ public class BoulderController : SpellObjectController
 
     public override bool ManualUpdate()
     {
-        Lanveren<InGameCameraController>.instance.ManualShake(0.05f);
+        Singleton<InGameCameraController>.instance.ManualShake(0.05f);
 
         // A lane movement-speed condition scales the distance, e.g. speed 4 at 0.5 moves 2 units
         // per second.
@@ -156,7 +156,7 @@ public class BoulderController : SpellObjectController
                 TitanAudioManager.GetSpellAudio(unitSpellData.ID).termination.Play();
             }
 
-            Lanveren<InGameCameraController>.instance.ResetShakePosition();
+            Singleton<InGameCameraController>.instance.ResetShakePosition();
 
             // Only the owning client sends village damage, so it is applied once over the network.
             if (caster.isLocalPlayer || caster.isAI || Globals.devMode)
@@ -176,7 +176,7 @@ public class BoulderController : SpellObjectController
                 }
             }
 
-            SpellFXBoulderExplosion explosionFX = Lanveren<PoolManager>.instance.GetPoolable<SpellFXBoulderExplosion>();
+            SpellFXBoulderExplosion explosionFX = Singleton<PoolManager>.instance.GetPoolable<SpellFXBoulderExplosion>();
             explosionFX.Init(this.transform.position, caster, this.lane);
 
             ReturnToPool();

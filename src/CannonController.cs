@@ -66,7 +66,7 @@ public class CannonController : MonoBehaviour, IDestructibleController
         if (player != null)
             InGameEvents.CaptureCannon(player.isLocalPlayer, capturedBy);
         if (PlayerManager.isServer)
-            Lanveren<CannonManager>.instance.CheckOvercharge();
+            Singleton<CannonManager>.instance.CheckOvercharge();
     }
 
     public void ShowAttack(byte targetPlayerID, double attackTime, double impactTime)
@@ -79,7 +79,7 @@ public class CannonController : MonoBehaviour, IDestructibleController
         cannonOwner = null;
         shots.Clear();
         if (PlayerManager.isServer)
-            Lanveren<CannonManager>.instance.CheckOvercharge();
+            Singleton<CannonManager>.instance.CheckOvercharge();
     }
 
     /// <summary>
@@ -127,7 +127,7 @@ public class CannonController : MonoBehaviour, IDestructibleController
             }
         }
 
-        if (cannonOwner != null && now >= nextAttackTime && !Lanveren<GameSceneController>.instance.isGameEnded)
+        if (cannonOwner != null && now >= nextAttackTime && !Singleton<GameSceneController>.instance.isGameEnded)
         {
             nextAttackTime = now + AttackInterval();
             NetworkSingleTon<CannonNetworkController>.instance.AttackVillage(networkID, cannonOwner.opponent.playerID, now, now + FlightTime);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using PlayerData;
 
-public class CannonDataManager : Lanveren<CannonDataManager>
+public class CannonDataManager : Singleton<CannonDataManager>
 {
 	public CannonData[] cannons {
 		get;

@@ -6,7 +6,7 @@ using UnityEngine;
 /// them, each overcharge that runs its course hits the other village with all the cannons' damage
 /// (plus the side's overcharge skill).
 /// </summary>
-public class CannonManager : Lanveren<CannonManager>
+public class CannonManager : Singleton<CannonManager>
 {
     public const float OverchargeDuration = 6.8f;
 
@@ -136,7 +136,7 @@ public class CannonManager : Lanveren<CannonManager>
 
     void Update()
     {
-        if (overChargingPlayer != null && PlayerManager.isServer && now >= overchargeStartTime + OverchargeDuration && !Lanveren<GameSceneController>.instance.isGameEnded)
+        if (overChargingPlayer != null && PlayerManager.isServer && now >= overchargeStartTime + OverchargeDuration && !Singleton<GameSceneController>.instance.isGameEnded)
         {
             // Not again before the peers' answer restarts the clock.
             overchargeStartTime = double.MaxValue - OverchargeDuration;

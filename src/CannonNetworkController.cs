@@ -10,10 +10,10 @@ public class CannonNetworkController : NetworkSingleTon<CannonNetworkController>
 	[PunRPC]
 	public void RemoteStartCapturing (byte cannonNetworkID, byte unitNetworkID, double beginCaptureTime)
 	{
-		var unit = Lanveren<UnitManager>.instance.GetUnit (unitNetworkID);
+		var unit = Singleton<UnitManager>.instance.GetUnit (unitNetworkID);
 		if (unit != null)
 		{
-			Lanveren<CannonManager>.instance.GetCannon (cannonNetworkID).StartCapturing (unit, beginCaptureTime);
+			Singleton<CannonManager>.instance.GetCannon (cannonNetworkID).StartCapturing (unit, beginCaptureTime);
 		}
 	}
 
@@ -25,7 +25,7 @@ public class CannonNetworkController : NetworkSingleTon<CannonNetworkController>
 	[PunRPC]
 	public void RemoteSetOwner (byte cannonNetworkID, byte playerID, bool isSpell)
 	{
-		Lanveren<CannonManager>.instance.GetCannon (cannonNetworkID).SetOwner (PlayerManager.GetPlayer (playerID), isSpell);
+		Singleton<CannonManager>.instance.GetCannon (cannonNetworkID).SetOwner (PlayerManager.GetPlayer (playerID), isSpell);
 	}
 
 	public void AttackVillage (byte cannonNetworkID, int targetPlayerID, double attackTime, double impactTime)
@@ -36,7 +36,7 @@ public class CannonNetworkController : NetworkSingleTon<CannonNetworkController>
 	[PunRPC]
 	public void RemoteAttackVillage (byte cannonNetworkID, byte targetPlayerID, double attackTime, double impactTime)
 	{
-		Lanveren<CannonManager>.instance.GetCannon (cannonNetworkID).ShowAttack (targetPlayerID, attackTime, impactTime);
+		Singleton<CannonManager>.instance.GetCannon (cannonNetworkID).ShowAttack (targetPlayerID, attackTime, impactTime);
 	}
 
 	public void ClearCannonOwner (byte cannonNetworkID)
@@ -47,7 +47,7 @@ public class CannonNetworkController : NetworkSingleTon<CannonNetworkController>
 	[PunRPC]
 	void RemoteClearCannonOwner (byte cannonNetworkID)
 	{
-		Lanveren<CannonManager>.instance.GetCannon (cannonNetworkID).ClearOwner ();
+		Singleton<CannonManager>.instance.GetCannon (cannonNetworkID).ClearOwner ();
 	}
 
 	public void NeutralizeCannon (byte cannonNetworkID)
@@ -58,7 +58,7 @@ public class CannonNetworkController : NetworkSingleTon<CannonNetworkController>
 	[PunRPC]
 	void RemoteNeutralizeCannon (byte cannonNetworkID)
 	{
-		Lanveren<CannonManager>.instance.GetCannon (cannonNetworkID).NeutralizeCannon ();
+		Singleton<CannonManager>.instance.GetCannon (cannonNetworkID).NeutralizeCannon ();
 	}
 
 
@@ -70,7 +70,7 @@ public class CannonNetworkController : NetworkSingleTon<CannonNetworkController>
 	[PunRPC]
 	public void RemoteStartOvercharging (byte dominatingPlayerID, double overchargeStartTime)
 	{
-		Lanveren<CannonManager>.instance.StartOvercharging (PlayerManager.GetPlayer (dominatingPlayerID), overchargeStartTime);
+		Singleton<CannonManager>.instance.StartOvercharging (PlayerManager.GetPlayer (dominatingPlayerID), overchargeStartTime);
 	}
 
 	public void CancelOvercharge ()
@@ -81,7 +81,7 @@ public class CannonNetworkController : NetworkSingleTon<CannonNetworkController>
 	[PunRPC]
 	public void RemoteCancelOvercharge ()
 	{
-		Lanveren<CannonManager>.instance.CancelOvercharge ();
+		Singleton<CannonManager>.instance.CancelOvercharge ();
 	}
 
 	public void ActivateOvercharge (int playerID)
@@ -92,6 +92,6 @@ public class CannonNetworkController : NetworkSingleTon<CannonNetworkController>
 	[PunRPC]
 	public void RemoteActivateOvercharge (byte playerID)
 	{
-		Lanveren<CannonManager>.instance.ActivateOvercharge (playerID);
+		Singleton<CannonManager>.instance.ActivateOvercharge (playerID);
 	}
 }

@@ -3,7 +3,7 @@ public class CannonStatsController : DestructibleStats
 	public override void Init (IDestructibleController destructibleController)
 	{
 		this.destructibleController = destructibleController;
-		var cannon = Lanveren<CannonDataManager>.instance.GetCannonData (0);
+		var cannon = Singleton<CannonDataManager>.instance.GetCannonData (0);
 		entities = new DestructibleStatsEntity[]{ 
 			new DestructibleStatsEntity (DestructibleStatType.Health, (float)cannon.health),
 			new DestructibleStatsEntity (DestructibleStatType.Damage, InterfaceStaticData.gameSettings.cannonDamage),

@@ -49,7 +49,7 @@ public static class CoreGameTools
         LaneController[] lanes = LaneManager.instance.laneControllers;
         for (int i = 0; i < lanes.Length; i++)
         {
-            int count = Lanveren<UnitManager>.instance.GetUnits(PlayerManager.GetLocalPlayer().playerID, playerTarget, lanes[i].laneID, false, false, LaneTargetType.Targeted).Count;
+            int count = Singleton<UnitManager>.instance.GetUnits(PlayerManager.GetLocalPlayer().playerID, playerTarget, lanes[i].laneID, false, false, LaneTargetType.Targeted).Count;
             if (count > most)
             {
                 most = count;
@@ -65,7 +65,7 @@ public static class CoreGameTools
     /// </summary>
     public static int GetLaneWithCaptureCannons(PlayerTargetType playerTarget, int defaultLaneID)
     {
-        CannonController[] cannons = Lanveren<CannonManager>.instance.cannons;
+        CannonController[] cannons = Singleton<CannonManager>.instance.cannons;
         for (int i = 0; i < cannons.Length; i++)
         {
             if (cannons[i].cannonOwner != null && IsTargetPlayer(PlayerManager.GetLocalPlayer().playerID, cannons[i].cannonOwner.playerID, playerTarget))
@@ -76,7 +76,7 @@ public static class CoreGameTools
 
     public static int GetLaneWithNeutralCannons(int defaultLaneID)
     {
-        CannonController[] cannons = Lanveren<CannonManager>.instance.cannons;
+        CannonController[] cannons = Singleton<CannonManager>.instance.cannons;
         for (int i = 0; i < cannons.Length; i++)
         {
             if (cannons[i].cannonOwner == null)

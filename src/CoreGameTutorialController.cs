@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class CoreGameTutorialController : Lanveren<CoreGameTutorialController>
+public class CoreGameTutorialController : Singleton<CoreGameTutorialController>
 {
     public TutorialMatchData data { get; private set; }
 
@@ -123,7 +123,7 @@ public class CoreGameTutorialController : Lanveren<CoreGameTutorialController>
                 if (stories[i].data.exclusiveLane == -1)
                     return true;
                 if (stories[i].data.exclusiveLane == -2)
-                    return Lanveren<UnitManager>.instance.GetUnits(PlayerManager.GetLocalPlayer().playerID, PlayerTargetType.Enemy, laneID, false, false, LaneTargetType.Targeted).Count > 0;
+                    return Singleton<UnitManager>.instance.GetUnits(PlayerManager.GetLocalPlayer().playerID, PlayerTargetType.Enemy, laneID, false, false, LaneTargetType.Targeted).Count > 0;
                 else
                     return stories[i].data.exclusiveLane == laneID;
             }
@@ -201,8 +201,8 @@ public class CoreGameTutorialController : Lanveren<CoreGameTutorialController>
     /// </summary>
     public bool IsLaneCapturedOrAboutTo(int laneID)
     {
-        bool isOwned = Lanveren<CannonManager>.instance.cannons[laneID].cannonOwner == PlayerManager.GetLocalPlayer();
-        List<UnitController> units = Lanveren<UnitManager>.instance.GetUnits(PlayerManager.GetLocalPlayer().playerID, PlayerTargetType.Friendly, laneID, false, false, LaneTargetType.Targeted);
+        bool isOwned = Singleton<CannonManager>.instance.cannons[laneID].cannonOwner == PlayerManager.GetLocalPlayer();
+        List<UnitController> units = Singleton<UnitManager>.instance.GetUnits(PlayerManager.GetLocalPlayer().playerID, PlayerTargetType.Friendly, laneID, false, false, LaneTargetType.Targeted);
         for (int a = 0; a < units.Count; a++)
         {
             if (!units[a].hasPassedCapturePoint)
@@ -368,7 +368,7 @@ public class CoreGameTutorialController : Lanveren<CoreGameTutorialController>
             {
                 case OrbType.Unit:
                     int totalEnemyHP = 0;
-                    List<UnitController> units = Lanveren<UnitManager>.instance.GetUnits(PlayerManager.GetLocalPlayer().playerID, PlayerTargetType.Enemy, 0, true, false, LaneTargetType.All);
+                    List<UnitController> units = Singleton<UnitManager>.instance.GetUnits(PlayerManager.GetLocalPlayer().playerID, PlayerTargetType.Enemy, 0, true, false, LaneTargetType.All);
                     for (int i = 0; i < units.Count; i++)
                     {
                         totalEnemyHP += units[i].health;
@@ -640,7 +640,7 @@ public class TutorialStory
                 List<TutorialStoryActionData> actions = GetActions(TutorialStoryActionData.TutorialActionType.SpawnEnemyUnit);
                 for (int i = 0; i < actions.Count; i++)
                 {
-                    if (Lanveren<UnitManager>.instance.GetUnits(PlayerManager.GetLocalPlayer().playerID, PlayerTargetType.Enemy, actions[i].laneID, false, false, LaneTargetType.Targeted).Count == 0)
+                    if (Singleton<UnitManager>.instance.GetUnits(PlayerManager.GetLocalPlayer().playerID, PlayerTargetType.Enemy, actions[i].laneID, false, false, LaneTargetType.Targeted).Count == 0)
                     {
                         // Lanes 0 to 2 are used as given. -1 and -2 pick a lane chosen by
                         // CoreGameTools; any other value spawns nothing.
@@ -670,14 +670,14 @@ public class TutorialStory
             // Time scale 0 pauses the game; MarkComplete always sets the scale back to 1, whatever
             // it was before this story.
             SetTimeScale(data.timeScale);
-            Lanveren<CoreGameTutorialController>.instance.SetIsInteractable(data.isInteractable);
-            Lanveren<UICoreGameTutorialController>.instance.SetFocus(data.focus, data.focusText, 
+            Singleton<CoreGameTutorialController>.instance.SetIsInteractable(data.isInteractable);
+            Singleton<UICoreGameTutorialController>.instance.SetFocus(data.focus, data.focusText, 
                 data.disappear.trigger == TutorialStoryTriggerData.TutorialTriggerType.OnClick, data.textBoxVertOffset, data.handToLocal);
 
             // Ongoing stories leave the activity clock alone, so they do not reset the OnTime and
             // tap timers of the stories that follow them.
             if (!data.isOngoing)
-				Lanveren<CoreGameTutorialController>.instance.SetLastStoryActivityTime();
+				Singleton<CoreGameTutorialController>.instance.SetLastStoryActivityTime();
         }
     }
 
@@ -687,9 +687,9 @@ public class TutorialStory
         {
             isComplete = true;
             SetTimeScale(1);
-            Lanveren<UICoreGameTutorialController>.instance.RemoveFocus();
+            Singleton<UICoreGameTutorialController>.instance.RemoveFocus();
             if (!data.isOngoing)
-                Lanveren<CoreGameTutorialController>.instance.SetLastStoryActivityTime();
+                Singleton<CoreGameTutorialController>.instance.SetLastStoryActivityTime();
             TriggerTitanAnimation();
         }
     }
@@ -699,11 +699,11 @@ public class TutorialStory
         // Audio is paused only at exactly 0; any other scale, including slow motion, resumes it.
         if (timeScale == 0)
         {
-            Lanveren<TitanAudioManager>.instance.player.PauseAll(true);
-            Lanveren<InGameCameraController>.instance.ResetShakePosition();
+            Singleton<TitanAudioManager>.instance.player.PauseAll(true);
+            Singleton<InGameCameraController>.instance.ResetShakePosition();
         }
         else
-            Lanveren<TitanAudioManager>.instance.player.ResumeAll();
+            Singleton<TitanAudioManager>.instance.player.ResumeAll();
         Time.timeScale = timeScale;
     }
 
@@ -725,24 +725,24 @@ public class TutorialStory
                 case TutorialStoryActionData.TutorialActionType.SpawnEnemyUnit:
                     break;
                 case TutorialStoryActionData.TutorialActionType.ToggleUnitAutoDraw:
-                    Lanveren<CoreGameTutorialController>.instance.SetIsAutoDrawActive(OrbType.Unit, data.actions[i].enable);
+                    Singleton<CoreGameTutorialController>.instance.SetIsAutoDrawActive(OrbType.Unit, data.actions[i].enable);
                     break;
                 case TutorialStoryActionData.TutorialActionType.ToggleSpellAutoDraw:
-                    Lanveren<CoreGameTutorialController>.instance.SetIsAutoDrawActive(OrbType.Spell, data.actions[i].enable);
+                    Singleton<CoreGameTutorialController>.instance.SetIsAutoDrawActive(OrbType.Spell, data.actions[i].enable);
                     break;
                 case TutorialStoryActionData.TutorialActionType.EnableVillageDamage:
-                    Lanveren<CoreGameTutorialController>.instance.SetIsVillageDamageEnabled(true);
-                    Lanveren<UIPizzaHPController>.instance.AnimateIn();
+                    Singleton<CoreGameTutorialController>.instance.SetIsVillageDamageEnabled(true);
+                    Singleton<UIPizzaHPController>.instance.AnimateIn();
                     break;
                 case TutorialStoryActionData.TutorialActionType.DisabledVillageDamage:
-                    Lanveren<CoreGameTutorialController>.instance.SetIsVillageDamageEnabled(false);
-                    Lanveren<UIPizzaHPController>.instance.AnimateOut();
+                    Singleton<CoreGameTutorialController>.instance.SetIsVillageDamageEnabled(false);
+                    Singleton<UIPizzaHPController>.instance.AnimateOut();
                     break;
                 case TutorialStoryActionData.TutorialActionType.ShowManaBundle:
-                    Lanveren<UIGameController>.instance.manaPotionButton.AnimateIn(false);
+                    Singleton<UIGameController>.instance.manaPotionButton.AnimateIn(false);
                     break;
                 case TutorialStoryActionData.TutorialActionType.ShowTitanPower:
-                    Lanveren<UIGameController>.instance.titanPowerButton.AnimateIn(false);
+                    Singleton<UIGameController>.instance.titanPowerButton.AnimateIn(false);
                     break;
                 case TutorialStoryActionData.TutorialActionType.PlayTitanAnimation:
                     {
@@ -758,7 +758,7 @@ public class TutorialStory
                     }
                     break;
                 case TutorialStoryActionData.TutorialActionType.ToggleManaGain:
-                    Lanveren<CoreGameTutorialController>.instance.SetIsManaGainEnabled(data.actions[i].enable);
+                    Singleton<CoreGameTutorialController>.instance.SetIsManaGainEnabled(data.actions[i].enable);
                     break;
                 case TutorialStoryActionData.TutorialActionType.ResetAIMana:
                     // Sets the AI player's mana to 0.

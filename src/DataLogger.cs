@@ -5,7 +5,7 @@ using Seltalio.Titan.Service.DTO.CoreGame;
 /// <summary>
 /// Records one match's events (it lives in the game scene) and sums them into the battle report.
 /// </summary>
-public class DataLogger : Lanveren<DataLogger>
+public class DataLogger : Singleton<DataLogger>
 {
     private readonly List<DataPoint> dataPoints = new List<DataPoint>();
 
@@ -26,7 +26,7 @@ public class DataLogger : Lanveren<DataLogger>
     {
         BattleReport report = new BattleReport();
         report.Add("GameState", gameStateType);
-        report.Add("Duration", (int)(NetworkSingleTon<TimeManager>.instance.networkTime - Lanveren<GameSceneController>.instance.startTime));
+        report.Add("Duration", (int)(NetworkSingleTon<TimeManager>.instance.networkTime - Singleton<GameSceneController>.instance.startTime));
         foreach (FFEventType eventType in Enum.GetValues(typeof(FFEventType)))
         {
             report.Add(eventType.ToString(), dataPoints.FindAll(p => p.eventName == eventType).Count);

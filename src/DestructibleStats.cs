@@ -40,7 +40,7 @@ public class DestructibleStats
             if (own[i] is DestructibleStatCondition && own[i].aura == PlayerTargetType.None)
                 modifiers.Add((DestructibleStatCondition)own[i]);
         }
-        modifiers.AddRange(Lanveren<UnitManager>.instance.GetAuraConditions<DestructibleStatCondition>(unit));
+        modifiers.AddRange(Singleton<UnitManager>.instance.GetAuraConditions<DestructibleStatCondition>(unit));
         // A lane condition reaches the units its caster targets (all units when it names no side).
         if (unit.lane != null)
         {

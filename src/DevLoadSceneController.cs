@@ -16,7 +16,7 @@ public class DevLoadSceneController : MonoBehaviour
             TypeNameHandling = TypeNameHandling.Objects
         });
 
-        Lanveren<StaticDataManager>.instance.Init(staticGameData);
+        Singleton<StaticDataManager>.instance.Init(staticGameData);
     }
 
     private void OnTitanPacksLoaded()

@@ -20,10 +20,10 @@ public class FXBomberAbilityController : AbilityVFXController {
         // The size depends on the owner's lane.
         ScaleToLane(owner.lane);
 
-        anim.Play(Lanveren<SpellManager>.instance.hashimpact);
+        anim.Play(Singleton<SpellManager>.instance.hashimpact);
 
         // Starts the camera shake together with the impact animation.
-        Lanveren<InGameCameraController>.instance.Shake(0.2f, 0.5f, 0f);
+        Singleton<InGameCameraController>.instance.Shake(0.2f, 0.5f, 0f);
         StartCoroutine(CleanUp());
     }
 

@@ -16,7 +16,7 @@ public class FXConverterAbilityController : AbilityVFXController
     if (targetList.Count > 0)
       transform.position = targetList[0].transform.position;
     ScaleToLane(owner.lane);
-    anim.Play(Lanveren<SpellManager>.instance.hashimpact);
+    anim.Play(Singleton<SpellManager>.instance.hashimpact);
     particles.Emit(20);
     // Returns to the pool after four seconds. That gives the 20 emitted particles time to finish.
     StartCoroutine(Cleanup());

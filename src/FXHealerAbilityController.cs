@@ -18,7 +18,7 @@ public class FXHealerAbilityController : AbilityVFXController
     // Spawns the target effects before this one plays, so they start together.
     DispatchTargetEffects(unitAbility);
 
-    anim.Play(Lanveren<SpellManager>.instance.hashimpact);
+    anim.Play(Singleton<SpellManager>.instance.hashimpact);
     StartCoroutine(CleanUp());
   }
 
@@ -31,7 +31,7 @@ public class FXHealerAbilityController : AbilityVFXController
       AbilityStatChange change = (AbilityStatChange)unitAbility.abilityEffects[j];
       if (change != null)
       {
-        var targets = Lanveren<UnitManager>.instance.GetUnits(
+        var targets = Singleton<UnitManager>.instance.GetUnits(
           requestPlayerID: owner.player.playerID,
           playerTargetType: PlayerTargetType.Friendly,
           laneID: owner.laneID,
@@ -44,7 +44,7 @@ public class FXHealerAbilityController : AbilityVFXController
           // Skips the healer itself, which already shows the main effect.
           if (targets[k] == owner)
             continue;
-          FXHealerTarget target = Lanveren<PoolManager>.instance.GetPoolable<FXHealerTarget>();
+          FXHealerTarget target = Singleton<PoolManager>.instance.GetPoolable<FXHealerTarget>();
           // An empty list is passed because FXHealerTarget only uses the unit it is attached to.
           target.Init(targets[k], new List<UnitController>(), unitAbility);
         }
@@ -74,7 +74,7 @@ public class FXHealerAbilityController : AbilityVFXController
   private void Test()
   {
     ToggleAnimator(true);
-    anim.Play(Lanveren<SpellManager>.instance.hashimpact);
+    anim.Play(Singleton<SpellManager>.instance.hashimpact);
   }
 
   public override void ResetPoolable()

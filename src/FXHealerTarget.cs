@@ -26,7 +26,7 @@ public class FXHealerTarget : AbilityVFXController
     // The 0.18-second delay lets the healer's own effect start before the target glow appears.
     yield return new WaitForSeconds(delay);
     ToggleAnimator(true);
-    anim.Play(Lanveren<SpellManager>.instance.hashimpact);
+    anim.Play(Singleton<SpellManager>.instance.hashimpact);
     // The total lifetime is 0.18 plus 2 seconds before the effect returns to the pool.
     StartCoroutine(CleanUp());
   }
@@ -34,7 +34,7 @@ public class FXHealerTarget : AbilityVFXController
   private void Test()
   {
     ToggleAnimator(true);
-    anim.Play(Lanveren<SpellManager>.instance.hashimpact);
+    anim.Play(Singleton<SpellManager>.instance.hashimpact);
   }
 
   private IEnumerator CleanUp()

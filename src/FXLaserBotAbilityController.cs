@@ -27,7 +27,7 @@ public class FXLaserBotAbilityController : AbilityVFXController
     transform.localScale = scale;
 
     ToggleAnimator(true);
-    anim.Play(Lanveren<SpellManager>.instance.hashimpact);
+    anim.Play(Singleton<SpellManager>.instance.hashimpact);
 
     AudioClipData[] clips = TitanAudioManager.GetUnitAudio(owner.unitID).abilities;
     // Plays a random clip from the unit's ability set. An empty set would make this index fail.
@@ -47,7 +47,7 @@ public class FXLaserBotAbilityController : AbilityVFXController
     // handled.
     var targetList = CoreGameTools.GetUnitsInFront(
       owner,
-      Lanveren<UnitManager>.instance.GetUnits(owner.playerID, PlayerTargetType.Enemy, owner.laneID, onlyActive: true, includeDying: false, laneTargetType: LaneTargetType.Targeted)
+      Singleton<UnitManager>.instance.GetUnits(owner.playerID, PlayerTargetType.Enemy, owner.laneID, onlyActive: true, includeDying: false, laneTargetType: LaneTargetType.Targeted)
     );
     for (var i = 0; i < targetList.Count; i++)
       targetList[i].VisualImpact();

@@ -15,7 +15,7 @@ public class FXMinotaurAbilityBurstController : AbilityVFXController
     // Uses world position only and stays unparented, so the burst stays where it was triggered.
     transform.position = owner.transform.position;
     ScaleToLane(owner.lane);
-    anim.Play(Lanveren<SpellManager>.instance.hashimpact);
+    anim.Play(Singleton<SpellManager>.instance.hashimpact);
 
     StartCoroutine(CleanUp());
   }

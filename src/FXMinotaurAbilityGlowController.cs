@@ -14,12 +14,12 @@ public class FXMinotaurAbilityGlowController : AbilityVFXController
     transform.localRotation = Quaternion.Euler(new Vector3(-90f, 0f, 0f));
     ToggleAnimator(true);
     // The glow has no timer. It lasts until the Minotaur burst calls Remove.
-    anim.Play(Lanveren<SpellManager>.instance.hashimpact);
+    anim.Play(Singleton<SpellManager>.instance.hashimpact);
   }
 
   private void Start()
   {
-    anim.Play(Lanveren<SpellManager>.instance.hashimpact);
+    anim.Play(Singleton<SpellManager>.instance.hashimpact);
     base.Start();
   }
 

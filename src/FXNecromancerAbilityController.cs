@@ -33,7 +33,7 @@ public class FXNecromancerAbilityController : AbilityVFXController
   {
     yield return new WaitForSeconds(delay);
     ToggleAnimator(true);
-    anim.Play(Lanveren<SpellManager>.instance.hashimpact);
+    anim.Play(Singleton<SpellManager>.instance.hashimpact);
     // The total lifetime is 0.35 plus 2 seconds before the effect returns to the pool.
     StartCoroutine(CleanUp());
   }

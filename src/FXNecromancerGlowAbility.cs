@@ -11,7 +11,7 @@ public class FXNecromancerGlowAbility : AbilityVFXController
     // Placed at the owner's position with no parent, so it stays put if the owner moves.
     transform.position = owner.transform.position;
     ScaleToLane(owner.lane);
-    anim.Play(Lanveren<SpellManager>.instance.hashimpact);
+    anim.Play(Singleton<SpellManager>.instance.hashimpact);
     // Returns to the pool after 4 seconds.
     StartCoroutine(CleanUp());
   }
@@ -19,7 +19,7 @@ public class FXNecromancerGlowAbility : AbilityVFXController
   private void Test()
   {
     ToggleAnimator(true);
-    anim.Play(Lanveren<SpellManager>.instance.hashimpact);
+    anim.Play(Singleton<SpellManager>.instance.hashimpact);
   }
 
   private IEnumerator CleanUp()

@@ -20,14 +20,14 @@ public class FXSkeletonAbilityController : AbilityVFXController
     ScaleToLane(owner.lane);
     // A random yaw makes each burst of bones look different.
     boneGrp.transform.localRotation = Quaternion.Euler(Vector3.up * UnityEngine.Random.Range(0, 360));
-    anim.Play(Lanveren<SpellManager>.instance.hashimpact);
+    anim.Play(Singleton<SpellManager>.instance.hashimpact);
     StartCoroutine(CleanUp());
   }
 
   private void Test()
   {
     ToggleAnimator(true);
-    anim.Play(Lanveren<SpellManager>.instance.hashimpact);
+    anim.Play(Singleton<SpellManager>.instance.hashimpact);
   }
 
   private IEnumerator CleanUp()

@@ -66,7 +66,7 @@ public class FXUIManaPopUpController : AbilityVFXController
   public override void Init(UnitController owner, List<UnitController> targetList, UnitAbility unitAbility)
   {
     // Parented to the UI canvas so the pop-up draws over the game view.
-    transform.SetParent(Lanveren<UIGameController>.instance.transform);
+    transform.SetParent(Singleton<UIGameController>.instance.transform);
     transform.localScale = Vector3.one;
 
     AbilityManaChange manaChange = null;

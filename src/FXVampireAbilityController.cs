@@ -28,8 +28,8 @@ public class FXVampireAbilityController : AbilityVFXController
       if (change != null)
       {
         // Each stat change replaces the target list, so only the last one's targets get trails.
-        targets = Lanveren<UnitManager>.instance.GetUnits(owner.playerID, change.aura, owner.laneID, true, true, change.auraLaneTarget);
-        anim.Play(Lanveren<SpellManager>.instance.hashimpact);
+        targets = Singleton<UnitManager>.instance.GetUnits(owner.playerID, change.aura, owner.laneID, true, true, change.auraLaneTarget);
+        anim.Play(Singleton<SpellManager>.instance.hashimpact);
       }
     }
 

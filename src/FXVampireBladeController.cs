@@ -31,7 +31,7 @@ public class FXVampireBladeController : GenericUnitVisual
 
     ToggleAnimator(true);
     // Plays from normalized time 0 so each Play restarts the clip.
-    anim.Play(Lanveren<SpellManager>.instance.hashimpact, 0, 0f);
+    anim.Play(Singleton<SpellManager>.instance.hashimpact, 0, 0f);
     // Hides again after 1.167 seconds, the blade's active time.
     yield return new WaitForSeconds(duration);
     ToggleAnimator(false);

@@ -46,7 +46,7 @@ public class FXVampireSelf: FXVampireTarget {
 		ToggleAnimator (true);
 		ToggleTrails (false);
 		DispatchTargetEffects (owner, unitAbility);
-		anim.Play(Lanveren<SpellManager>.instance.hashimpact, 0);
+		anim.Play(Singleton<SpellManager>.instance.hashimpact, 0);
 		StartCoroutine (CleanUp ());
 	}
 
@@ -64,7 +64,7 @@ public class FXVampireSelf: FXVampireTarget {
 		for (int i = 0; i < unitAbility.abilityEffects.Length; i++) {
 			AbilityStatChange statEffect = unitAbility.abilityEffects [i] as AbilityStatChange;
 			if (statEffect != null) {
-				List<UnitController> rangeCheck = Lanveren<UnitManager>.instance.GetUnits (owner.player.playerID, statEffect.aura, owner.laneID, true, false, statEffect.auraLaneTarget);
+				List<UnitController> rangeCheck = Singleton<UnitManager>.instance.GetUnits (owner.player.playerID, statEffect.aura, owner.laneID, true, false, statEffect.auraLaneTarget);
 				for (int j = 0; j < rangeCheck.Count; j++) {
 					if (j < trails.Length) {
 						trails [j].gameObject.SetActive (true);

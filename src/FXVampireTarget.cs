@@ -6,7 +6,7 @@ public class FXVampireTarget :AbilityVFXController {
 
 	private void Test () {
 		ToggleAnimator (true);
-		anim.Play(Lanveren<SpellManager>.instance.hashimpact, 0);
+		anim.Play(Singleton<SpellManager>.instance.hashimpact, 0);
 	}
 
 	/// <summary>
@@ -16,7 +16,7 @@ public class FXVampireTarget :AbilityVFXController {
 		ToggleAnimator (true);
 		transform.parent = owner.GetTransform ();
 		transform.localPosition = Vector3.zero;
-		anim.Play(Lanveren<SpellManager>.instance.hashimpact, 0);
+		anim.Play(Singleton<SpellManager>.instance.hashimpact, 0);
 		StartCoroutine (CleanUp ());
 	}
 

@@ -55,7 +55,7 @@ public class FXWizardStaffAbilityController: GenericUnitVisual {
 		// At 0.98 the release plays once, and charge scrubbing is blocked for 1.5 s.
 		glowT = unitController.abilityController.GetNextTimedAbilityValue ();
 		if (glowT >= 0.98f && !isReleasePlaying) {
-			chargeAnim.Play (Lanveren<SpellManager>.instance.hashimpact);
+			chargeAnim.Play (Singleton<SpellManager>.instance.hashimpact);
 			isReleasePlaying = true;
 			StartCoroutine (FlipBool (1.5f));
 

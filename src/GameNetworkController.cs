@@ -16,7 +16,7 @@ public class GameNetworkController : NetworkSingleTon<GameNetworkController>
 
     public void HandleGameOver(int loserPlayerID, GameStateType gameStateType)
     {
-        if (Lanveren<GameSceneController>.instance.isGameEnded)
+        if (Singleton<GameSceneController>.instance.isGameEnded)
             return;
         RPC("RemoteGameOver", PhotonTargets.All, (byte)loserPlayerID, (byte)gameStateType);
     }
@@ -24,7 +24,7 @@ public class GameNetworkController : NetworkSingleTon<GameNetworkController>
     [PunRPC]
     void RemoteGameOver(byte loserPlayerID, byte gameStateType)
     {
-        GameSceneController gameScene = Lanveren<GameSceneController>.instance;
+        GameSceneController gameScene = Singleton<GameSceneController>.instance;
         if (gameScene.isGameEnded)
             return;
 
@@ -34,7 +34,7 @@ public class GameNetworkController : NetworkSingleTon<GameNetworkController>
         gameScene.OnGameOver();
 
         NetworkSingleTon<TitanManager>.instance.ShowWinLoseAnimations(winner.playerID);
-        Lanveren<IslandManager>.instance.TriggerGameOverExplosions(loser);
+        Singleton<IslandManager>.instance.TriggerGameOverExplosions(loser);
         foreach (PlayerController player in PlayerManager.instance.playerList)
         {
             if (player.aiController != null)
@@ -43,7 +43,7 @@ public class GameNetworkController : NetworkSingleTon<GameNetworkController>
 
         GameResults results = PlayerManager.instance.GetGameResults(winner.isLocalPlayer, (PlayerResult.GameStateType)gameStateType);
         InGameEvents.GameOver(results);
-        Lanveren<TitanConnector>.instance.OnGameOver();
+        Singleton<TitanConnector>.instance.OnGameOver();
         StartCoroutine(CoShowGameOverScreen());
     }
 

@@ -752,7 +752,7 @@ public class GameOverScreen : UIController.ScreenManager.UIScreen
                                                     {
                                                         TitanAudioManager.GetMainMenuAudio().OnGameOverVictoryLoop.Stop(0.5f);
                                                         TitanAudioManager.GetMainMenuAudio().OnGameOverDefeatLoop.Stop(0.5f);
-                                                        Lanveren<TitanConnector>.instance.CleanUp(() => { SceneManager.LoadScene("MainMenu"); });
+                                                        Singleton<TitanConnector>.instance.CleanUp(() => { SceneManager.LoadScene("MainMenu"); });
 
                                                     }).
                                                     ValidateTimeOut(retry).
@@ -762,7 +762,7 @@ public class GameOverScreen : UIController.ScreenManager.UIScreen
                                                     {
                                                         TitanAudioManager.GetMainMenuAudio().OnGameOverVictoryLoop.Stop(0.5f);
                                                         TitanAudioManager.GetMainMenuAudio().OnGameOverDefeatLoop.Stop(0.5f);
-                                                        Lanveren<TitanConnector>.instance.CleanUp(() => { SceneManager.LoadScene("MainMenu"); });
+                                                        Singleton<TitanConnector>.instance.CleanUp(() => { SceneManager.LoadScene("MainMenu"); });
                                                     });
 
 
@@ -1026,7 +1026,7 @@ public class GameOverScreen : UIController.ScreenManager.UIScreen
                                         {
                                             TitanAudioManager.GetMainMenuAudio().OnGameOverVictoryLoop.Stop(0.5f);
                                             TitanAudioManager.GetMainMenuAudio().OnGameOverDefeatLoop.Stop(0.5f);
-                                            Lanveren<TitanConnector>.instance.CleanUp(() => { SceneManager.LoadScene("MainMenu"); });
+                                            Singleton<TitanConnector>.instance.CleanUp(() => { SceneManager.LoadScene("MainMenu"); });
 
                                         }).
                                         ValidateTimeOut(retry).
@@ -1036,7 +1036,7 @@ public class GameOverScreen : UIController.ScreenManager.UIScreen
                                         {
                                             TitanAudioManager.GetMainMenuAudio().OnGameOverVictoryLoop.Stop(0.5f);
                                             TitanAudioManager.GetMainMenuAudio().OnGameOverDefeatLoop.Stop(0.5f);
-                                            Lanveren<TitanConnector>.instance.CleanUp(() => { SceneManager.LoadScene("MainMenu"); });
+                                            Singleton<TitanConnector>.instance.CleanUp(() => { SceneManager.LoadScene("MainMenu"); });
                                         });
                                 });
 
@@ -1070,7 +1070,7 @@ public class GameOverScreen : UIController.ScreenManager.UIScreen
                                     {
                                         TitanAudioManager.GetMainMenuAudio().OnGameOverVictoryLoop.Stop(0.5f);
                                         TitanAudioManager.GetMainMenuAudio().OnGameOverDefeatLoop.Stop(0.5f);
-                                        Lanveren<TitanConnector>.instance.CleanUp(() => { SceneManager.LoadScene("MainMenu"); });
+                                        Singleton<TitanConnector>.instance.CleanUp(() => { SceneManager.LoadScene("MainMenu"); });
 
                                     }).ValidateTimeOut(() =>
                                     {
@@ -1084,7 +1084,7 @@ public class GameOverScreen : UIController.ScreenManager.UIScreen
                                     {
                                         TitanAudioManager.GetMainMenuAudio().OnGameOverVictoryLoop.Stop(0.5f);
                                         TitanAudioManager.GetMainMenuAudio().OnGameOverDefeatLoop.Stop(0.5f);
-                                        Lanveren<TitanConnector>.instance.CleanUp(() => { SceneManager.LoadScene("MainMenu"); });
+                                        Singleton<TitanConnector>.instance.CleanUp(() => { SceneManager.LoadScene("MainMenu"); });
                                     });
                                 });
                             };
@@ -1143,7 +1143,7 @@ public class GameOverScreen : UIController.ScreenManager.UIScreen
                     // GameManager, because this screen may be gone by then.
                     GameManager.instance.Delay(Time.deltaTime, () => 
                     {
-                        Lanveren<TitanConnector>.instance.CleanUp(() => 
+                        Singleton<TitanConnector>.instance.CleanUp(() => 
                         { 
                             SceneManager.LoadScene("MainMenu");
                             LoadSceneController.instance.FinishGame(fadeout); 

@@ -84,7 +84,7 @@ public class GameOverScreen_Tutorial : UIController.ScreenManager.UIScreen
 
             GameManager.instance.Delay(Time.deltaTime, () =>
             {
-                Lanveren<TitanConnector>.instance.CleanUp(() =>
+                Singleton<TitanConnector>.instance.CleanUp(() =>
                 {
                     SceneManager.LoadScene("MainMenu");
                     LoadSceneController.instance.FinishGame(fadeout);

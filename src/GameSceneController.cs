@@ -7,7 +7,7 @@ using UnityEngine;
 /// islands, waits until they are ready, then starts the session. TitanConnector starts it and
 /// destroys it in CleanUp; the scenery hangs under it.
 /// </summary>
-public class GameSceneController : Lanveren<GameSceneController>
+public class GameSceneController : Singleton<GameSceneController>
 {
     public bool isInSession { get; private set; }
     public bool isPaused { get; private set; }
@@ -28,7 +28,7 @@ public class GameSceneController : Lanveren<GameSceneController>
     public void OnGameOver()
     {
         isGameEnded = true;
-        Lanveren<UICoreGameTutorialController>.instance.OnGameEnd();
+        Singleton<UICoreGameTutorialController>.instance.OnGameEnd();
     }
 
     private IEnumerator CoStartGame(PlayerGameSettings localSettings, PlayerGameSettings remoteSettings, int tutorialID)
@@ -36,11 +36,11 @@ public class GameSceneController : Lanveren<GameSceneController>
         // The tutorial and the AI read each other while the players are built, and the AI reads
         // the local player, so the tutorial comes first and the local player before the remote.
         if (tutorialID != -1)
-            Lanveren<CoreGameTutorialController>.instance.Init(tutorialID);
+            Singleton<CoreGameTutorialController>.instance.Init(tutorialID);
         PlayerManager.instance.AddPlayer(localSettings);
         PlayerManager.instance.AddPlayer(remoteSettings);
 
-        SceneryController scenery = Lanveren<SceneryController>.instance;
+        SceneryController scenery = Singleton<SceneryController>.instance;
         scenery.Init();
         while (!scenery.isInited)
             yield return null;
@@ -48,10 +48,10 @@ public class GameSceneController : Lanveren<GameSceneController>
         LaneManager.instance.Init(scenery.lanes);
 
         TitanManager titanManager = NetworkSingleTon<TitanManager>.instance;
-        UnitManager unitManager = Lanveren<UnitManager>.instance;
+        UnitManager unitManager = Singleton<UnitManager>.instance;
         titanManager.Init();
         unitManager.Init();
-        Lanveren<IslandManager>.instance.Init();
+        Singleton<IslandManager>.instance.Init();
         while (!titanManager.isInited || !unitManager.isInited)
             yield return null;
 
@@ -66,7 +66,7 @@ public class GameSceneController : Lanveren<GameSceneController>
 
         PlayerManager.instance.OnGameInit();
         scenery.OnGameInit();
-        Lanveren<UICoreGameTutorialController>.instance.OnGameInit();
+        Singleton<UICoreGameTutorialController>.instance.OnGameInit();
 
         gameID = NewGameID();
         startTime = (float)NetworkSingleTon<TimeManager>.instance.networkTime;
@@ -78,8 +78,8 @@ public class GameSceneController : Lanveren<GameSceneController>
         titanManager.OnStartGame();
         NetworkSingleTon<ConnectionStatusController>.instance.OnGameStart();
         if (tutorialID != -1)
-            Lanveren<CoreGameTutorialController>.instance.OnGameStart();
-        Lanveren<UICoreGameTutorialController>.instance.AnimateIn();
+            Singleton<CoreGameTutorialController>.instance.OnGameStart();
+        Singleton<UICoreGameTutorialController>.instance.AnimateIn();
         InGameEvents.GameStarted();
     }
 

@@ -171,6 +171,6 @@ public class GargoyleAnimationController : UnitAnimationController
 		anim[attackName].time = 0f;
 		anim.Play(attackName);
 		// The ranged attack sound is played for every attack, including melee ones.
-		Lanveren<UnitAudioManager>.instance.PlayGargoyleRangedAttack(unitController.unitID, 0f);
+		Singleton<UnitAudioManager>.instance.PlayGargoyleRangedAttack(unitController.unitID, 0f);
 	}
 }

@@ -60,7 +60,7 @@ public class GenieTitanPowerFXController : TitanPowerFXController {
 			fx.transform.localScale = localScale;
 		}
 
-		Lanveren <IslandManager>.instance.GetIsland (animationController.titanController.mySettings.playerID).animationController.TriggerTitanPowerAnimation ();
+		Singleton <IslandManager>.instance.GetIsland (animationController.titanController.mySettings.playerID).animationController.TriggerTitanPowerAnimation ();
 		ToggleAnimator (true);
 		// Starts the impact clip 5% in.
 		anim.Play ("impact", 0, 0.05f);

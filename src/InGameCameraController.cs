@@ -6,7 +6,7 @@ using UnityEngine;
 /// it had at start: Shake for a while after a delay, ManualShake for one frame (a rolling boulder
 /// calls it every frame); ResetShakePosition puts it back.
 /// </summary>
-public class InGameCameraController : Lanveren<InGameCameraController>
+public class InGameCameraController : Singleton<InGameCameraController>
 {
     private Vector3 restPosition;
 

@@ -11,7 +11,7 @@ public static class InterfaceIngame
     /// </summary>
     public static bool ActivateOrb(PlayerController player, int handIndex, OrbType orbType, int orbID, int laneID)
     {
-        GameSceneController gameScene = Lanveren<GameSceneController>.instance;
+        GameSceneController gameScene = Singleton<GameSceneController>.instance;
         if (!gameScene.isInSession || gameScene.isGameEnded)
             return false;
         OrbPool orbPool = player.orbManager.GetOrbPool(orbType);

@@ -8,7 +8,7 @@ public static class InterfaceIngameUI
     public static void SpawnOrbInOrbPanel(Orb orb, int handIndex, double readyTime)
     {
         GetHUD();
-        Lanveren<UIOrbPanelController>.instance.SpawnOrb(orb, handIndex, readyTime);
+        Singleton<UIOrbPanelController>.instance.SpawnOrb(orb, handIndex, readyTime);
     }
 
     public static void CoolDownManaButton(double readyTime, int charges, bool updateCharges)
@@ -27,7 +27,7 @@ public static class InterfaceIngameUI
     public static void SetVillageHealthBar(int health, int maxHealth, bool isLocalPlayer, bool isInit)
     {
         GetHUD();
-        Lanveren<UIPizzaHPController>.instance.SetHP(health, isLocalPlayer, isInit);
+        Singleton<UIPizzaHPController>.instance.SetHP(health, isLocalPlayer, isInit);
     }
 
     /// <summary>
@@ -36,7 +36,7 @@ public static class InterfaceIngameUI
     public static void ShowVillageHitMarker(bool isLocalPlayer, int laneID, int delta)
     {
         GetHUD();
-        ((UIVillageDamageEffectController)Lanveren<VillageHUDController>.instance.villageDamagePool.GetPoolable()).Init(isLocalPlayer, laneID, delta);
+        ((UIVillageDamageEffectController)Singleton<VillageHUDController>.instance.villageDamagePool.GetPoolable()).Init(isLocalPlayer, laneID, delta);
     }
 
     public static void ActivateManaCrystal()
@@ -46,7 +46,7 @@ public static class InterfaceIngameUI
 
     private static UIGameController GetHUD()
     {
-        UIGameController hud = Lanveren<UIGameController>.instance;
+        UIGameController hud = Singleton<UIGameController>.instance;
         hud.OnGameInit();
         return hud;
     }

@@ -18,7 +18,7 @@ public static class InterfaceStaticData
     {
         get
         {
-            return Lanveren<StaticDataManager>.instance;
+            return Singleton<StaticDataManager>.instance;
         }
     }
 

@@ -66,7 +66,7 @@ public class IslandCracksVisual : GenericEnvironmentVisual {
 		hasTriggered = true;
 
 		//Global screen shake
-		Lanveren<InGameCameraController>.instance.Shake(.1f,.4f,0f);
+		Singleton<InGameCameraController>.instance.Shake(.1f,.4f,0f);
 
 		// Index-based coroutines read rends after the delay, so rends must not change between
 		// Activate and the show.

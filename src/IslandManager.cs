@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Holds the local and remote islands and picks between them by player.
 /// </summary>
-public class IslandManager : Lanveren<IslandManager>
+public class IslandManager : Singleton<IslandManager>
 {
     [SerializeField]
     private IslandController localIsland;

@@ -86,7 +86,7 @@ public class IslandSkinController : BaseSkinController
                         assetName = assetName.Replace(".", string.Empty);
                     }
 
-                    AssetBundles.AssetBundleLoadAssetOperation request = Lanveren<AssetBundles.UnityAssetBundleManager>.instance.LoadAssetAsync(data.referenceName.ToLower() + "pack", assetName, typeof(Texture));
+                    AssetBundles.AssetBundleLoadAssetOperation request = Singleton<AssetBundles.UnityAssetBundleManager>.instance.LoadAssetAsync(data.referenceName.ToLower() + "pack", assetName, typeof(Texture));
                     // A null request stops the whole coroutine, so later sets stay hidden and
                     // islandFlashRenderers is never assigned.
                     if (request == null)

@@ -29,7 +29,7 @@ public class LaneManager : MonoBehaviour
             laneControllers[i].Init(i, nodes);
             // Assumes towerPivots has at least as many entries as there are lanes, with matching
             // indices.
-            laneControllers[i].SetVisualScaleFactor(Lanveren<SceneryController>.instance.localIsland.towerPivots[i].transform.localScale.z);
+            laneControllers[i].SetVisualScaleFactor(Singleton<SceneryController>.instance.localIsland.towerPivots[i].transform.localScale.z);
         }
 
         for (int i = 0; i < laneControllers.Length; i++)
@@ -130,7 +130,7 @@ public class LaneManager : MonoBehaviour
     {
         // Passing the requester's ID with PlayerTargetType.Enemy returns the units that this
         // player treats as enemies.
-        return Lanveren<UnitManager>.instance.GetUnits(requester.playerID, PlayerTargetType.Enemy, laneID, false, false, LaneTargetType.Targeted);
+        return Singleton<UnitManager>.instance.GetUnits(requester.playerID, PlayerTargetType.Enemy, laneID, false, false, LaneTargetType.Targeted);
     }
 
     private void Awake()

@@ -153,7 +153,7 @@ public class LobbyScreen : UIController.ScreenManager.UIScreen
 					Time.deltaTime,
 					() =>
 					{
-						Lanveren<TitanConnector>.instance.CleanUp(() =>
+						Singleton<TitanConnector>.instance.CleanUp(() =>
 						{
 							SceneManager.LoadScene("MainMenu");
 							LoadSceneController.instance.FinishGame(fadeout);
@@ -235,7 +235,7 @@ public class LobbyScreen : UIController.ScreenManager.UIScreen
 										result3.ValidateSuccess(Continue)
 											.ValidateFailure(() =>
 											{
-												Lanveren<TitanConnector>.instance.CleanUp(() =>
+												Singleton<TitanConnector>.instance.CleanUp(() =>
 												{
 													SceneManager.LoadScene("MainMenu");
 												});
@@ -245,7 +245,7 @@ public class LobbyScreen : UIController.ScreenManager.UIScreen
 											.ValidateUpdateTheApp()
 											.ValidateServerRunningOldVersion(() =>
 											{
-												Lanveren<TitanConnector>.instance.CleanUp(() =>
+												Singleton<TitanConnector>.instance.CleanUp(() =>
 												{
 													SceneManager.LoadScene("MainMenu");
 												});
@@ -257,7 +257,7 @@ public class LobbyScreen : UIController.ScreenManager.UIScreen
 							}
 							else
 							{
-								Lanveren<TitanConnector>.instance.CleanUp(() =>
+								Singleton<TitanConnector>.instance.CleanUp(() =>
 								{
 									SceneManager.LoadScene("MainMenu");
 								});
@@ -268,7 +268,7 @@ public class LobbyScreen : UIController.ScreenManager.UIScreen
 						.ValidateUpdateTheApp()
 						.ValidateServerRunningOldVersion(() =>
 						{
-							Lanveren<TitanConnector>.instance.CleanUp(() =>
+							Singleton<TitanConnector>.instance.CleanUp(() =>
 							{
 								SceneManager.LoadScene("MainMenu");
 							});
@@ -487,7 +487,7 @@ public class LobbyScreen : UIController.ScreenManager.UIScreen
 		// Tutorial matches are chosen by the player's tutorial match count.
 		if (!player.TutorialCompleted)
 		{
-			Lanveren<TitanConnector>.instance.InitTutorialMatch(player.TutorialMatches, playerSettings);
+			Singleton<TitanConnector>.instance.InitTutorialMatch(player.TutorialMatches, playerSettings);
 		}
 		else
 		{
@@ -504,19 +504,19 @@ public class LobbyScreen : UIController.ScreenManager.UIScreen
 						.matches[Mathf.Clamp(
 							player.TotalMatchesPlayed - InterfaceStaticData.tutorialMatches.Length, 0,
 							GameManager.instance.GameData.PostMatches.matches.Count - 1)].AiDifficulty;
-				Lanveren<TitanConnector>.instance.InitOfflinePlay(playerSettings, AIsettings);
+				Singleton<TitanConnector>.instance.InitOfflinePlay(playerSettings, AIsettings);
 			}
 			else if (GameManager.instance.PlayerProfile.Model.abTests["ab_break_losing_streak"] && player.LostStreak >= InterfaceStaticData.metaGameSettings.generalData.NumberOfmatchesUntilGuaranteedAI)
 			{
 				var AIsettings = PlayerGameSettings.CreateAI(playerSettings);
 				AIsettings.matchingAIDifficulty = playerSettings.matchingAIDifficulty = player.AIDifficulty * InterfaceStaticData.metaGameSettings.generalData.PercentageDifficultyGuaranteedAI;
-				Lanveren<TitanConnector>.instance.InitOfflinePlay(playerSettings, AIsettings);
+				Singleton<TitanConnector>.instance.InitOfflinePlay(playerSettings, AIsettings);
 			}
 			else
 			{
-				Lanveren<TitanConnector>.instance.InitOnlinePlay(playerSettings, true);
+				Singleton<TitanConnector>.instance.InitOnlinePlay(playerSettings, true);
 				// The online match is started 9 seconds after InitOnlinePlay.
-				this.Delay(9, () => { Lanveren<TitanConnector>.instance.StartGame(false);});
+				this.Delay(9, () => { Singleton<TitanConnector>.instance.StartGame(false);});
 			}
 		}
 
@@ -531,7 +531,7 @@ public class LobbyScreen : UIController.ScreenManager.UIScreen
 				DownloadResult.Failure.ValidateFailure(() =>
 				{
 					TitanAudioManager.GetMainMenuAudio().LoadingMusic.Stop(1, 0);
-					Lanveren<TitanConnector>.instance.CleanUp(null);
+					Singleton<TitanConnector>.instance.CleanUp(null);
 				});
 			}
 		);

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class MaterialManager : Lanveren<MaterialManager>
+public class MaterialManager : Singleton<MaterialManager>
 {
 	public List<MaterialsHolder> materials = new List<MaterialsHolder>();
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Same lazy-singleton rules as Lanveren, on a Photon behaviour so the instance can send RPCs.
+/// Same lazy-singleton rules as Singleton, on a Photon behaviour so the instance can send RPCs.
 /// </summary>
 public abstract class NetworkSingleTon<T> : Photon.MonoBehaviour where T : Photon.MonoBehaviour {
 	private static T _instance;

@@ -57,12 +57,12 @@ public class Orb
     {
         if (LaneManager.instance.GetLane(laneID) == null)
             return false;
-        if (!player.isAI && !Lanveren<CoreGameTutorialController>.instance.IsLaneAllowed(laneID))
+        if (!player.isAI && !Singleton<CoreGameTutorialController>.instance.IsLaneAllowed(laneID))
             return false;
 
         UnitSpellData spellData = data as UnitSpellData;
         if (spellData != null && spellData.requiresTargets)
-            return Lanveren<UnitManager>.instance.GetUnits(player.playerID, spellData.playerTarget, laneID, true, true, spellData.lanes).Count > 0;
+            return Singleton<UnitManager>.instance.GetUnits(player.playerID, spellData.playerTarget, laneID, true, true, spellData.lanes).Count > 0;
         return true;
     }
 

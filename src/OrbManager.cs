@@ -24,10 +24,10 @@ public class OrbManager : MonoBehaviour
             {
                 numUnitOrbs = InterfaceStaticData.GetTitanData(player.settings.titanID).units.Length;
                 numSpellOrbs = InterfaceStaticData.GetTitanData(player.settings.titanID).spells.Length;
-                Lanveren<UIDevOrbPanelController>.instance.Init(player);
-                Lanveren<UIOrbPanelController>.instance.gameObject.SetActive(false);
-                Lanveren<UIGameController>.instance.manaPotionButton.gameObject.SetActive(false);
-                Lanveren<UIGameController>.instance.titanPowerButton.gameObject.SetActive(false);
+                Singleton<UIDevOrbPanelController>.instance.Init(player);
+                Singleton<UIOrbPanelController>.instance.gameObject.SetActive(false);
+                Singleton<UIGameController>.instance.manaPotionButton.gameObject.SetActive(false);
+                Singleton<UIGameController>.instance.titanPowerButton.gameObject.SetActive(false);
             }
             orbPools = new OrbPool[]
             {
@@ -37,8 +37,8 @@ public class OrbManager : MonoBehaviour
         }
         else
         {
-            numUnitOrbs = Mathf.Min(Lanveren<StaticDataManager>.instance.GetNumberOfOrbs(OrbType.Unit, player.settings.titanID), numUnitOrbs);
-            numSpellOrbs = Mathf.Min(Lanveren<StaticDataManager>.instance.GetNumberOfOrbs(OrbType.Spell, player.settings.titanID), numSpellOrbs);
+            numUnitOrbs = Mathf.Min(Singleton<StaticDataManager>.instance.GetNumberOfOrbs(OrbType.Unit, player.settings.titanID), numUnitOrbs);
+            numSpellOrbs = Mathf.Min(Singleton<StaticDataManager>.instance.GetNumberOfOrbs(OrbType.Spell, player.settings.titanID), numSpellOrbs);
             orbPools = new OrbPool[]
 			{
 				new OrbPool(OrbType.Unit, numUnitOrbs, player),
@@ -47,7 +47,7 @@ public class OrbManager : MonoBehaviour
 
             if (player.isLocalPlayer)
             {
-                Lanveren<UIOrbPanelController>.instance.Init(numUnitOrbs, numSpellOrbs);
+                Singleton<UIOrbPanelController>.instance.Init(numUnitOrbs, numSpellOrbs);
             }
         }
     }

@@ -69,9 +69,9 @@ public class OrbServerManager : MonoBehaviour
         float firstOrbCooldown = 0f;
         for (int i = 0; i < orbManager.orbPools.Length; i++)
         {
-            if (Lanveren<CoreGameTutorialController>.instance.isTutorial)
+            if (Singleton<CoreGameTutorialController>.instance.isTutorial)
             {
-                bool autoDrawActive = Lanveren<CoreGameTutorialController>.instance.IsAutoDrawActive(orbManager.orbPools[i].orbType);
+                bool autoDrawActive = Singleton<CoreGameTutorialController>.instance.IsAutoDrawActive(orbManager.orbPools[i].orbType);
                 if (!autoDrawActive)
                 {
                     continue;
@@ -81,7 +81,7 @@ public class OrbServerManager : MonoBehaviour
             {
                 if (orbManager.orbPools[i].hand[j] == null)
                 {
-                    if(!orbManager.player.isAI && Lanveren<CoreGameTutorialController>.instance.HasAction(TutorialStoryActionData.TutorialActionType.OnlySpawnOnUncaptured))
+                    if(!orbManager.player.isAI && Singleton<CoreGameTutorialController>.instance.HasAction(TutorialStoryActionData.TutorialActionType.OnlySpawnOnUncaptured))
                     {
 						int currentHandSize = 0;
 						for (int k = 0; k < orbManager.orbPools[i].hand.Length; k++)
@@ -91,7 +91,7 @@ public class OrbServerManager : MonoBehaviour
 								currentHandSize++;
 							}
 						}
-                        if (LaneManager.instance.laneControllers.Length - Lanveren<CoreGameTutorialController>.instance.NumberOfCapturedOrAboutTo() < currentHandSize + 1)
+                        if (LaneManager.instance.laneControllers.Length - Singleton<CoreGameTutorialController>.instance.NumberOfCapturedOrAboutTo() < currentHandSize + 1)
                             continue;
                     }
                     double orbCooldown = 0.0;
@@ -107,10 +107,10 @@ public class OrbServerManager : MonoBehaviour
                             break;
                     }
 
-                    int limitedOrbID = Lanveren<CoreGameTutorialController>.instance.IsOrbTypeLimited(orbManager.orbPools[i].orbType);
+                    int limitedOrbID = Singleton<CoreGameTutorialController>.instance.IsOrbTypeLimited(orbManager.orbPools[i].orbType);
                     if (!orbManager.player.isAI && limitedOrbID != -1)
                     {
-                        NetworkSingleTon<OrbNetworkManager>.instance.DrawTutorialOrb(orbManager.player.playerID, orbManager.orbPools[i].orbType, limitedOrbID, j, NetworkSingleTon<TimeManager>.instance.networkTime + Lanveren<CoreGameTutorialController>.instance.GetLimitedOrbsSpawnTime());
+                        NetworkSingleTon<OrbNetworkManager>.instance.DrawTutorialOrb(orbManager.player.playerID, orbManager.orbPools[i].orbType, limitedOrbID, j, NetworkSingleTon<TimeManager>.instance.networkTime + Singleton<CoreGameTutorialController>.instance.GetLimitedOrbsSpawnTime());
                     }
                     else
                     {
@@ -144,7 +144,7 @@ public class OrbServerManager : MonoBehaviour
 
     private int GetAncientUnitID(PlayerController player)
     {
-        if (player.isAI && !Lanveren<CoreGameTutorialController>.instance.isTutorial)
+        if (player.isAI && !Singleton<CoreGameTutorialController>.instance.isTutorial)
         {
             bool isPlayerAncient = PlayerManager.GetLocalPlayer().settings.ancientUnit != -1;
             var profile = InterfaceStaticData.gameSettings.aiProfiles[0];

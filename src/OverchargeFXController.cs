@@ -33,7 +33,7 @@ public class OverchargeFXController : MonoBehaviour {
 		ToggleAnimator(true);
 
 		// The remote player's effect is mirrored on x and uses the remote texture set.
-		if (Lanveren<CannonManager>.instance.overChargingPlayer == PlayerManager.GetLocalPlayer())
+		if (Singleton<CannonManager>.instance.overChargingPlayer == PlayerManager.GetLocalPlayer())
 		{
 			transform.localScale = Vector3.one;
 			for (int i = 0; i < materialPairs.Length; i++)

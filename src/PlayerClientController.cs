@@ -14,16 +14,16 @@ public class PlayerClientController : MonoBehaviour
     {
         double titanPowerCooldown = NetworkSingleTon<TimeManager>.instance.networkTime + InterfaceStaticData.gameSettings.titanPowerCoolDown;
         double manaPotionCooldown = NetworkSingleTon<TimeManager>.instance.networkTime + InterfaceStaticData.gameSettings.manaPotionCoolDown;
-        if(Lanveren<CoreGameTutorialController>.instance.isTutorial && Lanveren<CoreGameTutorialController>.instance.data.rules.freeTitanPowers)
+        if(Singleton<CoreGameTutorialController>.instance.isTutorial && Singleton<CoreGameTutorialController>.instance.data.rules.freeTitanPowers)
         {
             titanPowerCooldown = 0;
         }
-        if (Lanveren<CoreGameTutorialController>.instance.isTutorial && Lanveren<CoreGameTutorialController>.instance.data.rules.freeManaBundles)
+        if (Singleton<CoreGameTutorialController>.instance.isTutorial && Singleton<CoreGameTutorialController>.instance.data.rules.freeManaBundles)
         {
             manaPotionCooldown = 0;
         }
-        NetworkSingleTon<PlayerNetworkController>.instance.CoolDownTitanPower(playerController.playerID, titanPowerCooldown, !Lanveren<CoreGameTutorialController>.instance.isTutorial || !Lanveren<CoreGameTutorialController>.instance.data.rules.freeTitanPowers);
-        NetworkSingleTon<PlayerNetworkController>.instance.CoolDownManaPotion(playerController.playerID, manaPotionCooldown, !Lanveren<CoreGameTutorialController>.instance.isTutorial || !Lanveren<CoreGameTutorialController>.instance.data.rules.freeManaBundles);
+        NetworkSingleTon<PlayerNetworkController>.instance.CoolDownTitanPower(playerController.playerID, titanPowerCooldown, !Singleton<CoreGameTutorialController>.instance.isTutorial || !Singleton<CoreGameTutorialController>.instance.data.rules.freeTitanPowers);
+        NetworkSingleTon<PlayerNetworkController>.instance.CoolDownManaPotion(playerController.playerID, manaPotionCooldown, !Singleton<CoreGameTutorialController>.instance.isTutorial || !Singleton<CoreGameTutorialController>.instance.data.rules.freeManaBundles);
     }
 
     public void ManualUpdate()
@@ -35,7 +35,7 @@ public class PlayerClientController : MonoBehaviour
         }
         if (!playerController.stats.GetStat(PlayerStatType.Mana).IsMax())
         {
-            if (!Lanveren<CoreGameTutorialController>.instance.isTutorial || Lanveren<CoreGameTutorialController>.instance.isManaGainEnabled)
+            if (!Singleton<CoreGameTutorialController>.instance.isTutorial || Singleton<CoreGameTutorialController>.instance.isManaGainEnabled)
             {
                 if (NetworkSingleTon<TimeManager>.instance.networkTime - playerController.stats.GetStat(PlayerStatType.Mana).lastUpdateTime >= manaTickerRate)
                 {
@@ -47,7 +47,7 @@ public class PlayerClientController : MonoBehaviour
                 playerController.stats.GetStat(PlayerStatType.Mana).ResetLastUpdateTime();
             }
         }
-        if(!Lanveren<GameSceneController>.instance.isGameEnded && playerController.stats.GetStatValue(PlayerStatType.Health) <= 0)
+        if(!Singleton<GameSceneController>.instance.isGameEnded && playerController.stats.GetStatValue(PlayerStatType.Health) <= 0)
         {
             if (Globals.devMode && !allowGameOverInDevMode)
             {
@@ -63,7 +63,7 @@ public class PlayerClientController : MonoBehaviour
         {
             return;
         }
-        if (!Lanveren<CoreGameTutorialController>.instance.isTutorial || !Lanveren<CoreGameTutorialController>.instance.HasAction(TutorialStoryActionData.TutorialActionType.ShowManaBundle))
+        if (!Singleton<CoreGameTutorialController>.instance.isTutorial || !Singleton<CoreGameTutorialController>.instance.HasAction(TutorialStoryActionData.TutorialActionType.ShowManaBundle))
         {
             NetworkSingleTon<PlayerNetworkController>.instance.ChangeStatValue(playerController.playerID, -1, PlayerStatType.ManaPotion, -1, true);
         }
@@ -74,14 +74,14 @@ public class PlayerClientController : MonoBehaviour
         NetworkSingleTon<PlayerNetworkController>.instance.ChangeStatValue(playerController.playerID, InterfaceStaticData.gameSettings.manaPotionEffect + (int)playerController.skillPointManager.GetDefaultModifier(SPDefaultModifierData.SPModifierType.ManaPotionAmount), PlayerStatType.Mana, -1, true);
         TitanAudioManager.GetCoreGameAudio().manaPotion.Play(0);
         NetworkSingleTon<PlayerNetworkController>.instance.CoolDownManaPotion(playerController.playerID, (float)(NetworkSingleTon<TimeManager>.instance.networkTime + InterfaceStaticData.gameSettings.manaPotionCoolDown), true);
-        InGameEvents.ManaCrystalUsed(playerController.isLocalPlayer, Lanveren<CoreGameTutorialController>.instance.isTutorial && Lanveren<CoreGameTutorialController>.instance.data.rules.freeManaBundles);
+        InGameEvents.ManaCrystalUsed(playerController.isLocalPlayer, Singleton<CoreGameTutorialController>.instance.isTutorial && Singleton<CoreGameTutorialController>.instance.data.rules.freeManaBundles);
         if (playerController.isLocalPlayer)
         {
             if (DevStartUpData.startUpMode == DevStartUpData.DevStartUpMode.MainMenu)
             {
-                if (Lanveren<CoreGameTutorialController>.instance.isTutorial)
+                if (Singleton<CoreGameTutorialController>.instance.isTutorial)
                 {
-                    if (!Lanveren<CoreGameTutorialController>.instance.data.rules.freeManaBundles)
+                    if (!Singleton<CoreGameTutorialController>.instance.data.rules.freeManaBundles)
                         GameManager.instance.PlayerProfile.UseConsumable(ConsumableConstants.ManaCharge);
                 }
                 else
@@ -99,7 +99,7 @@ public class PlayerClientController : MonoBehaviour
         {
             return;
         }
-        if (!Lanveren<CoreGameTutorialController>.instance.isTutorial || !Lanveren<CoreGameTutorialController>.instance.HasAction(TutorialStoryActionData.TutorialActionType.ShowTitanPower))
+        if (!Singleton<CoreGameTutorialController>.instance.isTutorial || !Singleton<CoreGameTutorialController>.instance.HasAction(TutorialStoryActionData.TutorialActionType.ShowTitanPower))
         {
             NetworkSingleTon<PlayerNetworkController>.instance.ChangeStatValue(playerController.playerID, -1, PlayerStatType.TitanPower, -1, true);
         }
@@ -111,9 +111,9 @@ public class PlayerClientController : MonoBehaviour
         NetworkSingleTon<PlayerNetworkController>.instance.CoolDownTitanPower(playerController.playerID, (float)(NetworkSingleTon<TimeManager>.instance.networkTime + InterfaceStaticData.gameSettings.titanPowerCoolDown), true);
         if (playerController.isLocalPlayer && DevStartUpData.startUpMode == DevStartUpData.DevStartUpMode.MainMenu)
         {
-            if (Lanveren<CoreGameTutorialController>.instance.isTutorial)
+            if (Singleton<CoreGameTutorialController>.instance.isTutorial)
             {
-                if (!Lanveren<CoreGameTutorialController>.instance.data.rules.freeTitanPowers)
+                if (!Singleton<CoreGameTutorialController>.instance.data.rules.freeTitanPowers)
                     GameManager.instance.PlayerProfile.UseConsumable(ConsumableConstants.PowerCharge);
             }
             else
@@ -121,7 +121,7 @@ public class PlayerClientController : MonoBehaviour
                 GameManager.instance.PlayerProfile.UseConsumable(ConsumableConstants.PowerCharge);
             }
         }
-        InGameEvents.TitanPowerUsed(playerController.isLocalPlayer, Lanveren<CoreGameTutorialController>.instance.isTutorial && Lanveren<CoreGameTutorialController>.instance.data.rules.freeTitanPowers);
+        InGameEvents.TitanPowerUsed(playerController.isLocalPlayer, Singleton<CoreGameTutorialController>.instance.isTutorial && Singleton<CoreGameTutorialController>.instance.data.rules.freeTitanPowers);
     }
 
     void Awake()

@@ -70,7 +70,7 @@ public class PlayerController : MonoBehaviour
 
         UnitSpellData usd = sd as UnitSpellData;
         if (!usd.requiresTargets) return true;
-        return Lanveren<UnitManager>.instance.GetUnits(playerID, usd.playerTarget, 0, true, true, usd.lanes).Count > 0;
+        return Singleton<UnitManager>.instance.GetUnits(playerID, usd.playerTarget, 0, true, true, usd.lanes).Count > 0;
     }
 
     public void ActivateTitanPower()
@@ -126,7 +126,7 @@ public class PlayerController : MonoBehaviour
     {
         if (isLocalPlayer || isAI || Globals.devMode)
         {
-            if (!Lanveren<GameSceneController>.instance.isInSession || !PhotonNetwork.connected) return;
+            if (!Singleton<GameSceneController>.instance.isInSession || !PhotonNetwork.connected) return;
             clientController.ManualUpdate();
         }
     }

@@ -121,10 +121,10 @@ public class PlayerManager : MonoBehaviour
     public GameResults GetGameResults(bool isLocalWinner, PlayerResult.GameStateType gameStateType)
     {
         // Report 
-        BattleReport battleReport = Lanveren<DataLogger>.instance.GetBattleReport((Seltalio.Titan.Service.DTO.CoreGame.GameStateType)gameStateType);
+        BattleReport battleReport = Singleton<DataLogger>.instance.GetBattleReport((Seltalio.Titan.Service.DTO.CoreGame.GameStateType)gameStateType);
 
         return new GameResults(
-            Lanveren<GameSceneController>.instance.gameID,
+            Singleton<GameSceneController>.instance.gameID,
             GetLocalPlayer().playerResult.GetResults(isLocalWinner, gameStateType),
             GetRemotePlayer().playerResult.GetResults(!isLocalWinner, gameStateType),
             battleReport, isServer

@@ -10,7 +10,7 @@ public class PlayerNetworkController : NetworkSingleTon<PlayerNetworkController>
     [PunRPC]
     void RemoteSendEmote(byte playerID, byte emoteID)
     {
-        Lanveren<UIGameController>.instance.emotesPanel.DisplayEmote(playerID, emoteID);
+        Singleton<UIGameController>.instance.emotesPanel.DisplayEmote(playerID, emoteID);
     }
 
     public void SetStatValue(int playerID, int value, PlayerStatType statType, int laneID, bool resetLastUpdateTime)

@@ -13,21 +13,21 @@ public class PlayerStats
 
         int health = player.settings.startingHealth;
         int startMana = InterfaceStaticData.gameSettings.startingMana + (int)player.skillPointManager.GetDefaultModifier(SPDefaultModifierData.SPModifierType.StartingMana);
-        if (Lanveren<CoreGameTutorialController>.instance.isTutorial == true)
+        if (Singleton<CoreGameTutorialController>.instance.isTutorial == true)
         {
             if (player.isAI)
             {
-                if (Lanveren<CoreGameTutorialController>.instance.data.rules.aiHP > -1)
-                    health = Lanveren<CoreGameTutorialController>.instance.data.rules.aiHP;
-                if (Lanveren<CoreGameTutorialController>.instance.data.rules.aiStartMana > -1)
-                    startMana = Lanveren<CoreGameTutorialController>.instance.data.rules.aiStartMana;
+                if (Singleton<CoreGameTutorialController>.instance.data.rules.aiHP > -1)
+                    health = Singleton<CoreGameTutorialController>.instance.data.rules.aiHP;
+                if (Singleton<CoreGameTutorialController>.instance.data.rules.aiStartMana > -1)
+                    startMana = Singleton<CoreGameTutorialController>.instance.data.rules.aiStartMana;
             }
             else
             {
-                if (Lanveren<CoreGameTutorialController>.instance.data.rules.playerHP > -1)
-                    health = Lanveren<CoreGameTutorialController>.instance.data.rules.playerHP;
-                if (Lanveren<CoreGameTutorialController>.instance.data.rules.playerStartMana > -1)
-                    startMana = Lanveren<CoreGameTutorialController>.instance.data.rules.playerStartMana;
+                if (Singleton<CoreGameTutorialController>.instance.data.rules.playerHP > -1)
+                    health = Singleton<CoreGameTutorialController>.instance.data.rules.playerHP;
+                if (Singleton<CoreGameTutorialController>.instance.data.rules.playerStartMana > -1)
+                    startMana = Singleton<CoreGameTutorialController>.instance.data.rules.playerStartMana;
             }
         }
 
@@ -59,9 +59,9 @@ public class PlayerStats
 
     public void SetStatValue(int value, PlayerStatType statType, int laneID, bool resetLastUpdateTime)
     {
-        if (statType == PlayerStatType.Health && Lanveren<CoreGameTutorialController>.instance.isTutorial && !Lanveren<CoreGameTutorialController>.instance.isVillageDamageEnabled)
+        if (statType == PlayerStatType.Health && Singleton<CoreGameTutorialController>.instance.isTutorial && !Singleton<CoreGameTutorialController>.instance.isVillageDamageEnabled)
             return;
-        if (Lanveren<GameSceneController>.instance.isGameEnded)
+        if (Singleton<GameSceneController>.instance.isGameEnded)
             return;
 
         PlayerStatsEntity stat = GetStat(statType);

@@ -26,7 +26,7 @@ public class PlayerTempLogger : MonoBehaviour
             {
                 currentLeader = PlayerManager.GetOppositePlayer(player);
                 previousLeader = currentLeader;
-                Lanveren<DataLogger>.instance.LogEvent(FFEventType.PowerBalanceChanged, NetworkSingleTon<TimeManager>.instance.networkTime, player);
+                Singleton<DataLogger>.instance.LogEvent(FFEventType.PowerBalanceChanged, NetworkSingleTon<TimeManager>.instance.networkTime, player);
             }
             else
             {
@@ -44,7 +44,7 @@ public class PlayerTempLogger : MonoBehaviour
 
                 if (currentLeader != previousLeader)
                 {
-                    Lanveren<DataLogger>.instance.LogEvent(FFEventType.PowerBalanceChanged, NetworkSingleTon<TimeManager>.instance.networkTime, player);
+                    Singleton<DataLogger>.instance.LogEvent(FFEventType.PowerBalanceChanged, NetworkSingleTon<TimeManager>.instance.networkTime, player);
                     previousLeader = currentLeader;
                 }
             }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-public class PoolManager : Lanveren<PoolManager>
+public class PoolManager : Singleton<PoolManager>
 {
 	private GameObjectPoolController[] pools;
 

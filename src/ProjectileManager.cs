@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Owns every homing projectile and steps them once per frame.
 /// </summary>
-public class ProjectileManager : Lanveren<ProjectileManager>
+public class ProjectileManager : Singleton<ProjectileManager>
 {
     private List<ProjectileController> activeProjectiles = new List<ProjectileController>();
 

@@ -15,14 +15,14 @@ public class ProjectileNetworkController : NetworkSingleTon<ProjectileNetworkCon
     [PunRPC]
     public void RemoteInitProjectile(byte senderNetworkID, byte targetNetworkID, byte projectileID)
     {
-        UnitController senderUnit = Lanveren<UnitManager>.instance.GetUnit(senderNetworkID);
-        UnitController targetUnit = Lanveren<UnitManager>.instance.GetUnit(targetNetworkID);
+        UnitController senderUnit = Singleton<UnitManager>.instance.GetUnit(senderNetworkID);
+        UnitController targetUnit = Singleton<UnitManager>.instance.GetUnit(targetNetworkID);
 
         // Either unit may already be gone on a client, so the spawn is dropped rather than aimed
         // at nothing.
         if(senderUnit != null && targetUnit != null)
         {
-           Lanveren<ProjectileManager>.instance.InitProjectile(senderUnit, targetUnit, projectileID);
+           Singleton<ProjectileManager>.instance.InitProjectile(senderUnit, targetUnit, projectileID);
         }
     }
 
@@ -34,11 +34,11 @@ public class ProjectileNetworkController : NetworkSingleTon<ProjectileNetworkCon
      [PunRPC]
      private void RemoteInitBattleMageProjectile(byte senderNetworkID, int damage, double impactTime)
      {
-         UnitController senderUnit = Lanveren<UnitManager>.instance.GetUnit(senderNetworkID);
+         UnitController senderUnit = Singleton<UnitManager>.instance.GetUnit(senderNetworkID);
 
          if (senderUnit != null)
          {
-             Lanveren<ProjectileManager>.instance.InitBattleMageProjectile(senderUnit, damage, impactTime);
+             Singleton<ProjectileManager>.instance.InitBattleMageProjectile(senderUnit, damage, impactTime);
          }
      }
 }

@@ -11,7 +11,7 @@ public class QueuedAbility
     {
         this.owner = owner;
 
-        this.targetList = Lanveren<UnitManager>.instance.GetUnits(targets);
+        this.targetList = Singleton<UnitManager>.instance.GetUnits(targets);
         this.abilityIndex = abilityIndex;
     }
 

@@ -135,7 +135,7 @@ public class SandwormAnimationController : UnitAnimationController {
 	}
 
 	void ShowCraterFX(){
-		var fx = Lanveren<PoolManager>.instance.GetPoolable<SandwormCraterFXController>();
+		var fx = Singleton<PoolManager>.instance.GetPoolable<SandwormCraterFXController>();
 		fx.Init(unitController,null,null);
 	}
 

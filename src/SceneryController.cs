@@ -5,7 +5,7 @@ using UnityEngine;
 /// Holds the lanes, both titans and both islands, and starts island setup for the local and remote
 /// player.
 /// </summary>
-public class SceneryController : Lanveren<SceneryController>
+public class SceneryController : Singleton<SceneryController>
 {
     public GameObject[] lanes;
     public GameObject[] laneHotspots;
@@ -21,7 +21,7 @@ public class SceneryController : Lanveren<SceneryController>
     public void Init()
     {
         // Parents itself under the game scene controller so it shares that object's lifetime.
-        transform.parent = Lanveren<GameSceneController>.instance.transform;
+        transform.parent = Singleton<GameSceneController>.instance.transform;
         StartCoroutine(InitIslands(PlayerManager.GetLocalPlayer(), PlayerManager.GetRemotePlayer()));
     }
 
@@ -48,7 +48,7 @@ public class SceneryController : Lanveren<SceneryController>
     public void ShowExplosionEffect()
     {
         islandImpactFX.ShowImpact();
-        Lanveren<CannonManager>.instance.ToggleCannonVisuals(true);
+        Singleton<CannonManager>.instance.ToggleCannonVisuals(true);
         for (int i = 0; i < captureGlows.Length; i++)
         {
             captureGlows[i].enabled = true;

@@ -5,7 +5,7 @@ using Seltalio.Plugins.Ads;
 /// Interstitial ads between screens, from the ad network that the online settings give the first
 /// interstitial priority (the lowest number). One is cached only once caching is allowed.
 /// </summary>
-public class ScreenAdsManager : Lanveren<ScreenAdsManager>
+public class ScreenAdsManager : Singleton<ScreenAdsManager>
 {
     private AdNetwork _provider;
     private bool _isCaching;

@@ -67,7 +67,7 @@ public class ServerAdapter : IServerAdapter {
                 if (result == DownloadResult.Success) {
                     TitanJsonSerializer.DeserializeObjectAsync<StaticGameData>((string) s, delegate (StaticGameData data) {
                         var gameData = data;
-                        Lanveren<StaticDataManager>.instance.Init(gameData);
+                        Singleton<StaticDataManager>.instance.Init(gameData);
                         Gamedata = GameData.Convert(gameData);
                         callback.SafeInvoke(result, Gamedata);
                     }, TypeNameHandling.Objects);

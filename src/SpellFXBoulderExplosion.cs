@@ -12,7 +12,7 @@ public class SpellFXBoulderExplosion : Poolable
     {
         gameObject.transform.position = position;
         gameObject.transform.localScale = Vector3.one * lane.GetLogicalScaleFactor();
-        Lanveren<InGameCameraController>.instance.Shake(0.2f, 0.4f, 0f);
+        Singleton<InGameCameraController>.instance.Shake(0.2f, 0.4f, 0f);
         Invoke("ReturnToPool", Duration);
     }
 }

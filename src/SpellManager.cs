@@ -11,7 +11,7 @@ using UnityEngine;
 /// lanes, or sweeps them with a beam that acts on each unit as it passes. Spell objects (boulders)
 /// are stepped here each frame, and taken off the lanes at the end of the game.
 /// </summary>
-public class SpellManager : Lanveren<SpellManager>
+public class SpellManager : Singleton<SpellManager>
 {
     public readonly int hashimpact = Animator.StringToHash("impact");
 
@@ -36,7 +36,7 @@ public class SpellManager : Lanveren<SpellManager>
 
     void OnEnable()
     {
-        Lanveren<TitanConnector>.instance.OnGameEnded += OnGameEnded;
+        Singleton<TitanConnector>.instance.OnGameEnded += OnGameEnded;
     }
 
     /// <summary>
@@ -45,7 +45,7 @@ public class SpellManager : Lanveren<SpellManager>
     /// </summary>
     void OnGameEnded()
     {
-        Lanveren<TitanConnector>.instance.OnGameEnded -= OnGameEnded;
+        Singleton<TitanConnector>.instance.OnGameEnded -= OnGameEnded;
         for (int i = spellControllers.Count - 1; i >= 0; i--)
         {
             if (spellControllers[i] && !spellControllers[i].isInPool)
@@ -91,7 +91,7 @@ public class SpellManager : Lanveren<SpellManager>
             yield break;
         }
 
-        List<UnitController> targets = Lanveren<UnitManager>.instance.GetUnits(caster.playerID, unitSpell.playerTarget, laneID, true, false, unitSpell.lanes);
+        List<UnitController> targets = Singleton<UnitManager>.instance.GetUnits(caster.playerID, unitSpell.playerTarget, laneID, true, false, unitSpell.lanes);
         if (unitSpell.requiresTargets && targets.Count == 0)
         {
             network.AbortSpellCast(casterID, spellData.ID);
@@ -119,7 +119,7 @@ public class SpellManager : Lanveren<SpellManager>
     /// </summary>
     void ChangeCannon(PlayerController caster, SpellData spellData, int laneID)
     {
-        CannonController cannon = Lanveren<CannonManager>.instance.GetCannon((byte)laneID);
+        CannonController cannon = Singleton<CannonManager>.instance.GetCannon((byte)laneID);
         SpellEffect[] effects = GetEffects(spellData);
         for (int i = 0; i < effects.Length && cannon != null; i++)
         {
@@ -141,7 +141,7 @@ public class SpellManager : Lanveren<SpellManager>
     {
         SpellData spellData = InterfaceStaticData.GetSpellData(spellID);
         SpellEffect[] effects = GetEffects(spellData);
-        List<UnitController> units = Lanveren<UnitManager>.instance.GetUnits(targetNetworkIDs);
+        List<UnitController> units = Singleton<UnitManager>.instance.GetUnits(targetNetworkIDs);
         for (int i = 0; i < units.Count; i++)
         {
             UnitController unit = units[i];
@@ -256,7 +256,7 @@ public class SpellManager : Lanveren<SpellManager>
             float speed = laser.spellData.propagation.speed;
             laser.reach = speed > 0f ? laser.reach + speed * Time.deltaTime : laser.lane.maxDistance;
             List<UnitController> passed = new List<UnitController>();
-            foreach (UnitController unit in Lanveren<UnitManager>.instance.GetUnits(laser.caster.playerID, laser.spellData.playerTarget, laser.lane.laneID, true, false, LaneTargetType.Targeted))
+            foreach (UnitController unit in Singleton<UnitManager>.instance.GetUnits(laser.caster.playerID, laser.spellData.playerTarget, laser.lane.laneID, true, false, LaneTargetType.Targeted))
             {
                 float distance = unit.playerID == laser.caster.playerID ? unit.laneT : laser.lane.maxDistance - unit.laneT;
                 if (distance <= laser.reach && !laser.hit.Contains(unit))

@@ -7,7 +7,7 @@ using UnityEngine;
 /// Holds the loaded static game data and looks entries up by ID with linear scans; every accessor
 /// assumes Init has run, since coreGameData is null until then.
 /// </summary>
-public class StaticDataManager : Lanveren<StaticDataManager>
+public class StaticDataManager : Singleton<StaticDataManager>
 {
 	public static string textAssetPath = "Core/Static Data/titan_static_data";
 
@@ -186,7 +186,7 @@ public class StaticDataManager : Lanveren<StaticDataManager>
 	public SpellData GetSpellData(int spellID)
 	{
 		int num = 0;
-		while (num < Lanveren<StaticDataManager>.instance.coreGameData.spells.Length)
+		while (num < Singleton<StaticDataManager>.instance.coreGameData.spells.Length)
 		{
 			if (this.coreGameData.spells[num].ID == spellID)
 			{

@@ -114,7 +114,7 @@ public class TitanAnimationController : MonoBehaviour
 		}
 		// The game-over handler unsubscribes from spellAborted; OnGameOver is left on destroy.
 		InGameEvents.OnGameOver += OnGameOver;
-		Lanveren<SpellManager>.instance.spellAborted += GiantPowerAborted;
+		Singleton<SpellManager>.instance.spellAborted += GiantPowerAborted;
 	}
 
 	/// <summary>
@@ -166,7 +166,7 @@ public class TitanAnimationController : MonoBehaviour
 		// Passes the local player's ID, so only a local figure whose champion has ID 2 has its
 		// power effect stopped here.
 		GiantPowerAborted(PlayerManager.GetLocalPlayer().playerID, 0);
-		Lanveren<SpellManager>.instance.spellAborted -= GiantPowerAborted;
+		Singleton<SpellManager>.instance.spellAborted -= GiantPowerAborted;
 	}
 
 	private void OnDestroy()
@@ -270,7 +270,7 @@ public class TitanAnimationController : MonoBehaviour
 		// animation is then skipped.
 		audioController.TriggerAudio(newState);
 		// Once a game has ended, only Win and Lose may still change the animation.
-		if (Lanveren<TitanConnector>.instance.state == TitanConnector.TitanConnectorState.PlayingGame && IsGameScene() && newState != TitanState.Win && newState != TitanState.Lose && Lanveren<GameSceneController>.instance.isGameEnded)
+		if (Singleton<TitanConnector>.instance.state == TitanConnector.TitanConnectorState.PlayingGame && IsGameScene() && newState != TitanState.Win && newState != TitanState.Lose && Singleton<GameSceneController>.instance.isGameEnded)
 		{
 			return;
 		}

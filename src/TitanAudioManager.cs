@@ -11,7 +11,7 @@ using UnityEngine;
 /// The menu music plays from the start and again back in the menu, the battle music and ambience
 /// from the start of a match.
 /// </summary>
-public class TitanAudioManager : Lanveren<TitanAudioManager>
+public class TitanAudioManager : Singleton<TitanAudioManager>
 {
 	[SerializeField]
 	private MainMenuAudio mainMenuAudio = new MainMenuAudio();

@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 /// for a match against the computer), names the players, loads the game scene and hands the match
 /// to GameSceneController; at the end it cleans up for the main menu.
 /// </summary>
-public class TitanConnector : Lanveren<TitanConnector>
+public class TitanConnector : Singleton<TitanConnector>
 {
     public enum TitanConnectorState
     {
@@ -75,7 +75,7 @@ public class TitanConnector : Lanveren<TitanConnector>
     /// </summary>
     public void LeaveGame()
     {
-        if (state != TitanConnectorState.PlayingGame || Lanveren<GameSceneController>.instance.isGameEnded)
+        if (state != TitanConnectorState.PlayingGame || Singleton<GameSceneController>.instance.isGameEnded)
             return;
         NetworkSingleTon<GameNetworkController>.instance.HandleGameOver(PlayerManager.GetLocalPlayer().playerID, GameStateType.Surrender);
     }
@@ -132,6 +132,6 @@ public class TitanConnector : Lanveren<TitanConnector>
             yield return null;
         while (SceneManager.GetActiveScene().name != gameSceneName);
         state = TitanConnectorState.PlayingGame;
-        Lanveren<GameSceneController>.instance.StartGame(local, remote, tutorialID);
+        Singleton<GameSceneController>.instance.StartGame(local, remote, tutorialID);
     }
 }

@@ -65,7 +65,7 @@ public class TitanController : MonoBehaviour
 		string assetName = titanName + "_prefab";
 		// Bundle name is the lower-cased reference name plus "pack"; the asset is the reference
 		// name plus "_prefab".
-		AssetBundleLoadAssetOperation request = Lanveren<UnityAssetBundleManager>.instance.LoadAssetAsync(titanName.ToLower() + "pack", assetName, typeof(GameObject));
+		AssetBundleLoadAssetOperation request = Singleton<UnityAssetBundleManager>.instance.LoadAssetAsync(titanName.ToLower() + "pack", assetName, typeof(GameObject));
 		if (request == null)
 		{
 			// A failed load request ends silently, leaving the slot empty and the skin never

@@ -20,8 +20,8 @@ public class TitanManager : NetworkSingleTon<TitanManager>
 	/// </summary>
 	public void Init()
 	{
-		localTitan = Lanveren<SceneryController>.instance.localTitan;
-		remoteTitan = Lanveren<SceneryController>.instance.remoteTitan;
+		localTitan = Singleton<SceneryController>.instance.localTitan;
+		remoteTitan = Singleton<SceneryController>.instance.remoteTitan;
 		bool identicalTitans = false;
 		if (PlayerManager.instance.playerList[0].titanData.ID == PlayerManager.instance.playerList[1].titanData.ID)
 		{

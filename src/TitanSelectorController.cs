@@ -190,7 +190,7 @@ public class TitanSelectorController : UIController.UIModule
     /// </summary>
     void CreateTitanSlots(Action OnCelebrate)
     {
-        List<TitanData> titanDatas = Lanveren<StaticDataManager>.instance.GetNonDevTitans();
+        List<TitanData> titanDatas = Singleton<StaticDataManager>.instance.GetNonDevTitans();
         slotControllers = new TitanSelectorSlotController[titanDatas.Count];
         // Sorting happens after the array is sized, which is fine because the count does not
         // change. Slots are laid out in selectorOrder.

@@ -204,7 +204,7 @@ public class TitanSkinController : MonoBehaviour
 						// extension.
 						assetName = assetName.Replace(".", string.Empty);
 					}
-					AssetBundleLoadAssetOperation request = Lanveren<UnityAssetBundleManager>.instance.LoadAssetAsync(titanName.ToLower() + "pack", assetName, typeof(Texture));
+					AssetBundleLoadAssetOperation request = Singleton<UnityAssetBundleManager>.instance.LoadAssetAsync(titanName.ToLower() + "pack", assetName, typeof(Texture));
 					if (request == null)
 					{
 						// Ends the whole load on a failed request, so isInited stays false and the

@@ -3,6 +3,6 @@ using UnityEngine;
 public class TutorialStoryTest : MonoBehaviour {
 	private void Start () {
         // Starts the story tutorial at index 0 when the scene loads.
-        Lanveren<UITutorialStoryManager>.instance.InitTutorialStory(0);
+        Singleton<UITutorialStoryManager>.instance.InitTutorialStory(0);
     }
 }

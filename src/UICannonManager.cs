@@ -15,7 +15,7 @@ public class UICannonManager : MonoBehaviour
         crosshair.gameObject.SetActive(toggleBool);
         if (toggleBool)
         {
-            crosshair.SetObjectToFollow(Lanveren<CannonManager>.instance.GetCannon((byte)laneID).transform, Vector3.zero);
+            crosshair.SetObjectToFollow(Singleton<CannonManager>.instance.GetCannon((byte)laneID).transform, Vector3.zero);
             crosshair.ManualUpdate();
         }
     }

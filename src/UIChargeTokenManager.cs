@@ -235,13 +235,13 @@ public class UIChargeTokenManager : MonoBehaviour
                 // Capped by the maximum, matching how many tokens were drawn at the start.
                 chargesAvailableFromStart = Mathf.Min(playerSettings.numManaBundles, playerSettings.maxManaBundles);
                 // Tutorials with free charges spent none from the stash, so nothing is returned.
-                if (Lanveren<CoreGameTutorialController>.instance.isTutorial && Lanveren<CoreGameTutorialController>.instance.data.rules.freeManaBundles)
+                if (Singleton<CoreGameTutorialController>.instance.isTutorial && Singleton<CoreGameTutorialController>.instance.data.rules.freeManaBundles)
                     yield break;
                 break;
             case UISpecialOrbController.SpecialOrbType.TitanPower:
                 chargesLeft = PlayerManager.GetLocalPlayer().stats.GetStatValue(PlayerStatType.TitanPower);
                 chargesAvailableFromStart = Mathf.Min(playerSettings.numTitanPowers, playerSettings.maxTitanPowers);
-                if (Lanveren<CoreGameTutorialController>.instance.isTutorial && Lanveren<CoreGameTutorialController>.instance.data.rules.freeTitanPowers)
+                if (Singleton<CoreGameTutorialController>.instance.isTutorial && Singleton<CoreGameTutorialController>.instance.data.rules.freeTitanPowers)
                     yield break;
                 break;
         }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class UICoreGameTutorialController : Lanveren<UICoreGameTutorialController>
+public class UICoreGameTutorialController : Singleton<UICoreGameTutorialController>
 {
 	[SerializeField]
 	private UIFocusOverlayController fullOverlay;
@@ -62,7 +62,7 @@ public class UICoreGameTutorialController : Lanveren<UICoreGameTutorialControlle
 
 	public void OnGameInit()
 	{
-		if (!Lanveren<CoreGameTutorialController>.instance.isTutorial)
+		if (!Singleton<CoreGameTutorialController>.instance.isTutorial)
 		{
 			return;
 		}
@@ -79,7 +79,7 @@ public class UICoreGameTutorialController : Lanveren<UICoreGameTutorialControlle
 
 	public void AnimateIn()
 	{
-		if (!Lanveren<CoreGameTutorialController>.instance.isTutorial)
+		if (!Singleton<CoreGameTutorialController>.instance.isTutorial)
 		{
 			return;
 		}
@@ -98,10 +98,10 @@ public class UICoreGameTutorialController : Lanveren<UICoreGameTutorialControlle
 		switch (focusType)
 		{
 		case TutorialStoryData.TutorialStoryFocusType.UnitOrb:
-			this.SetCircleOverlay(text, tapToContinue, vertOffset, Lanveren<UIOrbPanelController>.instance.GetUIOrbPosition(1));
+			this.SetCircleOverlay(text, tapToContinue, vertOffset, Singleton<UIOrbPanelController>.instance.GetUIOrbPosition(1));
 			break;
 		case TutorialStoryData.TutorialStoryFocusType.SpellOrb:
-			this.circleTopOverlay.Show(text, tapToContinue, vertOffset, new Vector3?(Lanveren<UIOrbPanelController>.instance.GetUIOrbPosition(2)));
+			this.circleTopOverlay.Show(text, tapToContinue, vertOffset, new Vector3?(Singleton<UIOrbPanelController>.instance.GetUIOrbPosition(2)));
 			break;
 		case TutorialStoryData.TutorialStoryFocusType.ManaBar:
 			// Full-screen dim with no text; the text goes to the focus element instead, which
@@ -111,7 +111,7 @@ public class UICoreGameTutorialController : Lanveren<UICoreGameTutorialControlle
 			break;
 		case TutorialStoryData.TutorialStoryFocusType.HealthBar:
 			// Offset (-1.5, -4, 0) is added in world units to the HP bar's world position.
-			this.enemyHalfOverlay.Show(text, tapToContinue, vertOffset, new Vector3?(Lanveren<UIPizzaHPController>.instance.GetComponent<RectTransform>().position + new Vector3(-1.5f, -4f, 0f)));
+			this.enemyHalfOverlay.Show(text, tapToContinue, vertOffset, new Vector3?(Singleton<UIPizzaHPController>.instance.GetComponent<RectTransform>().position + new Vector3(-1.5f, -4f, 0f)));
 			break;
 		case TutorialStoryData.TutorialStoryFocusType.CapturingUnit:
 			this.SetCircleOverlay(text, tapToContinue, vertOffset, this.GetCapturedTowerUIPosition());
@@ -127,11 +127,11 @@ public class UICoreGameTutorialController : Lanveren<UICoreGameTutorialControlle
 			break;
 		case TutorialStoryData.TutorialStoryFocusType.CannonsAndPlayerBase:
 		{
-			for (int i = 0; i < this.cannonArrows.Length && i < Lanveren<CannonManager>.instance.cannons.Length; i++)
+			for (int i = 0; i < this.cannonArrows.Length && i < Singleton<CannonManager>.instance.cannons.Length; i++)
 			{
 				// Each arrow sits on its cannon's screen point, then shifts (30, -30) locally; the
 				// relative loop bobs it by (10, -10).
-				this.cannonArrows[i].position = this.WorldPositonToRect(Lanveren<CannonManager>.instance.cannons[i].transform.position);
+				this.cannonArrows[i].position = this.WorldPositonToRect(Singleton<CannonManager>.instance.cannons[i].transform.position);
 				RectTransform rectTransform = this.cannonArrows[i];
 				rectTransform.localPosition += new Vector3(30f, -30f, 0f);
 				Go.to(this.cannonArrows[i], 0.6f, new GoTweenConfig().localPosition(new Vector3(10f, -10f, 0f), true).setIterations(-1, GoLoopType.PingPong).setEaseType(GoEaseType.SineOut));
@@ -170,10 +170,10 @@ public class UICoreGameTutorialController : Lanveren<UICoreGameTutorialControlle
 		case TutorialStoryData.TutorialStoryFocusType.UnitSlots:
 			// Centres the square between slots 0 and 1, e.g. positions (-100, 0) and (100, 0) give
 			// (0, 0).
-			this.squareOverlay.Show(text, tapToContinue, vertOffset, new Vector3?((Lanveren<UIOrbPanelController>.instance.GetUIOrbPosition(0) + Lanveren<UIOrbPanelController>.instance.GetUIOrbPosition(1)) / 2f));
+			this.squareOverlay.Show(text, tapToContinue, vertOffset, new Vector3?((Singleton<UIOrbPanelController>.instance.GetUIOrbPosition(0) + Singleton<UIOrbPanelController>.instance.GetUIOrbPosition(1)) / 2f));
 			break;
 		case TutorialStoryData.TutorialStoryFocusType.SpellSlots:
-			this.squareOverlay.Show(text, tapToContinue, vertOffset, new Vector3?((Lanveren<UIOrbPanelController>.instance.GetUIOrbPosition(2) + Lanveren<UIOrbPanelController>.instance.GetUIOrbPosition(3)) / 2f));
+			this.squareOverlay.Show(text, tapToContinue, vertOffset, new Vector3?((Singleton<UIOrbPanelController>.instance.GetUIOrbPosition(2) + Singleton<UIOrbPanelController>.instance.GetUIOrbPosition(3)) / 2f));
 			break;
 		case TutorialStoryData.TutorialStoryFocusType.LocalTitan:
 			this.SetCircleOverlay(text, tapToContinue, vertOffset, this.WorldPositonToRect(new Vector3(-12f, 4f, 28.2f)));
@@ -215,7 +215,7 @@ public class UICoreGameTutorialController : Lanveren<UICoreGameTutorialControlle
 		}
 		// Stops the endless arrow bobbing started for CannonsAndPlayerBase; loop bounds match that
 		// case.
-		for (int j = 0; j < this.cannonArrows.Length && j < Lanveren<CannonManager>.instance.cannons.Length; j++)
+		for (int j = 0; j < this.cannonArrows.Length && j < Singleton<CannonManager>.instance.cannons.Length; j++)
 		{
 			Go.killAllTweensWithTarget(this.cannonArrows[j]);
 		}
@@ -229,13 +229,13 @@ public class UICoreGameTutorialController : Lanveren<UICoreGameTutorialControlle
 
 	private void Update()
 	{
-		if (Lanveren<GameSceneController>.instance.isInSession && !Lanveren<GameSceneController>.instance.isGameEnded && Lanveren<CoreGameTutorialController>.instance.isTutorial && this.playerBaseAndCannonOverlay.isActive)
+		if (Singleton<GameSceneController>.instance.isInSession && !Singleton<GameSceneController>.instance.isGameEnded && Singleton<CoreGameTutorialController>.instance.isTutorial && this.playerBaseAndCannonOverlay.isActive)
 		{
-			for (int i = 0; i < this.cannonArrows.Length && i < Lanveren<CannonManager>.instance.cannons.Length; i++)
+			for (int i = 0; i < this.cannonArrows.Length && i < Singleton<CannonManager>.instance.cannons.Length; i++)
 			{
 				// Hides each cannon's arrow once its lane is captured or about to be, while the
 				// player-base overlay is up.
-				this.cannonArrows[i].GetComponent<Image>().enabled = !Lanveren<CoreGameTutorialController>.instance.IsLaneCapturedOrAboutTo(i);
+				this.cannonArrows[i].GetComponent<Image>().enabled = !Singleton<CoreGameTutorialController>.instance.IsLaneCapturedOrAboutTo(i);
 			}
 		}
 	}
@@ -249,12 +249,12 @@ public class UICoreGameTutorialController : Lanveren<UICoreGameTutorialControlle
 	private Vector3 GetCapturedTowerUIPosition()
 	{
 		// Cannon of the friendly lane with most units, found through a byte cast of the lane ID.
-		return this.WorldPositonToRect(Lanveren<CannonManager>.instance.GetCannon((byte)CoreGameTools.GetLaneIDWithMostUnits(PlayerTargetType.Friendly, 1)).transform.position);
+		return this.WorldPositonToRect(Singleton<CannonManager>.instance.GetCannon((byte)CoreGameTools.GetLaneIDWithMostUnits(PlayerTargetType.Friendly, 1)).transform.position);
 	}
 
 	private Vector3 GetBattlingUnits()
 	{
-		List<UnitController> allActiveUnits = Lanveren<UnitManager>.instance.allActiveUnits;
+		List<UnitController> allActiveUnits = Singleton<UnitManager>.instance.allActiveUnits;
 		List<UnitController> list = new List<UnitController>();
 		for (int i = 0; i < allActiveUnits.Count; i++)
 		{
@@ -283,9 +283,9 @@ public class UICoreGameTutorialController : Lanveren<UICoreGameTutorialControlle
 	{
 		// Projects through the game camera to screen, then onto the UI canvas plane; returns zero
 		// if the point cannot be placed.
-		Vector2 vector = Lanveren<InGameCameraController>.instance.GetComponent<Camera>().WorldToScreenPoint(worldPosition);
+		Vector2 vector = Singleton<InGameCameraController>.instance.GetComponent<Camera>().WorldToScreenPoint(worldPosition);
 		Vector3 result;
-		if (RectTransformUtility.ScreenPointToWorldPointInRectangle(Lanveren<UIGameController>.instance.GetComponent<RectTransform>(), vector, Lanveren<UIGameController>.instance.GetComponent<Canvas>().worldCamera, out result))
+		if (RectTransformUtility.ScreenPointToWorldPointInRectangle(Singleton<UIGameController>.instance.GetComponent<RectTransform>(), vector, Singleton<UIGameController>.instance.GetComponent<Canvas>().worldCamera, out result))
 		{
 			return result;
 		}

@@ -4,7 +4,7 @@ using UnityEngine;
 /// The developer's orb panel, shown in dev mode instead of the orb bar: it lists every unit and
 /// spell of the local player's titan, each with its cost.
 /// </summary>
-public class UIDevOrbPanelController : Lanveren<UIDevOrbPanelController>
+public class UIDevOrbPanelController : Singleton<UIDevOrbPanelController>
 {
     public void Init(PlayerController player)
     {

@@ -33,7 +33,7 @@ public class UIDialogButtonController : MonoBehaviour, IPointerClickHandler, IPo
         this.textButton.text = text;
         this.id = id;
 
-        Lanveren<UIGameController>.instance.GetComponent<UITextRefresher>().Add(this.textButton);
+        Singleton<UIGameController>.instance.GetComponent<UITextRefresher>().Add(this.textButton);
     }
 
 #region IPointerClickHandler implementation
@@ -72,6 +72,6 @@ public class UIDialogButtonController : MonoBehaviour, IPointerClickHandler, IPo
         {
             return;
         }
-        Lanveren<UIGameController>.instance.GetComponent<UITextRefresher>().Remove(this.textButton);
+        Singleton<UIGameController>.instance.GetComponent<UITextRefresher>().Remove(this.textButton);
     }
 }

@@ -80,7 +80,7 @@ public class UIEmotesPanelController : MonoBehaviour
     }
 
     public void Init() {
-        if (Lanveren<CoreGameTutorialController>.instance.isTutorial)
+        if (Singleton<CoreGameTutorialController>.instance.isTutorial)
             return;
 
         for (int i = 0; i < buttons.Length; i++) {
@@ -111,7 +111,7 @@ public class UIEmotesPanelController : MonoBehaviour
 
     public void DisplayEmote(int playerID, int emoteID) {
         bool _isLocalPlayer = PlayerManager.GetPlayer(playerID).isLocalPlayer;
-        Lanveren<DataLogger>.instance.LogEmoteEvent(emoteID, playerID);
+        Singleton<DataLogger>.instance.LogEmoteEvent(emoteID, playerID);
 
         // An AI opponent gets the local player's emotes through an event.
         if (_isLocalPlayer && PlayerManager.GetRemotePlayer().isAI)

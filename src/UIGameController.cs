@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 [RequireComponent(typeof(Canvas))]
 [RequireComponent(typeof(UITextRefresher))]
-public class UIGameController : Lanveren<UIGameController>
+public class UIGameController : Singleton<UIGameController>
 {
     public UIEmotesPanelController emotesPanel;
     public UISpecialOrbController manaPotionButton;
@@ -52,15 +52,15 @@ public class UIGameController : Lanveren<UIGameController>
         isInited = true;
 
         GetComponent<UITextRefresher>().Init();
-        Lanveren<UIManaBarController>.instance.Init();
-        Lanveren<UIPizzaHPController>.instance.Init();
+        Singleton<UIManaBarController>.instance.Init();
+        Singleton<UIPizzaHPController>.instance.Init();
         manaPotionButton.OnGameInit();
         titanPowerButton.OnGameInit();
         localRating.Init(PlayerManager.GetLocalPlayer().settings);
         remoteRating.Init(PlayerManager.GetRemotePlayer().settings);
         flyingManaCrystals.Init(InterfaceStaticData.gameSettings.manaPotionEffect);
 
-        UIOrbPanelController orbPanel = Lanveren<UIOrbPanelController>.instance;
+        UIOrbPanelController orbPanel = Singleton<UIOrbPanelController>.instance;
         if (orbPanel.gameObject.activeInHierarchy)
             loadingOrbIcons = orbPanel.StartCoroutine(orbPanel.LoadOrbIcons());
     }
@@ -70,7 +70,7 @@ public class UIGameController : Lanveren<UIGameController>
     /// </summary>
     public void ActivateManaCrystal()
     {
-        Lanveren<UIManaBarController>.instance.ActivateManaBoost();
+        Singleton<UIManaBarController>.instance.ActivateManaBoost();
         flyingManaCrystals.Activate();
     }
 
@@ -99,13 +99,13 @@ public class UIGameController : Lanveren<UIGameController>
     IEnumerator CoAnimateIn()
     {
         yield return loadingOrbIcons;
-        CoreGameTutorialController tutorial = Lanveren<CoreGameTutorialController>.instance;
+        CoreGameTutorialController tutorial = Singleton<CoreGameTutorialController>.instance;
 
-        Lanveren<UILaneHotSpotManager>.instance.MatchUILaneHotSpotWithGameCamera();
-        Lanveren<UIOrbPanelController>.instance.AnimateIn();
-        Lanveren<UIManaBarController>.instance.AnimateIn(InterfaceIngame.GetPlayerStat(PlayerStatType.Mana).CurrentValue);
+        Singleton<UILaneHotSpotManager>.instance.MatchUILaneHotSpotWithGameCamera();
+        Singleton<UIOrbPanelController>.instance.AnimateIn();
+        Singleton<UIManaBarController>.instance.AnimateIn(InterfaceIngame.GetPlayerStat(PlayerStatType.Mana).CurrentValue);
         if (!tutorial.isTutorial || tutorial.data.rules.showVillageHP)
-            Lanveren<UIPizzaHPController>.instance.AnimateIn();
+            Singleton<UIPizzaHPController>.instance.AnimateIn();
         emotesPanel.Init();
         localRating.AnimateIn();
         remoteRating.AnimateIn();
@@ -118,8 +118,8 @@ public class UIGameController : Lanveren<UIGameController>
 
     void OnGameOver(GameResults results)
     {
-        Lanveren<UIOrbPanelController>.instance.AnimateOut();
-        Lanveren<UIPizzaHPController>.instance.AnimateOut();
+        Singleton<UIOrbPanelController>.instance.AnimateOut();
+        Singleton<UIPizzaHPController>.instance.AnimateOut();
         if (manaPotionButton.gameObject.activeInHierarchy)
             manaPotionButton.AnimateOut();
         if (titanPowerButton.gameObject.activeInHierarchy)

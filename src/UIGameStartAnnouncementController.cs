@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// This class is used for displaying various text during the 
 /// shortly before game starts.
 /// </summary>
-public class UIGameStartAnnouncementController : Lanveren<UIGameStartAnnouncementController> 
+public class UIGameStartAnnouncementController : Singleton<UIGameStartAnnouncementController> 
 {
     [SerializeField] private Text gameStartText;
 
@@ -19,7 +19,7 @@ public class UIGameStartAnnouncementController : Lanveren<UIGameStartAnnouncemen
     #endregion
 
 
-    #region Lanveren methods
+    #region Singleton methods
 
     private void Awake()
     {

@@ -22,7 +22,7 @@ public class UIHPDotController : Poolable
 	IEnumerator CoInit()
 	{
 		yield return null;
-		if(!Lanveren<UIUnitManager>.instance.uiDotEffectPool.IsPoolEmpty)
-			((UIHPDotEffectController)Lanveren<UIUnitManager>.instance.uiDotEffectPool.GetPoolable()).Init(this.transform, false);
+		if(!Singleton<UIUnitManager>.instance.uiDotEffectPool.IsPoolEmpty)
+			((UIHPDotEffectController)Singleton<UIUnitManager>.instance.uiDotEffectPool.GetPoolable()).Init(this.transform, false);
 	}
 }

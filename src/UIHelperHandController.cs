@@ -60,8 +60,8 @@ public class UIHelperHandController : MonoBehaviour
     {
         while (true)
         {
-            var startPosition = Lanveren<UIOrbPanelController>.instance.GetUIOrbPosition(orbSlotIndex);
-            var endPosition = Lanveren<UILaneHotSpotManager>.instance.GetLanePosition(laneID);
+            var startPosition = Singleton<UIOrbPanelController>.instance.GetUIOrbPosition(orbSlotIndex);
+            var endPosition = Singleton<UILaneHotSpotManager>.instance.GetLanePosition(laneID);
             // Offset of 30 units toward the player's side of the lane, left for the local player
             // and right for the opponent.
             endPosition.x += toLocalPlayersField ? -30 : 30;

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// Floating text that rises 50 units and fades out after 1.5 s. Init can be called again at any
 /// time to restart it.
 /// </summary>
-public class UIHelperTextController : Lanveren<UIHelperTextController>
+public class UIHelperTextController : Singleton<UIHelperTextController>
 {
     private RectTransform rectTransform;
 

@@ -21,8 +21,8 @@ public class UILaneHotSpotController : MonoBehaviour {
   public void Init(GameObject topAnchor, GameObject bottomAnchor) {
     // Maps the two anchors through the game camera onto the UI canvas, then sizes this rect to
     // span the vertical gap between them.
-    Vector3 topPosition = WorldToRect(topAnchor.transform.position, Lanveren<InGameCameraController>.instance.GetComponent<Camera>());
-    Vector3 bottomPosition = WorldToRect(bottomAnchor.transform.position, Lanveren<InGameCameraController>.instance.GetComponent<Camera>());
+    Vector3 topPosition = WorldToRect(topAnchor.transform.position, Singleton<InGameCameraController>.instance.GetComponent<Camera>());
+    Vector3 bottomPosition = WorldToRect(bottomAnchor.transform.position, Singleton<InGameCameraController>.instance.GetComponent<Camera>());
     float yHeight = Mathf.Abs(topPosition.y - bottomPosition.y);
     rectTransform = GetComponent<RectTransform>();
 
@@ -53,7 +53,7 @@ public class UILaneHotSpotController : MonoBehaviour {
   /// when the state differs from the previous call.
   /// </summary>
   public void Toggle(bool toggleBool, PlayerTargetType playerTarget, bool cannonSpell) {
-    if (Lanveren<GameSceneController>.instance.isInSession) {
+    if (Singleton<GameSceneController>.instance.isInSession) {
       if (cannonSpell) {
         ToggleCannonCrosshairs(toggleBool);
       }
@@ -67,7 +67,7 @@ public class UILaneHotSpotController : MonoBehaviour {
     }
 
     if (toggleBool) {
-      Lanveren<CoreGameAudioManager>.instance.Play(TitanAudioManager.GetCoreGameAudio().orbHoverLane);
+      Singleton<CoreGameAudioManager>.instance.Play(TitanAudioManager.GetCoreGameAudio().orbHoverLane);
       target.enabled = true;
     }
     else {
@@ -109,11 +109,11 @@ public class UILaneHotSpotController : MonoBehaviour {
   }
 
   void ToggleCannonCrosshairs(bool toggleBool) {
-    Lanveren<UIGameController>.instance.uiCannonManager.ToggleCrosshairs(toggleBool, laneID);
+    Singleton<UIGameController>.instance.uiCannonManager.ToggleCrosshairs(toggleBool, laneID);
   }
 
   private void ToggleUnitCrosshairs(bool toggleBool, PlayerTargetType playerTarget) {
-    List<UnitController> units = Lanveren<UnitManager>.instance.GetUnits(PlayerManager.GetLocalPlayer().playerID, playerTarget, laneID, true, true, LaneTargetType.Targeted);
+    List<UnitController> units = Singleton<UnitManager>.instance.GetUnits(PlayerManager.GetLocalPlayer().playerID, playerTarget, laneID, true, true, LaneTargetType.Targeted);
 
     for (int i = 0; i < units.Count; i++) {
       units[i].uiUnitController.ToggleCrosshairs(toggleBool);
@@ -123,7 +123,7 @@ public class UILaneHotSpotController : MonoBehaviour {
   private Vector3 WorldToRect(Vector3 worldPostion, Camera mainCamera) {
     Vector2 localPosition = mainCamera.WorldToScreenPoint(worldPostion);
     Vector3 position;
-    if (RectTransformUtility.ScreenPointToWorldPointInRectangle(Lanveren<UIGameController>.instance.GetComponent<RectTransform>(), localPosition, Lanveren<UIGameController>.instance.GetComponent<Canvas>().worldCamera, out position)) {
+    if (RectTransformUtility.ScreenPointToWorldPointInRectangle(Singleton<UIGameController>.instance.GetComponent<RectTransform>(), localPosition, Singleton<UIGameController>.instance.GetComponent<Canvas>().worldCamera, out position)) {
       return position;
     }
     // Falls back to the origin when the screen point cannot be projected onto the canvas plane.

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class UILaneHotSpotManager : Lanveren<UILaneHotSpotManager> {
+public class UILaneHotSpotManager : Singleton<UILaneHotSpotManager> {
 
   [SerializeField]
   private UILaneHotSpotController[] uiLanes;
@@ -25,7 +25,7 @@ public class UILaneHotSpotManager : Lanveren<UILaneHotSpotManager> {
   public void MatchUILaneHotSpotWithGameCamera() {
     // Three lanes need four anchors: lane i spans anchor i to anchor i+1, so neighbouring lanes
     // share a boundary anchor.
-    GameObject[] laneAnchors = Lanveren<SceneryController>.instance.laneHotspots;
+    GameObject[] laneAnchors = Singleton<SceneryController>.instance.laneHotspots;
 
     if (uiLanes.Length != 3) {
       ("Cannot create UI Lane Hotspots. 3 lane hot spots is required. Only " + uiLanes.Length + " have been found.").LogError();

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// <summary>
 /// This class is used to control the mana UI.
 /// </summary>
-public class UIManaBarController : Lanveren<UIManaBarController> 
+public class UIManaBarController : Singleton<UIManaBarController> 
 {
     #region Variables
 

@@ -291,7 +291,7 @@ public partial class UIMappings
                     // With referenceName "Foo" this loads "Foo_Icons" from bundle "foopack".
                     // GetTitanIconAsync loads the same asset but caches it in a separate
                     // dictionary.
-                    var unitRequest = Lanveren<AssetBundles.UnityAssetBundleManager>.instance.LoadAssetAsync(titan.referenceName.ToLower() + "pack", titan.referenceName + "_Icons", typeof(GameObject));
+                    var unitRequest = Singleton<AssetBundles.UnityAssetBundleManager>.instance.LoadAssetAsync(titan.referenceName.ToLower() + "pack", titan.referenceName + "_Icons", typeof(GameObject));
                     CouroutineRunner.StartCoroutine(unitRequest);
                     CouroutineRunner.DelayUntilCondition(() => unitRequest.GetAsset<GameObject>() != null, () =>
                     {
@@ -387,7 +387,7 @@ public partial class UIMappings
             {
                 if (!titans.ContainsKey(titanData))
                 {
-                    var ab = Lanveren<AssetBundles.UnityAssetBundleManager>
+                    var ab = Singleton<AssetBundles.UnityAssetBundleManager>
                            .instance.LoadAssetAsync(titanData.referenceName.ToLower() + "pack", titanData.referenceName + "_prefab", typeof(GameObject));
 
                     CouroutineRunner.DelayUntilCondition(() => ab.IsDone(), () =>
@@ -425,7 +425,7 @@ public partial class UIMappings
                 else
                 {
 
-                    var unitRequest = Lanveren<AssetBundles.UnityAssetBundleManager>
+                    var unitRequest = Singleton<AssetBundles.UnityAssetBundleManager>
                         .instance.LoadAssetAsync(titanData.referenceName.ToLower() + "pack", titanData.referenceName + "_Icons", typeof(GameObject));
                     CouroutineRunner.StartCoroutine(unitRequest);
 
@@ -451,7 +451,7 @@ public partial class UIMappings
                 else
                 {
 
-                    var unitRequest = Lanveren<AssetBundles.UnityAssetBundleManager>
+                    var unitRequest = Singleton<AssetBundles.UnityAssetBundleManager>
                         .instance.LoadAssetAsync(titanData.referenceName.ToLower() + "pack", titanData.referenceName.ToLower() + "_units", typeof(GameObject));
                     CouroutineRunner.StartCoroutine(unitRequest);
 

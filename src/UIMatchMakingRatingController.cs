@@ -26,7 +26,7 @@ public class UIMatchMakingRatingController : MonoBehaviour {
 
     public void AnimateIn() {
         // In the tutorial the label stays at its offset position and never animates in.
-        if (!Lanveren<CoreGameTutorialController>.instance.isTutorial) {
+        if (!Singleton<CoreGameTutorialController>.instance.isTutorial) {
             Go.to(transform, 0.3f, new GoTweenConfig().localPosition(defaultPosition).setDelay(0.8f));
         }
     }

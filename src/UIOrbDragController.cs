@@ -47,7 +47,7 @@ public class UIOrbDragController : MonoBehaviour
         {
             if (allLanes)
             {
-                Lanveren<UILaneHotSpotManager>.instance.ToggleAll(activateLaneEffect, playerTargetType);
+                Singleton<UILaneHotSpotManager>.instance.ToggleAll(activateLaneEffect, playerTargetType);
             }
             else
             {
@@ -150,7 +150,7 @@ public class UIOrbDragController : MonoBehaviour
         // This 1-frame-later delay removes this behaviour
 
         yield return null;
-        Lanveren<UILaneHotSpotManager>.instance.ToggleAll(false);
+        Singleton<UILaneHotSpotManager>.instance.ToggleAll(false);
     }
 
     public void OnPointerEnter(PointerEventData eventData)
@@ -186,7 +186,7 @@ public class UIOrbDragController : MonoBehaviour
         // over one lane.
         if (currentLaneHotSpot != newRaycastHit)
         {
-            Lanveren<UILaneHotSpotManager>.instance.ToggleAll(false);
+            Singleton<UILaneHotSpotManager>.instance.ToggleAll(false);
         }
 
         currentLaneHotSpot = newRaycastHit;
@@ -196,7 +196,7 @@ public class UIOrbDragController : MonoBehaviour
     {
         // Dragging needs the orb enabled, a live unpaused session and a tutorial that allows
         // input.
-        return isDraggable && Lanveren<GameSceneController>.instance.isInSession && !Lanveren<GameSceneController>.instance.isPaused && Lanveren<CoreGameTutorialController>.instance.isInteractable;
+        return isDraggable && Singleton<GameSceneController>.instance.isInSession && !Singleton<GameSceneController>.instance.isPaused && Singleton<CoreGameTutorialController>.instance.isInteractable;
     }
     #endregion
 }

@@ -2,7 +2,7 @@ using AssetBundles;
 using System.Collections;
 using UnityEngine;
 
-public class UIOrbPanelController : Lanveren<UIOrbPanelController>
+public class UIOrbPanelController : Singleton<UIOrbPanelController>
 {
     [SerializeField]
     private UIOrbSlotController[] uiOrbs;

@@ -142,7 +142,7 @@ public class UIOrbSlotController : MonoBehaviour
     /// </summary>
     private bool SetIcon()
     {
-        UIOrbPanelController panel = Lanveren<UIOrbPanelController>.instance;
+        UIOrbPanelController panel = Singleton<UIOrbPanelController>.instance;
         UIOrbIconController icons = orbType == OrbType.Spell ? panel.spellOrbIconController
             : orb.data.orbIsAncient ? panel.ancientOrbIconController : panel.unitOrbIconController;
         if (icons == null)

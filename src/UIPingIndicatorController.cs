@@ -37,7 +37,7 @@ public class UIPingIndicatorController : MonoBehaviour {
     private void CheckPing() {
         // In offline mode there is no Photon ping, so freshness of the last status received from
         // ConnectionStatusController is used instead.
-        if (PhotonNetwork.offlineMode && Lanveren<GameSceneController>.instance.isInSession) {
+        if (PhotonNetwork.offlineMode && Singleton<GameSceneController>.instance.isInSession) {
             double secondsSinceLastPing = Time.realtimeSinceStartup - NetworkSingleTon<ConnectionStatusController>.instance.lastTimeStatusReceived;
             if(secondsSinceLastPing > maxAllowedSecondsSinceLastPing) {
                 goBadConnection.SetActive(true);
@@ -46,10 +46,10 @@ public class UIPingIndicatorController : MonoBehaviour {
                 goBadConnection.SetActive(false);
             }
         }
-        else if (!Lanveren<GameSceneController>.instance.isInSession) {
+        else if (!Singleton<GameSceneController>.instance.isInSession) {
             goBadConnection.SetActive(false);
         }
-        else if (DevStartUpData.startUpMode == DevStartUpData.DevStartUpMode.MainMenu && Lanveren<GameSceneController>.instance.isInSession) {
+        else if (DevStartUpData.startUpMode == DevStartUpData.DevStartUpMode.MainMenu && Singleton<GameSceneController>.instance.isInSession) {
             if (PhotonNetwork.GetPing() > OnlineSettingsValues.instance.onlineSettings.data.lowPingThreshold) {
                 goBadConnection.SetActive(true);
             }

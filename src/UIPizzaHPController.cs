@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Shows both players' base health as slice sets that slide in from above.
 /// </summary>
-public class UIPizzaHPController : Lanveren<UIPizzaHPController> {
+public class UIPizzaHPController : Singleton<UIPizzaHPController> {
 
     RectTransform rectTransform;
     bool isShown;

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-public class UITutorialStoryManager : Lanveren<UITutorialStoryManager>
+public class UITutorialStoryManager : Singleton<UITutorialStoryManager>
 {
 	private UITutorialStoryController tutorialStoryController;
 

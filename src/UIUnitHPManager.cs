@@ -49,8 +49,8 @@ public class UIUnitHPManager : MonoBehaviour
 		{
 			for(int i = dotsList.Count-1; i>=newHP.current && i>=0; i--)
 			{
-				if(!Lanveren<UIUnitManager>.instance.uiDotEffectPool.IsPoolEmpty)
-					((UIHPDotEffectController)Lanveren<UIUnitManager>.instance.uiDotEffectPool.GetPoolable()).Init(dotsList[i].transform, true);
+				if(!Singleton<UIUnitManager>.instance.uiDotEffectPool.IsPoolEmpty)
+					((UIHPDotEffectController)Singleton<UIUnitManager>.instance.uiDotEffectPool.GetPoolable()).Init(dotsList[i].transform, true);
 				dotsList[i].ReturnToPool();
 				dotsList.RemoveAt(i);
 			}
@@ -59,7 +59,7 @@ public class UIUnitHPManager : MonoBehaviour
 		{
 			for( int i = 0; i < newHP.current; i++)
 			{
-				UIHPDotController dot = (UIHPDotController)Lanveren<UIUnitManager>.instance.uiDotPool.GetPoolable();
+				UIHPDotController dot = (UIHPDotController)Singleton<UIUnitManager>.instance.uiDotPool.GetPoolable();
 				dot.transform.SetParent(this.transform);
 				dotsList.Add(dot);
 				ColorizeDot(dot, newHP.isLocal, isActive);
@@ -70,7 +70,7 @@ public class UIUnitHPManager : MonoBehaviour
 			// Each dot added is marked with a green gain effect.
 			for( int i = dotsList.Count; i < newDotCount; i++)
 			{
-				UIHPDotController dot = (UIHPDotController)Lanveren<UIUnitManager>.instance.uiDotPool.GetPoolable();
+				UIHPDotController dot = (UIHPDotController)Singleton<UIUnitManager>.instance.uiDotPool.GetPoolable();
 				dot.transform.SetParent(this.transform);
 				dot.Init();
 				dotsList.Add(dot);

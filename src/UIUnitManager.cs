@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// Owns the pooled unit overlays and name labels and moves them to follow their units once per
 /// frame.
 /// </summary>
-public class UIUnitManager : Lanveren<UIUnitManager>
+public class UIUnitManager : Singleton<UIUnitManager>
 {
     [SerializeField] private GameObjectPoolController uiUnitPool = default;
     [SerializeField] private GameObjectPoolController uiNamePool = default;

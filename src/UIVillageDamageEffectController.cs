@@ -37,7 +37,7 @@ public class UIVillageDamageEffectController : Poolable
 		Vector2 screenPos = Camera.main.WorldToScreenPoint(LaneManager.instance.laneControllers[laneID].GetLanePosition(LaneManager.instance.laneControllers[laneID].maxDistance, !localPlayer) + Vector3.up * 3f );
 		
 		Vector3 conversion;
-		if(RectTransformUtility.ScreenPointToWorldPointInRectangle(Lanveren<UIGameController>.instance.GetRectTransform(), screenPos, Lanveren<UIGameController>.instance.GetCanvas().worldCamera, out conversion))
+		if(RectTransformUtility.ScreenPointToWorldPointInRectangle(Singleton<UIGameController>.instance.GetRectTransform(), screenPos, Singleton<UIGameController>.instance.GetCanvas().worldCamera, out conversion))
 		    GetComponent<RectTransform>().position = conversion;
 		// Starts at zero scale and grows in through the chain.
 		transform.localScale = Vector3.zero;

@@ -17,9 +17,9 @@ public class UIVillageHitMarkerController : MonoBehaviour
 	public void Activate (int number)
 	{
 		float tutorialScaleMultiplier = 1f;
-		if(Lanveren<CoreGameTutorialController>.instance.isTutorial)
+		if(Singleton<CoreGameTutorialController>.instance.isTutorial)
 		{
-			tutorialScaleMultiplier = Lanveren<CoreGameTutorialController>.instance.data.rules.dmgMarkerSize;
+			tutorialScaleMultiplier = Singleton<CoreGameTutorialController>.instance.data.rules.dmgMarkerSize;
 		}
 		var finalScale = Mathf.Min(number * 0.3f, 1f) * tutorialScaleMultiplier;
 		CancelInvoke("Hide");

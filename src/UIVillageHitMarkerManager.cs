@@ -2,4 +2,4 @@ using UnityEngine;
 using System;
 using Random = UnityEngine.Random;
 
-public class UIVillageHitMarkerManager : Lanveren<UIVillageHitMarkerManager> {}
+public class UIVillageHitMarkerManager : Singleton<UIVillageHitMarkerManager> {}

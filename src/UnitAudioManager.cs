@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Plays units' sounds that wait for a moment of their animation.
 /// </summary>
-public class UnitAudioManager : Lanveren<UnitAudioManager>
+public class UnitAudioManager : Singleton<UnitAudioManager>
 {
 	public void PlayGargoyleRangedAttack(int unitID, float delay)
 	{

@@ -131,8 +131,8 @@ public class UnitController : Poolable, IDestructibleController
 
         if (vfxController)
             vfxController.Init(this);
-        uiUnitController = Lanveren<UIUnitManager>.instance.Subscribe(this);
-        nameText = Lanveren<UIUnitManager>.instance.ShowName(this);
+        uiUnitController = Singleton<UIUnitManager>.instance.Subscribe(this);
+        nameText = Singleton<UIUnitManager>.instance.ShowName(this);
         UpdateUI();
     }
 
@@ -154,11 +154,11 @@ public class UnitController : Poolable, IDestructibleController
         colliderManager.ToggleColliders(false);
         colliderManager.OnUnitRemoval();
         if (uiUnitController != null)
-            Lanveren<UIUnitManager>.instance.Unsubscribe(this);
+            Singleton<UIUnitManager>.instance.Unsubscribe(this);
         uiUnitController = null;
-        Lanveren<UIUnitManager>.instance.HideName(nameText);
+        Singleton<UIUnitManager>.instance.HideName(nameText);
         nameText = null;
-        Lanveren<UnitManager>.instance.abilityManager.RemoveAbilitiesForUnit(networkID);
+        Singleton<UnitManager>.instance.abilityManager.RemoveAbilitiesForUnit(networkID);
         conditions.Init(this);
         targets.Clear();
         unitLinkReference = null;
@@ -317,7 +317,7 @@ public class UnitController : Poolable, IDestructibleController
 
     public CannonController GetCannon()
     {
-        return Lanveren<CannonManager>.instance.GetCannon((byte)laneID);
+        return Singleton<CannonManager>.instance.GetCannon((byte)laneID);
     }
 
     /// <summary>
@@ -432,8 +432,8 @@ public class UnitController : Poolable, IDestructibleController
         PlaceOnLane();
         if (uiUnitController != null)
         {
-            Lanveren<UIUnitManager>.instance.Unsubscribe(this);
-            uiUnitController = Lanveren<UIUnitManager>.instance.Subscribe(this);
+            Singleton<UIUnitManager>.instance.Unsubscribe(this);
+            uiUnitController = Singleton<UIUnitManager>.instance.Subscribe(this);
             UpdateUI();
         }
         if (OnSetPlayer != null)

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using AssetBundles;
 
-public class UnitManager : Lanveren<UnitManager>
+public class UnitManager : Singleton<UnitManager>
 {
     public delegate void EventHandler(UnitController unitController);
 
@@ -25,13 +25,13 @@ public class UnitManager : Lanveren<UnitManager>
 
     void OnEnable()
     {
-        Lanveren<TitanConnector>.instance.OnGameEnded += OnGameEnded;
+        Singleton<TitanConnector>.instance.OnGameEnded += OnGameEnded;
     }
 
     public void OnGameEnded()
     {
         RemoveAllUnits();
-        Lanveren<TitanConnector>.instance.OnGameEnded -= OnGameEnded;
+        Singleton<TitanConnector>.instance.OnGameEnded -= OnGameEnded;
     }
 
     void RemoveAllUnits()

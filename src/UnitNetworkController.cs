@@ -16,7 +16,7 @@ public class UnitNetworkController : NetworkSingleTon<UnitNetworkController>
     [PunRPC]
     void RemoteQueueUnit(int playerID, int orbID, int laneID, double activationTime)
     {
-        Lanveren<SceneryController>.instance.ShowSpawnAnticipationEffect(laneID, PlayerManager.GetPlayer(playerID).isLocalPlayer);
+        Singleton<SceneryController>.instance.ShowSpawnAnticipationEffect(laneID, PlayerManager.GetPlayer(playerID).isLocalPlayer);
         if (PlayerManager.isServer)
         {
             AddUnit(playerID, orbID, laneID, activationTime);
@@ -37,7 +37,7 @@ public class UnitNetworkController : NetworkSingleTon<UnitNetworkController>
 
     public void AddUnit(int playerID, int unitID, int laneID, double activationTime, float laneT = 0, params object[] customParams)
     {
-        RPC("RemoteAddUnit", PhotonTargets.All, Lanveren<UnitManager>.instance.GetNextUnitNetworkID(), (byte)playerID, unitID, laneID, activationTime, laneT, customParams);
+        RPC("RemoteAddUnit", PhotonTargets.All, Singleton<UnitManager>.instance.GetNextUnitNetworkID(), (byte)playerID, unitID, laneID, activationTime, laneT, customParams);
     }
 
     [PunRPC]
@@ -65,8 +65,8 @@ public class UnitNetworkController : NetworkSingleTon<UnitNetworkController>
     [PunRPC]
     public void RemoteAddOrRemoveTargetUnit(byte unitNetworkID, byte targetNetworkID, byte colliderType, bool add)
     {
-        UnitController unit = Lanveren<UnitManager>.instance.GetUnit(unitNetworkID);
-        UnitController target = Lanveren<UnitManager>.instance.GetUnit(targetNetworkID);
+        UnitController unit = Singleton<UnitManager>.instance.GetUnit(unitNetworkID);
+        UnitController target = Singleton<UnitManager>.instance.GetUnit(targetNetworkID);
         if (unit == null || target == null) return;
         if (add)
         {
@@ -122,8 +122,8 @@ public class UnitNetworkController : NetworkSingleTon<UnitNetworkController>
     [PunRPC]
     public void RemoteChangeHealth(byte senderNetworkID, byte targetNetworkID, int amount)
     {
-        UnitController sender = Lanveren<UnitManager>.instance.GetUnit(senderNetworkID);
-        UnitController target = Lanveren<UnitManager>.instance.GetUnit(targetNetworkID);
+        UnitController sender = Singleton<UnitManager>.instance.GetUnit(senderNetworkID);
+        UnitController target = Singleton<UnitManager>.instance.GetUnit(targetNetworkID);
         if (target != null)
         {
             target.ChangeHealth(sender, amount);
@@ -153,7 +153,7 @@ public class UnitNetworkController : NetworkSingleTon<UnitNetworkController>
     [PunRPC]
     void RemoteSetLane(byte networkID, int laneID, float laneT)
     {
-        UnitController unit = Lanveren<UnitManager>.instance.GetUnit(networkID);
+        UnitController unit = Singleton<UnitManager>.instance.GetUnit(networkID);
         if (unit != null)
         {
             unit.SetLane(LaneManager.instance.GetLane(laneID), laneT);
@@ -273,10 +273,10 @@ public class UnitNetworkController : NetworkSingleTon<UnitNetworkController>
     [PunRPC]
     void RemoteQueueAbility(byte ownerNetworkID, byte abilityIndex, byte[] targets)
     {
-        UnitController owner = Lanveren<UnitManager>.instance.GetUnit(ownerNetworkID);
+        UnitController owner = Singleton<UnitManager>.instance.GetUnit(ownerNetworkID);
         if (owner != null)
         {
-            Lanveren<UnitManager>.instance.abilityManager.QueueAbility(owner, abilityIndex, targets);
+            Singleton<UnitManager>.instance.abilityManager.QueueAbility(owner, abilityIndex, targets);
         }
     }
 }

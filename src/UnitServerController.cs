@@ -169,7 +169,7 @@ public class UnitServerController : MonoBehaviour
             unit.abilityController.Trigger(UnitAbility.TriggerType.OnTakeDamage);
             if (sender != null && sender.isActive)
                 sender.abilityController.Trigger(UnitAbility.TriggerType.OnDealDamage);
-            List<UnitController> units = Lanveren<UnitManager>.instance.allActiveUnits;
+            List<UnitController> units = Singleton<UnitManager>.instance.allActiveUnits;
             for (int i = 0; i < units.Count; i++)
             {
                 if (units[i] == unit || !units[i].isActive || units[i].laneID != unit.laneID)

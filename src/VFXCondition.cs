@@ -52,7 +52,7 @@ public class VFXCondition
 	{
 		if (!this.isActive && !this.isAuraActive)
 		{
-			this.sustainVFX = (ISustainVFXController)Lanveren<PoolManager>.instance.GetPoolable(this.poolablevfxType);
+			this.sustainVFX = (ISustainVFXController)Singleton<PoolManager>.instance.GetPoolable(this.poolablevfxType);
 			this.sustainVFX.transform.parent = VFXController.transform;
 			this.sustainVFX.transform.localPosition = Vector3.zero;
 			// Lane controllers get the sender passed through; unit controllers are activated

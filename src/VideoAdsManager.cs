@@ -8,7 +8,7 @@ using Seltalio.Plugins.Ads;
 /// that order: the first with a video ready plays it. A video seen to the end raises OnVideoWatched
 /// a frame later, as callers set it after PlayVideoIfAvailable has returned.
 /// </summary>
-public class VideoAdsManager : Lanveren<VideoAdsManager>
+public class VideoAdsManager : Singleton<VideoAdsManager>
 {
     public enum State
     {

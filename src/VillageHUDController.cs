@@ -1,7 +1,7 @@
 using UnityEngine;
 using Object = UnityEngine.Object;
 
-public class VillageHUDController : Lanveren<VillageHUDController>
+public class VillageHUDController : Singleton<VillageHUDController>
 {
     public GameObjectPoolController villageDamagePool = null;
 }

@@ -24,7 +24,7 @@ public class uGUIFollowGameObject : MonoBehaviour
 
         if (gameCamera == null)
             gameCamera = Camera.main;
-        UIGameController ui = Lanveren<UIGameController>.instance;
+        UIGameController ui = Singleton<UIGameController>.instance;
         Vector2 screenPoint = gameCamera.WorldToScreenPoint(target.position + offset);
         Vector3 position;
         if (RectTransformUtility.ScreenPointToWorldPointInRectangle(ui.GetRectTransform(), screenPoint, ui.GetCanvas().worldCamera, out position))

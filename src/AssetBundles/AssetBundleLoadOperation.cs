@@ -97,7 +97,7 @@ namespace AssetBundles
 			if (m_Request != null)
 				return false;
 
-			LoadedAssetBundle bundle = Lanveren<UnityAssetBundleManager>.instance.GetLoadedAssetBundle(m_AssetBundleName, out m_DownloadingError);
+			LoadedAssetBundle bundle = Singleton<UnityAssetBundleManager>.instance.GetLoadedAssetBundle(m_AssetBundleName, out m_DownloadingError);
 			if (bundle == null)
 				return m_DownloadingError == null;
 			m_Request = bundle.m_AssetBundle.LoadAssetAsync(m_AssetName, m_Type);
@@ -130,7 +130,7 @@ namespace AssetBundles
 			// false, so that no more updates follow.
 			if (m_Request != null && m_Request.isDone)
 			{
-				Lanveren<UnityAssetBundleManager>.instance.AssetBundleManifestObject = GetAsset<AssetBundleManifest>();
+				Singleton<UnityAssetBundleManager>.instance.AssetBundleManifestObject = GetAsset<AssetBundleManifest>();
 				return false;
 			}
 			else

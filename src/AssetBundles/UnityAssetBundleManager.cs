@@ -12,7 +12,7 @@ namespace AssetBundles
 	/// moves the loads along. A bundle is loaded once, with the bundles it depends on by the
 	/// manifest (loaded at start), and kept.
 	/// </summary>
-	public class UnityAssetBundleManager : Lanveren<UnityAssetBundleManager>
+	public class UnityAssetBundleManager : Singleton<UnityAssetBundleManager>
 	{
 		const string ManifestBundleName = "Android";
 

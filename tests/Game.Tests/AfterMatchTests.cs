@@ -32,12 +32,12 @@ namespace Game.Tests {
             Engine.Run(2f);
             player.Execute("tap _selectButton");
             // Frame by frame, so the rounds start at the same moment of the match in every run.
-            for (int frame = 0; frame < 900 && !(PlayerManager.instance != null && Lanveren<GameSceneController>.instance.isInSession); frame++) Engine.Step();
-            for (int round = 0; round < 60 && !Lanveren<GameSceneController>.instance.isGameEnded; round++, Engine.Run(0.1f))
+            for (int frame = 0; frame < 900 && !(PlayerManager.instance != null && Singleton<GameSceneController>.instance.isInSession); frame++) Engine.Step();
+            for (int round = 0; round < 60 && !Singleton<GameSceneController>.instance.isGameEnded; round++, Engine.Run(0.1f))
                 for (int card = 0; card < 4; card++)
                     for (int lane = 0; lane < 3; lane++) {
                         int target = card < 2 ? (round + card + lane) % 3 : CoreGameTools.GetLaneIDWithMostUnits(PlayerTargetType.Enemy, 1);
-                        if (card < 2 || Lanveren<UnitManager>.instance.GetUnits(PlayerManager.GetLocalPlayer().playerID, PlayerTargetType.Enemy, target).Count > 0)
+                        if (card < 2 || Singleton<UnitManager>.instance.GetUnits(PlayerManager.GetLocalPlayer().playerID, PlayerTargetType.Enemy, target).Count > 0)
                             player.Execute("drag Card" + card + " HotSpot" + target);
                     }
             Assert.Equal(PlayerManager.GetLocalPlayer().playerID, PlayerManager.GetWinnerID());

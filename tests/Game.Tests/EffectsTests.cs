@@ -30,7 +30,7 @@ namespace Game.Tests {
                 UnityEngine.Random.InitState(2);
             }
             player.Execute("tap _selectButton");
-            Assert.True(RunUntil(() => PlayerManager.instance != null && Lanveren<GameSceneController>.instance.isInSession, 20f));
+            Assert.True(RunUntil(() => PlayerManager.instance != null && Singleton<GameSceneController>.instance.isInSession, 20f));
             Assert.True(RunUntil(() => Computer.orbManager.GetOrbPool(OrbType.Unit).hand.All(o => o != null), 1f));
             Computer.aiController.BattleEnded();
         }
@@ -136,7 +136,7 @@ namespace Game.Tests {
                 NetworkSingleTon<PlayerNetworkController>.instance.ChangeStatValue(Computer.playerID, -Computer.stats.GetStatValue(PlayerStatType.Health), PlayerStatType.Health, 1, true);
                 Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<SmokePuffFXController>() != null, 2f));
                 Engine.Run(5f);
-                Assert.True(Lanveren<GameSceneController>.instance.isGameEnded);
+                Assert.True(Singleton<GameSceneController>.instance.isGameEnded);
                 Assert.Empty(UnityEngine.Object.FindObjectsOfType<Poolable>().Where(p => effects.Contains(p.GetType()) && !p.isInPool));
                 Assert.Empty(errors);
             } finally {

@@ -12,7 +12,7 @@ using static Game.Tests.GameRun;
 
 namespace Game.Tests {
     public class MatchTests {
-        static UnitManager Units { get { return Lanveren<UnitManager>.instance; } }
+        static UnitManager Units { get { return Singleton<UnitManager>.instance; } }
 
         /// <summary>A player who has finished the tutorial and holds two charges of each, from the
         /// main menu into a match through the lobby's StartGame; the computer only plays if asked.</summary>
@@ -23,7 +23,7 @@ namespace Game.Tests {
             });
             GameRun.Start(dir, 8f, TextWriter.Null);
             UIController.instance.screenManager.PushScreen<LobbyScreen>(lobby => lobby.StartGame(new AncientUnitSelection()));
-            Assert.True(RunUntil(() => PlayerManager.instance != null && Lanveren<GameSceneController>.instance.isInSession, 20f));
+            Assert.True(RunUntil(() => PlayerManager.instance != null && Singleton<GameSceneController>.instance.isInSession, 20f));
             Assert.True(RunUntil(() => Computer.orbManager.GetOrbPool(OrbType.Unit).hand.All(o => o != null), 1f));
             if (!computerPlays) Computer.aiController.BattleEnded();
         }
@@ -56,7 +56,7 @@ namespace Game.Tests {
             Assert.True(Local.stats.GetStatValue(PlayerStatType.Health) <= 0);
             Assert.Same(Local.playerResult, results.local);
 
-            Lanveren<TitanConnector>.instance.CleanUp(() => SceneManager.LoadScene("MainMenu"));
+            Singleton<TitanConnector>.instance.CleanUp(() => SceneManager.LoadScene("MainMenu"));
             Engine.Run(1f);
             Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         }
@@ -166,7 +166,7 @@ namespace Game.Tests {
             }
             Assert.Equal(Local.playerID, PlayerManager.GetWinnerID());
             Assert.NotNull(results);
-            Assert.True(Lanveren<GameSceneController>.instance.isGameEnded);
+            Assert.True(Singleton<GameSceneController>.instance.isGameEnded);
             Orb card = Local.orbManager.GetOrbPool(OrbType.Unit).hand[0];
             Engine.Run(2f);
             Assert.False(InterfaceIngame.ActivateOrb(Local, card.handIndex, OrbType.Unit, card.orbID, 1));
@@ -180,7 +180,7 @@ namespace Game.Tests {
             UnitController unit = Spawned(Local, unitID, 2);
             Assert.True(Vector3.Distance(LaneManager.instance.GetLane(2).GetLanePosition(0f, true), unit.transform.position) < 0.5f);
 
-            CannonController cannon = Lanveren<CannonManager>.instance.GetCannon(2);
+            CannonController cannon = Singleton<CannonManager>.instance.GetCannon(2);
             Assert.True(RunUntil(() => cannon.cannonOwner == Local, 30f));
             Assert.True(RunUntil(() => unit.state == UnitState.Move, 1f));
             int health = Computer.stats.GetStatValue(PlayerStatType.Health);

@@ -44,10 +44,10 @@ namespace Game.Tests {
         /// <summary>Plays on as the hints say, onto the lane of the most enemies (else the middle): the
         /// spell, and units while fewer than two of ours are there; until the match ends.</summary>
         static void PlayToTheEnd(HeadlessPlayer player) {
-            for (int i = 0; i < 80 && !Lanveren<GameSceneController>.instance.isGameEnded; i++) {
+            for (int i = 0; i < 80 && !Singleton<GameSceneController>.instance.isGameEnded; i++) {
                 int lane = CoreGameTools.GetLaneIDWithMostUnits(PlayerTargetType.Enemy, 1);
                 player.Execute("drag Card2 HotSpot" + lane);
-                if (Lanveren<UnitManager>.instance.GetUnits(PlayerManager.GetLocalPlayer().playerID, PlayerTargetType.Friendly, lane).Count < 2) {
+                if (Singleton<UnitManager>.instance.GetUnits(PlayerManager.GetLocalPlayer().playerID, PlayerTargetType.Friendly, lane).Count < 2) {
                     player.Execute("drag Card1 HotSpot" + lane);
                     player.Execute("drag Card0 HotSpot" + lane);
                 }
@@ -84,14 +84,14 @@ namespace Game.Tests {
             player.Execute("drag Card1 HotSpot1");
             Engine.Run(2f);
             Assert.False(hand.enabled);
-            Assert.True(Lanveren<CoreGameTutorialController>.instance.stories[1].isComplete);
+            Assert.True(Singleton<CoreGameTutorialController>.instance.stories[1].isComplete);
         }
 
         [Fact]
         public void TheFirstCardMayGoOnlyOntoItsLaneAndOnlyItsUnitIsDrawn() {
             HeadlessPlayer player = FirstMatch();
             Engine.Run(0.5f);
-            CoreGameTutorialController tutorial = Lanveren<CoreGameTutorialController>.instance;
+            CoreGameTutorialController tutorial = Singleton<CoreGameTutorialController>.instance;
             Assert.False(tutorial.IsLaneAllowed(0));
             Assert.True(tutorial.IsLaneAllowed(1));
             Assert.Equal(1, tutorial.IsOrbTypeLimited(OrbType.Unit));
@@ -99,7 +99,7 @@ namespace Game.Tests {
             player.Execute("drag Card1 HotSpot0");
             Engine.Run(1f);
             Assert.Contains("Slot1/Card1/Name \"Swordsman\"", GameRun.Screen(player));
-            Assert.Empty(Lanveren<UnitManager>.instance.allActiveUnits);
+            Assert.Empty(Singleton<UnitManager>.instance.allActiveUnits);
         }
 
         [Fact]
@@ -121,7 +121,7 @@ namespace Game.Tests {
             Until(player, "TitanPower/TutorialBox/Text \"Tap your titan's power");
             // The story brings an enemy to strike.
             List<UnitController> enemies = null;
-            for (int i = 0; i < 20 && (enemies = Lanveren<UnitManager>.instance.GetUnits(local.playerID, PlayerTargetType.Enemy, 0, true, false, LaneTargetType.All)).Count == 0; i++)
+            for (int i = 0; i < 20 && (enemies = Singleton<UnitManager>.instance.GetUnits(local.playerID, PlayerTargetType.Enemy, 0, true, false, LaneTargetType.All)).Count == 0; i++)
                 Engine.Run(0.2f);
             Dictionary<UnitController, int> health = enemies.ToDictionary(u => u, u => u.health);
             Assert.NotEmpty(enemies);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public abstract class Lanveren<T> : MonoBehaviour where T : MonoBehaviour {
+public abstract class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
     private static T _instance;
     private static bool _isApplicationOnQuit;
     public static T instance {
