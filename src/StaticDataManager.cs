@@ -145,11 +145,10 @@ public class StaticDataManager : Singleton<StaticDataManager>
 				break;
 			}
 		}
-		IOrbData[] array2 = array;
 		int num = 0;
-		while (num < array2.Length)
+		while (num < array.Length)
 		{
-			IOrbData orbData = array2[num];
+			IOrbData orbData = array[num];
 			// Matches on orbID, not ID, so this can find a different entry than GetUnitData or
 			// GetSpellData given the same number.
 			if (orbData.orbID == orbID)

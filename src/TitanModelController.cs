@@ -45,11 +45,8 @@ public class TitanModelController : BaseModelController
 			models[i].transform.localRotation = Quaternion.Euler(placementInfo.inGameLeftSideRot);
 			models[i].transform.localScale = placementInfo.inGameScale;
 		}
-		float num = Screen.width;
-		float num2 = Screen.height;
-		float num3 = num / num2;
 		// On a 4:3 screen, e.g. 1024x768, the whole figure is scaled by 1.41.
-		if (Mathf.Approximately(1.333333f, num3))
+		if (Mathf.Approximately(1.333333f, (float)Screen.width / Screen.height))
 		{
 			base.transform.localScale = Vector3.one * 1.41f;
 		}
