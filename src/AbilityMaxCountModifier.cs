@@ -29,12 +29,12 @@ public class AbilityMaxCountModifier : AbilityEffect
 
         if (targetAbility == null) return;
 
-        // Ancient units take their increment from the local player's ancient upgrade level instead
-        // of from increment.
+        // Ancient units take their increment from their player's ancient upgrade level instead of
+        // from increment.
         if (InterfaceStaticData.GetUnitData(owner.unitID).orbIsAncient)
         {
             //add upgrade amount to ancient ability.
-            int upgradeLevel = PlayerManager.GetLocalPlayer().settings.ancientUnitUpgrade;
+            int upgradeLevel = owner.player.settings.ancientUnitUpgrade;
             int modifiedIncrement = (int)InterfaceStaticData.GetUnitData(owner.unitID).ModifyStatValueBasedOnLevel(upgradeLevel, DestructibleStatType.HeadCount, 0);
 
             // An increase that would pass countLimit is skipped entirely, not clamped: maxCount 4,

@@ -82,11 +82,10 @@ public class FXUIManaPopUpController : AbilityVFXController
 
     int change = manaChange != null ? manaChange.amount : 0;
 
-    // Ancient-orb units scale the amount by the local player's upgrade level, even when the owner
-    // is the opponent.
+    // Ancient-orb units scale the amount by their player's upgrade level, as AbilityManaChange does.
     if( InterfaceStaticData.GetUnitData( owner.unitID ).orbIsAncient )
     {
-      int targetUpgradeLevel = PlayerManager.GetLocalPlayer().settings.ancientUnitUpgrade;
+      int targetUpgradeLevel = owner.player.settings.ancientUnitUpgrade;
       // If there is no mana effect, the base amount of 0 is what gets scaled.
       change = (int)InterfaceStaticData.GetUnitData( owner.unitID ).ModifyStatValueBasedOnLevel( targetUpgradeLevel, DestructibleStatType.ManaPrAttack, change );
     }

@@ -5,7 +5,7 @@ public class UnitStatsController : DestructibleStats
 	{
 		this.destructibleController = destructibleController;
 		UnitData unitData = InterfaceStaticData.GetUnitData(destructibleController.unitID);
-		int ancientUnitUpgrade = PlayerManager.GetLocalPlayer().settings.ancientUnitUpgrade;
+		int ancientUnitUpgrade = ((UnitController)destructibleController).player.settings.ancientUnitUpgrade;
 		// Ancient units get their own copies so level scaling never alters the shared unitData
 		// stats; null slots stay null.
 		if (unitData.ancient)
@@ -22,8 +22,7 @@ public class UnitStatsController : DestructibleStats
 			{
 				if (this.entities[offerIndex] != null)
 				{
-					// Scaled by the local player's ancientUnitUpgrade, whichever player owns the
-					// unit.
+					// Scaled by the ancientUnitUpgrade of the player who owns the unit.
 					this.entities[offerIndex].value = unitData.ModifyStatValueBasedOnLevel(ancientUnitUpgrade, this.entities[offerIndex].statType, this.entities[offerIndex].value);
 				}
 			}
