@@ -237,11 +237,11 @@ public class ObfustcatedDictionary<TKey, TValue> : ICollection<KeyValuePair<TKey
 			}
 			set
 			{
-				// The indexer setter only updates existing keys and throws for a new key, unlike
-				// Dictionary, which would add it.
+				// A new key is added, as Dictionary does.
 				if (_keys.FindIndex(x => _comparer.Equals(x, key)) < 0)
 				{
-					throw new KeyNotFoundException();
+					Add(key, value);
+					return;
 				}
 
 				mem.SetPrimitve(key, value);
