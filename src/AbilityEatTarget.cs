@@ -144,11 +144,11 @@ public class AbilityEatTarget : AbilityEffect
         {
             NetworkSingleTon<UnitNetworkController>.instance.ChangeHealth(owner.networkID, target.networkID, -amount);
 
-            // Under an attack-speed condition the tick becomes tickRate * speed - 2 * tickRate;
-            // with tickRate 1 and speed 3 that is 1 second.
+            // Under an attack-speed condition the tick scales as the speed does: doubled speed
+            // halves it.
             if (owner.conditions.GetCondition<DestructibleStatCondition>() != null && owner.conditions.GetCondition<DestructibleStatCondition>().statType == DestructibleStatType.AttackSpeed)
             {
-                float modifiedTickRate = (tickRate * owner.stats.GetStatValue(DestructibleStatType.AttackSpeed)) - tickRate - tickRate;
+                float modifiedTickRate = tickRate * owner.stats.GetStatValue(DestructibleStatType.AttackSpeed, false) / owner.stats.GetStatValue(DestructibleStatType.AttackSpeed);
 
                 cachedWaitForSeconds = new WaitForSeconds(modifiedTickRate);
             }
