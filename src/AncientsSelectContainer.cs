@@ -117,6 +117,11 @@ public class AncientsSelectContainer : MonoBehaviour
                             recursive();
                         }
                     }
+                    else
+                    {
+                        // A row already collapsed is passed over.
+                        recursive();
+                    }
                 }
                 else
                 {

@@ -165,6 +165,10 @@ public class SpellsSelectContainer : MonoBehaviour
                             recursive();
                         }
                     }
+                    else
+                    {
+                        recursive();
+                    }
                 }
                 else
                 {

@@ -169,8 +169,7 @@ public class UnitsSelectContainer : MonoBehaviour
                     // The node advances before the action runs because the callback re-enters this
                     // closure.
                     node = node.Next; 
-                    // A node that is already collapsed ends the walk there, and the target obj is
-                    // not toggled.
+                    // A node that is already collapsed is passed over.
                     if (closingObj.Expanded)
                     {
                         if (closingObj.ExpandAction != null)
@@ -182,6 +181,10 @@ public class UnitsSelectContainer : MonoBehaviour
                             closingObj.Expanded = false;
                             recursive();
                         }
+                    }
+                    else
+                    {
+                        recursive();
                     }
                 }
                 else
