@@ -195,8 +195,6 @@ public class AncientsSelectContainer : MonoBehaviour
             {
                 AncientCellContainerObject spellsListObj = (AncientCellContainerObject)obj;
 
-                // Wiring happens only when a new container is made; reused containers keep the
-                // handlers already set on their objects.
                 if (container == null)
                 {
                     container = new Container(spellsListPrefab.gameObject);
@@ -205,13 +203,14 @@ public class AncientsSelectContainer : MonoBehaviour
 	                cbt.Init(scrollView, spellCellPrefab, nrOfCells);
                     container.tag = cbt;
                     container.Measure();
-                    
-                    spellsListObj.ExpandAndCloseAllOtherAction = CloseOtherExpanded;
-                    // Cleared before adding so a second wiring never subscribes SelectAncient
-                    // twice.
-                    spellsListObj.SelectedAncientAction = null;
-	                spellsListObj.SelectedAncientAction += SelectAncient;
                 }
+
+                // Wired for each row bound, as a reused container may be given another row.
+                spellsListObj.ExpandAndCloseAllOtherAction = CloseOtherExpanded;
+                // Cleared before adding so a second wiring never subscribes SelectAncient
+                // twice.
+                spellsListObj.SelectedAncientAction = null;
+                spellsListObj.SelectedAncientAction += SelectAncient;
 
                 spellsListObj.Index = dataIndex;
                 var spellsListtag = (AncientListCell)container.tag;

@@ -234,11 +234,11 @@ public class SpellsSelectContainer : MonoBehaviour
 
                     container.tag = cmp;
                     container.Measure();
-
-                    obj.ExpandAndCloseAllOtherAction = CloseOtherExpanded;
-                    obj.SelectedSpellAction = null;
-                    obj.SelectedSpellAction += SelectSpell;
                 }
+
+                obj.ExpandAndCloseAllOtherAction = CloseOtherExpanded;
+                obj.SelectedSpellAction = null;
+                obj.SelectedSpellAction += SelectSpell;
 
                 obj.Index = dataIndex;
                 SpellListCell spellcmp = (SpellListCell)container.tag;

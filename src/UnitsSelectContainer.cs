@@ -258,16 +258,15 @@ public class UnitsSelectContainer : MonoBehaviour
                     
                     container.tag = cmp;
                     container.Measure();
-
-                    obj.ExpandAndCloseAllOtherAction = CloseOtherExpanded;
-
-                    // Cleared before subscribing, so SelectUnit is attached once even if this runs
-                    // again for the same object.
-                    obj.SelectedUnitAction = null;
-                    obj.SelectedUnitAction += SelectUnit;
-
-                    
                 }
+
+                // Wired for each row bound, as a recycled container may be given another row.
+                obj.ExpandAndCloseAllOtherAction = CloseOtherExpanded;
+
+                // Cleared before subscribing, so SelectUnit is attached once even if this runs
+                // again for the same object.
+                obj.SelectedUnitAction = null;
+                obj.SelectedUnitAction += SelectUnit;
 
                 obj.Index = dataIndex;
                 UnitListCell unitcmp = (UnitListCell)container.tag;
