@@ -147,11 +147,16 @@ public class ObfustcatedDictionary<TKey, TValue> : ICollection<KeyValuePair<TKey
 
 		public bool Contains(KeyValuePair<TKey1, TValue1> item)
 		{
-			return (ContainsKey(item.Key));
+			TValue1 value;
+			return TryGetValue(item.Key, out value) && EqualityComparer<TValue1>.Default.Equals(value, item.Value);
 		}
 
 		public void CopyTo(KeyValuePair<TKey1, TValue1>[] array, int arrayIndex)
 		{
+			foreach (KeyValuePair<TKey1, TValue1> item in this)
+			{
+				array[arrayIndex++] = item;
+			}
 		}
 
 		public bool Remove(KeyValuePair<TKey1, TValue1> item)
