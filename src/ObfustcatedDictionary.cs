@@ -161,8 +161,7 @@ public class ObfustcatedDictionary<TKey, TValue> : ICollection<KeyValuePair<TKey
 
 		public bool Remove(KeyValuePair<TKey1, TValue1> item)
 		{
-			TValue1 value;
-			if (!TryGetValue(item.Key, out value) || !EqualityComparer<TValue1>.Default.Equals(value, item.Value))
+			if (!Contains(item))
 			{
 				return false;
 			}
